@@ -1,0 +1,8 @@
+using System.Collections.Generic;
+
+public class DictionaryTable : Dictionary<string, object>
+{
+    public DictionaryTable()
+    {
+    }
+}

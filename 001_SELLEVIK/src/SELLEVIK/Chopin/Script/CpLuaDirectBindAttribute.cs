@@ -1,0 +1,12 @@
+using System;
+
+namespace SELLEVIK.Chopin.Script
+{
+	[AttributeUsage(AttributeTargets.Method,AllowMultiple = false)]
+	public sealed class CpLuaDirectBindAttribute : Attribute
+	{
+		public CpLuaDirectBindAttribute ()
+		{
+		}
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Class for quickly creating a list of sorting layers
+/// </summary>
+public class SortingLayerAttribute : PropertyAttribute
+{
+
+}

@@ -1,0 +1,11 @@
+namespace UniLua
+{
+	/// <summary>
+	/// Tells whether a closure runs Lua code or a C# delegate.
+	/// </summary>
+	public enum ClosureType
+	{
+		LUA,
+		CSHARP
+	}
+}
