@@ -1,0 +1,219 @@
+// Part of the engine stand-in (no Unity type): finds an asset by path under a folder, and builds the blank placeholders that stand for prefabs and art the project does not hold.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+
+namespace UnityEngine
+{
+    internal static class Assets
+    {
+        const int MaxFillDepth = 2;
+
+        static Dictionary<string, Type> s_componentTypes;
+        static int s_assemblyCount;
+
+        internal static string FindFile(string root, string path)
+        {
+            string full = Path.Combine(root, path);
+            if (File.Exists(full))
+            {
+                return full;
+            }
+            string dir = Path.GetDirectoryName(full);
+            if (!Directory.Exists(dir))
+            {
+                return null;
+            }
+            string[] files = Directory.GetFiles(dir, Path.GetFileName(full) + ".*");
+            Array.Sort(files, StringComparer.Ordinal);
+            return files.Length > 0 ? files[0] : null;
+        }
+
+        static string LastSegment(string path)
+        {
+            string name = path.Replace('\\', '/');
+            name = name.Substring(name.LastIndexOf('/') + 1);
+            int dot = name.LastIndexOf('.');
+            return dot > 0 ? name.Substring(0, dot) : name;
+        }
+
+        internal static Object LoadFrom(string root, string path, Type type)
+        {
+            if (type == null)
+            {
+                type = typeof(Object);
+            }
+            string name = LastSegment(path);
+            string file = root == null ? null : FindFile(root, path);
+            if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
+            {
+                GameObject prefab = BuildPrefab(name, typeof(Component).IsAssignableFrom(type) ? type : null);
+                return type == typeof(GameObject) ? (Object)prefab : prefab.GetComponent(type);
+            }
+            if (file != null && (type == typeof(Object) || type == typeof(TextAsset)))
+            {
+                return new TextAsset(name, File.ReadAllBytes(file));
+            }
+            if (type == typeof(Object))
+            {
+                return BuildPrefab(name, null);
+            }
+            if (type == typeof(TextAsset))
+            {
+                return null;
+            }
+            return CreateAsset(type, name);
+        }
+
+        internal static Object CreateAsset(Type type, string name)
+        {
+            if (type == typeof(Texture) || type.IsAbstract)
+            {
+                type = typeof(Texture2D);
+            }
+            if (!typeof(Object).IsAssignableFrom(type))
+            {
+                return null;
+            }
+            Object asset = (Object)Activator.CreateInstance(type, true);
+            asset.name = name;
+            return asset;
+        }
+
+        internal static Type FindComponentType(string name)
+        {
+            Assembly[] assemblies = AppDomain.CurrentDomain.GetAssemblies();
+            if (s_componentTypes == null || s_assemblyCount != assemblies.Length)
+            {
+                s_assemblyCount = assemblies.Length;
+                s_componentTypes = new Dictionary<string, Type>(StringComparer.OrdinalIgnoreCase);
+                foreach (Assembly a in assemblies)
+                {
+                    Type[] types;
+                    try
+                    {
+                        types = a.GetTypes();
+                    }
+                    catch (ReflectionTypeLoadException e)
+                    {
+                        types = e.Types;
+                    }
+                    foreach (Type t in types)
+                    {
+                        if (t != null && typeof(MonoBehaviour).IsAssignableFrom(t) && !t.IsAbstract && !t.IsGenericTypeDefinition)
+                        {
+                            Type old;
+                            if (!s_componentTypes.TryGetValue(t.Name, out old) || (old.Name != name && t.Name == name))
+                            {
+                                s_componentTypes[t.Name] = t;
+                            }
+                        }
+                    }
+                }
+            }
+            Type found;
+            return s_componentTypes.TryGetValue(name, out found) ? found : null;
+        }
+
+        // A prefab stand-in: an asset object (outside the scene) holding the component its name or type gives, its serialized fields filled with placeholders.
+        internal static GameObject BuildPrefab(string name, Type componentType)
+        {
+            GameObject root = new GameObject(name, true);
+            Type type = componentType ?? FindComponentType(name);
+            if (type != null && !type.IsAbstract && type != typeof(Transform))
+            {
+                Fill(root.AddComponent(type), 1);
+            }
+            return root;
+        }
+
+        static bool IsSerialized(FieldInfo f)
+        {
+            return !f.IsStatic && !f.IsInitOnly && !f.IsLiteral && !f.IsNotSerialized && (f.IsPublic || f.IsDefined(typeof(SerializeField), true));
+        }
+
+        internal static void Fill(Component c, int depth)
+        {
+            if (!(c is MonoBehaviour))
+            {
+                return;
+            }
+            for (Type t = c.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+            {
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if (!IsSerialized(f))
+                    {
+                        continue;
+                    }
+                    object value = f.GetValue(c);
+                    Type ft = f.FieldType;
+                    if (ft.IsArray && ft.GetArrayRank() == 1 && Placeable(ft.GetElementType()))
+                    {
+                        Array array = value as Array;
+                        if (array == null || array.Length == 0)
+                        {
+                            array = Array.CreateInstance(ft.GetElementType(), 1);
+                        }
+                        for (int i = 0; i < array.Length; i++)
+                        {
+                            if (array.GetValue(i) == null)
+                            {
+                                array.SetValue(Make(c, ft.GetElementType(), f.Name, depth), i);
+                            }
+                        }
+                        f.SetValue(c, array);
+                    }
+                    else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) && Placeable(ft.GetGenericArguments()[0]))
+                    {
+                        IList list = value as IList;
+                        if (list == null)
+                        {
+                            list = (IList)Activator.CreateInstance(ft);
+                        }
+                        if (list.Count == 0)
+                        {
+                            list.Add(Make(c, ft.GetGenericArguments()[0], f.Name, depth));
+                        }
+                        f.SetValue(c, list);
+                    }
+                    else if (value == null && Placeable(ft))
+                    {
+                        f.SetValue(c, Make(c, ft, f.Name, depth));
+                    }
+                }
+            }
+        }
+
+        static bool Placeable(Type t)
+        {
+            return typeof(Object).IsAssignableFrom(t) && t != typeof(Object) && !(typeof(Component).IsAssignableFrom(t) && t.IsAbstract) && !t.IsGenericTypeDefinition;
+        }
+
+        static Object Make(Component owner, Type type, string name, int depth)
+        {
+            if (type != typeof(GameObject) && !typeof(Component).IsAssignableFrom(type))
+            {
+                return CreateAsset(type, name);
+            }
+            GameObject child = new GameObject(name, owner.gameObject.m_isAsset);
+            child.transform.SetParent(owner.transform, false);
+            if (type == typeof(GameObject))
+            {
+                return child;
+            }
+            if (type == typeof(Transform))
+            {
+                return child.transform;
+            }
+            Component c = child.GetComponent(type) ?? child.AddComponent(type);
+            if (depth < MaxFillDepth)
+            {
+                Fill(c, depth + 1);
+            }
+            return c;
+        }
+    }
+}

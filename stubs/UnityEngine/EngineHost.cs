@@ -1,0 +1,38 @@
+// The host's handle on the engine stand-in (not part of Unity): the data folder, and the frame loop the host program steps.
+using System.IO;
+
+namespace UnityEngine
+{
+    public static class EngineHost
+    {
+        static string s_dataPath = Path.Combine(Directory.GetCurrentDirectory(), "data");
+
+        // The folder that holds persistent data, Resources (DataPath/Resources) and asset bundles (DataPath/AssetBundles).
+        public static string DataPath
+        {
+            get { return s_dataPath; }
+            set { s_dataPath = Path.GetFullPath(value); }
+        }
+
+        public static int FrameCount
+        {
+            get { return Time.frameCount; }
+        }
+
+        // True once the game has called Application.Quit.
+        public static bool QuitRequested { get; internal set; }
+
+        // Runs one frame: Start, Update, Invoke, coroutines, LateUpdate, end-of-frame coroutines, pending destroys.
+        public static void Step(float deltaTime)
+        {
+            Engine.Step(deltaTime);
+        }
+
+        // Destroys every object and clears the loop and Time.
+        public static void Reset()
+        {
+            Engine.Reset();
+            QuitRequested = false;
+        }
+    }
+}
