@@ -37,6 +37,41 @@ namespace UnityEngine
             }
         }
 
+        public Animation animation
+        {
+            get { return GetComponent<Animation>(); }
+        }
+
+        public Camera camera
+        {
+            get { return GetComponent<Camera>(); }
+        }
+
+        public Collider collider
+        {
+            get { return GetComponent<Collider>(); }
+        }
+
+        public Collider2D collider2D
+        {
+            get { return GetComponent<Collider2D>(); }
+        }
+
+        public ParticleSystem particleSystem
+        {
+            get { return GetComponent<ParticleSystem>(); }
+        }
+
+        public Renderer renderer
+        {
+            get { return GetComponent<Renderer>(); }
+        }
+
+        public Rigidbody2D rigidbody2D
+        {
+            get { return GetComponent<Rigidbody2D>(); }
+        }
+
         public string tag
         {
             get { return m_gameObject.tag; }

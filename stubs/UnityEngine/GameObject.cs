@@ -50,6 +50,41 @@ namespace UnityEngine
             get { return this; }
         }
 
+        public Animation animation
+        {
+            get { return GetComponent<Animation>(); }
+        }
+
+        public Camera camera
+        {
+            get { return GetComponent<Camera>(); }
+        }
+
+        public Collider collider
+        {
+            get { return GetComponent<Collider>(); }
+        }
+
+        public Collider2D collider2D
+        {
+            get { return GetComponent<Collider2D>(); }
+        }
+
+        public ParticleSystem particleSystem
+        {
+            get { return GetComponent<ParticleSystem>(); }
+        }
+
+        public Renderer renderer
+        {
+            get { return GetComponent<Renderer>(); }
+        }
+
+        public Rigidbody2D rigidbody2D
+        {
+            get { return GetComponent<Rigidbody2D>(); }
+        }
+
         public string tag { get; set; }
 
         public int layer { get; set; }
@@ -444,6 +479,26 @@ namespace UnityEngine
                 }
             }
             return result.ToArray();
+        }
+
+        public static GameObject CreatePrimitive(PrimitiveType type)
+        {
+            GameObject go = new GameObject(type.ToString());
+            go.AddComponent<MeshFilter>();
+            go.AddComponent<MeshRenderer>();
+            if (type == PrimitiveType.Sphere)
+            {
+                go.AddComponent<SphereCollider>();
+            }
+            else if (type == PrimitiveType.Capsule)
+            {
+                go.AddComponent<CapsuleCollider>();
+            }
+            else
+            {
+                go.AddComponent<BoxCollider>();
+            }
+            return go;
         }
     }
 }

@@ -90,6 +90,27 @@ namespace UnityEngine
             get { return m_parent == null ? m_localScale : Vector3.Scale(m_parent.lossyScale, m_localScale); }
         }
 
+        public Matrix4x4 localToWorldMatrix
+        {
+            get { return Matrix4x4.TRS(position, rotation, lossyScale); }
+        }
+
+        public Matrix4x4 worldToLocalMatrix
+        {
+            get
+            {
+                Vector3 t = InverseTransformPoint(Vector3.zero);
+                Vector3 x = InverseTransformPoint(Vector3.right) - t;
+                Vector3 y = InverseTransformPoint(Vector3.up) - t;
+                Vector3 z = InverseTransformPoint(Vector3.forward) - t;
+                Matrix4x4 m = Matrix4x4.identity;
+                m.m00 = x.x; m.m01 = y.x; m.m02 = z.x; m.m03 = t.x;
+                m.m10 = x.y; m.m11 = y.y; m.m12 = z.y; m.m13 = t.y;
+                m.m20 = x.z; m.m21 = y.z; m.m22 = z.z; m.m23 = t.z;
+                return m;
+            }
+        }
+
         public Vector3 right
         {
             get { return rotation * Vector3.right; }
@@ -305,7 +326,19 @@ namespace UnityEngine
 
         public void Rotate(Vector3 axis, float angle)
         {
-            localRotation = m_localRotation * Quaternion.AngleAxis(angle, axis);
+            Rotate(axis, angle, Space.Self);
+        }
+
+        public void Rotate(Vector3 axis, float angle, Space relativeTo)
+        {
+            if (relativeTo == Space.Self)
+            {
+                localRotation = m_localRotation * Quaternion.AngleAxis(angle, axis);
+            }
+            else
+            {
+                rotation = Quaternion.AngleAxis(angle, axis) * rotation;
+            }
         }
 
         public void RotateAround(Vector3 point, Vector3 axis, float angle)

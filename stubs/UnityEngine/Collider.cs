@@ -1,0 +1,81 @@
+// Stand-in for the Unity engine's 3D and 2D colliders and Rigidbody2D: keep their shape and settings; there is no physics.
+namespace UnityEngine
+{
+    public class Collider : Component
+    {
+        public bool enabled { get; set; } = true;
+        public bool isTrigger { get; set; }
+    }
+
+    public class BoxCollider : Collider
+    {
+        public Vector3 center { get; set; }
+        public Vector3 size { get; set; } = Vector3.one;
+    }
+
+    public class SphereCollider : Collider
+    {
+        public Vector3 center { get; set; }
+        public float radius { get; set; } = 0.5f;
+    }
+
+    public class CapsuleCollider : Collider
+    {
+        public Vector3 center { get; set; }
+        public float radius { get; set; } = 0.5f;
+        public float height { get; set; } = 2f;
+    }
+
+    public class Collider2D : Behaviour
+    {
+        public bool isTrigger { get; set; }
+
+        public bool OverlapPoint(Vector2 point)
+        {
+            return false;
+        }
+    }
+
+    public class BoxCollider2D : Collider2D
+    {
+        public Vector2 center { get; set; }
+        public Vector2 offset { get; set; }
+        public Vector2 size { get; set; } = Vector2.one;
+    }
+
+    public class CircleCollider2D : Collider2D
+    {
+        public Vector2 offset { get; set; }
+        public float radius { get; set; } = 0.5f;
+    }
+
+    public class Rigidbody2D : Component
+    {
+        public Vector2 velocity { get; set; }
+        public float angularVelocity { get; set; }
+        public float gravityScale { get; set; } = 1f;
+        public float mass { get; set; } = 1f;
+        public bool isKinematic { get; set; }
+
+        public void AddTorque(float torque)
+        {
+            angularVelocity += torque / mass;
+        }
+
+        public void AddForce(Vector2 force)
+        {
+            velocity += force / mass;
+        }
+
+        public void AddForce(Vector2 force, ForceMode2D mode)
+        {
+            velocity += mode == ForceMode2D.Impulse ? force / mass : force / mass * Time.fixedDeltaTime;
+        }
+    }
+
+    public enum ForceMode2D
+    {
+        Force = 0,
+        Impulse = 1
+    }
+}
