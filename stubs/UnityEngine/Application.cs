@@ -36,6 +36,11 @@ namespace UnityEngine
             get { return Under("cache"); }
         }
 
+        public static string version
+        {
+            get { return "1.0.0"; }
+        }
+
         public static bool isPlaying
         {
             get { return true; }

@@ -59,7 +59,11 @@ namespace UnityEngine
 
         public static Color Lerp(Color a, Color b, float t)
         {
-            t = Mathf.Clamp01(t);
+            return LerpUnclamped(a, b, Mathf.Clamp01(t));
+        }
+
+        public static Color LerpUnclamped(Color a, Color b, float t)
+        {
             return new Color(a.r + (b.r - a.r) * t, a.g + (b.g - a.g) * t, a.b + (b.b - a.b) * t, a.a + (b.a - a.a) * t);
         }
 
