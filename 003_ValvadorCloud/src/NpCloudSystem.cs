@@ -90,7 +90,7 @@ namespace Valvador.Cloud
             // The uid is appended as "&me=", so url must already carry a query string: "a?x=1"
             // with uid 42 gives "a?x=1&me=42".
             string query = string.Format("{0}&me={1}", url, uid);
-            this.mVrmp.Connect( query, NpVrmpUserIdType.kAuth, header);
+            this.mVrmp.Connect( query, NpVrmpUserIdType.Uint, header);
         }
 
         internal void Update()

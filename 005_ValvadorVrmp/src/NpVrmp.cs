@@ -1,7 +1,6 @@
 using System;
 using Valvador.Common.Exception;
 using Valvador.Common.Log;
-using Valvador.Vrmp.Protocol;
 
 namespace Valvador.Vrmp
 {

@@ -4,7 +4,6 @@ using System.Net.Sockets;
 using System.Threading;
 using System.IO;
 using Valvador.Queue;
-using Valvador.Vrmp.Protocol;
 using Valvador.Common.Exception;
 using Valvador.Common.Log;
 
