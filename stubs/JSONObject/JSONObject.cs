@@ -1,0 +1,586 @@
+// Stands in for the JSONObject library (a JSON tree with typed Get* readers): parses and writes real JSON.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Text;
+
+public class JSONObject
+{
+	public enum Type { NULL, STRING, NUMBER, OBJECT, ARRAY, BOOL }
+
+	public Type type = Type.NULL;
+	public string str;
+	public List<string> keys;
+	public List<JSONObject> list;
+
+	private string number = "0";
+	private bool boolean;
+
+	public JSONObject()
+	{
+	}
+
+	public JSONObject(Type t)
+	{
+		this.type = t;
+		if (t == Type.OBJECT)
+		{
+			this.keys = new List<string>();
+			this.list = new List<JSONObject>();
+		}
+		else if (t == Type.ARRAY)
+		{
+			this.list = new List<JSONObject>();
+		}
+	}
+
+	public JSONObject(string json)
+	{
+		if (string.IsNullOrEmpty(json))
+		{
+			return;
+		}
+		try
+		{
+			int pos = 0;
+			JSONObject parsed = Parser.ParseValue(json, ref pos);
+			this.CopyFrom(parsed);
+		}
+		catch (FormatException)
+		{
+			this.type = Type.NULL;
+		}
+		catch (ArgumentOutOfRangeException)
+		{
+			this.type = Type.NULL;
+		}
+		catch (IndexOutOfRangeException)
+		{
+			this.type = Type.NULL;
+		}
+	}
+
+	private void CopyFrom(JSONObject o)
+	{
+		this.type = o.type;
+		this.str = o.str;
+		this.keys = o.keys;
+		this.list = o.list;
+		this.number = o.number;
+		this.boolean = o.boolean;
+	}
+
+	private static JSONObject CreateNumber(string text)
+	{
+		return new JSONObject(Type.NUMBER) { number = text };
+	}
+
+	private static JSONObject CreateBool(bool value)
+	{
+		return new JSONObject(Type.BOOL) { boolean = value };
+	}
+
+	public bool IsNull
+	{
+		get { return this.type == Type.NULL; }
+	}
+
+	public bool IsArray
+	{
+		get { return this.type == Type.ARRAY; }
+	}
+
+	public bool IsString
+	{
+		get { return this.type == Type.STRING; }
+	}
+
+	public bool IsNumber
+	{
+		get { return this.type == Type.NUMBER; }
+	}
+
+	public double n
+	{
+		get
+		{
+			double value;
+			return TryNumber(this, out value) ? value : 0.0;
+		}
+	}
+
+	public bool IsEmpty
+	{
+		get
+		{
+			if (this.type == Type.NULL)
+			{
+				return true;
+			}
+			return (this.type == Type.OBJECT || this.type == Type.ARRAY) && this.Count == 0;
+		}
+	}
+
+	public int Count
+	{
+		get { return this.list == null ? 0 : this.list.Count; }
+	}
+
+	public JSONObject this[string key]
+	{
+		get
+		{
+			if (this.keys == null || key == null)
+			{
+				return null;
+			}
+			int index = this.keys.IndexOf(key);
+			return index < 0 ? null : this.list[index];
+		}
+	}
+
+	public JSONObject this[int index]
+	{
+		get
+		{
+			if (this.list == null || index < 0 || index >= this.list.Count)
+			{
+				return null;
+			}
+			return this.list[index];
+		}
+	}
+
+	public bool HasField(string key)
+	{
+		return this[key] != null;
+	}
+
+	/// <summary>An array whose elements are all objects that carry the given key.</summary>
+	public bool IsProperArray(string key)
+	{
+		if (this.type != Type.ARRAY)
+		{
+			return false;
+		}
+		foreach (JSONObject item in this.list)
+		{
+			if (item == null || !item.HasField(key))
+			{
+				return false;
+			}
+		}
+		return true;
+	}
+
+	public void Add(JSONObject obj)
+	{
+		if (obj == null)
+		{
+			return;
+		}
+		if (this.type == Type.OBJECT && obj.type == Type.OBJECT)
+		{
+			for (int i = 0; i < obj.keys.Count; i++)
+			{
+				this.SetField(obj.keys[i], obj.list[i]);
+			}
+			return;
+		}
+		if (this.type != Type.ARRAY)
+		{
+			this.type = Type.ARRAY;
+			this.keys = null;
+			this.list = new List<JSONObject>();
+		}
+		this.list.Add(obj);
+	}
+
+	public void AddField(string key, JSONObject obj)
+	{
+		if (this.type != Type.OBJECT)
+		{
+			this.type = Type.OBJECT;
+			this.keys = new List<string>();
+			this.list = new List<JSONObject>();
+		}
+		this.keys.Add(key);
+		this.list.Add(obj ?? new JSONObject());
+	}
+
+	public void AddField(string key, int value)
+	{
+		this.AddField(key, CreateNumber(value.ToString(CultureInfo.InvariantCulture)));
+	}
+
+	public void AddField(string key, string value)
+	{
+		this.AddField(key, value == null ? new JSONObject() : new JSONObject(Type.STRING) { str = value });
+	}
+
+	public void SetField(string key, JSONObject obj)
+	{
+		int index = this.keys == null ? -1 : this.keys.IndexOf(key);
+		if (index < 0)
+		{
+			this.AddField(key, obj);
+		}
+		else
+		{
+			this.list[index] = obj ?? new JSONObject();
+		}
+	}
+
+	public void SetField(string key, int value)
+	{
+		this.SetField(key, CreateNumber(value.ToString(CultureInfo.InvariantCulture)));
+	}
+
+	public void RemoveField(string key)
+	{
+		int index = this.keys == null ? -1 : this.keys.IndexOf(key);
+		if (index >= 0)
+		{
+			this.keys.RemoveAt(index);
+			this.list.RemoveAt(index);
+		}
+	}
+
+	public JSONObject GetJSONObject(string key)
+	{
+		return this[key];
+	}
+
+	public int GetInt(string key, int defaultValue = 0)
+	{
+		double value;
+		return TryNumber(this[key], out value) ? (int)value : defaultValue;
+	}
+
+	public float GetFloat(string key, float defaultValue = 0f)
+	{
+		double value;
+		return TryNumber(this[key], out value) ? (float)value : defaultValue;
+	}
+
+	public double GetDouble(string key, double defaultValue = 0.0)
+	{
+		double value;
+		return TryNumber(this[key], out value) ? value : defaultValue;
+	}
+
+	public string GetString(string key, string defaultValue = null)
+	{
+		JSONObject o = this[key];
+		if (o == null || o.type == Type.NULL)
+		{
+			return defaultValue;
+		}
+		return o.type == Type.STRING ? o.str : o.ToString();
+	}
+
+	public int[] GetIntArray(string key)
+	{
+		return ToIntArray(this[key]);
+	}
+
+	public int[] GetIntArray(int index)
+	{
+		return ToIntArray(this[index]);
+	}
+
+	public string[] GetStringArray(string key)
+	{
+		JSONObject o = this[key];
+		if (o == null || o.type != Type.ARRAY)
+		{
+			return new string[0];
+		}
+		string[] result = new string[o.Count];
+		for (int i = 0; i < result.Length; i++)
+		{
+			JSONObject item = o.list[i];
+			result[i] = item == null || item.type == Type.NULL ? null : (item.type == Type.STRING ? item.str : item.ToString());
+		}
+		return result;
+	}
+
+	public int[][] GetIntArray2D(string key)
+	{
+		JSONObject o = this[key];
+		if (o == null || o.type != Type.ARRAY)
+		{
+			return new int[0][];
+		}
+		int[][] result = new int[o.Count][];
+		for (int i = 0; i < result.Length; i++)
+		{
+			result[i] = ToIntArray(o.list[i]);
+		}
+		return result;
+	}
+
+	private static int[] ToIntArray(JSONObject o)
+	{
+		if (o == null || o.type != Type.ARRAY)
+		{
+			return new int[0];
+		}
+		int[] result = new int[o.Count];
+		for (int i = 0; i < result.Length; i++)
+		{
+			double value;
+			result[i] = TryNumber(o.list[i], out value) ? (int)value : 0;
+		}
+		return result;
+	}
+
+	private static bool TryNumber(JSONObject o, out double value)
+	{
+		value = 0.0;
+		if (o == null)
+		{
+			return false;
+		}
+		switch (o.type)
+		{
+		case Type.NUMBER:
+			return double.TryParse(o.number, NumberStyles.Float, CultureInfo.InvariantCulture, out value);
+		case Type.STRING:
+			return double.TryParse(o.str, NumberStyles.Float, CultureInfo.InvariantCulture, out value);
+		case Type.BOOL:
+			value = o.boolean ? 1.0 : 0.0;
+			return true;
+		default:
+			return false;
+		}
+	}
+
+	public override string ToString()
+	{
+		StringBuilder sb = new StringBuilder();
+		this.Write(sb);
+		return sb.ToString();
+	}
+
+	private void Write(StringBuilder sb)
+	{
+		switch (this.type)
+		{
+		case Type.STRING:
+			WriteString(sb, this.str ?? string.Empty);
+			break;
+		case Type.NUMBER:
+			sb.Append(this.number);
+			break;
+		case Type.BOOL:
+			sb.Append(this.boolean ? "true" : "false");
+			break;
+		case Type.OBJECT:
+			sb.Append('{');
+			for (int i = 0; i < this.Count; i++)
+			{
+				if (i > 0)
+				{
+					sb.Append(',');
+				}
+				WriteString(sb, this.keys[i]);
+				sb.Append(':');
+				this.list[i].Write(sb);
+			}
+			sb.Append('}');
+			break;
+		case Type.ARRAY:
+			sb.Append('[');
+			for (int i = 0; i < this.Count; i++)
+			{
+				if (i > 0)
+				{
+					sb.Append(',');
+				}
+				this.list[i].Write(sb);
+			}
+			sb.Append(']');
+			break;
+		default:
+			sb.Append("null");
+			break;
+		}
+	}
+
+	private static void WriteString(StringBuilder sb, string s)
+	{
+		sb.Append('"');
+		foreach (char c in s)
+		{
+			switch (c)
+			{
+			case '"': sb.Append("\\\""); break;
+			case '\\': sb.Append("\\\\"); break;
+			case '\n': sb.Append("\\n"); break;
+			case '\r': sb.Append("\\r"); break;
+			case '\t': sb.Append("\\t"); break;
+			case '\b': sb.Append("\\b"); break;
+			case '\f': sb.Append("\\f"); break;
+			default:
+				if (c < ' ')
+				{
+					sb.Append("\\u").Append(((int)c).ToString("x4"));
+				}
+				else
+				{
+					sb.Append(c);
+				}
+				break;
+			}
+		}
+		sb.Append('"');
+	}
+
+	private static class Parser
+	{
+		public static JSONObject ParseValue(string s, ref int pos)
+		{
+			SkipSpace(s, ref pos);
+			char c = s[pos];
+			if (c == '{')
+			{
+				JSONObject obj = new JSONObject(Type.OBJECT);
+				pos++;
+				while (true)
+				{
+					SkipSpace(s, ref pos);
+					if (s[pos] == '}')
+					{
+						pos++;
+						return obj;
+					}
+					string key = s[pos] == '"' ? ParseString(s, ref pos) : ParseBare(s, ref pos);
+					SkipSpace(s, ref pos);
+					Expect(s, ref pos, ':');
+					obj.SetField(key, ParseValue(s, ref pos));
+					SkipSpace(s, ref pos);
+					if (s[pos] == ',')
+					{
+						pos++;
+					}
+					else if (s[pos] != '}')
+					{
+						throw new FormatException("',' or '}' expected at " + pos);
+					}
+				}
+			}
+			if (c == '[')
+			{
+				JSONObject arr = new JSONObject(Type.ARRAY);
+				pos++;
+				while (true)
+				{
+					SkipSpace(s, ref pos);
+					if (s[pos] == ']')
+					{
+						pos++;
+						return arr;
+					}
+					arr.list.Add(ParseValue(s, ref pos));
+					SkipSpace(s, ref pos);
+					if (s[pos] == ',')
+					{
+						pos++;
+					}
+					else if (s[pos] != ']')
+					{
+						throw new FormatException("',' or ']' expected at " + pos);
+					}
+				}
+			}
+			if (c == '"')
+			{
+				return new JSONObject(Type.STRING) { str = ParseString(s, ref pos) };
+			}
+			string word = ParseBare(s, ref pos);
+			switch (word)
+			{
+			case "null":
+				return new JSONObject();
+			case "true":
+				return CreateBool(true);
+			case "false":
+				return CreateBool(false);
+			}
+			double d;
+			if (double.TryParse(word, NumberStyles.Float, CultureInfo.InvariantCulture, out d))
+			{
+				return CreateNumber(word);
+			}
+			// A bare word that is no literal is kept as its text.
+			return new JSONObject(Type.STRING) { str = word };
+		}
+
+		private static void SkipSpace(string s, ref int pos)
+		{
+			while (pos < s.Length && char.IsWhiteSpace(s[pos]))
+			{
+				pos++;
+			}
+			if (pos >= s.Length)
+			{
+				throw new FormatException("unexpected end of JSON");
+			}
+		}
+
+		private static void Expect(string s, ref int pos, char c)
+		{
+			if (s[pos] != c)
+			{
+				throw new FormatException("'" + c + "' expected at " + pos);
+			}
+			pos++;
+		}
+
+		private static string ParseBare(string s, ref int pos)
+		{
+			int start = pos;
+			while (pos < s.Length && ",:]}".IndexOf(s[pos]) < 0 && !char.IsWhiteSpace(s[pos]))
+			{
+				pos++;
+			}
+			if (pos == start)
+			{
+				throw new FormatException("value expected at " + pos);
+			}
+			return s.Substring(start, pos - start);
+		}
+
+		private static string ParseString(string s, ref int pos)
+		{
+			StringBuilder sb = new StringBuilder();
+			pos++;
+			while (s[pos] != '"')
+			{
+				char c = s[pos++];
+				if (c != '\\')
+				{
+					sb.Append(c);
+					continue;
+				}
+				char e = s[pos++];
+				switch (e)
+				{
+				case 'n': sb.Append('\n'); break;
+				case 'r': sb.Append('\r'); break;
+				case 't': sb.Append('\t'); break;
+				case 'b': sb.Append('\b'); break;
+				case 'f': sb.Append('\f'); break;
+				case 'u':
+					sb.Append((char)int.Parse(s.Substring(pos, 4), NumberStyles.HexNumber));
+					pos += 4;
+					break;
+				default: sb.Append(e); break;
+				}
+			}
+			pos++;
+			return sb.ToString();
+		}
+	}
+}
