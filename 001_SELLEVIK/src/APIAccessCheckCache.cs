@@ -1,9 +1,5 @@
 using UnityEngine;
 
-using Scm.Common.Packet;
-using Scm.Common.Master;
-using Scm.Common.GameParameter;
-using NetworkLib;
 public class  APIAccessCheckCache
 {
     public APIAccessCheckCache()

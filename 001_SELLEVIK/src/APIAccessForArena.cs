@@ -1,5 +1,4 @@
 using UnityEngine;
-using ScmUtil;
 
 
 public class APIAccessForArena

@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using System.Collections.Generic;
-using Boomlagoon.JSON;
 
 /// <summary>
 /// Stacks WidgetAccordionObject children vertically; each sits below the sum of the current heights

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using Scm.Common.Packet;
 
 public class APIAccessChat : APIAccess
 {

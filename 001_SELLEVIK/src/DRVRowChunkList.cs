@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Boomlagoon.JSON;
 
 public class DRVRowChunkList : DRVRow
 {

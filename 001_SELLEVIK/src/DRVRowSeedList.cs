@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Boomlagoon.JSON;
 
 /// <summary>
 /// Each entry is a SeedBerryWrapper holding either a seed or a berry; the seed is checked first.

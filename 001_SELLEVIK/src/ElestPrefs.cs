@@ -6,11 +6,6 @@ using System.Reflection;
 using System.Collections;
 using System.Collections.Generic;
 using MiniJSON;
-using CruDatabase.WebDb;
-using CruDatabase;
-using XeHttp;
-using NpCommon;
-using NpVrmp;
 
 using NpAddrController = XeHttp.NpAddrController;
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using NpCloud;
 
 /// <summary>
 /// Invite dialog: requests the invite top data, then picks the layout, reward boxes, share buttons

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
 using UnityEngine;
-using dbGacha.MirilixGachaV2;
 
 public class GachaData
 {

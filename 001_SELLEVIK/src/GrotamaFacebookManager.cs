@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using Facebook;
-using Facebook.MiniJSON;
 
 /// <summary>
 /// Friend manager for GrotamaFriendInfo. Instance builds it on first use, and the friend pool lives

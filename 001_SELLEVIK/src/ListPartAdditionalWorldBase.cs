@@ -1,4 +1,3 @@
-using CrzParallel;
 using System;
 using System.Collections.Generic;
 

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UniLua;
 using SELLEVIK.Chopin.Script;
-using ArtifactTable;
 
 
 /// <summary>

@@ -1,5 +1,4 @@
 using SELLEVIK.Chopin.Script;
-using BrotherAbilityTable;
 using System;
 using UniLua;
 

@@ -1,5 +1,4 @@
 using SELLEVIK.Chopin.Script;
-using BrotherAbilityMappingTable;
 using System;
 using UniLua;
 

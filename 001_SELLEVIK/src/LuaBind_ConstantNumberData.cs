@@ -1,5 +1,4 @@
 using SELLEVIK.Chopin.Script;
-using ConstantNumberTable;
 using System;
 using UniLua;
 

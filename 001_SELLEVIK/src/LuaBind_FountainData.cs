@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using UniLua;
 using SELLEVIK.Chopin.Script;
-using FountainTable;
+using static FountainTable;
 
 /// <summary>
 /// Exposes FountainData to Lua as a library table whose functions double as the method table for

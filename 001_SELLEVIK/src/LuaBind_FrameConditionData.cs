@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using UniLua;
 using SELLEVIK.Chopin.Script;
-using FrameConditionTable;
+using static FrameConditionTable;
 
 /// <summary>
 /// Same binding pattern as FountainData: the library table is also the __index of each

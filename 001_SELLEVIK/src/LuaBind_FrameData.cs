@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using UniLua;
 using SELLEVIK.Chopin.Script;
-using FrameTable;
+using static FrameTable;
 
 /// <summary>
 /// Same binding pattern again: the FrameData library table is its own __index, so records read

@@ -1,6 +1,6 @@
 using System;
 using UniLua;
-using MonsterEvolutionPieceTable;
+using static MonsterEvolutionPieceTable;
 using SELLEVIK.Chopin.Script;
 /// <summary>
 /// Lua binding for MonsterEvolutionPieceData records: scripts can create one with New and read each

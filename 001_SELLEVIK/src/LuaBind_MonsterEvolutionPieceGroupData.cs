@@ -1,6 +1,6 @@
 using System;
 using UniLua;
-using MonsterEvolutionPieceGroupTable;
+using static MonsterEvolutionPieceGroupTable;
 using SELLEVIK.Chopin.Script;
 /// <summary>
 /// Lua binding for MonsterEvolutionPieceGroupData records; every getter expects the record as

@@ -1,6 +1,6 @@
 using System;
 using UniLua;
-using MonsterExperienceTable;
+using static MonsterExperienceTable;
 using SELLEVIK.Chopin.Script;
 /// <summary>
 /// Lua binding for MonsterExperienceData records: creation through New and read-only access to each

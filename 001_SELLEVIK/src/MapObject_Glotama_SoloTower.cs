@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
-using DeviceKit;
 
 /// <summary>
 /// Map spot for the solo tower event; its state is recomputed from world quest data on every

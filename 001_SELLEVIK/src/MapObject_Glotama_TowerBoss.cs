@@ -1,5 +1,4 @@
 using System;
-using DeviceKit;
 using UnityEngine;
 
 /// <summary>

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 
 using UnityEngine;
 
-using DeviceKit;
 
 /// <summary>
 /// Map spot for the tower event; a tap calls the API to enter the tower map and then plays the

@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System;
-using KMATH;
-using KMODULE;
 
 public class ModalDebugInput : UIWindow
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using SoloTower;
 
 /// <summary>
 /// Results screen driven by a state machine in Update: monster EXP gauges, then an optional

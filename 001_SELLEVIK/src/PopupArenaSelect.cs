@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using PvP_AppCommon;
 
 /// <summary>
 /// PopupArenaSelect

@@ -1,4 +1,3 @@
-using NCMB;
 
 using System;
 using System.Collections.Generic;

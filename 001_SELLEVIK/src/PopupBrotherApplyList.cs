@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using SRPG;
 
 /// <summary>
 /// List of pending partnership requests; it refreshes from the server only when the manager allows,

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using SRPG;
 
 /// <summary>
 /// Confirms sending, cancelling or answering a partnership request for one player and calls the

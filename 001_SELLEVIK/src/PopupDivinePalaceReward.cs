@@ -3,7 +3,6 @@ using System.Collections;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using OiseauMockAPI;
 
 /// <summary>
 /// Pop-up that lists milestone rewards and, on open, scrolls automatically so the first reward the

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System;
 using System.Collections.Generic;
-using OiseauMockAPI;
 
 /// <summary>
 /// Lists the drop items of a stage, one list part for each drop type.

@@ -3,9 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using JsonFx.Json;
-using CrossInterface;
-using NpCommonDesign;
-using IF;
 
 /// <summary>
 /// Shop offer detail popup: lists the offer's banner and monsters, runs the purchase, then fetches

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic ;
 using UnityEngine;
 using UnityEngine.UI ;
-using IF;
 
 /// <summary>
 /// Guild edit wizard sliding between two containers that alternate per step.

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic ;
 using UnityEngine;
 using UnityEngine.UI ;
-using IF;
 
 /// <summary>
 /// Help slides that only move forward across two alternating containers.

@@ -1,5 +1,3 @@
-using ValraLix;
-using UMP;
 using UnityEngine;
 
 	public class ResultItem

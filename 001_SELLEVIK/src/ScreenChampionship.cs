@@ -1,5 +1,3 @@
-using ResultPvpLog;
-using SA;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using SGNetwork;
 
 /// <summary>
 /// Per-scene singleton that drives mission notices on the world and tower maps: new-mission popups,

@@ -3,11 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Text;
 
-using Alrelia.Tetra.Commons;
-using Alrelia.Tetra.VersionManager.RequestValueObjects;
 
-using TDToDo.AssetFileSystem;
-using TDToDo.AssetFileSystem.IsolatedFileSystem;
 
 using UnityEngine;
 

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using UnityEngine;
 
 
-using Fuse;
 
 /// <summary>
 /// Daily drop banner, shown only while the weekly event info is valid and the caller has not forced

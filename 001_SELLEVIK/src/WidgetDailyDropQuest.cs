@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using UnityEngine;
 
 
-using Fuse;
 
 /// <summary>
 /// Quest variant of the daily drop banner that tints two base sprites instead of choosing a day

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using MedalProgress;
 
 
 public class WidgetMissionDetailAbility : UICommonWidget

@@ -1,5 +1,4 @@
 using System;
-using DownloadData;
 
 /// <summary>
 /// ワールドタワーイベント用構造体

@@ -1,5 +1,4 @@
 using System;
-using DownloadData;
 using UnityEngine;
 
 /// <summary>

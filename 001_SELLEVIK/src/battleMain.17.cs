@@ -1,7 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Meige;
-using CommonDefine;
 
 public partial class battleMain : MonoBehaviour
 {

@@ -1,20 +1,12 @@
 using UnityEngine;
 using System;
-using WebSocketSharp;
 
 using System.Collections.Generic;
-using MaterialUI;
 
 using System.Linq;
-using ValuesExNamespace;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
 
-using CodeStage.AntiCheat.Storage;
-using CodeStage.AntiCheat.ObscuredTypes;
-using WWWSafeNS;
-using Bass.Modules.Security;
-using Bass.Helpers;
 
 public partial class battleMain : MonoBehaviour
 {

@@ -4,10 +4,6 @@ using System.Collections.Generic;
 using System;
 
 #region Namespace
-using Network;
-using NewResource;
-using _Camera;
-using Random=Param.Random;
 #endregion
 
 public partial class battleMain : MonoBehaviour {

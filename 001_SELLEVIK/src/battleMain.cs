@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using gameBattle;
-using Battle;
 
 public partial class battleMain : MonoBehaviour {
 	/// <summary>

@@ -1,9 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using VIENTIANE;
-using SubLitJson;
-using live_data;
 #if UNITY_EDITOR
 #endif
 using UnityEngine.UI;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Archive;
 
 /// <summary>
 /// Groups draw monsters by pick id; each pick id must parse as an int.

@@ -1,5 +1,4 @@
 using Valvador.Common.Exception;
-using NpCommon.Chat.Response;
 using System;
 
 

@@ -1,7 +1,6 @@
 using Valvador.Common.Exception;
 using Valvador.Common.Log;
 using Valvador.Vrmp;
-using NpCommon.Chat.Response;
 using System.Collections.Generic;
 
 
