@@ -86,7 +86,7 @@ namespace SELLEVIK.Chopin.Script
             return CallFunction(lua_state, out error_text, rets, args);
         }
 
-        public static bool CallFunction(UniLua.ILuaState lua_state, out string error_text, object[] rets, object[] args)
+        public static bool CallFunction(UniLua.ILuaState lua_state, out string error_text, object[] rets, object[] args = null)
         {
             return CallFunction(lua_state, out error_text, rets, args, false);
         }

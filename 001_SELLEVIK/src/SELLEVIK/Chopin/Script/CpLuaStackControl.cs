@@ -111,7 +111,7 @@ namespace SELLEVIK.Chopin.Script
         /// Leaves the stack unchanged. With type_name_to_string, types that can't be converted give
         /// their type name, otherwise null.
         /// </summary>
-        public static object ToValue(UniLua.ILuaState lua_state, int index, bool type_name_to_string)
+        public static object ToValue(UniLua.ILuaState lua_state, int index, bool type_name_to_string = false)
         {
             if (lua_state == null)
             {
