@@ -7,7 +7,7 @@ namespace SELLEVIK.Chopin.Script
     /// Lua に公開するクラスに付ける属性。
     /// </summary>
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = false)]
-    public sealed class CpLuaClassAttribute : Attribute
+    public sealed class CpLuaClassAttribute : System.Attribute
     {
         /// <summary>
         /// An empty name comes from the parameterless constructor.
