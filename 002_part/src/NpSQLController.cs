@@ -2,183 +2,122 @@ using System;
 using System.Runtime.InteropServices;
 
 /// <summary>
-/// Editor placeholders that match SQLite call shapes. Each one returns 0 and hands back zero
-/// handles, so no database is touched.
+/// The native SQLite calls, bound to the e_sqlite3 library that the SQLitePCLRaw.lib.e_sqlite3 package ships.
 /// </summary>
 public class NpSQLController
 {
+    private const string LIB = "e_sqlite3";
+
     public NpSQLController()
     {
     }
 
-    public static int SQLite3Open(
+    [DllImport(LIB, EntryPoint = "sqlite3_open")]
+    public static extern int SQLite3Open(
         string path,
-        out IntPtr db)
-    {
-        // The out handle is IntPtr.Zero, so anything checking for a real handle sees none.
-        db = IntPtr.Zero;
-        return 0;
-    }
+        out IntPtr db);
 
-    public static int SQLite3Close(IntPtr db)
-    {
-        return 0;
-    }
+    [DllImport(LIB, EntryPoint = "sqlite3_close")]
+    public static extern int SQLite3Close(IntPtr db);
 
-    public static int SQLite3ErrCode(IntPtr db)
-    {
-        return 0;
-    }
+    [DllImport(LIB, EntryPoint = "sqlite3_errcode")]
+    public static extern int SQLite3ErrCode(IntPtr db);
 
-    public static int SQLite3ExtendedErrCode(IntPtr db)
-    {
-        return 0;
-    }
+    [DllImport(LIB, EntryPoint = "sqlite3_extended_errcode")]
+    public static extern int SQLite3ExtendedErrCode(IntPtr db);
 
-    public static IntPtr SQLite3ErrMsg(IntPtr db)
-    {
-        return (IntPtr)0;
-    }
+    [DllImport(LIB, EntryPoint = "sqlite3_errmsg")]
+    public static extern IntPtr SQLite3ErrMsg(IntPtr db);
+
+    [DllImport(LIB)]
+    private static extern IntPtr sqlite3_errstr(int aa);
 
     public static string SQLite3ErrStr(int aa)
     {
-        return String.Empty;
+        return Marshal.PtrToStringAnsi(sqlite3_errstr(aa));
     }
 
-    public static int SQLite3Exec(
+    [DllImport(LIB, EntryPoint = "sqlite3_exec")]
+    public static extern int SQLite3Exec(
         IntPtr db,
         string sql,
         IntPtr a,
         IntPtr b,
-        IntPtr c)
-    {
-        return 0;
-    }
+        IntPtr c);
 
-    public static int SQLite3PrepareV2(
+    [DllImport(LIB, EntryPoint = "sqlite3_prepare_v2")]
+    public static extern int SQLite3PrepareV2(
         IntPtr db,
         string zSql,
         int nByte,
         out IntPtr ppStmpt,
-        IntPtr pzTail)
-    {
-        ppStmpt = IntPtr.Zero;
-        return 0;
-    }
+        IntPtr pzTail);
 
-    public static int SQLite3Step(IntPtr stmHandle)
-    {
-        return 0;
-    }
+    [DllImport(LIB, EntryPoint = "sqlite3_step")]
+    public static extern int SQLite3Step(IntPtr stmHandle);
 
-    public static int SQLite3Finalize(IntPtr stmHandle)
-    {
-        return 0;
-    }
+    [DllImport(LIB, EntryPoint = "sqlite3_finalize")]
+    public static extern int SQLite3Finalize(IntPtr stmHandle);
 
-    public static int SQLite3ColumnCount(IntPtr stmHandle)
-    {
-        return 0;
-    }
+    [DllImport(LIB, EntryPoint = "sqlite3_column_count")]
+    public static extern int SQLite3ColumnCount(IntPtr stmHandle);
 
-    public static IntPtr SQLite3ColumnName(IntPtr stmHandle, int iCol)
-    {
-        return (IntPtr)0;
-    }
+    [DllImport(LIB, EntryPoint = "sqlite3_column_name")]
+    public static extern IntPtr SQLite3ColumnName(IntPtr stmHandle, int iCol);
 
-    public static int SQLite3ColumnType(IntPtr stmHandle, int iCol)
-    {
-        return 0;
-    }
+    [DllImport(LIB, EntryPoint = "sqlite3_column_type")]
+    public static extern int SQLite3ColumnType(IntPtr stmHandle, int iCol);
 
-    public static int SQLite3ColumnBytes(IntPtr stmHandle, int iCol)
-    {
-        return 0;
-    }
+    [DllImport(LIB, EntryPoint = "sqlite3_column_bytes")]
+    public static extern int SQLite3ColumnBytes(IntPtr stmHandle, int iCol);
 
-    public static int SQLite3ColumnInt(IntPtr stmHandle, int iCol)
-    {
-        return 0;
-    }
+    [DllImport(LIB, EntryPoint = "sqlite3_column_int")]
+    public static extern int SQLite3ColumnInt(IntPtr stmHandle, int iCol);
 
-    public static IntPtr SQLite3ColumnText(IntPtr stmHandle, int iCol)
-    {
-        return (IntPtr)0;
-    }
+    [DllImport(LIB, EntryPoint = "sqlite3_column_text")]
+    public static extern IntPtr SQLite3ColumnText(IntPtr stmHandle, int iCol);
 
-    public static double SQLite3ColumnDouble(IntPtr stmHandle, int iCol)
-    {
-        return 0;
-    }
+    [DllImport(LIB, EntryPoint = "sqlite3_column_double")]
+    public static extern double SQLite3ColumnDouble(IntPtr stmHandle, int iCol);
 
-    public static IntPtr SQLite3ColumnBlob(IntPtr stmHandle, int iCol)
-    {
-        return (IntPtr)0;
-    }
+    [DllImport(LIB, EntryPoint = "sqlite3_column_blob")]
+    public static extern IntPtr SQLite3ColumnBlob(IntPtr stmHandle, int iCol);
 
-    public static int SQLite3BindNull(IntPtr stmHandle, int ParameterNumber)
-    {
-        return 0;
-    }
+    [DllImport(LIB, EntryPoint = "sqlite3_bind_null")]
+    public static extern int SQLite3BindNull(IntPtr stmHandle, int ParameterNumber);
 
-    public static int SQLite3BindInt(IntPtr stmHandle, int ParameterNumber, int Value)
-    {
-        return 0;
-    }
+    [DllImport(LIB, EntryPoint = "sqlite3_bind_int")]
+    public static extern int SQLite3BindInt(IntPtr stmHandle, int ParameterNumber, int Value);
 
-    public static int SQLite3BindDouble(IntPtr stmHandle, int ParameterNumber, double Value)
-    {
-        return 0;
-    }
+    [DllImport(LIB, EntryPoint = "sqlite3_bind_double")]
+    public static extern int SQLite3BindDouble(IntPtr stmHandle, int ParameterNumber, double Value);
+
+    [DllImport(LIB)]
+    private static extern int sqlite3_bind_blob(IntPtr stmHandle, int ParameterNumber, byte[] Value, int n, IntPtr CallBack);
 
     /// <summary>
-    /// The blob is copied to unmanaged memory and freed at once; nothing stays bound.
+    /// SQLite copies the blob (SQLITE_TRANSIENT, -1), so nothing has to stay pinned.
     /// </summary>
     public static int SQLite3BindBlob(IntPtr stmHandle, int ParameterNumber, byte[] Value)
     {
-        IntPtr ptr = IntPtr.Zero;
-        int size = 0;
-        if (Value != null && Value.Length > 0)
-        {
-            // Marshal.SizeOf of a byte is 1, so size equals the length. For example, 16 bytes need
-            // 16.
-            size = Marshal.SizeOf(Value[0]) * Value.Length;
-            ptr = Marshal.AllocHGlobal(size);
-            Marshal.Copy(Value, 0, ptr, Value.Length);
-        }
-
-        // FreeHGlobal on IntPtr.Zero does nothing, which covers null and empty input.
-        Marshal.FreeHGlobal(ptr);
-        return 0;
+        return sqlite3_bind_blob(stmHandle, ParameterNumber, Value, Value.Length, new IntPtr(-1));
     }
 
-    public static int SQLite3BindText(IntPtr stmHandle, int ParameterNumber, IntPtr Value, int n, IntPtr CallBack)
-    {
-        return 0;
-    }
+    [DllImport(LIB, EntryPoint = "sqlite3_bind_text")]
+    public static extern int SQLite3BindText(IntPtr stmHandle, int ParameterNumber, IntPtr Value, int n, IntPtr CallBack);
 
-    public static int SQLite3Reset(IntPtr stmHandle)
-    {
-        return 0;
-    }
+    [DllImport(LIB, EntryPoint = "sqlite3_reset")]
+    public static extern int SQLite3Reset(IntPtr stmHandle);
 
-    public static int SQLite3ClearBindings(IntPtr stmHandle)
-    {
-        return 0;
-    }
+    [DllImport(LIB, EntryPoint = "sqlite3_clear_bindings")]
+    public static extern int SQLite3ClearBindings(IntPtr stmHandle);
 
-    public static int SQLite3LastInsertRowid(IntPtr db)
-    {
-        return 0;
-    }
+    [DllImport(LIB, EntryPoint = "sqlite3_last_insert_rowid")]
+    public static extern int SQLite3LastInsertRowid(IntPtr db);
 
-    public static int SQLite3Key(IntPtr db, string key)
-    {
-        return 0;
-    }
+    [DllImport(LIB, EntryPoint = "sqlite3_key")]
+    public static extern int SQLite3Key(IntPtr db, string key);
 
-    public static int SQLite3Changes(IntPtr db)
-    {
-        return 0;
-    }
+    [DllImport(LIB, EntryPoint = "sqlite3_changes")]
+    public static extern int SQLite3Changes(IntPtr db);
 }
