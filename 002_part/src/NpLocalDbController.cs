@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Text;
 
 /// <summary>
-/// Static front end over one shared NpAndroidSQLite connection, created on first use.
+/// Static front end over one shared NpSQLite connection, created on first use.
 /// </summary>
 public class NpLocalDbController
 {
@@ -26,7 +26,7 @@ public class NpLocalDbController
     }
 
     /// <summary>
-    /// Passed to the plugin as conflictResolutionMode for dictionary inserts.
+    /// Passed to the connection as conflictResolutionMode for dictionary inserts.
     /// </summary>
     public const int INSERT_ABORT = 1;
     public const int INSERT_IGNORE = 2;
@@ -41,7 +41,7 @@ public class NpLocalDbController
     /// <summary>
     /// Created lazily by getSQLiteConnection and set back to null by closeConnection.
     /// </summary>
-    private static NpAndroidSQLite m_db = null;
+    private static NpSQLite m_db = null;
     private static String dbFileName = "valvador.db";
     private static string allUserKey = "valvador_";
     private static string perUserKey = null;
@@ -91,7 +91,7 @@ public class NpLocalDbController
     /// The file name and key arguments are applied only on the call that creates the connection.
     /// While m_db is set, they are ignored.
     /// </summary>
-    public static NpAndroidSQLite getSQLiteConnection(String dbFileName = null, String perUserKey = null)
+    public static NpSQLite getSQLiteConnection(String dbFileName = null, String perUserKey = null)
     {
         if (NpLocalDbController.m_db == null)
         {
@@ -114,7 +114,7 @@ public class NpLocalDbController
                 }
             }
 
-            NpLocalDbController.m_db = new NpAndroidSQLite();
+            NpLocalDbController.m_db = new NpSQLite();
             // The file lives under Application.persistentDataPath, so it stays across launches.
             NpLocalDbController.m_db.open(createPath(), NpLocalDbController.createKey());
         }
@@ -259,14 +259,14 @@ public class NpLocalDbController
         string sql = "DELETE FROM " + quoteIdentifier(tableName);
         NpDebugLogController.Log(sql);
 
-        NpAndroidSQLite db = getSQLiteConnection();
+        NpSQLite db = getSQLiteConnection();
         db.execute(sql);
     }
 
     public static void dropTable(String tableName)
     {
         string sql = "DROP TABLE IF EXISTS " + quoteIdentifier(tableName);
-        NpAndroidSQLite db = getSQLiteConnection();
+        NpSQLite db = getSQLiteConnection();
         db.execute(sql);
     }
 
@@ -276,7 +276,7 @@ public class NpLocalDbController
     public static int update(String tableName, Dictionary<string, System.Object> setData, Dictionary<string, System.Object> conditionData = null)
     {
         int colums = 0;
-        NpAndroidSQLite db = getSQLiteConnection();
+        NpSQLite db = getSQLiteConnection();
         colums = db.update(tableName, setData, conditionData);
         return colums;
     }
@@ -303,7 +303,7 @@ public class NpLocalDbController
 
         int insertRowId = -1;
 
-        NpAndroidSQLite db = getSQLiteConnection();
+        NpSQLite db = getSQLiteConnection();
         insertRowId = db.insert(tableName, fields, values);
         return insertRowId;
     }
@@ -312,7 +312,7 @@ public class NpLocalDbController
     {
         int insertRowId = -1;
 
-        NpAndroidSQLite db = getSQLiteConnection();
+        NpSQLite db = getSQLiteConnection();
         insertRowId = db.insert(tableName, data, conflictResolutionMode);
         return insertRowId;
     }
@@ -324,7 +324,7 @@ public class NpLocalDbController
     {
         int colums = -1;
 
-        NpAndroidSQLite db = getSQLiteConnection();
+        NpSQLite db = getSQLiteConnection();
         colums = db.delete(tableName, conditionData);
         return colums;
     }
@@ -333,7 +333,7 @@ public class NpLocalDbController
     {
         var dicList = new List<Dictionary<string, System.Object>>();
 
-        NpAndroidSQLite db = getSQLiteConnection();
+        NpSQLite db = getSQLiteConnection();
         dicList = db.selectRows(query, bindParams);
         return dicList;
     }
@@ -411,7 +411,7 @@ public class NpLocalDbController
 
         string query = sb.ToString();
 
-        NpAndroidSQLite db = getSQLiteConnection();
+        NpSQLite db = getSQLiteConnection();
         dicList = db.selectRows(query, bindParams);
         return dicList;
     }
@@ -422,7 +422,7 @@ public class NpLocalDbController
     public static Dictionary<string, System.Object> selectRowSQL(String query, List<System.Object> bindParams = null)
     {
         Dictionary<string, System.Object> data;
-        NpAndroidSQLite db = getSQLiteConnection();
+        NpSQLite db = getSQLiteConnection();
         data = db.selectRow(query, bindParams);
         return data;
     }
@@ -484,43 +484,43 @@ public class NpLocalDbController
 
         string query = sb.ToString();
 
-        NpAndroidSQLite db = getSQLiteConnection();
+        NpSQLite db = getSQLiteConnection();
         data = db.selectRow(query, bindParams);
         return data;
     }
 
     /// <summary>
-    /// The statement runs through execute, so it gets its own begin and commit.
+    /// The statement runs through execute, outside any transaction unless one was begun.
     /// </summary>
     public static void executeSql(String sql)
     {
         NpDebugLogController.Log(sql);
-        NpAndroidSQLite db = getSQLiteConnection();
+        NpSQLite db = getSQLiteConnection();
         db.execute(sql);
     }
 
     public static void beginTransaction()
     {
-        NpAndroidSQLite db = getSQLiteConnection();
+        NpSQLite db = getSQLiteConnection();
         db.begin();
     }
 
     public static void commitTransaction()
     {
-        NpAndroidSQLite db = getSQLiteConnection();
+        NpSQLite db = getSQLiteConnection();
         db.commit();
     }
 
     public static void rollbackTransaction()
     {
-        NpAndroidSQLite db = getSQLiteConnection();
+        NpSQLite db = getSQLiteConnection();
         db.rollback();
     }
 
     public static bool isTransaction()
     {
         bool ret = false;
-        NpAndroidSQLite db = getSQLiteConnection();
+        NpSQLite db = getSQLiteConnection();
         ret = db.isTransaction();
         return ret;
     }

@@ -2,11 +2,12 @@ using System;
 using System.Runtime.InteropServices;
 
 /// <summary>
-/// The native SQLite calls, bound to the e_sqlite3 library that the SQLitePCLRaw.lib.e_sqlite3 package ships.
+/// The native SQLite calls, bound to the sqlite3mc library (SQLite with sqlite3_key encryption) that
+/// the SQLite3MC.PCLRaw.lib package ships.
 /// </summary>
 public class NpSQLController
 {
-    private const string LIB = "e_sqlite3";
+    private const string LIB = "sqlite3mc";
 
     public NpSQLController()
     {
@@ -115,8 +116,14 @@ public class NpSQLController
     [DllImport(LIB, EntryPoint = "sqlite3_last_insert_rowid")]
     public static extern int SQLite3LastInsertRowid(IntPtr db);
 
-    [DllImport(LIB, EntryPoint = "sqlite3_key")]
-    public static extern int SQLite3Key(IntPtr db, string key);
+    [DllImport(LIB)]
+    private static extern int sqlite3_key(IntPtr db, byte[] key, int nKey);
+
+    public static int SQLite3Key(IntPtr db, string key)
+    {
+        byte[] bytes = System.Text.Encoding.UTF8.GetBytes(key);
+        return sqlite3_key(db, bytes, bytes.Length);
+    }
 
     [DllImport(LIB, EntryPoint = "sqlite3_changes")]
     public static extern int SQLite3Changes(IntPtr db);

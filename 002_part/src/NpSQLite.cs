@@ -340,6 +340,92 @@ public class NpSQLite {
 		}
 	}
 
+    /// <summary>
+    /// Table-form calls of the controller. Values go in as their strings, as NpAndroidSQLite sends
+    /// them, and the column types convert them. conflictResolutionMode takes the controller's 1
+    /// abort, 2 ignore and 3 replace.
+    /// </summary>
+    public int insert(String table, Dictionary<string, object> data, int conflictResolutionMode)
+    {
+        String conflict = conflictResolutionMode == NpLocalDbController.INSERT_IGNORE ? "IGNORE"
+            : conflictResolutionMode == NpLocalDbController.INSERT_REPLACE ? "REPLACE" : "ABORT";
+        var fields = new List<String>(data.Keys);
+        var values = new List<object>(data.Values);
+        return this.insert("INSERT OR " + conflict + " INTO " + quote(table) + insertColumns(fields.ToArray()), toStrings(values.ToArray()));
+    }
+
+    public int insert(String table, String[] fields, object[] values)
+    {
+        return this.insert("INSERT INTO " + quote(table) + insertColumns(fields), toStrings(values));
+    }
+
+    public int update(String table, Dictionary<string, object> setData, Dictionary<string, object> conditionData = null)
+    {
+        var sets = new List<String>();
+        var values = new List<object>();
+        foreach (KeyValuePair<string, object> item in setData)
+        {
+            sets.Add(quote(item.Key) + "=?");
+            values.Add(item.Value);
+        }
+        var bindParams = toStrings(values.ToArray());
+        String where = whereClause(conditionData, bindParams);
+        return this.update("UPDATE " + quote(table) + " SET " + String.Join(",", sets) + where, bindParams);
+    }
+
+    public int delete(String table, Dictionary<string, object> conditionData = null)
+    {
+        var bindParams = new List<object>();
+        String where = whereClause(conditionData, bindParams);
+        return this.delete("DELETE FROM " + quote(table) + where, bindParams);
+    }
+
+    private static String quote(String name)
+    {
+        return "\"" + name.Replace("\"", "\"\"") + "\"";
+    }
+
+    private static String insertColumns(String[] fields)
+    {
+        var names = new List<String>();
+        var marks = new List<String>();
+        foreach (String field in fields)
+        {
+            names.Add(quote(field));
+            marks.Add("?");
+        }
+        return " (" + String.Join(",", names) + ") VALUES (" + String.Join(",", marks) + ")";
+    }
+
+    private static List<object> toStrings(object[] values)
+    {
+        var list = new List<object>();
+        foreach (object value in values)
+        {
+            list.Add(Convert.ToString(value));
+        }
+        return list;
+    }
+
+    /// <summary>
+    /// Keys are written unquoted as "key=?" joined by " AND ", as NpAndroidSQLite builds them; an
+    /// empty condition gives no WHERE.
+    /// </summary>
+    private static String whereClause(Dictionary<string, object> conditionData, List<object> bindParams)
+    {
+        if (conditionData == null || conditionData.Count == 0)
+        {
+            return String.Empty;
+        }
+        var terms = new List<String>();
+        foreach (KeyValuePair<string, object> item in conditionData)
+        {
+            terms.Add(item.Key + "=?");
+            bindParams.Add(Convert.ToString(item.Value));
+        }
+        return " WHERE " + String.Join(" AND ", terms);
+    }
+
     private static void var_dump(List<Dictionary<string, object>> list){
         NpDebugLogController.Log("dump >>>");
         int i = 0;

@@ -2,20 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
-public enum CpTweenLoopType
-{
-	None,
-	Loop,
-	PingPong
-}
-
-public enum CpTweenStatus
-{
-	Stopping,
-	Running,
-	Pausing
-}
-
 /// <summary>
 /// Pair of floats for a lower and upper bound; nothing here requires min to be at most max.
 /// </summary>
@@ -24,29 +10,6 @@ internal struct Range
 	public float min;
 
 	public float max;
-}
-
-public interface ICpEase
-{
-	float DoEasing(float current_time, float duration_time, float start, float end, AlviVoTween context);
-}
-
-public interface ICpTween
-{
-	void StartTween(AlviVoTween context);
-
-	void UpdateTween(float value, AlviVoTween context);
-}
-
-public interface IAlviVoTweenListener
-{
-	void OnTweenStart(AlviVoTween context);
-
-	void OnTweenUpdate(float value, AlviVoTween context);
-
-	void OnTweenComplete(AlviVoTween context);
-
-	void OnTweenPause(AlviVoTween context);
 }
 
 public enum DeviceGradeVal

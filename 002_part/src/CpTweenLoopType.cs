@@ -1,0 +1,6 @@
+public enum CpTweenLoopType
+{
+	NoLoop,
+	Loop,
+	PingPong
+}

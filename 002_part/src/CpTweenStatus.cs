@@ -1,0 +1,6 @@
+public enum CpTweenStatus
+{
+	Stopping,
+	Running,
+	Pausing
+}

@@ -1,0 +1,6 @@
+public interface ICpTween
+{
+	void StartTween(AlviVoTween context);
+
+	void UpdateTween(float value, AlviVoTween context);
+}
