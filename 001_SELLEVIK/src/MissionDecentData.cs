@@ -1,5 +1,4 @@
 using System;
-using System.Runtime.Remoting.Metadata.W3cXsd2001;
 
 /// <summary>
 /// One stage and monster entry tied to a limited mission, read from the descentList array.

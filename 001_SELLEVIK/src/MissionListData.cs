@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
-using System.Runtime.Remoting.Metadata.W3cXsd2001;
 
 /// <summary>
 /// Plain data for one mission as sent by the server; every field has a default, so missing JSON

@@ -1,5 +1,4 @@
 using System;
-using System.Runtime.Remoting.Metadata.W3cXsd2001;
 
 /// <summary>
 /// Pairs an event type with a mission ID; there is no JSON constructor, so callers build it from

@@ -1,5 +1,4 @@
 using System;
-using System.Runtime.Remoting.Metadata.W3cXsd2001;
 
 /// <summary>
 /// One reward line of a mission; selectData stays null unless the server sends "selectionData".

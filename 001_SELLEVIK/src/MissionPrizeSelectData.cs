@@ -1,5 +1,4 @@
 using System;
-using System.Runtime.Remoting.Metadata.W3cXsd2001;
 
 /// <summary>
 /// Selection state for a reward the player chooses; noticeViewType matches NOTICE_VIEW_TYPE, and 1

@@ -1,5 +1,4 @@
 using System;
-using System.Runtime.Remoting.Metadata.W3cXsd2001;
 
 /// <summary>
 /// Pairs a reward ID with its unique ID; set only through the constructors and read-only from
