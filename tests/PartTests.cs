@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.IO.Compression;
 using System.Linq;
 using System.Text;
 using UnityEngine;
@@ -24,6 +26,94 @@ public class PartTests
         Assert.Equal(plain, NpAesController.DecryptRJ256BytesPrivate(cipher, "valvador_ABCDEFGHvalvador_ABCDEF").Take(plain.Length));
         byte[] wrong = NpAesController.DecryptRJ256BytesPrivate(cipher, "valvador_ZZZZZZZZvalvador_ZZZZZZ");
         Assert.True(wrong == null || !wrong.Take(plain.Length).SequenceEqual(plain));
+    }
+
+    [Fact]
+    public void LocalDbCreatesWritesReadsChangesAndDeletesRows()
+    {
+        EngineHost.DataPath = Path.Combine(Path.GetTempPath(), "part-db-" + Guid.NewGuid().ToString("N"));
+        NpLocalDbController.closeConnection();
+        NpLocalDbController.executeSql("CREATE TABLE item (id INTEGER PRIMARY KEY, name TEXT, count INTEGER)");
+        Assert.True(NpLocalDbController.tableExists("item"));
+        Assert.Equal("id", NpLocalDbController.getPrimaryKeyName("item"));
+
+        NpLocalDbController.insert("item", new Dictionary<string, object> { { "id", 1 }, { "name", "potion" }, { "count", 3 } });
+        NpLocalDbController.insert("item", new[] { "id", "name", "count" }, new object[] { 2, "ether", 1 });
+        NpLocalDbController.insertOrReplace("item", new Dictionary<string, object> { { "id", 2 }, { "name", "elixir" }, { "count", 5 } });
+        var rows = NpLocalDbController.selectRows("item", new List<string> { "id", "name", "count" });
+        Assert.Equal(new[] { "potion", "elixir" }, rows.Select(r => (string)r["name"]));
+
+        Assert.Equal(1, NpLocalDbController.update("item", "id", new Dictionary<string, object> { { "id", 1 }, { "count", 4 } }));
+        Assert.Equal(1, NpLocalDbController.delete("item", new Dictionary<string, object> { { "id", 2 } }));
+
+        // Kept on disk, encrypted with the per-user key: a new connection reads the same rows back.
+        NpLocalDbController.closeConnection();
+        var left = NpLocalDbController.selectRows("item", new List<string> { "name", "count" });
+        Assert.Single(left);
+        Assert.Equal(4, Convert.ToInt32(left[0]["count"]));
+        NpLocalDbController.closeConnection();
+        byte[] head = File.ReadAllBytes(Path.Combine(Application.persistentDataPath, "valvador.db")).Take(15).ToArray();
+        Assert.NotEqual("SQLite format 3", Encoding.ASCII.GetString(head));
+    }
+
+    [Fact]
+    public void BadSqlRaisesSQLiteException()
+    {
+        EngineHost.DataPath = Path.Combine(Path.GetTempPath(), "part-db-" + Guid.NewGuid().ToString("N"));
+        NpLocalDbController.closeConnection();
+        Assert.Throws<SQLiteException>(() => NpLocalDbController.executeSql("CREATE TABL broken (id)"));
+        Assert.Throws<SQLiteException>(() => NpLocalDbController.insert("missing", new Dictionary<string, object> { { "id", 1 } }));
+        NpLocalDbController.closeConnection();
+    }
+
+    [Fact]
+    public void ZipIsUnpackedAndEntriesOutsideTheFolderAreRefused()
+    {
+        string dir = Path.Combine(Path.GetTempPath(), "part-zip-" + Guid.NewGuid().ToString("N"));
+        byte[] zip = Zip(new Dictionary<string, string> { { "a.txt", "alpha" }, { "sub/b.txt", "beta" } });
+        float progress = 0f;
+        Assert.Equal(2, NpDecompressController.DecompressFilesByCSharpZipWithByte(zip, dir, false, p => progress = p));
+        Assert.Equal("alpha", File.ReadAllText(Path.Combine(dir, "a.txt")));
+        Assert.Equal("beta", File.ReadAllText(Path.Combine(dir, "sub", "b.txt")));
+        Assert.InRange(progress, 0.01f, 1f);
+
+        byte[] evil = Zip(new Dictionary<string, string> { { "../evil.txt", "x" } });
+        Assert.ThrowsAny<Exception>(() => NpDecompressController.DecompressFilesByCSharpZipWithByte(evil, dir));
+        Assert.False(File.Exists(Path.Combine(dir, "..", "evil.txt")));
+    }
+
+    [Fact]
+    public void SoundEffectPlaysAndStopsOnItsAudioSource()
+    {
+        SEManager manager = new GameObject("SEManager").AddComponent<SEManager>();
+        manager._Initialize();
+        SEManager.SEData se = manager.Play2D(new AudioClip { name = "se_tap", length = 1f });
+        Assert.True(se.IsPlaying());
+        EngineHost.Step(0.25f);
+        Assert.True(se.IsPlaying());
+        se.Stop();
+        Assert.False(se.IsPlaying());
+        // A stopped effect is destroyed on the manager's next Update.
+        EngineHost.Step(0.25f);
+        Assert.False(se.IsAlive());
+    }
+
+    private static byte[] Zip(Dictionary<string, string> files)
+    {
+        using (var ms = new MemoryStream())
+        {
+            using (var archive = new ZipArchive(ms, ZipArchiveMode.Create, true))
+            {
+                foreach (var f in files)
+                {
+                    using (var w = new StreamWriter(archive.CreateEntry(f.Key).Open()))
+                    {
+                        w.Write(f.Value);
+                    }
+                }
+            }
+            return ms.ToArray();
+        }
     }
 
     [Fact]
@@ -56,7 +146,6 @@ public class PartTests
     [Fact]
     public void TweenMovesOverFramesAndEndsOnItsTarget()
     {
-        EngineHost.Reset();
         var go = new GameObject("widget");
         go.transform.localPosition = new Vector3(2f, 5f, 0f);
         AlviVoTween tween = go.AddComponent<AlviVoTween>();
