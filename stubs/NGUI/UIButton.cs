@@ -16,11 +16,18 @@ public class UIButton : UIButtonColor
 	/// <summary>Whether the button can be clicked: the component enabled and its collider (if any) enabled.</summary>
 	public bool isEnabled
 	{
-		get { return enabled; }
+		get
+		{
+			if (!enabled) return false;
+			Collider c = GetComponent<Collider>();
+			return c == null || c.enabled;
+		}
 		set
 		{
 			if (isEnabled == value) return;
-			enabled = value;
+			Collider c = GetComponent<Collider>();
+			if (c != null) c.enabled = value;
+			else enabled = value;
 			SetState(value ? State.Normal : State.Disabled, false);
 		}
 	}

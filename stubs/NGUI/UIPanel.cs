@@ -74,7 +74,8 @@ public class UIPanel : UIRect
 	/// <summary>The size of the visible area: the clip region when clipped, else the screen.</summary>
 	public Vector2 GetViewSize ()
 	{
-		return new Vector2(mClipRange.z, mClipRange.w);
+		if (mClipping != Clipping.None) return new Vector2(mClipRange.z, mClipRange.w);
+		return new Vector2(Screen.width, Screen.height);
 	}
 
 	/// <summary>The draw calls of the widgets this panel draws now, in drawing order.</summary>

@@ -5,6 +5,7 @@ public class UITexture : UIWidget
 {
 	[SerializeField] Texture mTexture;
 	[SerializeField] Texture mSubTexture;
+	[SerializeField] Material mMaterial;
 	[SerializeField] Rect mRect = new Rect(0f, 0f, 1f, 1f);
 
 	public Texture mainTexture
@@ -18,6 +19,12 @@ public class UITexture : UIWidget
 	{
 		get { return mSubTexture; }
 		set { mSubTexture = value; }
+	}
+
+	public Material material
+	{
+		get { return mMaterial; }
+		set { mMaterial = value; }
 	}
 
 	/// <summary>The part of the texture shown, in 0-1 texture coordinates.</summary>
