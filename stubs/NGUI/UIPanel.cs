@@ -70,6 +70,7 @@ public class UIPanel : UIRect
 	}
 
 	public float width { get { return GetViewSize().x; } }
+	public float height { get { return GetViewSize().y; } }
 
 	/// <summary>The size of the visible area: the clip region when clipped, else the screen.</summary>
 	public Vector2 GetViewSize ()
