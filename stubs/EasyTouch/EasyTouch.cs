@@ -17,14 +17,29 @@ public class EasyTouch : MonoBehaviour
 	public delegate void SwipeHandler (Gesture gesture);
 	public delegate void SwipeEndHandler (Gesture gesture);
 
+	static EasyTouch sInstance;
+	static TouchDownHandler sTouchDown;
+	static TouchUpHandler sTouchUp;
+	static SwipeHandler sSwipe;
+	static SwipeEndHandler sSwipeEnd;
+
 	/// <summary>Every frame the pointer is down.</summary>
-	public static event TouchDownHandler On_TouchDown;
+	public static event TouchDownHandler On_TouchDown { add { Ensure(); sTouchDown += value; } remove { sTouchDown -= value; } }
 	/// <summary>When the pointer is let go.</summary>
-	public static event TouchUpHandler On_TouchUp;
+	public static event TouchUpHandler On_TouchUp { add { Ensure(); sTouchUp += value; } remove { sTouchUp -= value; } }
 	/// <summary>Every frame the pointer moves while down, past the swipe threshold.</summary>
-	public static event SwipeHandler On_Swipe;
+	public static event SwipeHandler On_Swipe { add { Ensure(); sSwipe += value; } remove { sSwipe -= value; } }
 	/// <summary>When the pointer is let go after a swipe.</summary>
-	public static event SwipeEndHandler On_SwipeEnd;
+	public static event SwipeEndHandler On_SwipeEnd { add { Ensure(); sSwipeEnd += value; } remove { sSwipeEnd -= value; } }
+
+	// The scene holds one EasyTouch object; it is made on the first subscription, as no scene is loaded here.
+	static void Ensure ()
+	{
+		if (sInstance != null) return;
+		GameObject go = new GameObject("EasyTouch");
+		DontDestroyOnLoad(go);
+		sInstance = go.AddComponent<EasyTouch>();
+	}
 
 	/// <summary>How far, in pixels, the pointer must move before a press counts as a swipe.</summary>
 	public float swipeThreshold = 20f;
@@ -51,15 +66,15 @@ public class EasyTouch : MonoBehaviour
 		if (Input.GetMouseButtonUp(0) || !Input.GetMouseButton(0))
 		{
 			mDown = false;
-			if (mSwiping && On_SwipeEnd != null) On_SwipeEnd(g);
-			if (On_TouchUp != null) On_TouchUp(g);
+			if (mSwiping && sSwipeEnd != null) sSwipeEnd(g);
+			if (sTouchUp != null) sTouchUp(g);
 			return;
 		}
-		if (On_TouchDown != null) On_TouchDown(g);
+		if (sTouchDown != null) sTouchDown(g);
 		if ((pos - mStart).magnitude >= swipeThreshold)
 		{
 			mSwiping = true;
-			if (On_Swipe != null) On_Swipe(g);
+			if (sSwipe != null) sSwipe(g);
 		}
 	}
 
