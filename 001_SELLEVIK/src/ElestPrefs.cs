@@ -7,7 +7,6 @@ using System.Collections;
 using System.Collections.Generic;
 using MiniJSON;
 
-using NpAddrController = XeHttp.NpAddrController;
 
 public static class ElestPrefs
 {
