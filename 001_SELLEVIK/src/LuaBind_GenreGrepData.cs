@@ -1,6 +1,5 @@
 using System;
 using AOT;
-using SELLEVIK.Chopin.Framework;
 using UniLua;
 using SELLEVIK.Chopin.Script;
 

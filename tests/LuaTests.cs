@@ -1,0 +1,109 @@
+using System.Collections.Generic;
+using System.Linq;
+using SELLEVIK.Chopin.Script;
+using UnityEngine;
+using Xunit;
+
+public class LuaTests
+{
+    static CpScriptEngine NewEngine()
+    {
+        EngineHost.Reset();
+        return new GameObject("ScriptEngine").AddComponent<CpScriptEngine>();
+    }
+
+    [Fact]
+    public void ScriptUsesTheValueABoundModuleReturns()
+    {
+        var sandbox = NewEngine().GetNewSandbox();
+        var data = new GenreGrepTable.GenreGrepData { Name = "Relics", Sort = 7 };
+        var rets = new object[1];
+
+        Assert.True(sandbox.DoString("local G = require 'GenreGrepData'\nfunction Describe(d) return d:Get_Name() .. '#' .. d:Get_Sort() * 2 end", null), sandbox.LastErrorMessage);
+        Assert.True(sandbox.CallLuaFunction("Describe", rets, new object[] { data }), sandbox.LastErrorMessage);
+        Assert.Equal("Relics#14", rets[0]);
+    }
+
+    [Fact]
+    public void SandboxKeepsItsGlobalsFromOtherScripts()
+    {
+        var engine = NewEngine();
+        var owner = engine.GetNewSandbox();
+        var other = engine.GetNewSandbox();
+        var rets = new object[2];
+
+        Assert.True(owner.DoString("secret = 'owner only'\nfunction Reveal() return secret end", null), owner.LastErrorMessage);
+        Assert.True(other.DoString("return secret, type(string.format)", rets), other.LastErrorMessage);
+        Assert.Null(rets[0]);
+        Assert.Equal("function", rets[1]);
+        Assert.False(other.CallLuaFunction("Reveal", rets, null));
+        Assert.True(owner.CallLuaFunction("Reveal", rets, null), owner.LastErrorMessage);
+        Assert.Equal("owner only", rets[0]);
+        Assert.Null(other["secret"]);
+    }
+
+    [Fact]
+    public void ScriptCoroutineRunsAcrossFramesOnItsThread()
+    {
+        var engine = NewEngine();
+        var sandbox = engine.GetNewSandbox();
+        sandbox.OwnerThread = engine.GetNewThread();
+        Assert.True(sandbox.DoString("function Update(n)\n  local total = 0\n  for i = 1, n do total = total + coroutine.yield(i) end\n  return total\nend", null), sandbox.LastErrorMessage);
+
+        var rets = new object[1];
+        var frames = new List<int>();
+        object[] args = new object[] { 3 };
+        while (true)
+        {
+            Assert.True(sandbox.CallLuaResume("Update", rets, args), sandbox.LastErrorMessage);
+            if (!sandbox.IsYield)
+            {
+                break;
+            }
+            EngineHost.Step(1f / 30f);
+            frames.Add(Time.frameCount);
+            args = new object[] { Time.frameCount };
+        }
+
+        Assert.Equal(3, frames.Count);
+        Assert.Equal((double)frames.Sum(), rets[0]);
+    }
+
+    [Fact]
+    public void ScriptErrorIsReportedWithItsPlace()
+    {
+        var engine = NewEngine();
+        var thread = engine.GetNewThread();
+        Assert.True(thread.DoString("function Update()\n  coroutine.yield()\n  local target = nil\n  return target.name\nend", null), thread.LastErrorMessage);
+
+        Assert.True(thread.CallLuaResume("Update", null, null), thread.LastErrorMessage);
+        EngineHost.Step(1f / 30f);
+        Assert.False(thread.CallLuaResume("Update", null, null));
+
+        Assert.Contains(":4: attempt to index a nil value (local 'target')", thread.LastErrorMessage);
+        Assert.Contains(thread.LastErrorMessage, CpLuaDebug.DumpStack(thread.LuaState));
+    }
+
+    [Fact]
+    public void StackControlPushesInstancesUnderTheirModuleAndRefusesOthers()
+    {
+        var lua = CpLua.Create();
+        var state = lua.LuaState;
+        var data = new GenreGrepTable.GenreGrepData();
+
+        CpLuaStackControl.PushValue(state, data);
+        Assert.Equal(UniLua.LuaType.LUA_TNIL, state.Type(-1));
+        state.Pop(1);
+
+        var rets = new object[2];
+        Assert.True(lua.DoString("GenreGrepData = require 'GenreGrepData'", null), lua.LastErrorMessage);
+        lua["data"] = data;
+        Assert.Same(data, lua["data"]);
+        Assert.True(lua.DoString("return getmetatable(data) == GenreGrepData, select(2, pcall(GenreGrepData.Get_Name, 5))", rets), lua.LastErrorMessage);
+        Assert.Equal(true, rets[0]);
+        Assert.Equal("Get_Name is function not static.", rets[1]);
+
+        Assert.True(lua.DoString("plain = { this_is = 'not an instance' }", null), lua.LastErrorMessage);
+        Assert.IsType<DictionaryTable>(lua["plain"]);
+    }
+}
