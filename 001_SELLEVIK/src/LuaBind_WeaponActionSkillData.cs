@@ -1,4 +1,5 @@
 using System;
+using AOT;
 using UniLua;
 using SELLEVIK.Chopin.Script;
 
