@@ -3,11 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Text;
 
-using Alrelia.Tetra.Commons;
-using Alrelia.Tetra.VersionManager.RequestValueObjects;
 
-using TDToDo.AssetFileSystem;
-using TDToDo.AssetFileSystem.IsolatedFileSystem;
 
 using UnityEngine;
 
@@ -49,6 +45,24 @@ public class VersionDataMgr
 	}
 	public static Dictionary<string, AssetBundleVersionInfo> DictAssetBundleInfo{
 		get {return s_oDictAssetBundleInfo;}
+	}
+
+	/// <summary>
+	/// Creates the master data version table in the local DB when it is not there.
+	/// </summary>
+	public static void InitTable()
+	{
+		if (!NpLocalDbController.tableExists(s_strMasterTableName))
+		{
+			string strSql =
+				  "CREATE TABLE IF NOT EXISTS " + s_strMasterTableName + "( "
+				+ s_strMasterColumnName + " text primary key, "
+				+ s_strMasterColumnVersion + " int, "
+				+ s_strMasterColumnContent + " text "
+				+ ")";
+
+			NpLocalDbController.executeSql(strSql);
+		}
 	}
 
 	public static bool LoadAll()

@@ -1,0 +1,57 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Loads the game's data tables (table assets such as MessageTable) by name and keeps them.
+/// </summary>
+public class DataAssetManager : MonoBehaviour
+{
+	private static DataAssetManager s_instance = null;
+	private Dictionary<string, ScriptableObject> m_tables = new Dictionary<string, ScriptableObject>();
+
+	public static DataAssetManager Instance
+	{
+		get
+		{
+			if (s_instance == null)
+			{
+				s_instance = (DataAssetManager)FindObjectOfType(typeof(DataAssetManager));
+				if (s_instance == null)
+				{
+					GameObject go = new GameObject("SINGLETON::DataAssetManager");
+					s_instance = go.AddComponent<DataAssetManager>();
+					DontDestroyOnLoad(go);
+				}
+			}
+			return s_instance;
+		}
+	}
+
+	/// <summary>
+	/// Loads one table, from the folder path under the resources when one is given, over one
+	/// frame. A table that is not there is left unloaded and reported.
+	/// </summary>
+	public IEnumerator LoadTable_Async(string tableName, string path = null)
+	{
+		yield return null;
+		string assetPath = string.IsNullOrEmpty(path) ? tableName : path + "/" + tableName;
+		ScriptableObject table = Resources.Load(assetPath, System.Type.GetType(tableName)) as ScriptableObject;
+		if (table == null)
+		{
+			Debug.LogWarning("DataAssetManager: table " + tableName + " not found");
+			yield break;
+		}
+		m_tables[tableName] = table;
+	}
+
+	/// <summary>
+	/// A loaded table by name, or null.
+	/// </summary>
+	public ScriptableObject GetTable(string tableName)
+	{
+		ScriptableObject table;
+		m_tables.TryGetValue(tableName, out table);
+		return table;
+	}
+}

@@ -1,0 +1,25 @@
+using SELLEVIK.Chopin.Script;
+using UnityEngine;
+
+/// <summary>
+/// The game's start: the component on the first scene's root object. It makes what that scene
+/// held (the UI root with the script engine and the UI manager, the sound manager) and opens the
+/// first screen.
+/// </summary>
+public class GameStart : MonoBehaviour
+{
+	void Awake()
+	{
+		gameObject.AddComponent<CpScriptEngine>();
+		gameObject.AddComponent<UIManager>();
+
+		GameObject sound = new GameObject("GameSoundManager");
+		sound.tag = "SoundManager";
+		sound.AddComponent<GameSoundManager>();
+	}
+
+	void Start()
+	{
+		UIManager.ChangeScreen("ScreenSellevikLogo");
+	}
+}

@@ -1,0 +1,567 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using SELLEVIK.Chopin.Script;
+using UnityEngine;
+
+/// <summary>
+/// The UI framework: one screen at a time (with the previous and next screen's names), common
+/// windows, a stack of modals, overlays and widgets, each loaded by its class name from the
+/// resources, and the transition between screens.
+/// </summary>
+public class UIManager : MonoBehaviour
+{
+	public enum CACHE_STATE
+	{
+		NONE,
+		RESOURCE_LOAD,
+		INSTANTIATE,
+	}
+
+	public enum AUTO_BLUR_STATE
+	{
+		NONE,
+		SCREEN_ONLY,
+		ALL_WINDOWS,
+	}
+
+	// レイヤー（ブラーの対象と対象外）
+	public static readonly int LayerNoBlur = 5;
+	public static readonly int LayerBlur = 8;
+
+	private static UIManager s_instance = null;
+
+	public GameObject Root;
+	public CpScriptEngine LuaScriptEngine;
+	public UITransitionComponent TransitionManager;
+	public Camera MainCamera;
+	public Camera SubBattleCamera;
+
+	public UIBase m_ActiveScreen;
+	public Dictionary<string, UIBase> Screens = new Dictionary<string, UIBase>();
+	public Dictionary<string, UIBase> Windows = new Dictionary<string, UIBase>();
+	public List<UIBase> Modals = new List<UIBase>();
+	private Dictionary<string, GameObject> m_overlays = new Dictionary<string, GameObject>();
+	private Dictionary<string, GameObject> m_cachedWidgets = new Dictionary<string, GameObject>();
+
+	private string m_previousScreenName = string.Empty;
+	private string m_nextScreenName = string.Empty;
+	private bool m_isChangingScreen = false;
+
+	/// <summary>
+	/// The manager in the scene (the first scene's root object holds it).
+	/// </summary>
+	public static UIManager Internal
+	{
+		get
+		{
+			return s_instance;
+		}
+	}
+
+	public static Camera Camera
+	{
+		get
+		{
+			return s_instance != null ? s_instance.MainCamera : null;
+		}
+	}
+
+	public static Camera BattleCamera
+	{
+		get
+		{
+			return s_instance != null ? s_instance.SubBattleCamera : null;
+		}
+	}
+
+	void Awake()
+	{
+		s_instance = this;
+		if (Root == null)
+		{
+			Root = gameObject;
+		}
+		if (LuaScriptEngine == null)
+		{
+			LuaScriptEngine = GetComponent<CpScriptEngine>();
+		}
+		if (TransitionManager == null)
+		{
+			TransitionManager = gameObject.AddComponent<UITransitionComponent>();
+		}
+	}
+
+	void OnDestroy()
+	{
+		if (s_instance == this)
+		{
+			s_instance = null;
+		}
+	}
+
+	//-------------------------------------------------------------------
+	// screens
+	//-------------------------------------------------------------------
+
+	/// <summary>
+	/// Changes to the named screen: the current one is finalised and the new one loaded and
+	/// initialised with data, behind the named transition when one is given. The same screen is
+	/// only updated with the data, unless reload.
+	/// </summary>
+	public static void ChangeScreen(string screenName, Dictionary<string, object> data = null, string transition = null, bool reload = false)
+	{
+		s_instance.m_nextScreenName = screenName;
+		s_instance.StartCoroutine(s_instance._ChangeScreen(screenName, data, transition, reload));
+	}
+
+	public static UIBase CurrentScreen()
+	{
+		return s_instance.m_ActiveScreen;
+	}
+
+	public static string PreviousScreen()
+	{
+		return s_instance.m_previousScreenName;
+	}
+
+	/// <summary>
+	/// The screen asked for last; it stays set while that screen cannot be opened.
+	/// </summary>
+	public static string NextScreen()
+	{
+		return s_instance.m_nextScreenName;
+	}
+
+	public static bool IsInTransition()
+	{
+		return s_instance.m_isChangingScreen || s_instance.TransitionManager.IsTransitioning;
+	}
+
+	private IEnumerator _ChangeScreen(string screenName, Dictionary<string, object> data, string transition, bool reload)
+	{
+		while (m_isChangingScreen)
+		{
+			yield return null;
+		}
+		if (m_nextScreenName != screenName)
+		{
+			// a later change was asked for meanwhile
+			yield break;
+		}
+		if (!reload && m_ActiveScreen != null && m_ActiveScreen.Name == screenName)
+		{
+			m_ActiveScreen.UpdateData(data);
+			yield break;
+		}
+		m_isChangingScreen = true;
+
+		UITransitionComponent.TRANSITION_TYPE type = UIUtil.GetData<UITransitionComponent.TRANSITION_TYPE>(data, "transitionType", UITransitionComponent.TRANSITION_TYPE.NORMAL);
+		if (!string.IsNullOrEmpty(transition))
+		{
+			yield return StartCoroutine(TransitionManager.Close(transition, type));
+		}
+
+		UIBase screen;
+		if (!reload && Screens.TryGetValue(screenName, out screen) && screen != null && screen != m_ActiveScreen)
+		{
+			// a screen kept cached comes back
+			screen.gameObject.SetActive(true);
+			Debug.Log("UIManager: screen " + screenName);
+		}
+		else
+		{
+			screen = LoadUI(screenName, "screen");
+		}
+		if (screen == null)
+		{
+			if (!string.IsNullOrEmpty(transition))
+			{
+				yield return StartCoroutine(TransitionManager.Open());
+			}
+			m_isChangingScreen = false;
+			yield break;
+		}
+
+		HideAllModals();
+		if (m_ActiveScreen != null)
+		{
+			m_previousScreenName = m_ActiveScreen.Name;
+			FinalizeUI(m_ActiveScreen);
+		}
+		UIBridgeCode.ClearCachedLists(false, false);
+
+		m_ActiveScreen = screen;
+		Screens[screenName] = screen;
+		screen.Initialize(data, null);
+		screen.PostInitialize();
+		UIBridgeCode.RecordAnalyzeData(screenName, null, data);
+
+		if (!string.IsNullOrEmpty(transition))
+		{
+			yield return StartCoroutine(TransitionManager.Open());
+		}
+		if (m_nextScreenName == screenName)
+		{
+			m_nextScreenName = string.Empty;
+		}
+		m_isChangingScreen = false;
+	}
+
+	//-------------------------------------------------------------------
+	// windows and modals
+	//-------------------------------------------------------------------
+
+	/// <summary>
+	/// Opens a common window (one of each name), or updates it with the data when it is open.
+	/// </summary>
+	public static UIBase ShowCommonWindow(string windowName, Dictionary<string, object> data = null, Action<Dictionary<string, object>> cb = null)
+	{
+		UIBase window;
+		if (s_instance.Windows.TryGetValue(windowName, out window) && window != null && window.IsInitCalled)
+		{
+			window.UpdateData(data, cb);
+			return window;
+		}
+		if (window != null)
+		{
+			// a window kept cached comes back
+			window.gameObject.SetActive(true);
+		}
+		else
+		{
+			window = s_instance.LoadUI(windowName, "window");
+			if (window == null)
+			{
+				return null;
+			}
+			s_instance.Windows[windowName] = window;
+		}
+		window.Initialize(data, cb);
+		window.PostInitialize();
+		return window;
+	}
+
+	/// <summary>
+	/// Opens a modal on top of the others; its callback gets the modal's return data when it
+	/// closes.
+	/// </summary>
+	public static UIBase ShowModal(string windowName, Dictionary<string, object> data = null, Action<Dictionary<string, object>> cb = null, bool playSound = true)
+	{
+		UIBase modal = s_instance.LoadUI(windowName, "modal");
+		if (modal == null)
+		{
+			return null;
+		}
+		if (playSound)
+		{
+			UIBridgeCode.PlayDefaultOpenModalSound();
+		}
+		UIBase parent = s_instance.Modals.Count > 0 ? s_instance.Modals[s_instance.Modals.Count - 1] : s_instance.m_ActiveScreen;
+		modal.SetParent(parent);
+		s_instance.Modals.Add(modal);
+		modal.Initialize(data, cb);
+		modal.PostInitialize();
+		return modal;
+	}
+
+	public static UIBase ShowModalNoBgmFade(string windowName, Dictionary<string, object> data = null, Action<Dictionary<string, object>> cb = null)
+	{
+		return ShowModal(windowName, data, cb, false);
+	}
+
+	/// <summary>
+	/// An open window or modal of that name, or null.
+	/// </summary>
+	public static UIBase GetWindow(string windowName)
+	{
+		UIBase window;
+		if (s_instance.Windows.TryGetValue(windowName, out window) && window != null)
+		{
+			return window;
+		}
+		return s_instance.Modals.Find(m => m.Name == windowName);
+	}
+
+	/// <summary>
+	/// The top open modal or window whose name starts with the given name.
+	/// </summary>
+	public static UIBase GetWindowLike(string windowName)
+	{
+		for (int i = s_instance.Modals.Count - 1; i >= 0; i--)
+		{
+			if (s_instance.Modals[i].Name.StartsWith(windowName))
+			{
+				return s_instance.Modals[i];
+			}
+		}
+		foreach (KeyValuePair<string, UIBase> pair in s_instance.Windows)
+		{
+			if (pair.Value != null && pair.Key.StartsWith(windowName))
+			{
+				return pair.Value;
+			}
+		}
+		return null;
+	}
+
+	public static int GetModalCount()
+	{
+		return s_instance.Modals.Count;
+	}
+
+	public static UIBase GetTopModal()
+	{
+		int count = s_instance.Modals.Count;
+		return count > 0 ? s_instance.Modals[count - 1] : null;
+	}
+
+	public static void HideAllModals()
+	{
+		for (int i = s_instance.Modals.Count - 1; i >= 0; i--)
+		{
+			s_instance.Modals[i].HideImmediately();
+		}
+	}
+
+	/// <summary>
+	/// Closes a window or modal: it is finalised (its callback gets the return data), its parent
+	/// is told, and it is destroyed unless it keeps cached.
+	/// </summary>
+	public void CloseWindow(UIBase window)
+	{
+		if (window == null || window.CurrentState == UIBase.UIState.CLOSED)
+		{
+			return;
+		}
+		UIBase parent = window.ParentUI;
+		if (parent != null)
+		{
+			parent.OnChildHiding(window);
+		}
+		Modals.Remove(window);
+		if (Windows.ContainsKey(window.Name) && Windows[window.Name] == window && !window.KeepCached)
+		{
+			Windows.Remove(window.Name);
+		}
+		FinalizeUI(window);
+		if (parent != null)
+		{
+			parent.OnChildHide(window);
+		}
+	}
+
+	/// <summary>
+	/// Loads a widget by name under the parent and initialises it; with useCache the loaded
+	/// resource is kept for the next one of that name.
+	/// </summary>
+	public static UIBase LoadCommonWidget(string widgetName, Dictionary<string, object> data = null, Transform parent = null, bool useCache = false)
+	{
+		GameObject prefab;
+		if (!useCache || !s_instance.m_cachedWidgets.TryGetValue(widgetName, out prefab))
+		{
+			prefab = Resources.Load(widgetName) as GameObject;
+			if (useCache && prefab != null)
+			{
+				s_instance.m_cachedWidgets[widgetName] = prefab;
+			}
+		}
+		UIBase widget = s_instance.Instantiate(prefab, widgetName, "widget", parent);
+		if (widget != null)
+		{
+			widget.Initialize(data, null);
+		}
+		return widget;
+	}
+
+	//-------------------------------------------------------------------
+	// overlays
+	//-------------------------------------------------------------------
+
+	/// <summary>
+	/// Shows an overlay (one of each name) over the UI and returns its object; data and callback
+	/// go to its UIBase when it has one.
+	/// </summary>
+	public static GameObject ShowOverlay(string overlayName, Dictionary<string, object> data = null, Action<Dictionary<string, object>> cb = null)
+	{
+		GameObject overlay = s_instance.GetOverlay(overlayName, false);
+		if (overlay == null)
+		{
+			GameObject prefab = Resources.Load(overlayName) as GameObject;
+			overlay = prefab != null ? (GameObject)UnityEngine.Object.Instantiate(prefab) : new GameObject();
+			overlay.name = overlayName;
+			overlay.transform.parent = s_instance.Root.transform;
+			s_instance.m_overlays[overlayName] = overlay;
+			Debug.Log("UIManager: overlay " + overlayName);
+		}
+		overlay.SetActive(true);
+		UIBase ui = overlay.GetComponent<UIBase>();
+		if (ui != null)
+		{
+			ui.Initialize(data, cb);
+		}
+		return overlay;
+	}
+
+	public static void CloseOverlay(string overlayName)
+	{
+		GameObject overlay = s_instance.GetOverlay(overlayName, false);
+		if (overlay != null)
+		{
+			overlay.SetActive(false);
+		}
+	}
+
+	public static bool IsActiveOverlay(string overlayName)
+	{
+		GameObject overlay = s_instance.GetOverlay(overlayName, false);
+		return overlay != null && overlay.activeSelf;
+	}
+
+	/// <summary>
+	/// The overlay of that name, shown or not; with create it is made when missing.
+	/// </summary>
+	public GameObject GetOverlay(string overlayName, bool create = true)
+	{
+		GameObject overlay;
+		if (m_overlays.TryGetValue(overlayName, out overlay) && overlay != null)
+		{
+			return overlay;
+		}
+		if (create)
+		{
+			overlay = ShowOverlay(overlayName);
+			overlay.SetActive(false);
+			return overlay;
+		}
+		return null;
+	}
+
+	/// <summary>
+	/// Destroys the screens and windows kept cached that are not shown.
+	/// </summary>
+	public void ForceDestroyAllInactive()
+	{
+		foreach (Dictionary<string, UIBase> dict in new Dictionary<string, UIBase>[] { Screens, Windows })
+		{
+			foreach (string key in new List<string>(dict.Keys))
+			{
+				UIBase ui = dict[key];
+				if (ui == null || !ui.gameObject.activeSelf)
+				{
+					dict.Remove(key);
+					if (ui != null)
+					{
+						Destroy(ui.gameObject);
+					}
+				}
+			}
+		}
+	}
+
+	public void DestroyOverlay(string overlayName)
+	{
+		GameObject overlay;
+		if (m_overlays.TryGetValue(overlayName, out overlay))
+		{
+			m_overlays.Remove(overlayName);
+			if (overlay != null)
+			{
+				Destroy(overlay);
+			}
+		}
+	}
+
+	//-------------------------------------------------------------------
+	// localisation
+	//-------------------------------------------------------------------
+
+	/// <summary>
+	/// The message text for the key; else the default text when one is given, else the key.
+	/// </summary>
+	public static string LocalizeKey(string key, string defaultText = null)
+	{
+		string text = UIBridgeCode.GetLocalString(key);
+		if (text != null)
+		{
+			return text;
+		}
+		return defaultText != null ? defaultText : key;
+	}
+
+	public static string LocalizeTitleKey(string key, string defaultText = null)
+	{
+		string text = UIBridgeCode.GetLocalTitleString(key);
+		if (text != null)
+		{
+			return text;
+		}
+		return defaultText != null ? defaultText : key;
+	}
+
+	public static Font LocalizeFont(Font font)
+	{
+		return UIBridgeCode.GetLocalFont(font);
+	}
+
+	//-------------------------------------------------------------------
+	// loading
+	//-------------------------------------------------------------------
+
+	/// <summary>
+	/// Loads a screen, window or modal by its class name and reports it; a name with no class in
+	/// the build is said plainly and gives null.
+	/// </summary>
+	private UIBase LoadUI(string uiName, string kind)
+	{
+		GameObject prefab = Resources.Load(uiName) as GameObject;
+		UIBase ui = Instantiate(prefab, uiName, kind, Root.transform);
+		if (ui != null)
+		{
+			Debug.Log("UIManager: " + kind + " " + uiName);
+		}
+		return ui;
+	}
+
+	private UIBase Instantiate(GameObject prefab, string uiName, string kind, Transform parent)
+	{
+		if (prefab == null || prefab.GetComponent<UIBase>() == null)
+		{
+			Debug.LogError("UIManager: " + kind + " " + uiName + " is not in the build yet (no class of that name)");
+			return null;
+		}
+		GameObject go = (GameObject)UnityEngine.Object.Instantiate(prefab);
+		go.name = uiName;
+		if (parent != null)
+		{
+			go.transform.parent = parent;
+		}
+		return go.GetComponent<UIBase>();
+	}
+
+	/// <summary>
+	/// Runs the end of a screen or window: the script's and the class's final steps, then
+	/// destroys it, or hides it when it keeps cached.
+	/// </summary>
+	private void FinalizeUI(UIBase ui)
+	{
+		ui.OnPreFinal();
+		ui.OnFinal();
+		ui.OnPostFinal();
+		ui.CleanUp();
+		ui.SetState(UIBase.UIState.CLOSED);
+		if (ui.KeepCached && !ui.IsForceDestroy)
+		{
+			ui.ResetCalledFlags();
+			ui.gameObject.SetActive(false);
+		}
+		else
+		{
+			if (Screens.ContainsKey(ui.Name) && Screens[ui.Name] == ui)
+			{
+				Screens.Remove(ui.Name);
+			}
+			Destroy(ui.gameObject);
+		}
+	}
+}

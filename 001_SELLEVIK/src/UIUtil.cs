@@ -1,0 +1,110 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Helpers the screens and windows share for their objects, labels and parameters.
+/// </summary>
+public class UIUtil
+{
+	/// <summary>
+	/// Replaces each label's text under the object by the message its text names as a key. A
+	/// label is localised once; with force it is localised again from its key (after a language
+	/// change).
+	/// </summary>
+	public static void LocalizeObject(GameObject go, bool force = false)
+	{
+		if (go == null)
+		{
+			return;
+		}
+		foreach (UILabel label in go.GetComponentsInChildren<UILabel>(true))
+		{
+			string key;
+			if (!s_localizedKeys.TryGetValue(label, out key))
+			{
+				key = label.text;
+			}
+			else if (!force)
+			{
+				continue;
+			}
+			if (string.IsNullOrEmpty(key))
+			{
+				continue;
+			}
+			string text = UIBridgeCode.GetLocalString(key);
+			if (text != null)
+			{
+				s_localizedKeys[label] = key;
+				label.text = text;
+			}
+		}
+	}
+	private static Dictionary<UILabel, string> s_localizedKeys = new Dictionary<UILabel, string>();
+
+	/// <summary>
+	/// The value under key in the parameters when it is there and of type T, else defValue.
+	/// </summary>
+	public static T GetData<T>(Dictionary<string, object> data, string key, T defValue = default(T))
+	{
+		object val;
+		if (data != null && key != null && data.TryGetValue(key, out val) && val is T)
+		{
+			return (T)val;
+		}
+		return defValue;
+	}
+
+	/// <summary>
+	/// Sets the object active or not; false when there is no object.
+	/// </summary>
+	public static bool SetActive(GameObject go, bool active)
+	{
+		if (go == null)
+		{
+			return false;
+		}
+		if (go.activeSelf != active)
+		{
+			go.SetActive(active);
+		}
+		return true;
+	}
+
+	public static T GetComponent<T>(GameObject go) where T : Component
+	{
+		if (go == null)
+		{
+			return null;
+		}
+		return go.GetComponent<T>();
+	}
+
+	/// <summary>
+	/// Sets the text of the label on the object, when it has one.
+	/// </summary>
+	public static void SetText(GameObject go, string text)
+	{
+		UILabel label = GetComponent<UILabel>(go);
+		if (label != null)
+		{
+			label.text = text;
+		}
+	}
+
+	/// <summary>
+	/// Puts the object and everything under it on the layer.
+	/// </summary>
+	public static void RecursiveLayerChange(Transform t, int layer)
+	{
+		if (t == null)
+		{
+			return;
+		}
+		t.gameObject.layer = layer;
+		for (int i = 0; i < t.childCount; i++)
+		{
+			RecursiveLayerChange(t.GetChild(i), layer);
+		}
+	}
+}
