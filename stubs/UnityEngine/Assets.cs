@@ -183,8 +183,34 @@ namespace UnityEngine
                     {
                         f.SetValue(c, Make(c, ft, f.Name, depth));
                     }
+                    else if (value == null)
+                    {
+                        f.SetValue(c, Blank(ft));
+                    }
                 }
             }
+        }
+
+        // As the engine's deserializer leaves them: a string is empty, an array or List is empty, a serializable class is a new instance.
+        static object Blank(Type t)
+        {
+            if (t == typeof(string))
+            {
+                return "";
+            }
+            if (t.IsArray && t.GetArrayRank() == 1)
+            {
+                return Array.CreateInstance(t.GetElementType(), 0);
+            }
+            if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
+            {
+                return Activator.CreateInstance(t);
+            }
+            if (t.IsClass && !t.IsAbstract && t.IsDefined(typeof(SerializableAttribute), false) && !typeof(Delegate).IsAssignableFrom(t) && t.GetConstructor(Type.EmptyTypes) != null)
+            {
+                return Activator.CreateInstance(t);
+            }
+            return null;
         }
 
         static bool Placeable(Type t)

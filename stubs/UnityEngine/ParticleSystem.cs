@@ -1,6 +1,7 @@
-// Stand-in for the Unity engine's ParticleSystem: a particle effect component that keeps its settings and play state; nothing is drawn, and a blank effect of no duration ends as soon as it plays.
+// Stand-in for the Unity engine's ParticleSystem and ParticleSystemRenderer: a particle effect component (with its renderer) that keeps its settings and play state; nothing is drawn, and a blank effect of no duration ends as soon as it plays.
 namespace UnityEngine
 {
+    [RequireComponent(typeof(ParticleSystemRenderer))]
     public class ParticleSystem : Component
     {
         bool m_playing;
@@ -117,5 +118,9 @@ namespace UnityEngine
                 }
             }
         }
+    }
+
+    public class ParticleSystemRenderer : Renderer
+    {
     }
 }
