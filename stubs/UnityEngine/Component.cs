@@ -21,22 +21,6 @@ namespace UnityEngine
             get { return m_gameObject == null ? null : m_gameObject.transform; }
         }
 
-        public new string name
-        {
-            get { return m_gameObject == null ? base.name : m_gameObject.name; }
-            set
-            {
-                if (m_gameObject == null)
-                {
-                    base.name = value;
-                }
-                else
-                {
-                    m_gameObject.name = value;
-                }
-            }
-        }
-
         public Animation animation
         {
             get { return GetComponent<Animation>(); }

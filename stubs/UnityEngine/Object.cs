@@ -8,7 +8,7 @@ namespace UnityEngine
     {
         static int s_nextId = 1;
 
-        [NonSerialized] string m_name = "";
+        [NonSerialized] internal string m_name = "";
         [NonSerialized] internal bool m_destroyed;
         [NonSerialized] internal int m_instanceId;
 
@@ -17,10 +17,26 @@ namespace UnityEngine
             m_instanceId = s_nextId++;
         }
 
+        // A component's name is its GameObject's.
         public string name
         {
-            get { return m_name; }
-            set { m_name = value; }
+            get
+            {
+                Component c = this as Component;
+                return c != null && c.m_gameObject != null ? c.m_gameObject.m_name : m_name;
+            }
+            set
+            {
+                Component c = this as Component;
+                if (c != null && c.m_gameObject != null)
+                {
+                    c.m_gameObject.m_name = value;
+                }
+                else
+                {
+                    m_name = value;
+                }
+            }
         }
 
         public HideFlags hideFlags { get; set; }
