@@ -1,6 +1,5 @@
 // Stand-in for the OAuth library's OAuthRequest: builds an OAuth 1.0a (RFC 5849) HMAC-SHA1 Authorization header.
 using System;
-using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.Linq;
 using System.Security.Cryptography;
@@ -28,53 +27,53 @@ namespace OAuth
 		}
 
 		/// <summary>
-		/// The given parameters (query and body) are signed with the oauth_ ones; those whose name
-		/// starts with oauth_ also go into the header.
+		/// The given parameters (query and body) come percent-encoded, as the callers escape them,
+		/// and are signed as they are, with the oauth_ ones made here; those whose name starts
+		/// with oauth_ also go into the header.
 		/// </summary>
 		public string GetAuthorizationHeader(WebParameterCollection parameters)
 		{
 			var oauth = new WebParameterCollection();
-			oauth.Add("oauth_consumer_key", ConsumerKey ?? string.Empty);
+			oauth.Add("oauth_consumer_key", Encode(ConsumerKey));
 			oauth.Add("oauth_nonce", Guid.NewGuid().ToString("N"));
 			oauth.Add("oauth_signature_method", "HMAC-SHA1");
 			oauth.Add("oauth_timestamp", DateTimeOffset.UtcNow.ToUnixTimeSeconds().ToString());
 			if (!string.IsNullOrEmpty(Token))
 			{
-				oauth.Add("oauth_token", Token);
+				oauth.Add("oauth_token", Encode(Token));
 			}
 			oauth.Add("oauth_version", "1.0");
+
+			var all = new WebParameterCollection();
 			foreach (var p in parameters)
 			{
+				all.Add(p.Key, p.Value ?? string.Empty);
 				if (p.Key.StartsWith("oauth_", StringComparison.Ordinal))
 				{
-					oauth.Add(p.Key, p.Value);
+					oauth.Add(p.Key, p.Value ?? string.Empty);
+				}
+			}
+			foreach (var p in oauth)
+			{
+				if (!parameters.Any(q => q.Key == p.Key))
+				{
+					all.Add(p.Key, p.Value);
 				}
 			}
 
-			var all = new WebParameterCollection();
-			all.AddRange(parameters.Where(p => !p.Key.StartsWith("oauth_", StringComparison.Ordinal)));
-			all.AddRange(oauth);
-			string signature = Sign(Method, RequestUrl, all, ConsumerSecret, TokenSecret);
-			oauth.Add("oauth_signature", signature);
-
-			return "OAuth " + string.Join(",", oauth.Select(p => Encode(p.Key) + "=\"" + Encode(p.Value) + "\""));
-		}
-
-		/// <summary>
-		/// HMAC-SHA1 over the signature base string: method, normalised URL and sorted, encoded parameters.
-		/// </summary>
-		private static string Sign(string method, string url, IEnumerable<KeyValuePair<string, string>> parameters, string consumerSecret, string tokenSecret)
-		{
-			string normalized = string.Join("&", parameters
-				.Select(p => new KeyValuePair<string, string>(Encode(p.Key), Encode(p.Value)))
+			// HMAC-SHA1 over the signature base string: method, normalised URL and the sorted
+			// parameters.
+			string normalized = string.Join("&", all
 				.OrderBy(p => p.Key, StringComparer.Ordinal).ThenBy(p => p.Value, StringComparer.Ordinal)
 				.Select(p => p.Key + "=" + p.Value));
-			string baseString = method.ToUpperInvariant() + "&" + Encode(NormalizeUrl(url)) + "&" + Encode(normalized);
-			string key = Encode(consumerSecret ?? string.Empty) + "&" + Encode(tokenSecret ?? string.Empty);
+			string baseString = Method.ToUpperInvariant() + "&" + Encode(NormalizeUrl(RequestUrl)) + "&" + Encode(normalized);
+			string key = Encode(ConsumerSecret) + "&" + Encode(TokenSecret);
 			using (var hmac = new HMACSHA1(Encoding.ASCII.GetBytes(key)))
 			{
-				return Convert.ToBase64String(hmac.ComputeHash(Encoding.ASCII.GetBytes(baseString)));
+				oauth.Add("oauth_signature", Encode(Convert.ToBase64String(hmac.ComputeHash(Encoding.ASCII.GetBytes(baseString)))));
 			}
+
+			return "OAuth " + string.Join(",", oauth.Select(p => p.Key + "=\"" + p.Value + "\""));
 		}
 
 		private static string NormalizeUrl(string url)
