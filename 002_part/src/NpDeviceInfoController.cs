@@ -36,4 +36,33 @@ public class NpDeviceInfoController
 		}
 		return guid;
 	}
+
+	/// <summary>
+	/// The app's own files folder on the device's storage.
+	/// </summary>
+	public static string GetExternalFilesDir()
+	{
+		return Application.persistentDataPath;
+	}
+
+	/// <summary>
+	/// Memory still free for the app, in KB.
+	/// </summary>
+	public static long GetSystemAvailMem()
+	{
+		return GC.GetGCMemoryInfo().TotalAvailableMemoryBytes / 1024;
+	}
+
+	/// <summary>
+	/// Answers "true" or "false" to the named object's method, as the device does. This machine
+	/// has no microphone to grant, so the answer is "false".
+	/// </summary>
+	public static void CheckMicrophonePermission(string gameObjectName, string callbackName)
+	{
+		GameObject receiver = GameObject.Find(gameObjectName);
+		if (receiver != null)
+		{
+			receiver.SendMessage(callbackName, "false");
+		}
+	}
 }
