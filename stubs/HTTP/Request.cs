@@ -1,7 +1,9 @@
 // Stands in for the UniWeb HTTP library's HTTP.Request: makes a real HTTP request through HttpClient.
 using System;
+using System.Collections;
 using System.Net.Http;
 using System.Threading.Tasks;
+using UnityEngine;
 
 namespace HTTP
 {
@@ -36,6 +38,15 @@ namespace HTTP
 		public Request(string method, string uri, byte[] bytes) : this(method, uri)
 		{
 			this.bytes = bytes;
+		}
+
+		/// <summary>A POST of the form's encoded body, with the form's Content-Type.</summary>
+		public Request(string uri, WWWForm form) : this("POST", uri, form.data)
+		{
+			foreach (DictionaryEntry header in form.headers)
+			{
+				this.headers.Set(header.Key.ToString(), header.Value.ToString());
+			}
 		}
 
 		public void Send()
