@@ -10,7 +10,10 @@ using System.Threading;
 using UnityEngine;
 using Xunit;
 
-[Collection("engine")]
+// The engine stand-in is one process-wide world (EngineHost.Step, Reset), so no two test classes may
+// drive it at once.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 public class PartTests
 {
     [Fact]
@@ -99,6 +102,145 @@ public class PartTests
         // A stopped effect is destroyed on the manager's next Update.
         EngineHost.Step(0.25f);
         Assert.False(se.IsAlive());
+    }
+
+    [Fact]
+    public void OAuthSignedTweetReachesTheTwitterStandInWhoseSignatureChecks()
+    {
+        using (var api = StartApi())
+        {
+            var twitter = new TwitterServer(FreePort(), "game-key", "game-secret", "tk-7", "ts-7");
+            twitter.Start();
+            try
+            {
+                string url = "http://127.0.0.1:" + twitter.Port + "/1.1/statuses/update.json";
+                NpWWWPlus www = Send(NpOAuthController.WWWPlusThroughOAuth(url, new Dictionary<string, object> { { "status", "Stage 30 cleared ステージ" } }));
+                Assert.Null(www.error);
+                Assert.Equal(new[] { "Stage 30 cleared ステージ" }, twitter.Statuses);
+
+                // Signed with another consumer secret: the stand-in refuses it.
+                Environment.SetEnvironmentVariable("NP_CONSUMER_SECRET", "not-the-secret");
+                www = Send(NpOAuthController.WWWPlusThroughOAuth(url, new Dictionary<string, object> { { "status", "forged" } }));
+                Environment.SetEnvironmentVariable("NP_CONSUMER_SECRET", "game-secret");
+                Assert.Contains("Could not authenticate you", www.text);
+                Assert.Single(twitter.Statuses);
+            }
+            finally
+            {
+                twitter.Stop();
+            }
+        }
+    }
+
+    [Fact]
+    public void RefusedErrorReportKeepsTheErrorsAndAnAcceptedOneClearsThem()
+    {
+        using (var api = StartApi())
+        {
+            NpErrorController.clearError();
+            NpErrorController.addError(new InvalidOperationException("battle result lost"));
+            api.Answers["/error/send"] = "500 {}";
+            RunCoroutine(NpErrorController.sendError(), () => api.Hits("/error/send") == 1);
+            Assert.Equal("battle result lost", NpErrorController.getErrorList().Single().message);
+
+            api.Answers["/error/send"] = "200 {\"result\":1}";
+            RunCoroutine(NpErrorController.sendError(), () => api.Hits("/error/send") == 2);
+            Assert.Empty(NpErrorController.getErrorList());
+        }
+    }
+
+    /// <summary>
+    /// A fixture for the game's API server (not rebuilt): it hands out the OAuth token, then the
+    /// launch process signs in against it.
+    /// </summary>
+    private static FakeApi StartApi()
+    {
+        EngineHost.DataPath = Path.Combine(Path.GetTempPath(), "part-api-" + Guid.NewGuid().ToString("N"));
+        var api = new FakeApi(FreePort());
+        api.Answers["/oauth/request_token"] = "200 {\"token_key\":\"tk-7\",\"token_secret\":\"ts-7\",\"x_user_id\":7,\"x_uuid\":\"uuid-7\"}";
+        Environment.SetEnvironmentVariable("NP_API_ROOT_URL", "http://127.0.0.1:" + api.Port + "/");
+        Environment.SetEnvironmentVariable("NP_CONSUMER_KEY", "game-key");
+        Environment.SetEnvironmentVariable("NP_CONSUMER_SECRET", "game-secret");
+        NpOAuthController.clearInitialized();
+        NpLaunchProcess launch = NpComponentManager.GetComponent<NpLaunchProcess>();
+        RunCoroutine(launch.launchProcess(), () => NpOAuthController.isInitialized() || NpOAuthController.isInitializedErr());
+        Assert.True(NpOAuthController.isInitialized(), NpOAuthController.getInitializedErrMsg());
+        Assert.Equal(7, NpOAuthController.getUserId());
+        return api;
+    }
+
+    private static NpWWWPlus Send(NpWWWPlus www)
+    {
+        RunCoroutine(www.send(), () => www.text != null || www.error != null);
+        return www;
+    }
+
+    private static void RunCoroutine(System.Collections.IEnumerator routine, Func<bool> done)
+    {
+        NpComponentManager.GetComponent<NpLaunchProcess>().StartCoroutine(routine);
+        for (int i = 0; i < 1000 && !done(); i++)
+        {
+            EngineHost.Step(0.02f);
+            Thread.Sleep(5);
+        }
+        for (int i = 0; i < 5; i++)
+        {
+            EngineHost.Step(0.02f);
+            Thread.Sleep(5);
+        }
+        Assert.True(done());
+    }
+
+    private static int FreePort()
+    {
+        var l = new TcpListener(IPAddress.Loopback, 0);
+        l.Start();
+        int port = ((IPEndPoint)l.LocalEndpoint).Port;
+        l.Stop();
+        return port;
+    }
+
+    private class FakeApi : IDisposable
+    {
+        private readonly HttpListener listener = new HttpListener();
+        private readonly List<string> hits = new List<string>();
+        public readonly Dictionary<string, string> Answers = new Dictionary<string, string>();
+        public readonly int Port;
+
+        public FakeApi(int port)
+        {
+            Port = port;
+            listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
+            listener.Start();
+            new Thread(() =>
+            {
+                while (listener.IsListening)
+                {
+                    HttpListenerContext c;
+                    try { c = listener.GetContext(); } catch (Exception) { return; }
+                    string answer;
+                    lock (hits)
+                    {
+                        hits.Add(c.Request.Url.AbsolutePath);
+                        answer = Answers.TryGetValue(c.Request.Url.AbsolutePath, out answer) ? answer : "404 {}";
+                    }
+                    byte[] body = Encoding.UTF8.GetBytes(answer.Substring(4));
+                    c.Response.StatusCode = int.Parse(answer.Substring(0, 3));
+                    c.Response.OutputStream.Write(body, 0, body.Length);
+                    c.Response.Close();
+                }
+            }) { IsBackground = true }.Start();
+        }
+
+        public int Hits(string path)
+        {
+            lock (hits) { return hits.Count(h => h == path); }
+        }
+
+        public void Dispose()
+        {
+            listener.Close();
+        }
     }
 
     private static byte[] Zip(Dictionary<string, string> files)
