@@ -11,7 +11,7 @@ public class UIButtonColor : MonoBehaviour
 		Disabled,
 	}
 
-	/// <summary>The object whose widget is coloured; this object when not set.</summary>
+	/// <summary>The object whose widget is coloured; this object when not set or when it has no widget.</summary>
 	public GameObject tweenTarget;
 	public Color hover = new Color(225f / 255f, 200f / 255f, 150f / 255f, 1f);
 	public Color pressed = new Color(183f / 255f, 163f / 255f, 123f / 255f, 1f);
@@ -25,8 +25,8 @@ public class UIButtonColor : MonoBehaviour
 	{
 		get
 		{
-			GameObject go = (tweenTarget != null) ? tweenTarget : gameObject;
-			return go.GetComponent<UIWidget>();
+			UIWidget w = (tweenTarget != null) ? tweenTarget.GetComponent<UIWidget>() : null;
+			return (w != null) ? w : GetComponent<UIWidget>();
 		}
 	}
 

@@ -4,13 +4,19 @@ using UnityEngine;
 
 public class UIPlayTween : MonoBehaviour
 {
-	/// <summary>The object whose tweens play; this object when not set.</summary>
+	/// <summary>The object whose tweens play; this object when not set or when it has none.</summary>
 	public GameObject tweenTarget;
 	public int tweenGroup = 0;
 	public AnimationOrTween.Direction playDirection = AnimationOrTween.Direction.Forward;
 	public bool resetOnPlay = false;
 	public bool includeChildren = false;
 	public List<EventDelegate> onFinished = new List<EventDelegate>();
+
+	UITweener[] Tweens (GameObject go)
+	{
+		if (go == null) return new UITweener[0];
+		return includeChildren ? go.GetComponentsInChildren<UITweener>() : go.GetComponents<UITweener>();
+	}
 
 	public void OnClick ()
 	{
@@ -20,8 +26,8 @@ public class UIPlayTween : MonoBehaviour
 	/// <summary>Plays the target's tweens of this group forward or in reverse; onFinished runs once the last of them ends.</summary>
 	public void Play (bool forward)
 	{
-		GameObject go = (tweenTarget != null) ? tweenTarget : gameObject;
-		UITweener[] tweens = includeChildren ? go.GetComponentsInChildren<UITweener>() : go.GetComponents<UITweener>();
+		UITweener[] tweens = Tweens(tweenTarget);
+		if (tweens.Length == 0) tweens = Tweens(gameObject);
 		List<UITweener> playing = new List<UITweener>();
 		foreach (UITweener tw in tweens)
 		{

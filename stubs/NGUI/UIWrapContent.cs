@@ -72,14 +72,14 @@ public class UIWrapContent : MonoBehaviour
 		mChildren.Clear();
 	}
 
-	/// <summary>Takes the active children as rows, in the order they lie along the scroll direction, one itemSize apart.</summary>
+	/// <summary>Takes the active children (the scroll bar aside) as rows, in the order they lie along the scroll direction, one itemSize apart.</summary>
 	public void SortBasedOnScrollMovement ()
 	{
 		mChildren.Clear();
 		for (int i = 0; i < transform.childCount; ++i)
 		{
 			Transform c = transform.GetChild(i);
-			if (c.gameObject.activeSelf) mChildren.Add(c);
+			if (c.gameObject.activeSelf && c.gameObject != m_scrollBar && c.gameObject != m_scrollThumb) mChildren.Add(c);
 		}
 		if (mHorizontal) mChildren.Sort((a, b) => a.localPosition.x.CompareTo(b.localPosition.x));
 		else mChildren.Sort((a, b) => b.localPosition.y.CompareTo(a.localPosition.y));
