@@ -47,6 +47,24 @@ public class VersionDataMgr
 		get {return s_oDictAssetBundleInfo;}
 	}
 
+	/// <summary>
+	/// Creates the master data version table in the local DB when it is not there.
+	/// </summary>
+	public static void InitTable()
+	{
+		if (!NpLocalDbController.tableExists(s_strMasterTableName))
+		{
+			string strSql =
+				  "CREATE TABLE IF NOT EXISTS " + s_strMasterTableName + "( "
+				+ s_strMasterColumnName + " text primary key, "
+				+ s_strMasterColumnVersion + " int, "
+				+ s_strMasterColumnContent + " text "
+				+ ")";
+
+			NpLocalDbController.executeSql(strSql);
+		}
+	}
+
 	public static bool LoadAll()
 	{
 		// Runs once per process; later calls return true without reading disk, even after
