@@ -1,6 +1,7 @@
 // Stands in for NGUI's UIScrollView: moves its content under its panel's clip region (dragging, momentum, moves by code), keeping the clipped area in place on screen.
 using UnityEngine;
 
+[RequireComponent(typeof(UIPanel))]
 public class UIScrollView : MonoBehaviour
 {
 	public enum Movement
@@ -88,8 +89,8 @@ public class UIScrollView : MonoBehaviour
 			co.x -= relative.x;
 			co.y -= relative.y;
 			panel.clipOffset = co;
+			if (mClipFollows) mClipAnchor = (Vector2)transform.localPosition + co;
 		}
-		if (mClipFollows) mClipAnchor = (Vector2)transform.localPosition + panel.clipOffset;
 		if (OnObjectChanged != null) OnObjectChanged();
 	}
 
