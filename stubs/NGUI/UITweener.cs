@@ -61,7 +61,7 @@ public abstract class UITweener : MonoBehaviour
 			else if (mFactor < 0f) { mFactor = -mFactor; mSign = -mSign; }
 			mFactor = Mathf.Clamp01(mFactor);
 		}
-		else if (mFactor >= 1f || mFactor <= 0f)
+		else if ((mSign > 0f && mFactor >= 1f) || (mSign < 0f && mFactor <= 0f))
 		{
 			mFactor = Mathf.Clamp01(mFactor);
 			Sample(mFactor, true);
@@ -69,6 +69,7 @@ public abstract class UITweener : MonoBehaviour
 			EventDelegate.Execute(onFinished);
 			return;
 		}
+		mFactor = Mathf.Clamp01(mFactor);
 		Sample(mFactor, false);
 	}
 
