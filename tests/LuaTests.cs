@@ -1,5 +1,3 @@
-using System.Collections.Generic;
-using System.Linq;
 using SELLEVIK.Chopin.Script;
 using UnityEngine;
 using Xunit;
@@ -48,25 +46,21 @@ public class LuaTests
         var engine = NewEngine();
         var sandbox = engine.GetNewSandbox();
         sandbox.OwnerThread = engine.GetNewThread();
-        Assert.True(sandbox.DoString("function Update(n)\n  local total = 0\n  for i = 1, n do total = total + coroutine.yield(i) end\n  return total\nend", null), sandbox.LastErrorMessage);
+        Assert.True(sandbox.DoString("local Unity = require 'Unity'\nfunction Update(frames)\n  local first = Unity.GetFrameCount()\n  while Unity.GetFrameCount() - first < frames do coroutine.yield() end\n  return Unity.GetFrameCount() - first\nend", null), sandbox.LastErrorMessage);
 
         var rets = new object[1];
-        var frames = new List<int>();
         object[] args = new object[] { 3 };
-        while (true)
+        int resumes = 0;
+        do
         {
             Assert.True(sandbox.CallLuaResume("Update", rets, args), sandbox.LastErrorMessage);
-            if (!sandbox.IsYield)
-            {
-                break;
-            }
+            args = null;
             EngineHost.Step(1f / 30f);
-            frames.Add(Time.frameCount);
-            args = new object[] { Time.frameCount };
-        }
+            resumes++;
+        } while (sandbox.IsYield);
 
-        Assert.Equal(3, frames.Count);
-        Assert.Equal((double)frames.Sum(), rets[0]);
+        Assert.Equal(4, resumes);
+        Assert.Equal(3.0, rets[0]);
     }
 
     [Fact]
