@@ -65,6 +65,7 @@ public class LuaScriptManager : MonoBehaviour
 
 	public void LoadLuaScripts()
 	{
+		LoadScriptDataFromResources();
 		LoadScriptDataFromBundle();
 	}
 
