@@ -1,0 +1,170 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.IO.Compression;
+using System.Linq;
+using System.Text;
+using UnityEngine;
+using Xunit;
+
+[Collection("engine")]
+public class PartTests
+{
+    [Fact]
+    public void AesRoundTripGivesTheTextBack()
+    {
+        string cipher = NpAesController.EncryptRJ256("uuid-1234 ユーザー");
+        Assert.NotEqual("uuid-1234 ユーザー", cipher);
+        Assert.Equal("uuid-1234 ユーザー", NpAesController.DecryptRJ256(cipher));
+    }
+
+    [Fact]
+    public void AesWithAnotherKeyDoesNotGiveTheTextBack()
+    {
+        byte[] plain = Encoding.UTF8.GetBytes("master data that only this key opens");
+        byte[] cipher = NpAesController.EncryptRJ256BytesPrivate(plain, "valvador_ABCDEFGHvalvador_ABCDEF");
+        Assert.Equal(plain, NpAesController.DecryptRJ256BytesPrivate(cipher, "valvador_ABCDEFGHvalvador_ABCDEF").Take(plain.Length));
+        byte[] wrong = NpAesController.DecryptRJ256BytesPrivate(cipher, "valvador_ZZZZZZZZvalvador_ZZZZZZ");
+        Assert.True(wrong == null || !wrong.Take(plain.Length).SequenceEqual(plain));
+    }
+
+    [Fact]
+    public void LocalDbCreatesWritesReadsChangesAndDeletesRows()
+    {
+        EngineHost.DataPath = Path.Combine(Path.GetTempPath(), "part-db-" + Guid.NewGuid().ToString("N"));
+        NpLocalDbController.closeConnection();
+        NpLocalDbController.executeSql("CREATE TABLE item (id INTEGER PRIMARY KEY, name TEXT, count INTEGER)");
+        Assert.True(NpLocalDbController.tableExists("item"));
+        Assert.Equal("id", NpLocalDbController.getPrimaryKeyName("item"));
+
+        NpLocalDbController.insert("item", new Dictionary<string, object> { { "id", 1 }, { "name", "potion" }, { "count", 3 } });
+        NpLocalDbController.insert("item", new[] { "id", "name", "count" }, new object[] { 2, "ether", 1 });
+        NpLocalDbController.insertOrReplace("item", new Dictionary<string, object> { { "id", 2 }, { "name", "elixir" }, { "count", 5 } });
+        var rows = NpLocalDbController.selectRows("item", new List<string> { "id", "name", "count" });
+        Assert.Equal(new[] { "potion", "elixir" }, rows.Select(r => (string)r["name"]));
+
+        Assert.Equal(1, NpLocalDbController.update("item", "id", new Dictionary<string, object> { { "id", 1 }, { "count", 4 } }));
+        Assert.Equal(1, NpLocalDbController.delete("item", new Dictionary<string, object> { { "id", 2 } }));
+
+        // Kept on disk, encrypted with the per-user key: a new connection reads the same rows back.
+        NpLocalDbController.closeConnection();
+        var left = NpLocalDbController.selectRows("item", new List<string> { "name", "count" });
+        Assert.Single(left);
+        Assert.Equal(4, Convert.ToInt32(left[0]["count"]));
+        NpLocalDbController.closeConnection();
+        byte[] head = File.ReadAllBytes(Path.Combine(Application.persistentDataPath, "valvador.db")).Take(15).ToArray();
+        Assert.NotEqual("SQLite format 3", Encoding.ASCII.GetString(head));
+    }
+
+    [Fact]
+    public void BadSqlRaisesSQLiteException()
+    {
+        EngineHost.DataPath = Path.Combine(Path.GetTempPath(), "part-db-" + Guid.NewGuid().ToString("N"));
+        NpLocalDbController.closeConnection();
+        Assert.Throws<SQLiteException>(() => NpLocalDbController.executeSql("CREATE TABL broken (id)"));
+        Assert.Throws<SQLiteException>(() => NpLocalDbController.insert("missing", new Dictionary<string, object> { { "id", 1 } }));
+        NpLocalDbController.closeConnection();
+    }
+
+    [Fact]
+    public void ZipIsUnpackedAndEntriesOutsideTheFolderAreRefused()
+    {
+        string dir = Path.Combine(Path.GetTempPath(), "part-zip-" + Guid.NewGuid().ToString("N"));
+        byte[] zip = Zip(new Dictionary<string, string> { { "a.txt", "alpha" }, { "sub/b.txt", "beta" } });
+        float progress = 0f;
+        Assert.Equal(2, NpDecompressController.DecompressFilesByCSharpZipWithByte(zip, dir, false, p => progress = p));
+        Assert.Equal("alpha", File.ReadAllText(Path.Combine(dir, "a.txt")));
+        Assert.Equal("beta", File.ReadAllText(Path.Combine(dir, "sub", "b.txt")));
+        Assert.InRange(progress, 0.01f, 1f);
+
+        byte[] evil = Zip(new Dictionary<string, string> { { "../evil.txt", "x" } });
+        Assert.ThrowsAny<Exception>(() => NpDecompressController.DecompressFilesByCSharpZipWithByte(evil, dir));
+        Assert.False(File.Exists(Path.Combine(dir, "..", "evil.txt")));
+    }
+
+    [Fact]
+    public void SoundEffectPlaysAndStopsOnItsAudioSource()
+    {
+        SEManager manager = new GameObject("SEManager").AddComponent<SEManager>();
+        manager._Initialize();
+        SEManager.SEData se = manager.Play2D(new AudioClip { name = "se_tap", length = 1f });
+        Assert.True(se.IsPlaying());
+        EngineHost.Step(0.25f);
+        Assert.True(se.IsPlaying());
+        se.Stop();
+        Assert.False(se.IsPlaying());
+        // A stopped effect is destroyed on the manager's next Update.
+        EngineHost.Step(0.25f);
+        Assert.False(se.IsAlive());
+    }
+
+    private static byte[] Zip(Dictionary<string, string> files)
+    {
+        using (var ms = new MemoryStream())
+        {
+            using (var archive = new ZipArchive(ms, ZipArchiveMode.Create, true))
+            {
+                foreach (var f in files)
+                {
+                    using (var w = new StreamWriter(archive.CreateEntry(f.Key).Open()))
+                    {
+                        w.Write(f.Value);
+                    }
+                }
+            }
+            return ms.ToArray();
+        }
+    }
+
+    [Fact]
+    public void EachEasingCurveStartsEndsAndBendsToItsSide()
+    {
+        var curves = typeof(ICpEase).Assembly.GetTypes().Where(t => t.Name.StartsWith("CpEase") && typeof(ICpEase).IsAssignableFrom(t)).ToList();
+        Assert.Equal(36, curves.Count);
+        foreach (Type t in curves)
+        {
+            var ease = (ICpEase)Activator.CreateInstance(t);
+            // From 3, by 4, over 2 seconds.
+            Assert.True(Math.Abs(ease.DoEasing(0f, 2f, 3f, 4f, null) - 3f) < 0.01f, t.Name + " start");
+            Assert.True(Math.Abs(ease.DoEasing(2f, 2f, 3f, 4f, null) - 7f) < 0.01f, t.Name + " end");
+            float middle = ease.DoEasing(1f, 2f, 3f, 4f, null);
+            if (t.Name.EndsWith("InOut") || t.Name.EndsWith("OutIn") || t.Name == "CpEaseLinear")
+            {
+                Assert.True(Math.Abs(middle - 5f) < 0.01f, t.Name + " middle " + middle);
+            }
+            else if (t.Name.EndsWith("In"))
+            {
+                Assert.True(middle < 4.5f, t.Name + " middle " + middle);
+            }
+            else
+            {
+                Assert.True(middle > 5.5f, t.Name + " middle " + middle);
+            }
+        }
+    }
+
+    [Fact]
+    public void TweenMovesOverFramesAndEndsOnItsTarget()
+    {
+        var go = new GameObject("widget");
+        go.transform.localPosition = new Vector3(2f, 5f, 0f);
+        AlviVoTween tween = go.AddComponent<AlviVoTween>();
+        tween.Ease = new CpEaseCubicOut();
+        tween.Tween = new AlviVoTweenMoveXTo { IsLocal = true, End = 12f };
+        tween.DurationTime = 0.5f;
+        tween.Play();
+
+        EngineHost.Step(0.1f);
+        EngineHost.Step(0.1f);
+        float x = go.transform.localPosition.x;
+        Assert.True(x > 2f && x < 12f, "midway " + x);
+        Assert.Equal(CpTweenStatus.Running, tween.Status);
+        for (int i = 0; i < 6; i++)
+        {
+            EngineHost.Step(0.1f);
+        }
+        Assert.Equal(12f, go.transform.localPosition.x, 3);
+        Assert.Equal(5f, go.transform.localPosition.y, 3);
+        Assert.Equal(CpTweenStatus.Stopping, tween.Status);
+    }
+}
