@@ -90,11 +90,6 @@ namespace UnityEngine
             return s == null ? null : s.clip;
         }
 
-        public int GetClipCount()
-        {
-            return m_states.Count;
-        }
-
         public bool IsPlaying(string name)
         {
             AnimationState s = Find(name);
@@ -156,14 +151,6 @@ namespace UnityEngine
             if (s != null)
             {
                 s.enabled = false;
-            }
-        }
-
-        public void Rewind()
-        {
-            foreach (AnimationState s in m_states)
-            {
-                s.time = 0f;
             }
         }
 

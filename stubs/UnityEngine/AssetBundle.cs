@@ -120,11 +120,6 @@ namespace UnityEngine
             return name != null && m_entries.ContainsKey(name);
         }
 
-        public string[] GetAllAssetNames()
-        {
-            return m_names.ToArray();
-        }
-
         public Object Load(string name)
         {
             return Load(name, typeof(Object));
@@ -171,11 +166,6 @@ namespace UnityEngine
             return request;
         }
 
-        public AssetBundleRequest LoadAssetAsync(string name, Type type)
-        {
-            return LoadAsync(name, type);
-        }
-
         public Object[] LoadAll()
         {
             return LoadAll(typeof(Object));
@@ -192,11 +182,6 @@ namespace UnityEngine
                 }
             }
             return result.ToArray();
-        }
-
-        public Object[] LoadAllAssets()
-        {
-            return LoadAll(typeof(Object));
         }
 
         public void Unload(bool unloadAllLoadedObjects)

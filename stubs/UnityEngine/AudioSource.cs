@@ -42,14 +42,6 @@ namespace UnityEngine
             Play();
         }
 
-        public void PlayOneShot(AudioClip clip)
-        {
-        }
-
-        public void PlayOneShot(AudioClip clip, float volumeScale)
-        {
-        }
-
         public void Stop()
         {
             m_playing = false;

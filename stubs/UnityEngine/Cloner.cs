@@ -67,7 +67,6 @@ namespace UnityEngine
             clone.m_activeSelf = source.m_activeSelf;
             clone.tag = source.tag;
             clone.layer = source.layer;
-            clone.isStatic = source.isStatic;
             map[source] = clone;
             Transform st = source.transform;
             Transform ct = clone.transform;

@@ -4,7 +4,6 @@ namespace UnityEngine
     public class Collider : Component
     {
         public bool enabled { get; set; } = true;
-        public bool isTrigger { get; set; }
     }
 
     public class BoxCollider : Collider
@@ -28,7 +27,6 @@ namespace UnityEngine
 
     public class Collider2D : Behaviour
     {
-        public bool isTrigger { get; set; }
 
         public bool OverlapPoint(Vector2 point)
         {
@@ -53,7 +51,6 @@ namespace UnityEngine
     {
         public Vector2 velocity { get; set; }
         public float angularVelocity { get; set; }
-        public float gravityScale { get; set; } = 1f;
         public float mass { get; set; } = 1f;
         public bool isKinematic { get; set; }
 
@@ -61,21 +58,5 @@ namespace UnityEngine
         {
             angularVelocity += torque / mass;
         }
-
-        public void AddForce(Vector2 force)
-        {
-            velocity += force / mass;
-        }
-
-        public void AddForce(Vector2 force, ForceMode2D mode)
-        {
-            velocity += mode == ForceMode2D.Impulse ? force / mass : force / mass * Time.fixedDeltaTime;
-        }
-    }
-
-    public enum ForceMode2D
-    {
-        Force = 0,
-        Impulse = 1
     }
 }

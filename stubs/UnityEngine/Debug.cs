@@ -24,8 +24,6 @@ namespace UnityEngine
         public static void LogError(object message) { Write(LogType.Error, "Error: ", message); }
         public static void LogError(object message, Object context) { Write(LogType.Error, "Error: ", message); }
         public static void LogFormat(string format, params object[] args) { Write(LogType.Log, "", string.Format(format, args)); }
-        public static void LogWarningFormat(string format, params object[] args) { Write(LogType.Warning, "Warning: ", string.Format(format, args)); }
-        public static void LogErrorFormat(string format, params object[] args) { Write(LogType.Error, "Error: ", string.Format(format, args)); }
         public static void LogException(Exception exception) { Write(LogType.Exception, "Exception: ", exception); }
         public static void LogException(Exception exception, Object context) { Write(LogType.Exception, "Exception: ", exception); }
 
@@ -45,11 +43,6 @@ namespace UnityEngine
             }
         }
 
-        public static void DrawLine(Vector3 start, Vector3 end) { }
-        public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
-        public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }
-        public static void DrawRay(Vector3 start, Vector3 dir) { }
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
         public static void Break() { }
     }
 

@@ -89,8 +89,6 @@ namespace UnityEngine
 
         public int layer { get; set; }
 
-        public bool isStatic { get; set; }
-
         public bool activeSelf
         {
             get { return m_activeSelf; }
@@ -124,14 +122,6 @@ namespace UnityEngine
             bool before = activeInHierarchy;
             m_activeSelf = value;
             Engine.HierarchyActiveChanged(this, before);
-        }
-
-        public void SetActiveRecursively(bool state)
-        {
-            foreach (Transform t in m_transform.GetComponentsInChildren<Transform>(true))
-            {
-                t.gameObject.SetActive(state);
-            }
         }
 
         public bool CompareTag(string tag)

@@ -8,9 +8,5 @@ namespace UnityEngine
             Debug.Log("Handheld.PlayFullScreenMovie: no screen to play " + path);
             return false;
         }
-
-        public static void Vibrate()
-        {
-        }
     }
 }

@@ -41,24 +41,5 @@ namespace UnityEngine
             }
             return index;
         }
-
-        public static string LayerToName(int layer)
-        {
-            return layer >= 0 && layer < s_names.Count ? s_names[layer] : "";
-        }
-
-        public static int GetMask(params string[] layerNames)
-        {
-            int mask = 0;
-            foreach (string name in layerNames)
-            {
-                int layer = NameToLayer(name);
-                if (layer >= 0)
-                {
-                    mask |= 1 << layer;
-                }
-            }
-            return mask;
-        }
     }
 }

@@ -38,18 +38,6 @@ namespace UnityEngine
             set { SetTexture("_MainTex", value); }
         }
 
-        public Vector2 mainTextureOffset
-        {
-            get { return GetTextureOffset("_MainTex"); }
-            set { SetTextureOffset("_MainTex", value); }
-        }
-
-        public Vector2 mainTextureScale
-        {
-            get { return GetTextureScale("_MainTex"); }
-            set { SetTextureScale("_MainTex", value); }
-        }
-
         T Get<T>(string name, T fallback)
         {
             object v;
@@ -68,7 +56,6 @@ namespace UnityEngine
         public Vector2 GetTextureOffset(string propertyName) { return Get(propertyName + "_ST.offset", Vector2.zero); }
         public void SetTextureScale(string propertyName, Vector2 scale) { m_properties[propertyName + "_ST.scale"] = scale; }
         public Vector2 GetTextureScale(string propertyName) { return Get(propertyName + "_ST.scale", Vector2.one); }
-        public void SetVector(string propertyName, Vector4 vector) { m_properties[propertyName] = vector; }
     }
 
     public class Shader : Object
@@ -91,15 +78,6 @@ namespace UnityEngine
         public Texture2D texture { get; internal set; }
         public Rect rect { get; internal set; }
         public Vector2 pivot { get; internal set; }
-
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
-        {
-            Sprite s = new Sprite();
-            s.texture = texture;
-            s.rect = rect;
-            s.pivot = pivot;
-            return s;
-        }
     }
 
     public class Font : Object

@@ -18,8 +18,6 @@ namespace UnityEngine
         public float startSpeed { get; set; } = 5f;
         public float startDelay { get; set; }
         public float gravityModifier { get; set; }
-        public float playbackSpeed { get; set; } = 1f;
-        public float emissionRate { get; set; } = 10f;
 
         public float time
         {
@@ -40,11 +38,6 @@ namespace UnityEngine
         public bool isStopped
         {
             get { return !isPlaying && !m_paused; }
-        }
-
-        public int particleCount
-        {
-            get { return 0; }
         }
 
         public void Play()
@@ -92,10 +85,6 @@ namespace UnityEngine
         }
 
         public void Clear(bool withChildren)
-        {
-        }
-
-        public void Simulate(float t)
         {
         }
 

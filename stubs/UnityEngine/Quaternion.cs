@@ -131,12 +131,6 @@ namespace UnityEngine
             return new Quaternion(r.x / len, r.y / len, r.z / len, r.w / len);
         }
 
-        public static Quaternion RotateTowards(Quaternion from, Quaternion to, float maxDegreesDelta)
-        {
-            float angle = Angle(from, to);
-            return angle == 0f ? to : Slerp(from, to, Math.Min(1f, maxDegreesDelta / angle));
-        }
-
         public static Quaternion LookRotation(Vector3 forward)
         {
             return LookRotation(forward, Vector3.up);
@@ -181,16 +175,6 @@ namespace UnityEngine
                 q = new Quaternion((m02 + m20) / s, (m12 + m21) / s, 0.25f * s, (m10 - m01) / s);
             }
             return q;
-        }
-
-        public static Quaternion FromToRotation(Vector3 fromDirection, Vector3 toDirection)
-        {
-            Vector3 a = fromDirection.normalized;
-            Vector3 b = toDirection.normalized;
-            Vector3 c = Vector3.Cross(a, b);
-            Quaternion q = new Quaternion(c.x, c.y, c.z, 1f + Vector3.Dot(a, b));
-            float len = (float)Math.Sqrt(Dot(q, q));
-            return len < 1E-6f ? AngleAxis(180f, Math.Abs(a.x) > 0.9f ? Vector3.up : Vector3.right) : new Quaternion(q.x / len, q.y / len, q.z / len, q.w / len);
         }
 
         public static Quaternion operator *(Quaternion a, Quaternion b)

@@ -16,23 +16,9 @@ namespace UnityEngine
             get { return s_height; }
         }
 
-        public static float dpi
-        {
-            get { return 326f; }
-        }
-
         public static ScreenOrientation orientation { get; set; } = ScreenOrientation.Portrait;
 
         public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
-
-        public static bool fullScreen { get; set; } = true;
-
-        public static void SetResolution(int width, int height, bool fullscreen)
-        {
-            s_width = width;
-            s_height = height;
-            fullScreen = fullscreen;
-        }
     }
 
     public sealed class SleepTimeout

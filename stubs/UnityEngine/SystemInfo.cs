@@ -10,16 +10,6 @@ namespace UnityEngine
             get { return "Headless"; }
         }
 
-        public static string deviceUniqueIdentifier
-        {
-            get { return Environment.MachineName; }
-        }
-
-        public static string operatingSystem
-        {
-            get { return Environment.OSVersion.ToString(); }
-        }
-
         public static int systemMemorySize
         {
             get { return (int)(GC.GetGCMemoryInfo().TotalAvailableMemoryBytes / (1024 * 1024)); }

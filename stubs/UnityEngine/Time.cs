@@ -18,16 +18,12 @@ namespace UnityEngine
 
         public static float time { get { return s_time; } }
         public static float deltaTime { get { return s_deltaTime; } }
-        public static float unscaledTime { get { return s_unscaledTime; } }
         public static float unscaledDeltaTime { get { return s_unscaledDeltaTime; } }
-        public static float smoothDeltaTime { get { return s_deltaTime; } }
         public static float realtimeSinceStartup { get { return s_realtime; } }
         public static float timeSinceLevelLoad { get { return s_time - s_levelLoadTime; } }
         public static int frameCount { get { return s_frameCount; } }
-        public static float fixedTime { get { return s_time; } }
         public static float timeScale { get; set; }
         public static float fixedDeltaTime { get; set; }
-        public static float maximumDeltaTime { get; set; }
         public static int captureFramerate { get; set; }
 
         internal static void Advance(float deltaTime)
@@ -56,7 +52,6 @@ namespace UnityEngine
             s_frameCount = 0;
             timeScale = 1f;
             fixedDeltaTime = 0.02f;
-            maximumDeltaTime = 0.3333333f;
         }
     }
 }

@@ -47,11 +47,6 @@ namespace UnityEngine
             m_task = Run(url, postData, h);
         }
 
-        public static WWW LoadFromCacheOrDownload(string url, int version)
-        {
-            return new WWW(url);
-        }
-
         async Task Run(string url, byte[] postData, Dictionary<string, string> headers)
         {
             try
@@ -137,16 +132,6 @@ namespace UnityEngine
             get { return isDone ? 1f : 0f; }
         }
 
-        public float uploadProgress
-        {
-            get { return isDone ? 1f : 0f; }
-        }
-
-        public int bytesDownloaded
-        {
-            get { return isDone ? m_bytes.Length : 0; }
-        }
-
         public string error
         {
             get
@@ -201,11 +186,6 @@ namespace UnityEngine
         public static string EscapeURL(string s)
         {
             return s == null ? null : Uri.EscapeDataString(s).Replace("%20", "+");
-        }
-
-        public static string UnEscapeURL(string s)
-        {
-            return s == null ? null : Uri.UnescapeDataString(s.Replace("+", " "));
         }
 
         public void Dispose()
