@@ -59,6 +59,13 @@ namespace UnityEngine
         public int samples { get; set; }
         public int channels { get; set; } = 1;
         public int frequency { get; set; } = 44100;
+
+        // A blank clip's samples are silence.
+        public bool GetData(float[] data, int offsetSamples)
+        {
+            System.Array.Clear(data, 0, data.Length);
+            return true;
+        }
     }
 
     public enum AudioRolloffMode

@@ -60,11 +60,7 @@ namespace UnityEngine
             return m_data ?? new byte[0];
         }
 
-        public void Apply()
-        {
-        }
-
-        public void Apply(bool updateMipmaps)
+        public void Apply(bool updateMipmaps, bool makeNoLongerReadable)
         {
         }
     }
