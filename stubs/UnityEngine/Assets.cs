@@ -206,7 +206,7 @@ namespace UnityEngine
             {
                 return Activator.CreateInstance(t);
             }
-            if (t.IsClass && !t.IsAbstract && t.IsDefined(typeof(SerializableAttribute), false) && !typeof(Delegate).IsAssignableFrom(t) && t.GetConstructor(Type.EmptyTypes) != null)
+            if (t.IsClass && !t.IsAbstract && t.IsDefined(typeof(SerializableAttribute), false) && !Cloner.IsFrameworkType(t) && t.GetConstructor(Type.EmptyTypes) != null)
             {
                 return Activator.CreateInstance(t);
             }

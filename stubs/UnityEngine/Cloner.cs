@@ -111,7 +111,25 @@ namespace UnityEngine
             {
                 return false;
             }
-            return engineType || (!f.IsInitOnly && (f.IsPublic || f.IsDefined(typeof(SerializeField), true)));
+            return engineType || (!f.IsInitOnly && (f.IsPublic || f.IsDefined(typeof(SerializeField), true)) && Serializable(f.FieldType));
+        }
+
+        // The field types the engine serializes; others keep what the new component's constructor gave them.
+        static bool Serializable(Type t)
+        {
+            if (t.IsValueType || t == typeof(string) || typeof(Object).IsAssignableFrom(t))
+            {
+                return true;
+            }
+            if (t.IsArray)
+            {
+                return t.GetArrayRank() == 1 && Serializable(t.GetElementType());
+            }
+            if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
+            {
+                return Serializable(t.GetGenericArguments()[0]);
+            }
+            return t.IsClass && t.IsDefined(typeof(SerializableAttribute), false) && !IsFrameworkType(t);
         }
 
         static void CopyFields(Component from, Component to, Dictionary<Object, Object> map)
@@ -168,7 +186,7 @@ namespace UnityEngine
                 }
                 return list;
             }
-            if (type.IsDefined(typeof(SerializableAttribute), false) && !type.IsValueType && type.Assembly != typeof(object).Assembly)
+            if (type.IsDefined(typeof(SerializableAttribute), false) && !type.IsValueType && !IsFrameworkType(type))
             {
                 object copy = MemberwiseCopy(value);
                 for (Type t = type; t != null && t != typeof(object); t = t.BaseType)
@@ -184,6 +202,13 @@ namespace UnityEngine
                 return copy;
             }
             return value;
+        }
+
+        // A .NET library type (Hashtable, Dictionary ...) is not one the engine serializes.
+        internal static bool IsFrameworkType(Type type)
+        {
+            string assembly = type.Assembly.GetName().Name;
+            return type.Assembly == typeof(object).Assembly || assembly.StartsWith("System") || assembly == "netstandard";
         }
 
         static readonly MethodInfo s_memberwiseClone = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);
