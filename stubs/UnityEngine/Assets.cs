@@ -155,7 +155,7 @@ namespace UnityEngine
                         Array array = value as Array;
                         if (array == null || array.Length == 0)
                         {
-                            array = Array.CreateInstance(ft.GetElementType(), 1);
+                            array = Array.CreateInstance(ft.GetElementType(), ArrayLengths.For(f));
                         }
                         for (int i = 0; i < array.Length; i++)
                         {
