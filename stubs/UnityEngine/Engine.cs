@@ -29,6 +29,7 @@ namespace UnityEngine
         static List<PendingDestroy> s_pendingDestroy = new List<PendingDestroy>();
         static Dictionary<string, MethodInfo> s_methods = new Dictionary<string, MethodInfo>();
         internal static string s_pendingScene;
+        static bool s_quitSent;
 
         internal static void Register(GameObject go)
         {
@@ -274,6 +275,17 @@ namespace UnityEngine
                 }
             }
             RunCoroutines(true);
+            if (EngineHost.QuitRequested && !s_quitSent)
+            {
+                s_quitSent = true;
+                foreach (MonoBehaviour mb in s_scripts.ToArray())
+                {
+                    if (Alive(mb))
+                    {
+                        CallMessage(mb, "OnApplicationQuit", null);
+                    }
+                }
+            }
             RunDestroys(false);
             s_scripts.RemoveAll(mb => mb.m_destroyed);
             s_objects.RemoveAll(go => go.m_destroyed);
@@ -294,6 +306,7 @@ namespace UnityEngine
             s_invokes.Clear();
             s_pendingDestroy.Clear();
             s_pendingScene = null;
+            s_quitSent = false;
             Resources.ClearCache();
             Time.Reset();
         }

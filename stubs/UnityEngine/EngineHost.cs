@@ -19,10 +19,10 @@ namespace UnityEngine
             get { return Time.frameCount; }
         }
 
-        // True once the game has called Application.Quit.
+        // True once Application.Quit has been called; the frame it is called in ends with OnApplicationQuit on the scripts.
         public static bool QuitRequested { get; internal set; }
 
-        // Runs one frame: Start, Update, Invoke, coroutines, LateUpdate, end-of-frame coroutines, pending destroys.
+        // Runs one frame: Start, FixedUpdate, Update, Invoke, coroutines, LateUpdate, end-of-frame coroutines, OnApplicationQuit after a quit, pending destroys.
         public static void Step(float deltaTime)
         {
             Engine.Step(deltaTime);
