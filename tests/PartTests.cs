@@ -10,10 +10,6 @@ using System.Threading;
 using UnityEngine;
 using Xunit;
 
-// The engine stand-in is one process-wide world (EngineHost.Step, Reset), so no two test classes may
-// drive it at once.
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 public class PartTests
 {
     [Fact]
