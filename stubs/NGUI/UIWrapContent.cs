@@ -24,7 +24,7 @@ public class UIWrapContent : MonoBehaviour
 	UIPanel mPanel;
 	bool mHorizontal;
 	bool mFirstTime = true;
-	bool mProcessOnScroll = true;
+	bool mScripted = false;
 	List<Transform> mChildren = new List<Transform>();
 
 	/// <summary>Finds the scroll view above, follows its moves, and lays the rows out from the first.</summary>
@@ -60,10 +60,10 @@ public class UIWrapContent : MonoBehaviour
 		mFirstTime = true;
 	}
 
-	/// <summary>Sets whether rows wrap by themselves as the view scrolls.</summary>
-	public void SetProcessOnScroll (bool process)
+	/// <summary>Marks a move of the content by script as running (true) or over (false); while it runs the script wraps the rows itself and scrolling does not.</summary>
+	public void SetProcessOnScroll (bool processing)
 	{
-		mProcessOnScroll = process;
+		mScripted = processing;
 	}
 
 	/// <summary>Forgets the row objects (after they were destroyed).</summary>
@@ -95,7 +95,7 @@ public class UIWrapContent : MonoBehaviour
 
 	void OnMove (UIPanel panel)
 	{
-		if (mProcessOnScroll) WrapContent(false, true);
+		if (!mScripted) WrapContent(false, true);
 	}
 
 	/// <summary>
