@@ -123,11 +123,7 @@ public class iTween : MonoBehaviour
 		float t = (mTime > 0f) ? Mathf.Clamp01((mElapsed - mDelay) / mTime) : 1f;
 		object v = Apply(Ease(mEase, t));
 		Send("onupdate", v);
-		if (t >= 1f)
-		{
-			mFrom = mTo;
-			Finish(true);
-		}
+		if (t >= 1f) Finish(true);
 	}
 
 	// Reads where the tween starts and ends, once its delay is over.
@@ -175,7 +171,7 @@ public class iTween : MonoBehaviour
 	{
 		enabled = false;
 		Destroy(this);
-		if (completed) Send("oncomplete", mArgs.ContainsKey("oncompleteparams") ? mArgs["oncompleteparams"] : (mKind == Kind.Value ? mTo : null));
+		if (completed) Send("oncomplete", mArgs["oncompleteparams"]);
 	}
 
 	// Sends a callback argument (a method name on its target object, or a delegate) with the given value.
