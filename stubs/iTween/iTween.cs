@@ -117,6 +117,14 @@ public class iTween : MonoBehaviour
 		if (!mStarted)
 		{
 			mStarted = true;
+			if (mKind != Kind.Value)
+			{
+				// A newer move (or scale) of the object takes over from the one already running.
+				foreach (iTween other in GetComponents<iTween>())
+				{
+					if (other != this && other.mKind == mKind && other.mStarted && other.enabled) other.Finish(false);
+				}
+			}
 			SetEnds();
 			Send("onstart", null);
 		}
