@@ -163,6 +163,10 @@ public class JSONObject
 		{
 			return false;
 		}
+		if (this.list == null)
+		{
+			return true;
+		}
 		foreach (JSONObject item in this.list)
 		{
 			if (item == null || !item.HasField(key))
@@ -173,24 +177,26 @@ public class JSONObject
 		return true;
 	}
 
+	/// <summary>Appends obj to an array; on an object it is nested as a child keyed by its position.</summary>
 	public void Add(JSONObject obj)
 	{
 		if (obj == null)
 		{
 			return;
 		}
-		if (this.type == Type.OBJECT && obj.type == Type.OBJECT)
+		if (this.type == Type.OBJECT)
 		{
-			for (int i = 0; i < obj.keys.Count; i++)
-			{
-				this.SetField(obj.keys[i], obj.list[i]);
-			}
+			this.AddField(this.Count.ToString(CultureInfo.InvariantCulture), obj);
 			return;
 		}
 		if (this.type != Type.ARRAY)
 		{
 			this.type = Type.ARRAY;
 			this.keys = null;
+			this.list = null;
+		}
+		if (this.list == null)
+		{
 			this.list = new List<JSONObject>();
 		}
 		this.list.Add(obj);
@@ -198,7 +204,7 @@ public class JSONObject
 
 	public void AddField(string key, JSONObject obj)
 	{
-		if (this.type != Type.OBJECT)
+		if (this.type != Type.OBJECT || this.keys == null || this.list == null)
 		{
 			this.type = Type.OBJECT;
 			this.keys = new List<string>();
