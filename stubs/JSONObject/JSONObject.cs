@@ -275,7 +275,7 @@ public class JSONObject
 		return TryNumber(this[key], out value) ? value : defaultValue;
 	}
 
-	public string GetString(string key, string defaultValue = null)
+	public string GetString(string key, string defaultValue = "")
 	{
 		JSONObject o = this[key];
 		if (o == null || o.type == Type.NULL)
