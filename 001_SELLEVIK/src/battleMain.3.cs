@@ -5,7 +5,6 @@ using System.Collections.Generic;
 
 using System.Linq;
 using UnityEngine.UI;
-using UnityEngine.EventSystems;
 
 
 public partial class battleMain : MonoBehaviour
