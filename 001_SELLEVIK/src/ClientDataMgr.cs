@@ -59,7 +59,7 @@ public class ClientDataMgr
 		}
 		try
 		{
-			File.WriteAllText(FilePath(), strBld.ToString(), Encoding.UTF8);
+			File.WriteAllText(FilePath(), strBld.ToString());
 		}
 		catch (IOException e)
 		{
