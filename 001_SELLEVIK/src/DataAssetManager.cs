@@ -9,6 +9,7 @@ public class DataAssetManager : MonoBehaviour
 {
 	private static DataAssetManager s_instance = null;
 	private Dictionary<string, ScriptableObject> m_tables = new Dictionary<string, ScriptableObject>();
+	private bool m_allTablesLoaded = false;
 
 	public static DataAssetManager Instance
 	{
@@ -26,6 +27,19 @@ public class DataAssetManager : MonoBehaviour
 			}
 			return s_instance;
 		}
+	}
+
+	public DataAssetManager GetInstance()
+	{
+		return Instance;
+	}
+
+	/// <summary>
+	/// True once every table is loaded (LoadAllTables_Sync).
+	/// </summary>
+	public bool AreTablesLoaded()
+	{
+		return m_allTablesLoaded;
 	}
 
 	/// <summary>

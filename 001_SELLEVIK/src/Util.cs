@@ -5,15 +5,51 @@ using UnityEngine;
 /// <summary>
 /// Small helpers shared by screens and the battle.
 /// </summary>
-public class Util
+public static class Util
 {
 	/// <summary>
 	/// Fades the object's widgets and panels from one alpha to another over the given seconds,
-	/// after a delay, then calls onComplete. With realTime the fade runs on unscaled time.
+	/// after a delay, then calls onComplete. With realTime the fade runs on unscaled time. The
+	/// fade runs on the component that holds the object (its screen or window).
 	/// </summary>
 	public static void ToAlpha(GameObject go, float from, float to, float time, float delay, bool realTime, Action onComplete)
 	{
-		UIManager.Internal.StartCoroutine(_ToAlpha(go, from, to, time, delay, realTime, onComplete));
+		go.GetComponentInParent<MonoBehaviour>().StartCoroutine(_ToAlpha(go, from, to, time, delay, realTime, onComplete));
+	}
+
+	public static void SetX(this Transform t, float x)
+	{
+		Vector3 pos = t.position;
+		pos.x = x;
+		t.position = pos;
+	}
+
+	public static void SetY(this Transform t, float y)
+	{
+		Vector3 pos = t.position;
+		pos.y = y;
+		t.position = pos;
+	}
+
+	public static void SetLocalX(this Transform t, float x)
+	{
+		Vector3 pos = t.localPosition;
+		pos.x = x;
+		t.localPosition = pos;
+	}
+
+	public static void SetLocalY(this Transform t, float y)
+	{
+		Vector3 pos = t.localPosition;
+		pos.y = y;
+		t.localPosition = pos;
+	}
+
+	public static void SetLocalZ(this Transform t, float z)
+	{
+		Vector3 pos = t.localPosition;
+		pos.z = z;
+		t.localPosition = pos;
 	}
 
 	private static IEnumerator _ToAlpha(GameObject go, float from, float to, float time, float delay, bool realTime, Action onComplete)
