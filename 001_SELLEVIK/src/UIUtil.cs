@@ -7,6 +7,16 @@ using UnityEngine;
 public class UIUtil
 {
 	/// <summary>
+	/// How often the device has warned of low memory (lighter loading once it has).
+	/// </summary>
+	public static int WarnedLowMemoryCnt = 0;
+
+	public static string Format(string format, params object[] args)
+	{
+		return string.Format(format, args);
+	}
+
+	/// <summary>
 	/// Replaces each label's text under the object by the message its text names as a key. A
 	/// label is localised once; with force it is localised again from its key (after a language
 	/// change).
