@@ -16,6 +16,8 @@ public class ClientDataMgr
 		START_UP_STATE_COUNT,
 		OPTION_BGM,
 		OPTION_SE,
+		PUSH_LIFE,
+		PUSH_MANA_WELL,
 	}
 
 	private static string s_strFileName = "client_data.dat";
@@ -82,5 +84,18 @@ public class ClientDataMgr
 	public static void SetClientData(DATA_ID id, int val)
 	{
 		s_oDictData[id] = val;
+	}
+
+	/// <summary>
+	/// A flag is an id whose value is not 0.
+	/// </summary>
+	public static bool CheckClientFlag(DATA_ID id)
+	{
+		return GetClientData(id, 0) != 0;
+	}
+
+	public static void SetClientFlag(DATA_ID id, bool flag)
+	{
+		SetClientData(id, flag ? 1 : 0);
 	}
 }

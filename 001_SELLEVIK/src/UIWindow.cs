@@ -5,6 +5,11 @@ using UnityEngine;
 /// </summary>
 public class UIWindow : UIBase
 {
+	/// <summary>
+	/// Whether a touch outside the window closes it.
+	/// </summary>
+	public bool CloseOnOutsideTouch = true;
+
 	public override void HideImmediately()
 	{
 		UIManager.Internal.CloseWindow(this);
