@@ -10,7 +10,6 @@ using System.Threading;
 using UnityEngine;
 using Xunit;
 
-
 public class PartTests
 {
     [Fact]
