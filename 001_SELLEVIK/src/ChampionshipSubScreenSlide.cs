@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using PvPInfomation;
+using static PvPInfomation;
 
 /// <summary>
 /// Sliding panel that shows the later-round backgrounds, their next dates and "new" marks for
