@@ -472,68 +472,6 @@ internal enum FadingState
 	Fading
 }
 
-public interface IAssetBundle : IAutoBuildProfile
-{
-	T GetObject<T>(string objName) where T : Object;
-
-	Texture GetTexture(string imageName);
-
-	void SetTexture(UITexture uiTexture, string imageName);
-}
-
-public interface IAutoBuildProfile
-{
-	string DisplayName
-	{
-		get;
-	}
-
-	string ReadPath
-	{
-		get;
-	}
-
-	string OutputPath
-	{
-		get;
-	}
-
-	string OutputName
-	{
-		get;
-	}
-
-	bool IsUncompressed
-	{
-		get;
-	}
-
-	int Split
-	{
-		get;
-	}
-
-	bool IsRemoveExtension
-	{
-		get;
-	}
-
-	bool UseZip
-	{
-		get;
-	}
-
-	int ZipSplit
-	{
-		get;
-	}
-
-	bool UseBatchNumbers
-	{
-		get;
-	}
-}
-
 public interface IScreenChampionship
 {
 	UIScreen UI
