@@ -3,6 +3,7 @@
 // frames; the UI manager's log shows each screen, modal and overlay as it opens.
 using System;
 using System.Globalization;
+using System.Reflection;
 using UnityEngine;
 
 public static class Launcher
@@ -41,6 +42,8 @@ public static class Launcher
     {
         EngineHost.Reset();
         EngineHost.DataPath = data;
+        // The engine loads the game's scripts before the first scene.
+        Assembly.Load("Game");
         GameObject root = (GameObject)UnityEngine.Object.Instantiate(Resources.Load<GameObject>(StartClass));
         root.name = StartClass;
         if (root.GetComponent(StartClass) == null)
