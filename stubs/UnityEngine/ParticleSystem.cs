@@ -1,6 +1,7 @@
-// Stand-in for the Unity engine's ParticleSystem: a particle effect component that keeps its settings and play state; nothing is drawn, and a blank effect of no duration ends as soon as it plays.
+// Stand-in for the Unity engine's ParticleSystem and ParticleSystemRenderer: a particle effect component (with its renderer) that keeps its settings and play state; nothing is drawn, and a blank effect of no duration ends as soon as it plays.
 namespace UnityEngine
 {
+    [RequireComponent(typeof(ParticleSystemRenderer))]
     public class ParticleSystem : Component
     {
         bool m_playing;
@@ -17,8 +18,6 @@ namespace UnityEngine
         public float startSpeed { get; set; } = 5f;
         public float startDelay { get; set; }
         public float gravityModifier { get; set; }
-        public float playbackSpeed { get; set; } = 1f;
-        public float emissionRate { get; set; } = 10f;
 
         public float time
         {
@@ -39,11 +38,6 @@ namespace UnityEngine
         public bool isStopped
         {
             get { return !isPlaying && !m_paused; }
-        }
-
-        public int particleCount
-        {
-            get { return 0; }
         }
 
         public void Play()
@@ -94,10 +88,6 @@ namespace UnityEngine
         {
         }
 
-        public void Simulate(float t)
-        {
-        }
-
         public bool IsAlive()
         {
             return isPlaying;
@@ -117,5 +107,9 @@ namespace UnityEngine
                 }
             }
         }
+    }
+
+    public class ParticleSystemRenderer : Renderer
+    {
     }
 }
