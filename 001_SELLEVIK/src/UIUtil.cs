@@ -42,11 +42,11 @@ public class UIUtil
 			{
 				continue;
 			}
-			string text = UIBridgeCode.GetLocalString(key);
-			if (text != null)
+			MessageTable.MessageData message = MasterDataAssets.GetMessageRecord(key);
+			if (message != null)
 			{
 				s_localizedKeys[label] = key;
-				label.text = text;
+				label.text = message.MessageText;
 			}
 		}
 	}
