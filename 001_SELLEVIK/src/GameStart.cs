@@ -3,8 +3,8 @@ using UnityEngine;
 
 /// <summary>
 /// The game's start: the component on the first scene's root object. It makes what that scene
-/// held (the UI root with the script engine and the UI manager, the sound manager) and opens the
-/// first screen.
+/// held (the UI root with the script engine and the UI manager, the sound manager, the API agent
+/// with its callback checker) and opens the first screen.
 /// </summary>
 public class GameStart : MonoBehaviour
 {
@@ -16,6 +16,10 @@ public class GameStart : MonoBehaviour
 		GameObject sound = new GameObject("GameSoundManager");
 		sound.tag = "SoundManager";
 		sound.AddComponent<GameSoundManager>();
+
+		GameObject api = new GameObject("APIAgent");
+		api.AddComponent<APIAgent>();
+		api.AddComponent<APIAccessCallbackChecker>();
 	}
 
 	void Start()
