@@ -32,6 +32,7 @@ public class UIManager : MonoBehaviour
 	private static UIManager s_instance = null;
 
 	public GameObject Root;
+	public GameObject MainCanvas;
 	public CpScriptEngine LuaScriptEngine;
 	public UITransitionComponent TransitionManager;
 	public Camera MainCamera;
@@ -41,12 +42,19 @@ public class UIManager : MonoBehaviour
 	public Dictionary<string, UIBase> Screens = new Dictionary<string, UIBase>();
 	public Dictionary<string, UIBase> Windows = new Dictionary<string, UIBase>();
 	public List<UIBase> Modals = new List<UIBase>();
+	public Dictionary<string, UITransitionComponent> Transitions = new Dictionary<string, UITransitionComponent>();
+	public List<GameObject> Backgrounds = new List<GameObject>();
 	private Dictionary<string, GameObject> m_overlays = new Dictionary<string, GameObject>();
 	private Dictionary<string, GameObject> m_cachedWidgets = new Dictionary<string, GameObject>();
 
 	private string m_previousScreenName = string.Empty;
 	private string m_nextScreenName = string.Empty;
 	private bool m_isChangingScreen = false;
+	private bool m_isPreloading = false;
+	// what the next screen change does besides (asked for by scripts)
+	private List<string> m_preloadWindows = new List<string>();
+	private bool m_unloadMeshesOnChange = false;
+	private bool m_unloadMonsterImagesOnChange = false;
 
 	/// <summary>
 	/// The manager in the scene (the first scene's root object holds it).
@@ -189,7 +197,14 @@ public class UIManager : MonoBehaviour
 			m_previousScreenName = m_ActiveScreen.Name;
 			FinalizeUI(m_ActiveScreen);
 		}
-		UIBridgeCode.ClearCachedLists(false, false);
+		UIBridgeCode.ClearCachedLists(m_unloadMeshesOnChange, false);
+		if (m_unloadMonsterImagesOnChange && Singleton<MonsterManager>.Exists)
+		{
+			Singleton<MonsterManager>.Instance.ReleaseAllMonsterCaches(true);
+		}
+		m_unloadMeshesOnChange = false;
+		m_unloadMonsterImagesOnChange = false;
+		PreloadWindows();
 
 		m_ActiveScreen = screen;
 		Screens[screenName] = screen;
@@ -208,9 +223,189 @@ public class UIManager : MonoBehaviour
 		m_isChangingScreen = false;
 	}
 
+	/// <summary>
+	/// ChangeScreen for scripts: the callback is the new screen's script function run once it is
+	/// open.
+	/// </summary>
+	public static void ChangeScreenLua(string screenName, DictionaryTable param, string callback)
+	{
+		ChangeScreen(screenName, param);
+		if (!string.IsNullOrEmpty(callback))
+		{
+			s_instance.StartCoroutine(s_instance._CallbackAfterChange(screenName, callback));
+		}
+	}
+
+	private IEnumerator _CallbackAfterChange(string screenName, string callback)
+	{
+		while (m_nextScreenName == screenName)
+		{
+			yield return null;
+		}
+		if (m_ActiveScreen != null && m_ActiveScreen.Name == screenName)
+		{
+			m_ActiveScreen.OnCallbackToLua(callback);
+		}
+	}
+
+	/// <summary>
+	/// True while the windows asked for at a screen change are loaded.
+	/// </summary>
+	public static bool IsPreloading()
+	{
+		return s_instance.m_isPreloading;
+	}
+
+	/// <summary>
+	/// Loads the window, kept hidden, at the next screen change.
+	/// </summary>
+	public static void PreloadWindowAtScreenChange(string windowName)
+	{
+		s_instance.m_preloadWindows.Add(windowName);
+	}
+
+	public static void UnloadInactiveMeshesOnScreenChange()
+	{
+		s_instance.m_unloadMeshesOnChange = true;
+	}
+
+	public static void UnloadMonsterImagesOnScreenChange()
+	{
+		s_instance.m_unloadMonsterImagesOnChange = true;
+	}
+
+	private void PreloadWindows()
+	{
+		m_isPreloading = true;
+		foreach (string windowName in m_preloadWindows)
+		{
+			if (!Windows.ContainsKey(windowName))
+			{
+				UIBase window = LoadUI(windowName, "window");
+				if (window != null)
+				{
+					window.KeepCached = true;
+					window.gameObject.SetActive(false);
+					Windows[windowName] = window;
+				}
+			}
+		}
+		m_preloadWindows.Clear();
+		m_isPreloading = false;
+	}
+
+	/// <summary>
+	/// Puts the current screen behind the blur, or in front of it.
+	/// </summary>
+	public static void ToggleScreenBlur(bool blur)
+	{
+		if (s_instance.m_ActiveScreen != null)
+		{
+			UIUtil.RecursiveLayerChange(s_instance.m_ActiveScreen.transform, blur ? LayerBlur : LayerNoBlur);
+		}
+	}
+
+	/// <summary>
+	/// Tells the open screen, windows and modals that the language changed.
+	/// </summary>
+	public static void RefreshLocalization()
+	{
+		foreach (UIBase ui in s_instance.OpenUIs())
+		{
+			ui.OnLanguageChange();
+		}
+	}
+
+	private List<UIBase> OpenUIs()
+	{
+		List<UIBase> list = new List<UIBase>();
+		if (m_ActiveScreen != null)
+		{
+			list.Add(m_ActiveScreen);
+		}
+		foreach (UIBase window in Windows.Values)
+		{
+			if (window != null && window.gameObject.activeSelf)
+			{
+				list.Add(window);
+			}
+		}
+		list.AddRange(Modals);
+		return list;
+	}
+
 	//-------------------------------------------------------------------
 	// windows and modals
 	//-------------------------------------------------------------------
+
+	public static UIBase ShowCommonWindowLua(string windowName, DictionaryTable param)
+	{
+		return ShowCommonWindow(windowName, param);
+	}
+
+	/// <summary>
+	/// ShowModal for scripts: the callback is the calling script's function, given the modal's
+	/// return data when it closes.
+	/// </summary>
+	public static UIBase ShowModalLua(string windowName, DictionaryTable param, CpLuaSandbox sandbox, string callback)
+	{
+		Action<Dictionary<string, object>> cb = null;
+		if (sandbox != null && !string.IsNullOrEmpty(callback))
+		{
+			cb = (ret) => sandbox.CallLuaFunction(callback, null, new object[] { ret });
+		}
+		return ShowModal(windowName, param, cb);
+	}
+
+	public static UIBase LoadCommonWidgetLua(string widgetName, DictionaryTable param, Transform parent)
+	{
+		return LoadCommonWidget(widgetName, param, parent);
+	}
+
+	/// <summary>
+	/// The top open modal or window that shows a web view, or null.
+	/// </summary>
+	public static UIBase GetActiveWebViewWindow()
+	{
+		return s_instance.FindActiveWebView();
+	}
+
+	public UIBase FindActiveWebView()
+	{
+		List<UIBase> open = OpenUIs();
+		for (int i = open.Count - 1; i >= 0; i--)
+		{
+			if (open[i] != m_ActiveScreen && open[i].IsWebView)
+			{
+				return open[i];
+			}
+		}
+		return null;
+	}
+
+	/// <summary>
+	/// Destroys the window of that name kept cached while hidden.
+	/// </summary>
+	public static void UnloadCachedWindow(string windowName)
+	{
+		UIBase window;
+		if (s_instance.Windows.TryGetValue(windowName, out window) && (window == null || !window.gameObject.activeSelf))
+		{
+			s_instance.Windows.Remove(windowName);
+			if (window != null)
+			{
+				Destroy(window.gameObject);
+			}
+		}
+	}
+
+	public static void UnloadAllCachedWindows()
+	{
+		foreach (string windowName in new List<string>(s_instance.Windows.Keys))
+		{
+			UnloadCachedWindow(windowName);
+		}
+	}
 
 	/// <summary>
 	/// Opens a common window (one of each name), or updates it with the data when it is open.
@@ -378,6 +573,11 @@ public class UIManager : MonoBehaviour
 	// overlays
 	//-------------------------------------------------------------------
 
+	public static GameObject ShowOverlayLua(string overlayName, DictionaryTable param)
+	{
+		return ShowOverlay(overlayName, param);
+	}
+
 	/// <summary>
 	/// Shows an overlay (one of each name) over the UI and returns its object; data and callback
 	/// go to its UIBase when it has one.
@@ -470,6 +670,46 @@ public class UIManager : MonoBehaviour
 				Destroy(overlay);
 			}
 		}
+	}
+
+	/// <summary>
+	/// Keeps the overlays' panels above the modals' panels.
+	/// </summary>
+	public void CheckOverlayDepth()
+	{
+		int depth = 0;
+		foreach (UIBase modal in Modals)
+		{
+			UIPanel panel = modal.GetComponent<UIPanel>();
+			if (panel != null && panel.depth >= depth)
+			{
+				depth = panel.depth + 1;
+			}
+		}
+		foreach (GameObject overlay in m_overlays.Values)
+		{
+			UIPanel panel = overlay != null ? overlay.GetComponent<UIPanel>() : null;
+			if (panel != null && panel.depth < depth)
+			{
+				panel.depth = depth;
+			}
+		}
+	}
+
+	/// <summary>
+	/// The render queue just under the panel's draw calls.
+	/// </summary>
+	public static int GetRenderQueueUnderPanel(UIPanel behindPanel)
+	{
+		return behindPanel.startingRenderQueue - 1;
+	}
+
+	/// <summary>
+	/// The render queue just over the panel's draw calls.
+	/// </summary>
+	public static int GetRenderQueueOnPanel(UIPanel behindPanel)
+	{
+		return behindPanel.startingRenderQueue + behindPanel.drawCalls.Count;
 	}
 
 	//-------------------------------------------------------------------
