@@ -117,17 +117,21 @@ public class iTween : MonoBehaviour
 		if (!mStarted)
 		{
 			mStarted = true;
+			if (mKind != Kind.Value)
+			{
+				// A newer move (or scale) of the object takes over from the one already running.
+				foreach (iTween other in GetComponents<iTween>())
+				{
+					if (other != this && other.mKind == mKind && other.mStarted && other.enabled) other.Finish(false);
+				}
+			}
 			SetEnds();
 			Send("onstart", null);
 		}
 		float t = (mTime > 0f) ? Mathf.Clamp01((mElapsed - mDelay) / mTime) : 1f;
 		object v = Apply(Ease(mEase, t));
 		Send("onupdate", v);
-		if (t >= 1f)
-		{
-			mFrom = mTo;
-			Finish(true);
-		}
+		if (t >= 1f) Finish(true);
 	}
 
 	// Reads where the tween starts and ends, once its delay is over.
@@ -175,7 +179,7 @@ public class iTween : MonoBehaviour
 	{
 		enabled = false;
 		Destroy(this);
-		if (completed) Send("oncomplete", mArgs.ContainsKey("oncompleteparams") ? mArgs["oncompleteparams"] : (mKind == Kind.Value ? mTo : null));
+		if (completed) Send("oncomplete", mArgs["oncompleteparams"]);
 	}
 
 	// Sends a callback argument (a method name on its target object, or a delegate) with the given value.
