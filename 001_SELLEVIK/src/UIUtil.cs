@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -116,5 +117,28 @@ public class UIUtil
 		{
 			RecursiveLayerChange(t.GetChild(i), layer);
 		}
+	}
+
+	private static readonly DateTime s_unixEpoch = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
+
+	/// <summary>
+	/// The Unix time (seconds) as the device's local time.
+	/// </summary>
+	public static DateTime ConvertUnixTimeToDateTime(double unixTime)
+	{
+		return s_unixEpoch.AddSeconds(unixTime).ToLocalTime();
+	}
+
+	public static DateTime ConvertUnixTimeToUtcDateTime(double unixTime)
+	{
+		return s_unixEpoch.AddSeconds(unixTime);
+	}
+
+	/// <summary>
+	/// Now, in Unix time (seconds, with fractions).
+	/// </summary>
+	public static double GetDoubleUtcNowTime()
+	{
+		return (DateTime.UtcNow - s_unixEpoch).TotalSeconds;
 	}
 }
