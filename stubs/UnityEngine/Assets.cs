@@ -155,7 +155,7 @@ namespace UnityEngine
                         Array array = value as Array;
                         if (array == null || array.Length == 0)
                         {
-                            array = Array.CreateInstance(ft.GetElementType(), 1);
+                            array = Array.CreateInstance(ft.GetElementType(), ArrayLengths.For(f));
                         }
                         for (int i = 0; i < array.Length; i++)
                         {
@@ -206,7 +206,7 @@ namespace UnityEngine
             {
                 return Activator.CreateInstance(t);
             }
-            if (t.IsClass && !t.IsAbstract && t.IsDefined(typeof(SerializableAttribute), false) && !typeof(Delegate).IsAssignableFrom(t) && t.GetConstructor(Type.EmptyTypes) != null)
+            if (t.IsClass && !t.IsAbstract && t.IsDefined(typeof(SerializableAttribute), false) && !Cloner.IsFrameworkType(t) && t.GetConstructor(Type.EmptyTypes) != null)
             {
                 return Activator.CreateInstance(t);
             }
