@@ -9,6 +9,18 @@ public class APIAccessParameter
 	{
 	}
 
+	// The friend invite window's layouts, as the invite top's UseCode (SocialData's USE_CODE_TYPE)
+	// names them: 1 and 2 the SNS invite, 3 the user code with the URL.
+	public class FriendInviteDialogBgType
+	{
+		public enum BGType
+		{
+			NORMAL_A = 1,
+			NORMAL_B = 2,
+			BOX_ALL = 3,
+		}
+	}
+
 	public int m_WorldSingleEventId;
 	public string m_anarizeData;
 	public bool m_bFree;

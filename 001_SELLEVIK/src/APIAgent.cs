@@ -520,7 +520,7 @@ public class APIAgent : MonoBehaviour
 	}
 
 	// クライアントアクセス
-	public bool Access( APIAccessId.ID id, Component client, string strSuccessCB, string strErrorCB, APIAccessParameter param, bool isRetry = false )
+	public bool Access( APIAccessId.ID id, Component client = null, string strSuccessCB = null, string strErrorCB = null, APIAccessParameter param = null, bool isRetry = false )
 	{
 		// This takes the first slot whose access is not valid. When all seven are busy, the
 		// running ids are logged and the error callback is sent instead.
