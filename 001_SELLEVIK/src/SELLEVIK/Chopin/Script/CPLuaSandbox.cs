@@ -98,7 +98,7 @@ namespace SELLEVIK.Chopin.Script
       return CpLuaExecuter.CallFunction(owner_lua_.LuaState, out last_error_message_, rets);
     }
 
-    public bool CallLuaFunction(string function_name, object[] rets, object[] args)
+    public bool CallLuaFunction(string function_name, object[] rets = null, object[] args = null)
     {
       // Sandbox table (front of stack)
       if (!CpLuaSandboxManager.GetSandbox(owner_lua_.LuaState, sandbox_name_))
