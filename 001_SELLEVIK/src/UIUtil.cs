@@ -82,6 +82,11 @@ public class UIUtil
 		return true;
 	}
 
+	public static bool SetActive(Component component, bool active)
+	{
+		return component != null && SetActive(component.gameObject, active);
+	}
+
 	public static T GetComponent<T>(GameObject go) where T : Component
 	{
 		if (go == null)
@@ -100,6 +105,41 @@ public class UIUtil
 		if (label != null)
 		{
 			label.text = text;
+		}
+	}
+
+	/// <summary>
+	/// Sets the text of the label that is, or is on the object of, the component.
+	/// </summary>
+	public static void SetText(Component component, string text)
+	{
+		if (component != null)
+		{
+			SetText(component.gameObject, text);
+		}
+	}
+
+	/// <summary>
+	/// Now, in whole seconds of Unix time.
+	/// </summary>
+	public static int GetNowTime()
+	{
+		return (int)GetDoubleUtcNowTime();
+	}
+
+	public static int ScreenWidth
+	{
+		get
+		{
+			return Screen.width;
+		}
+	}
+
+	public static int ScreenHeight
+	{
+		get
+		{
+			return Screen.height;
 		}
 	}
 

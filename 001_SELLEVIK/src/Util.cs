@@ -17,6 +17,14 @@ public static class Util
 		go.GetComponentInParent<MonoBehaviour>().StartCoroutine(_ToAlpha(go, from, to, time, delay, realTime, onComplete));
 	}
 
+	/// <summary>
+	/// A colour from 0-255 components.
+	/// </summary>
+	public static Color convertColor(float r, float g, float b, float a)
+	{
+		return new Color(r / 255.0f, g / 255.0f, b / 255.0f, a / 255.0f);
+	}
+
 	public static void SetX(this Transform t, float x)
 	{
 		Vector3 pos = t.position;
