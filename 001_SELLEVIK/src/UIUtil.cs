@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using UnityEngine;
 
 /// <summary>
@@ -140,6 +141,31 @@ public class UIUtil
 		get
 		{
 			return Screen.height;
+		}
+	}
+
+	// ファイル削除で残す拡張子（ALL: 残さない）
+	public enum eDeleteExclusiveExtension
+	{
+		ALL,
+	}
+
+	/// <summary>
+	/// Deletes the files and folders in the folder, leaving the folder itself.
+	/// </summary>
+	public static void DeleteFolderContents(string folderPath, eDeleteExclusiveExtension exclusive = eDeleteExclusiveExtension.ALL)
+	{
+		if (!Directory.Exists(folderPath))
+		{
+			return;
+		}
+		foreach (string file in Directory.GetFiles(folderPath))
+		{
+			File.Delete(file);
+		}
+		foreach (string dir in Directory.GetDirectories(folderPath))
+		{
+			Directory.Delete(dir, true);
 		}
 	}
 
