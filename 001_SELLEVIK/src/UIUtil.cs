@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using UnityEngine;
 
 /// <summary>
@@ -82,6 +83,11 @@ public class UIUtil
 		return true;
 	}
 
+	public static bool SetActive(Component component, bool active)
+	{
+		return component != null && SetActive(component.gameObject, active);
+	}
+
 	public static T GetComponent<T>(GameObject go) where T : Component
 	{
 		if (go == null)
@@ -100,6 +106,66 @@ public class UIUtil
 		if (label != null)
 		{
 			label.text = text;
+		}
+	}
+
+	/// <summary>
+	/// Sets the text of the label that is, or is on the object of, the component.
+	/// </summary>
+	public static void SetText(Component component, string text)
+	{
+		if (component != null)
+		{
+			SetText(component.gameObject, text);
+		}
+	}
+
+	/// <summary>
+	/// Now, in whole seconds of Unix time.
+	/// </summary>
+	public static int GetNowTime()
+	{
+		return (int)GetDoubleUtcNowTime();
+	}
+
+	public static int ScreenWidth
+	{
+		get
+		{
+			return Screen.width;
+		}
+	}
+
+	public static int ScreenHeight
+	{
+		get
+		{
+			return Screen.height;
+		}
+	}
+
+	// ファイル削除で残す拡張子（ALL: 残さない）
+	public enum eDeleteExclusiveExtension
+	{
+		ALL,
+	}
+
+	/// <summary>
+	/// Deletes the files and folders in the folder, leaving the folder itself.
+	/// </summary>
+	public static void DeleteFolderContents(string folderPath, eDeleteExclusiveExtension exclusive = eDeleteExclusiveExtension.ALL)
+	{
+		if (!Directory.Exists(folderPath))
+		{
+			return;
+		}
+		foreach (string file in Directory.GetFiles(folderPath))
+		{
+			File.Delete(file);
+		}
+		foreach (string dir in Directory.GetDirectories(folderPath))
+		{
+			Directory.Delete(dir, true);
 		}
 	}
 
