@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Text;
+using Newtonsoft.Json;
 
 public class JSONObject
 {
@@ -416,31 +417,7 @@ public class JSONObject
 
 	private static void WriteString(StringBuilder sb, string s)
 	{
-		sb.Append('"');
-		foreach (char c in s)
-		{
-			switch (c)
-			{
-			case '"': sb.Append("\\\""); break;
-			case '\\': sb.Append("\\\\"); break;
-			case '\n': sb.Append("\\n"); break;
-			case '\r': sb.Append("\\r"); break;
-			case '\t': sb.Append("\\t"); break;
-			case '\b': sb.Append("\\b"); break;
-			case '\f': sb.Append("\\f"); break;
-			default:
-				if (c < ' ')
-				{
-					sb.Append("\\u").Append(((int)c).ToString("x4"));
-				}
-				else
-				{
-					sb.Append(c);
-				}
-				break;
-			}
-		}
-		sb.Append('"');
+		sb.Append(JsonConvert.ToString(s));
 	}
 
 	private static class Parser
