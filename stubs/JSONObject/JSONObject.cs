@@ -1,9 +1,11 @@
-// Stands in for the JSONObject library (a JSON tree with typed Get* readers): parses and writes real JSON.
+// Stands in for the JSONObject library (a JSON tree with typed Get* readers): reads real JSON through Newtonsoft.Json and writes it.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.IO;
 using System.Text;
 using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 
 public class JSONObject
 {
@@ -35,29 +37,56 @@ public class JSONObject
 		}
 	}
 
+	/// <summary>Text that is no JSON gives a NULL object.</summary>
 	public JSONObject(string json)
 	{
 		if (string.IsNullOrEmpty(json))
 		{
 			return;
 		}
+		JToken token;
 		try
 		{
-			int pos = 0;
-			JSONObject parsed = Parser.ParseValue(json, ref pos);
-			this.CopyFrom(parsed);
+			JsonTextReader reader = new JsonTextReader(new StringReader(json));
+			reader.DateParseHandling = DateParseHandling.None;
+			token = JToken.ReadFrom(reader);
 		}
-		catch (FormatException)
+		catch (JsonReaderException)
 		{
-			this.type = Type.NULL;
+			return;
 		}
-		catch (ArgumentOutOfRangeException)
+		this.CopyFrom(FromToken(token));
+	}
+
+	private static JSONObject FromToken(JToken token)
+	{
+		switch (token.Type)
 		{
-			this.type = Type.NULL;
-		}
-		catch (IndexOutOfRangeException)
-		{
-			this.type = Type.NULL;
+		case JTokenType.Object:
+			JSONObject obj = new JSONObject(Type.OBJECT);
+			foreach (JProperty property in ((JObject)token).Properties())
+			{
+				obj.SetField(property.Name, FromToken(property.Value));
+			}
+			return obj;
+		case JTokenType.Array:
+			JSONObject arr = new JSONObject(Type.ARRAY);
+			foreach (JToken item in (JArray)token)
+			{
+				arr.list.Add(FromToken(item));
+			}
+			return arr;
+		case JTokenType.Integer:
+			return CreateNumber(Convert.ToString(((JValue)token).Value, CultureInfo.InvariantCulture));
+		case JTokenType.Float:
+			return CreateNumber(token.Value<double>().ToString("R", CultureInfo.InvariantCulture));
+		case JTokenType.Boolean:
+			return CreateBool(token.Value<bool>());
+		case JTokenType.Null:
+		case JTokenType.Undefined:
+			return new JSONObject();
+		default:
+			return new JSONObject(Type.STRING) { str = token.Value<string>() };
 		}
 	}
 
@@ -418,152 +447,5 @@ public class JSONObject
 	private static void WriteString(StringBuilder sb, string s)
 	{
 		sb.Append(JsonConvert.ToString(s));
-	}
-
-	private static class Parser
-	{
-		public static JSONObject ParseValue(string s, ref int pos)
-		{
-			SkipSpace(s, ref pos);
-			char c = s[pos];
-			if (c == '{')
-			{
-				JSONObject obj = new JSONObject(Type.OBJECT);
-				pos++;
-				while (true)
-				{
-					SkipSpace(s, ref pos);
-					if (s[pos] == '}')
-					{
-						pos++;
-						return obj;
-					}
-					string key = s[pos] == '"' ? ParseString(s, ref pos) : ParseBare(s, ref pos);
-					SkipSpace(s, ref pos);
-					Expect(s, ref pos, ':');
-					obj.SetField(key, ParseValue(s, ref pos));
-					SkipSpace(s, ref pos);
-					if (s[pos] == ',')
-					{
-						pos++;
-					}
-					else if (s[pos] != '}')
-					{
-						throw new FormatException("',' or '}' expected at " + pos);
-					}
-				}
-			}
-			if (c == '[')
-			{
-				JSONObject arr = new JSONObject(Type.ARRAY);
-				pos++;
-				while (true)
-				{
-					SkipSpace(s, ref pos);
-					if (s[pos] == ']')
-					{
-						pos++;
-						return arr;
-					}
-					arr.list.Add(ParseValue(s, ref pos));
-					SkipSpace(s, ref pos);
-					if (s[pos] == ',')
-					{
-						pos++;
-					}
-					else if (s[pos] != ']')
-					{
-						throw new FormatException("',' or ']' expected at " + pos);
-					}
-				}
-			}
-			if (c == '"')
-			{
-				return new JSONObject(Type.STRING) { str = ParseString(s, ref pos) };
-			}
-			string word = ParseBare(s, ref pos);
-			switch (word)
-			{
-			case "null":
-				return new JSONObject();
-			case "true":
-				return CreateBool(true);
-			case "false":
-				return CreateBool(false);
-			}
-			double d;
-			if (double.TryParse(word, NumberStyles.Float, CultureInfo.InvariantCulture, out d))
-			{
-				return CreateNumber(word);
-			}
-			// A bare word that is no literal is kept as its text.
-			return new JSONObject(Type.STRING) { str = word };
-		}
-
-		private static void SkipSpace(string s, ref int pos)
-		{
-			while (pos < s.Length && char.IsWhiteSpace(s[pos]))
-			{
-				pos++;
-			}
-			if (pos >= s.Length)
-			{
-				throw new FormatException("unexpected end of JSON");
-			}
-		}
-
-		private static void Expect(string s, ref int pos, char c)
-		{
-			if (s[pos] != c)
-			{
-				throw new FormatException("'" + c + "' expected at " + pos);
-			}
-			pos++;
-		}
-
-		private static string ParseBare(string s, ref int pos)
-		{
-			int start = pos;
-			while (pos < s.Length && ",:]}".IndexOf(s[pos]) < 0 && !char.IsWhiteSpace(s[pos]))
-			{
-				pos++;
-			}
-			if (pos == start)
-			{
-				throw new FormatException("value expected at " + pos);
-			}
-			return s.Substring(start, pos - start);
-		}
-
-		private static string ParseString(string s, ref int pos)
-		{
-			StringBuilder sb = new StringBuilder();
-			pos++;
-			while (s[pos] != '"')
-			{
-				char c = s[pos++];
-				if (c != '\\')
-				{
-					sb.Append(c);
-					continue;
-				}
-				char e = s[pos++];
-				switch (e)
-				{
-				case 'n': sb.Append('\n'); break;
-				case 'r': sb.Append('\r'); break;
-				case 't': sb.Append('\t'); break;
-				case 'b': sb.Append('\b'); break;
-				case 'f': sb.Append('\f'); break;
-				case 'u':
-					sb.Append((char)int.Parse(s.Substring(pos, 4), NumberStyles.HexNumber));
-					pos += 4;
-					break;
-				default: sb.Append(e); break;
-				}
-			}
-			pos++;
-			return sb.ToString();
-		}
 	}
 }
