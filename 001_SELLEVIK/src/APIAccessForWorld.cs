@@ -686,10 +686,10 @@ public class APIAccessForWorld
 		JSONObject activityResponse2 = result.GetActivityResponse(APIRequest.REQUEST_ID.GET_EVENT_LIST);
 		if (activityResponse2 != null)
 		{
-			response_GET_EVENT_LIST response_GET_EVENT_LIST = new response_GET_EVENT_LIST(activityResponse2);
+			response_GET_EVENT_LIST eventList = new response_GET_EVENT_LIST(activityResponse2);
 			UserEtcData userEtcData = masterDataManager.Instance.userEtcData;
-			userEtcData.eventList = response_GET_EVENT_LIST.GetEventList();
-			response_GET_EVENT_LIST.SetBnrChangeFlg();
+			userEtcData.eventList = eventList.GetEventList();
+			eventList.SetBnrChangeFlg();
 		}
 	}
 

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 // The parameters of one API access: the caller fills the fields its request needs, and
 // APIAccessOnline hands them to the setRequestOnline_ method of the access id.
-public class APIAccessParameter
+public partial class APIAccessParameter
 {
 	// The reason sent with a PvP report, as its number.
 	public enum PVP_REASON_TYPE

@@ -8,7 +8,7 @@ public partial class battleMain : MonoBehaviour {
 //バトル
 
 	private void setInstantDescriptionBox(_TUTORIAL_PIECE_CONDITION _condition) {
-		if (_condition == _TUTORIAL_PIECE_CONDITION._NONE) {
+		if (_condition == _TUTORIAL_PIECE_CONDITION._TUTORIAL_PIECE_CONDITION_NONE) {
 			return;
 		}
 

@@ -460,7 +460,7 @@ public partial class battleMain : MonoBehaviour
 				UIManager.ChangeScreen("ScreenUnderground",argument,"FadeImage");
 			}
 			// --- Add 2017/08/14 転生ダンジョン対応
-			else if (stage != null && stage.Type == WorldStageMasterData.STAGE_TYPE.REBIRTH_STAGE)
+			else if (stage != null && stage.Type == (int)WorldStageMasterData.STAGE_TYPE.REBIRTH_STAGE)
 			{
 				var mmd = masterDataManager.Instance.getRebirthMonsterMasterDataFromStageId(GameManager.instance.SelectDungeonId);
 				// A missing rebirth master entry or user monster falls back to the current world
@@ -485,7 +485,7 @@ public partial class battleMain : MonoBehaviour
 			{
 				var worldArgument = new Dictionary<string, object>();
 				bool defaultTransition = true;
-				if (stage != null && stage.Type == WorldStageMasterData.STAGE_TYPE.SOUL_TOWER_STAGE)
+				if (stage != null && stage.Type == (int)WorldStageMasterData.STAGE_TYPE.SOUL_TOWER_STAGE)
 				{
 					defaultTransition = false;
 					WorldMapStaticInterface.ChangeScreenToCurrentWorld(worldArgument, "FadeSoulResult");

@@ -10,6 +10,24 @@ public class ChatSettings
     public const string TCP_URL_PRM = "{0}/?projectid=gsgurotama";
     public const int DECK_POST_WAIT_TIME = 10;
 
+    /// <summary>
+    /// The chat server's host:port, that of the socket server the socket server URL reply names
+    /// (null until it has come); without it the domain is asked of TCP_PORT_API.
+    /// </summary>
+    public static string TcpDomain
+    {
+        get
+        {
+            string url = masterDataManager.Instance.userTemporary.m_sSocketUrl;
+            if (string.IsNullOrEmpty(url))
+            {
+                return null;
+            }
+            int end = url.IndexOfAny(new char[] { '/', '?' });
+            return (end < 0) ? url : url.Substring(0, end);
+        }
+    }
+
     public bool WorldChatOn = false;
     public bool GuildChatOn = false;
     public bool MultiChatOn = false;

@@ -61,6 +61,10 @@ public class ChatSystem : MonoBehaviour, INpCloud, INpDebugLog, INpChat
     private const string VRMP_ER_INVALID_REQUEST_PARAMETER = "30";
     private const string VRMP_ER_ROOM_MEMBER_NOT_FOUND = "40";
     private const string VRMP_ER_ROOM_NOT_FOUND = "50";
+    /// <summary>
+    /// The room list of every room (not only those the user is in).
+    /// </summary>
+    private const int ROOM_LIST_TYPE_NORMAL = 0;
 
     private int m_userId = -1;
     private NpCloud mCloud;
@@ -296,6 +300,9 @@ public class ChatSystem : MonoBehaviour, INpCloud, INpDebugLog, INpChat
         m_userId = userId;
 
         if ( string.IsNullOrEmpty(m_tcpDomain) ){
+            m_tcpDomain = ChatSettings.TcpDomain;
+        }
+        if ( string.IsNullOrEmpty(m_tcpDomain) ){
             Status = STATUS.GET_PORTNO;
             StartCoroutine(PortRequest());
         } else {
@@ -419,7 +426,7 @@ public class ChatSystem : MonoBehaviour, INpCloud, INpDebugLog, INpChat
         }
 
         Dictionary<string, object> option = new Dictionary<string, object>();
-        option [KEY_TYPE] = (int)LocalLogData.LogType.SYSTEM;
+        option [KEY_TYPE] = (int)ChatLogData.LogType.SYSTEM;
 
         mChat.CreateRoom((byte)roomType + "", (byte)roomType, JoinMessage, option);
 
@@ -492,7 +499,7 @@ public class ChatSystem : MonoBehaviour, INpCloud, INpDebugLog, INpChat
         NpChatGetRoomListData reqData = new NpChatGetRoomListData();
         reqData.limit = 5;
         reqData.page = 1;
-        reqData.RoomListType = (int)NpChatRoomData.RoomType.Normal;
+        reqData.RoomListType = ROOM_LIST_TYPE_NORMAL;
         reqData.UserId = (uint) m_userId;
         mChat.GetRoomList(reqData);
     }
@@ -526,7 +533,7 @@ public class ChatSystem : MonoBehaviour, INpCloud, INpDebugLog, INpChat
         }
 
         Dictionary<string, object> option = new Dictionary<string, object>();
-        option[KEY_TYPE] = (int)LocalLogData.LogType.SYSTEM;
+        option[KEY_TYPE] = (int)ChatLogData.LogType.SYSTEM;
 
         mChat.JoinRoom(roomId, JoinMessage, option);
         JoinMessage = null;
@@ -589,7 +596,7 @@ public class ChatSystem : MonoBehaviour, INpCloud, INpDebugLog, INpChat
         m_leaveRoomCb = callback;
 
         Dictionary<string, object> option = new Dictionary<string, object> ();
-        option [KEY_TYPE] = (int)LocalLogData.LogType.SYSTEM;
+        option [KEY_TYPE] = (int)ChatLogData.LogType.SYSTEM;
 
         mChat.LeaveRoom(m_rooms [roomType], (uint)userId, LeaveMessage, option);
         LeaveMessage = null;

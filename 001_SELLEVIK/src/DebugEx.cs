@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Log lines in colour (rich text) for the development console.
+/// Log lines in colour (rich text) for the development console, and assertions.
 /// </summary>
 public class DebugEx
 {
@@ -13,5 +13,16 @@ public class DebugEx
 	public static void LogLime(object message)
 	{
 		Debug.Log("<color=lime>" + message + "</color>");
+	}
+
+	/// <summary>
+	/// Logs the message as an error when the condition does not hold.
+	/// </summary>
+	public static void Assert(bool condition, string message)
+	{
+		if (!condition)
+		{
+			Debug.LogError("Assertion failed: " + message);
+		}
 	}
 }

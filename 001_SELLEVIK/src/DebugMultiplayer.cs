@@ -13,7 +13,7 @@ public class DebugMultiplayer : MonoBehaviour {
 	public int playerID;
 
 	// multi
-	SocketMessage sm;
+	MultiplayerSocketMessage sm;
 
 	void Start () {
 

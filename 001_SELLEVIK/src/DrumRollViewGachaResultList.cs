@@ -46,9 +46,9 @@ public class DrumRollViewGachaResultList : DrumRollView
 			AddData(result.HitMonsterId, GachaData.ResultType.Soul);
 		}
 		
-		foreach (int orb in masterDataManager.Instance.gachaData.gachaOrb)
+		foreach (GachaMonster orb in masterDataManager.Instance.gachaData.gachaMana)
 		{
-			AddData(orb, GachaData.ResultType.Mana);
+			AddData(orb.monsterId, GachaData.ResultType.Mana);
 		}
 
 		// Drops leading entries so the entry being revealed sits at slot animationNum. For

@@ -81,7 +81,7 @@ public class DrumRollViewMonsterList : DrumRollView
                     for (int i = 0; i < monsterData.Count; i++)
                     {
                         if (monsterData[i] != null)
-                            SelectedListItem[i] = monsterData[i];
+                            SelectedData[i] = monsterData[i];
                     }
                 }
             }
@@ -261,9 +261,9 @@ public class DrumRollViewMonsterList : DrumRollView
             }
         }
 
-        for (int i = 0; i < SelectedListItem.Length; i++)
+        for (int i = 0; i < SelectedData.Length; i++)
         {
-            UIMonsterData Item = (UIMonsterData)SelectedListItem[i];
+            UIMonsterData Item = (UIMonsterData)SelectedData[i];
 
             int FindId = Item != null ? Item.data.UserMonsterId : -1;
 

@@ -43,6 +43,25 @@ public class DungeonFloorMonsterAISkill : LocalBaseData
 	public int OptionValue1 { set { optionValue1 = value; } get { return optionValue1; } }
 	public int OptionValue2 { set { optionValue2 = value; } get { return optionValue2; } }
 	public int AnimationId { set { animationId = value; } get { return animationId; } }
+	// The skill's ranges as the server's skill data gives them: its target and how many, how many
+	// times it acts, how long it lasts and its power (each with a minimum and a maximum), its size
+	// and its target and result kinds.
+	public int Target { set; get; }
+	public int TargetNumMin { set; get; }
+	public int TargetNumMax { set; get; }
+	public int MotionCountMin { set; get; }
+	public int MotionCountMax { set; get; }
+	public int EffectiveTimeMin { set; get; }
+	public int EffectiveTimeMax { set; get; }
+	public int PointMin { set; get; }
+	public int PointMax { set; get; }
+	public int Size { set; get; }
+	public int Target_type { set; get; }
+	public int Target_attribute { set; get; }
+	public int Target_detail { set; get; }
+	public int Result_type { set; get; }
+	public int Result_attribute { set; get; }
+	public int Result_detail { set; get; }
 	/// <summary>
 	/// Setting the board form also rebuilds the parsed array, so the two always agree after a set.
 	/// </summary>

@@ -7,10 +7,12 @@ public class ExchangeData
 	//交換所のリスト系
 	public enum EXCHANGE_TYPE
 	{
+		NONE = 0,								//なし
 		EXCHANGE_TYPE_ARENA = 1,				//闘技場
 		EXCHANGE_TYPE_GENRAL = 2,				//通常
 		EXCHANGE_TYPE_EXCHANGE_CHARACTER = 3,	//wiki交換
 		EXCHANGE_TYPE_LOGIN_COIN = 4,			//ログイン
+		KIZUNA_POINT = 5,						//絆ポイント
 		EXCHANGE_TYPE_ANNIVERSARY_COIN = 6,		//周年記念
 		EXCHANGE_TYPE_TOPAZ = 7,				//トパーズ
 		EXCHANGE_TYPE_S_RANK_MONSTER = 8,		//S以上モンスター

@@ -10,7 +10,41 @@ public class GachaData
          Crystal = 1		// ジェム
         ,Mana             // マナ
         ,Free             // 無料
+        ,MATERIAL         // 素材(魔獣域戦アーカイブ)
 		,Ticket = 9       // チケット
+    }
+
+    /// <summary>
+    /// The gacha kinds the footer's balloons follow, as the categories (GachaCategory) that
+    /// GachaList.GachaType holds: normal, rare (gold), event (premium), free, pick-up, and the two
+    /// festivals (coin A and B).
+    /// </summary>
+    public enum GachaType
+    {
+        Nomal = GachaCategory.Nomal,
+        Gold = GachaCategory.Rare,
+        Premium = GachaCategory.Event,
+        Free = GachaCategory.NormalFree,
+        Pickup = GachaCategory.PickupNomal,
+        COINA = GachaCategory.CrystalFestival,
+        COINB = GachaCategory.RareFestival,
+    }
+
+    /// <summary>
+    /// An archive gacha's "isRecommend": NONE is not recommended, any other value is.
+    /// </summary>
+    public enum GachaRecomendFlag
+    {
+        NONE = 0,
+    }
+
+    /// <summary>
+    /// A gacha's "displayType" code when the server sends none: shown in the list and the machine,
+    /// with the default widget (blue background, middle size, no balloon).
+    /// </summary>
+    public enum DisplayType
+    {
+        LIST_AND_BOX = 0,
     }
     /// <summary>ガチャカテゴリ用定数</summary>
     public enum GachaCategory

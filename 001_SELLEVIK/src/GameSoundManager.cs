@@ -717,6 +717,11 @@ public class GameSoundManager : MonoBehaviour {
         _SOUND_SE_MIRAGE_MONTER_APPERAR,
         _SOUND_SE_MIRAGE_SHOCK,
 
+        _SOUND_SE_RESULT_CAMPAIGN_GET,
+        _SOUND_SE_ABILITY_SPARK,
+        _SOUND_SE_ABILITY_FINISH,
+        _SOUND_SE_ABILITY_BREAK,
+
         /// <summary>
         /// Upper bound for the load and unload loops, which walk every value from 0 to
         /// _SOUND_SE_MAX - 1. It is not a playable sound.
@@ -743,6 +748,15 @@ public class GameSoundManager : MonoBehaviour {
         _SE_LOCAL,   //　ローカルファイル呼び出し
         _SE_UNLOAD,  //　再生時読み込みしてそれ以外はアンロード
         _SE_REBIRTH_TOP,
+        CHAT,
+    }
+
+    /// <summary>
+    /// How much a sound matters when it is asked for (playSE takes it as its last value).
+    /// </summary>
+    public enum _SOUND_PRIORITY
+    {
+        _LEVEL_3 = 3,
     }
 
     /// <summary>

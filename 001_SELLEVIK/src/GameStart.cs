@@ -13,6 +13,7 @@ public class GameStart : MonoBehaviour
 		gameObject.AddComponent<CpScriptEngine>();
 		gameObject.AddComponent<UIManager>();
 
+		SoundManagerInterface.SelectTable(new GameSoundTable());
 		GameObject sound = new GameObject("GameSoundManager");
 		sound.tag = "SoundManager";
 		sound.AddComponent<GameSoundManager>();

@@ -57,7 +57,7 @@ public class ListPartDivinePalaceReward : UICommonWidget
 		}
 		
 		if (TrophyTexture == null) {
-			UserItemData.SetItemTexture( DropType.TROPHY_SET, m_trophyTexture );
+			UserItemData.SetItemTexture( (int)UserItemData.ITEM_ID.DIVINE_TROPHY, m_trophyTexture );
 		}
 		else {
 			m_trophyTexture.mainTexture = TrophyTexture;

@@ -27,7 +27,7 @@ public class ListPartDivinePalaceTrophy : UICommonWidget
 	{
 		base.Initialize (data, cb);
 		
-		UserItemData.SetItemTexture(DropType.TROPHY_SET, m_trophyTexture);
+		UserItemData.SetItemTexture((int)UserItemData.ITEM_ID.DIVINE_TROPHY, m_trophyTexture);
 		
 		UIWidget uiWidget = gameObject.GetComponent<UIWidget>();
 		if (uiWidget != null) {

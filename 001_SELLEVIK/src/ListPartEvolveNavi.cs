@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using MonsterRebirthRelationTable;
+using static MonsterRebirthRelationTable;
 
 /// <summary>
 /// List entry that shows how to get or rebirth a monster; in rebirth mode it shows the base

@@ -36,7 +36,7 @@ public class ListPartRebirthMonster : UICommonWidget
 	private WorldEventInfo m_reserveEventInfo = null;
 	private WorldStageMasterData m_stageMasterData = null;
 	private int m_worldPositionId = -1;
-	private int m_attribute = (int)MonsterAttribute.Fire;
+	private int m_attribute = (int)monsterMasterData.MONSTER_ATTRIBUTE.ATTRIBUTE_RED;
 	private Color32 m_colorClearLabel = new Color32(255, 150, 0, 255);
 	private MonsterRebirthRelationTable.MonsterRebirthRelationData m_requirement = null;
 	private userMonsterData m_userMonster = null;
@@ -202,7 +202,7 @@ public class ListPartRebirthMonster : UICommonWidget
 	private void ShowUiSet()
 	{
 		int haveCount = 0;
-		m_attribute = (int)MonsterAttribute.Fire;
+		m_attribute = (int)monsterMasterData.MONSTER_ATTRIBUTE.ATTRIBUTE_RED;
 
 		// If the category has no records the row is left as it was, with no labels, toggles or
 		// buttons changed.
@@ -672,19 +672,19 @@ public class ListPartRebirthMonster : UICommonWidget
 		WorldMapAction worldMapAction = null;
 		switch(m_attribute)
 		{
-		case (int)MonsterAttribute.Fire:
+		case (int)monsterMasterData.MONSTER_ATTRIBUTE.ATTRIBUTE_RED:
 			worldMapAction = WorldMapDataManager.Instance.GetActionByTag("Action:Underground(fire)");
 			break;
-		case (int)MonsterAttribute.Water:
+		case (int)monsterMasterData.MONSTER_ATTRIBUTE.ATTRIBUTE_BLUE:
 			worldMapAction = WorldMapDataManager.Instance.GetActionByTag("Action:Underground(water)");
 			break;
-		case (int)MonsterAttribute.Wood:
+		case (int)monsterMasterData.MONSTER_ATTRIBUTE.ATTRIBUTE_GREEN:
 			worldMapAction = WorldMapDataManager.Instance.GetActionByTag("Action:Underground(wood)");
 			break;
-		case (int)MonsterAttribute.Light:
+		case (int)monsterMasterData.MONSTER_ATTRIBUTE.ATTRIBUTE_YELLOW:
 			worldMapAction = WorldMapDataManager.Instance.GetActionByTag("Action:Underground(light)");
 			break;
-		case (int)MonsterAttribute.Dark:
+		case (int)monsterMasterData.MONSTER_ATTRIBUTE.ATTRIBUTE_PURPLE:
 			worldMapAction = WorldMapDataManager.Instance.GetActionByTag("Action:Underground(dark)");
 			break;
 		}

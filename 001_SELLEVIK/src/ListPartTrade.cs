@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using ExchangeState = ExchangeDataUtil.State;
 using UnityEngine;
 
 /// <summary>

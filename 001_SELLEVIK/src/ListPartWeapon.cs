@@ -119,7 +119,7 @@ public class ListPartWeapon : DRVColumn
 		// The equip confirm only opens while choosing for a monster, when the weapon is unowned
 		// (UserMonsterId 0) and the monster meets some equip condition; otherwise the info modal
 		// opens.
-		if (m_wishEquipMonster != null && m_userWeaponData.UserMonsterId == 0 && Singleton<WeaponManager>.Instance.IsEquipableSomeday(m_userWeaponData, m_wishEquipMonster) != WeaponManager.ConditionDefinitions.None)
+		if (m_wishEquipMonster != null && m_userWeaponData.UserMonsterId == 0 && Singleton<WeaponManager>.Instance.IsEquipableSomeday(m_userWeaponData, m_wishEquipMonster) != WeaponManager.EQUIPABLE_STAT.IMPOSSIBLE)
 		{
 			var data = new Dictionary<string, object>()
 			{

@@ -7,6 +7,10 @@ using System.Collections.Generic;
 public class LocalBaseData
 {
 	protected string m_oStrData = string.Empty;
+	/// <summary>
+	/// The id of the record, which each kind of record saves first.
+	/// </summary>
+	protected int m_nId;
 	private string m_strSepVal = "\t";
 	private Queue<string> m_oWork = new Queue<string>();
 
@@ -18,6 +22,15 @@ public class LocalBaseData
 	public virtual string GetDataString()
 	{
 		return string.Empty;
+	}
+
+	/// <summary>
+	/// Sets the separator between the values of this record (records nested in one another each
+	/// take their own).
+	/// </summary>
+	protected void SetSepVal(string sepVal)
+	{
+		m_strSepVal = sepVal;
 	}
 
 	/// <summary>
@@ -50,6 +63,53 @@ public class LocalBaseData
 	protected void PushData(int val)
 	{
 		PushData(val.ToString());
+	}
+
+	/// <summary>
+	/// An array goes in as its length, then each element.
+	/// </summary>
+	protected void PushData(string[] val)
+	{
+		PushData(val.Length);
+		for (int i = 0; i < val.Length; i++)
+		{
+			PushData(val[i]);
+		}
+	}
+
+	protected void PushData(int[] val)
+	{
+		PushData(val.Length);
+		for (int i = 0; i < val.Length; i++)
+		{
+			PushData(val[i]);
+		}
+	}
+
+	/// <summary>
+	/// An array pushed by PushData(string[]): its length, then that many elements.
+	/// </summary>
+	protected string[] PopStringArray()
+	{
+		string[] ret = new string[System.Math.Max(PopInt(), 0)];
+		for (int i = 0; i < ret.Length; i++)
+		{
+			ret[i] = PopString();
+		}
+		return ret;
+	}
+
+	/// <summary>
+	/// An array pushed by PushData(int[]): its length, then that many elements.
+	/// </summary>
+	protected int[] PopIntArray()
+	{
+		int[] ret = new int[System.Math.Max(PopInt(), 0)];
+		for (int i = 0; i < ret.Length; i++)
+		{
+			ret[i] = PopInt();
+		}
+		return ret;
 	}
 
 	/// <summary>

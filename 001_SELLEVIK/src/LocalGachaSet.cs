@@ -5,14 +5,14 @@ public class LocalGachaSet : LocalBaseData
 {
     public string m_oStrName;
     public string m_oStrDescription;
-    public GachaData.GACHA_CATEGORY m_nCategory;
-    public GachaData.GACHA_PRICE m_nPriceType;
+    public GachaData.GachaCategory m_nCategory;
+    public GachaData.GachaPrice m_nPriceType;
     public int m_nPrice;
     public bool m_bIsFree;
     public bool m_bIsLock;
     public int m_nRestNum;
 
-    public LocalGachaSet( int id, string name, GachaData.GACHA_CATEGORY category, GachaData.GACHA_PRICE priceType, int price, bool isFree, bool isLock, int restNum )
+    public LocalGachaSet( int id, string name, GachaData.GachaCategory category, GachaData.GachaPrice priceType, int price, bool isFree, bool isLock, int restNum )
     {
         m_nId = id;
         m_oStrName = name;

@@ -129,8 +129,8 @@ public class LocalWorldItemStatus: LocalBaseData
 		m_nTargetId	=		PopInt();
 		m_nReqTargetId	=	PopInt();
 		m_nStatus	=		(STATUS)PopInt();
-		m_bIsNew	=		PopBool();
-		m_bIsOpenNotice	=	PopBool();
+		m_bIsNew	=		PopInt() != 0;
+		m_bIsOpenNotice	=	PopInt() != 0;
 		m_nHighScore	=	PopInt();
 		
 		ResetWork ();	// ワークをクリア
@@ -150,8 +150,8 @@ public class LocalWorldItemStatus: LocalBaseData
 		PushData (m_nTargetId);
 		PushData (m_nReqTargetId);
 		PushData ((int)m_nStatus);
-		PushData (m_bIsNew);
-		PushData (m_bIsOpenNotice);
+		PushData (m_bIsNew ? 1 : 0);
+		PushData (m_bIsOpenNotice ? 1 : 0);
 		PushData (m_nHighScore);
 		
 		return m_oStrData;

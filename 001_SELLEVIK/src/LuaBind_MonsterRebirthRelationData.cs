@@ -1,6 +1,6 @@
 using System;
 using UniLua;
-using MonsterRebirthRelationTable;
+using static MonsterRebirthRelationTable;
 using SELLEVIK.Chopin.Script;
 /// <summary>
 /// Lua binding for MonsterRebirthRelationData records; Relation is the only text field and the rest

@@ -1,6 +1,6 @@
 using System;
 using UniLua;
-using MonsterSoulBerryTable;
+using static MonsterSoulBerryTable;
 using SELLEVIK.Chopin.Script;
 /// <summary>
 /// Lua binding for MonsterSoulBerryData records; Name and Description are text and come back as nil

@@ -1,6 +1,6 @@
 using System;
 using UniLua;
-using MonsterSoulBerryGroupTable;
+using static MonsterSoulBerryGroupTable;
 using SELLEVIK.Chopin.Script;
 /// <summary>
 /// Lua binding for MonsterSoulBerryGroupData records; every field is an integer and is read through

@@ -1,7 +1,7 @@
 using System;
 using UniLua;
 using SELLEVIK.Chopin.Script;
-using WorldChallengeTable;
+using static WorldChallengeTable;
 
 /// <summary>
 /// Exposes WorldChallengeData records to Lua as a library table whose functions are also its own

@@ -1,7 +1,7 @@
 using System;
 using UniLua;
 using SELLEVIK.Chopin.Script;
-using WorldLectureTable;
+using static WorldLectureTable;
 
 /// <summary>
 /// Exposes WorldLectureData records to Lua with the same layout as the other data modules: one

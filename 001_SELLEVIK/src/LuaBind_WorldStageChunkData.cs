@@ -1,7 +1,7 @@
 using System;
 using UniLua;
 using SELLEVIK.Chopin.Script;
-using WorldStageChunkTable;
+using static WorldStageChunkTable;
 
 /// <summary>
 /// Exposes WorldStageChunkData reward rows to Lua; every field is an integer, so no getter needs a

@@ -177,13 +177,13 @@ public class ModalGachaResultList : UIWindow
 		IsUseOnBack = false;
 		this.GachaIndex = UIUtil.GetData<int>(m_data, "GachaIndex", 0);
 		this.PlayNum = UIUtil.GetData<int>(m_data, "playNum", 0);
-		GachaList GachaData = UIUtil.GetData<GachaList>(this.m_data, "gachaList", null);
+		GachaList gachaList = UIUtil.GetData<GachaList>(this.m_data, "gachaList", null);
 		bool IsFirstOpen = UIUtil.GetData<bool>(this.m_data, "IsFirstOpen", false);
 		bool fromResume = UIUtil.GetData<bool>(this.m_data, "fromResume", false);
 
-		if (GachaData != null)
+		if (gachaList != null)
 		{
-			GachaData.GachaCategory gachaCategory = GachaData.GachaType;
+			GachaData.GachaCategory gachaCategory = gachaList.GachaType;
 			bool pickupFlg = true;
 			switch (gachaCategory)
 			{
@@ -192,7 +192,7 @@ public class ModalGachaResultList : UIWindow
 					break;
 
 				case GachaData.GachaCategory.AnniversaryFree:
-					int specialFreeIndex = masterDataManager.Instance.gachaData.GetDefaultIndexByThemeId(GachaData.Overwrite);
+					int specialFreeIndex = masterDataManager.Instance.gachaData.GetDefaultIndexByThemeId(gachaList.Overwrite);
 					if (specialFreeIndex > 0)
 					{
 						this.GachaIndex = specialFreeIndex;
@@ -332,7 +332,7 @@ public class ModalGachaResultList : UIWindow
 			this.m_balloonObject.SetActive(false);
 		}
 
-		if (masterDataManager.Instance.gachaData.GetGachaWidgetBalloonIcon(this.GachaIndex) == GachaData.BalloonIconType.Normal)
+		if (masterDataManager.Instance.gachaData.GetGachaWidgetBalloonIcon(this.GachaIndex) == GachaData.GachaWidgetBalloonIcon.None)
 		{
 			this.m_balloonNormalSet.SetActive(true);
 			this.m_balloonIconSet.SetActive(false);

@@ -136,7 +136,7 @@ public class ModalGameOption : UIWindow
 			modal = "ModalPvPRetireConfirmation";
 			// Only Normal PvP lobbies add the coin warning; the key is overwritten if present
 			// because Add would throw on a duplicate key.
-			if(PvPSystem.LobbyInfo.LobbyType == LobbyPvPType.Normal) {
+			if(PvPSystem.LobbyInfo.LobbyType == PVP_LOBBY_TYPE.NORMAL) {
 				if(m_data.ContainsKey("addMessage")) {
 					m_data["addMessage"] = UIManager.LocalizeKey("PVP_RETIRECHECK_MESSAGE_COIN", "");
 				} else {

@@ -96,7 +96,7 @@ public class ModalMonsterInfoDefault : UIWindow
 		_gameobject = base.gameObject;
 		// One aura instance is created per window and reused across initializations; Hide only
 		// deactivates it.
-		GameObject gameObject = UnityEngine.Object.Instantiate(AssetManager.LoadGameObject("Effects/UI/MonsterAuraCombo")) as GameObject;
+		GameObject gameObject = UnityEngine.Object.Instantiate(AssetManager.LoadGameObject("Effects/UI/MonsterAuraCombo", string.Empty, typeof(GameObject))) as GameObject;
 		FX_MonsterAura = gameObject.GetComponent<MonsterAuraCombo>();
 		comAuraFront = FX_MonsterAura.transform.FindChild("Front").GetComponent<ParticleSystemSetRenderQueue>();
 		comAuraMiddle = FX_MonsterAura.transform.FindChild("Middle").GetComponent<ParticleSystemSetRenderQueue>();
@@ -146,7 +146,7 @@ public class ModalMonsterInfoDefault : UIWindow
 			}
 			else
 			{
-				m_skillWidget.Initialize(dictionary);
+				m_skillWidget.Initialize(dictionary, null);
 				m_skillWidget.transform.localScale = Vector3.one;
 			}
 			if (auraOffMode)

@@ -115,9 +115,9 @@ public class ModalMonsterInformation : UIWindow {
 	private WidgetMonsterStatus m_widgetMonsterStatus = null;
 	
     private MonsterAuraCombo FX_MonsterAura;
-    private ParticleRenderQueue comAuraFront;
-    private ParticleRenderQueue comAuraMiddle;
-    private ParticleRenderQueue comAuraBottom;
+    private ParticleSystemSetRenderQueue comAuraFront;
+    private ParticleSystemSetRenderQueue comAuraMiddle;
+    private ParticleSystemSetRenderQueue comAuraBottom;
 	
     private MIAnimationMode animationmode = MIAnimationMode.NONE;
     private FROM_WHERE fromWhere = FROM_WHERE.NONE;
@@ -264,9 +264,9 @@ public class ModalMonsterInformation : UIWindow {
 			ps.gravityModifier *= auraScale;
 		}
 		
-		comAuraFront = FX_MonsterAura.transform.FindChild("Front").GetComponent<ParticleRenderQueue>();
-		comAuraMiddle = FX_MonsterAura.transform.FindChild("Middle").GetComponent<ParticleRenderQueue>();
-		comAuraBottom = FX_MonsterAura.transform.FindChild("Bottom").GetComponent<ParticleRenderQueue>();
+		comAuraFront = FX_MonsterAura.transform.FindChild("Front").GetComponent<ParticleSystemSetRenderQueue>();
+		comAuraMiddle = FX_MonsterAura.transform.FindChild("Middle").GetComponent<ParticleSystemSetRenderQueue>();
+		comAuraBottom = FX_MonsterAura.transform.FindChild("Bottom").GetComponent<ParticleSystemSetRenderQueue>();
 		
 		skillPanel = transform.FindChild("SkillInfo").GetComponent<UIPanel>();
 		weaponPanel = transform.FindChild("wrap/WeaponDetail").GetComponent<UIPanel>();
@@ -759,7 +759,7 @@ public class ModalMonsterInformation : UIWindow {
         else {
             WSC = m_skillWidget.GetComponent<WidgetSkillComponent>();
             m_skillWidget.gameObject.SetActive(true);
-            m_skillWidget.Initialize(m_skillData);
+            m_skillWidget.Initialize(m_skillData, null);
             m_skillWidget.transform.localScale = Vector3.one;
         }
 

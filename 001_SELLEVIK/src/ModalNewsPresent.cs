@@ -428,11 +428,11 @@ public class ModalNewsPresent : UIWindow {
 					//ポップアップ
 					isShowDialog = true;
 					var modalParam = new Dictionary<string, object>();
-					DropItem drop = new DropItem(DropItem.ConvertAssetCategoryToDropType((int)ServerDataDefine.AssetCategory.ITEM, 0), 12, string.Empty, DropItem.ITEM_STATE.NONE, 0f);
+					DropItem drop = new DropItem(DropItem.ConvertAssetCategoryToDropType((int)AssetData.CATEGORY.ITEM, 0), 12, string.Empty, DropItem.ITEM_STATE.NONE, 0f);
 					drop.Owned = nowHas;
 					drop.IconID = 12;
 					modalParam.Add("DropItem", drop);
-					modalParam.Add("ToExchangeId", ModalItemListDetail.EXCHANGE_TYPE.COIN_2_STONE);
+					modalParam.Add("ToExchangeId", (int)ExchangeData.EXCHANGE_TYPE.EXCHANGE_TYPE_LOGIN_COIN);
 					modalParam.Add("UpdateDescription", UIManager.LocalizeKey("DESC_ITEM_FULL_COIN"));
 					
 					UIManager.ShowModal("PopupItemListDetail", modalParam, (param) => {});

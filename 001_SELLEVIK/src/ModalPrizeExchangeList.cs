@@ -122,7 +122,7 @@ public class ModalPrizeExchangeList : UIWindow {
             {
                 ExchangeListData listData = list[i];
 				//受け取り可能ではない状態は飛ばす
-				if((int)ExchangeData.EXCHANGE_STATUS.ABLE != listData.status) {
+				if((int)ExchangeData.EXCHANGE_STATUS.OPEN != listData.status) {
 					continue;
 				}
 
@@ -230,16 +230,16 @@ public class ModalPrizeExchangeList : UIWindow {
 	private int GetPriority(int _type) {
 		int priority = 0;
 		switch(_type) {
-		case (int)ExchangeData.EXCHANGE_TYPE.ELEMENTAL_COIN:
+		case (int)ExchangeData.EXCHANGE_TYPE.EXCHANGE_TYPE_GENRAL:
 			priority = (int)SortPriority.ELEMENTAL_COIN;
 			break;
-		case (int)ExchangeData.EXCHANGE_TYPE.LOGIN_COIN:
+		case (int)ExchangeData.EXCHANGE_TYPE.EXCHANGE_TYPE_LOGIN_COIN:
 			priority = (int)SortPriority.LOGIN_COIN;
 			break;
-		case (int)ExchangeData.EXCHANGE_TYPE.ARENA_COIN:
+		case (int)ExchangeData.EXCHANGE_TYPE.EXCHANGE_TYPE_ARENA:
 			priority = (int)SortPriority.ARENA_COIN;
 			break;
-		case (int)ExchangeData.EXCHANGE_TYPE.EXCHANGE_MONSTER:
+		case (int)ExchangeData.EXCHANGE_TYPE.EXCHANGE_TYPE_EXCHANGE_CHARACTER:
 			priority = (int)SortPriority.EXCHANGE_MONSTER;
 			break;
 		}

@@ -1944,7 +1944,7 @@ public class ModalStageClear : UIWindow
             yield return new WaitForSeconds(2.5f);
             comEffectPanel.transform.FindChild("PreEffect").gameObject.SetActive(false);
 
-            GameObject goAwakenAnimationRef = AssetManager.LoadGameObject("Quest/Parts/ArousalAbility") as GameObject;
+            GameObject goAwakenAnimationRef = AssetManager.LoadGameObject("Quest/Parts/ArousalAbility", string.Empty, typeof(GameObject)) as GameObject;
             GameObject go = GameObject.Instantiate(goAwakenAnimationRef) as GameObject;
             ArousalAnimationManager animManager = go.GetComponent<ArousalAnimationManager>();
             Transform trans = go.transform;
@@ -2256,7 +2256,7 @@ public class ModalStageClear : UIWindow
                     // pre-clear values in m_info.
                     bool hasLevelUp = m_info.memberMonsterCurrentLv[i] != member[i].Level;
                     bool isMaxLevel = CalcMonster.IsLevelMax(member[i].MonsterId, member[i].Level);
-                    monsterMasterData data = masterDataManager.Instance.getMonsterMasterData(member[i].MonsterId);
+                    monsterMasterData masterData = masterDataManager.Instance.getMonsterMasterData(member[i].MonsterId);
 
                     if (isMaxLevel)
                     {
@@ -2266,7 +2266,7 @@ public class ModalStageClear : UIWindow
                     }
                     else
                     {
-                        comExpGauge[i].value = (float)(member[i].Exp - CalcMonster.CalcExp(data, member[i].Level)) / (float)(CalcMonster.CalcExp(data, member[i].Level + 1) - CalcMonster.CalcExp(data, member[i].Level));
+                        comExpGauge[i].value = (float)(member[i].Exp - CalcMonster.CalcExp(masterData, member[i].Level)) / (float)(CalcMonster.CalcExp(masterData, member[i].Level + 1) - CalcMonster.CalcExp(masterData, member[i].Level));
                         userMonsterData monsterData = masterDataManager.Instance.userMonster.GetUserMonsterData(member[i].MonsterId);
                         comMonsterEXPTitle[i].gameObject.SetActive(true);
                         comMonsterEXP[i].text = "" + monsterData.ExpFromLevel;

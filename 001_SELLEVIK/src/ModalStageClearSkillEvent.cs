@@ -207,11 +207,11 @@ public class ModalStageClearSkillEvent : UIWindow
 					skillPatternList[_index].transform.FindChild ("SkilLAttributeBonus").gameObject.SetActive(true);
 					if(m_settingInfoData != null)
 					{
-						if(m_settingInfoData.Type == (int)EventSettingInfoData.EventBonusType.ATTRIBUTE)
+						if(m_settingInfoData.Type == (int)EventSettingInfoData.BonusType.属性)
 						{
 							skillPatternList[_index].transform.FindChild ("SkilLAttributeBonus").GetComponent<UILabel>().text = UIManager.LocalizeKey(string.Format("ATTRIBUTE_BONUS_{0:D2}",m_resultItemList[i].BonusType));
 						}
-						else if(m_settingInfoData.Type == (int)EventSettingInfoData.EventBonusType.TYPE)
+						else if(m_settingInfoData.Type == (int)EventSettingInfoData.BonusType.攻撃形状)
 						{
 							skillPatternList[_index].transform.FindChild ("SkilLAttributeBonus").GetComponent<UILabel>().text = UIManager.LocalizeKey(string.Format("SKILL_TYPE_BONUS_{0:D2}",m_resultItemList[i].BonusType));
 						}

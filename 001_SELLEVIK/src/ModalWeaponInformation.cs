@@ -186,9 +186,9 @@ public class ModalWeaponInformation : UIWindow
     #region Create Resource
     private MonsterAuraCombo FX_MonsterAura = null;
 
-    private ParticleRenderQueue comAuraFront = null;
-    private ParticleRenderQueue comAuraMiddle = null;
-    private ParticleRenderQueue comAuraBottom = null;
+    private ParticleSystemSetRenderQueue comAuraFront = null;
+    private ParticleSystemSetRenderQueue comAuraMiddle = null;
+    private ParticleSystemSetRenderQueue comAuraBottom = null;
     #endregion
 
     #region field

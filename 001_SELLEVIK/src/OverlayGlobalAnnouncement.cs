@@ -446,28 +446,28 @@ public class OverlayGlobalAnnouncement : UIWindow
 		}
 
 		// ペアなので同じ処理
-		if( mapObj.GetType() == typeof( MapObject_Glotama_BattleArena ) &&
+		if( ((object)mapObj).GetType() == typeof( MapObject_Glotama_BattleArena ) &&
 			currentScreen.GetType() == typeof( ScreenArena )	)
 		{
 			return false;
 		}
 		
 		// ペアなので同じ処理
-		if( mapObj.GetType() == typeof( MapObject_Glotama_SoloTower ) &&
+		if( ((object)mapObj).GetType() == typeof( MapObject_Glotama_SoloTower ) &&
 			currentScreen.GetType() == typeof( ScreenSoloTower )   )
 		{
 			return false;
 		}
 		
 		// ペアなので同じ処理
-		if( mapObj.GetType() == typeof( MapObject_Glotama_TowerEvent ) &&
+		if( ((object)mapObj).GetType() == typeof( MapObject_Glotama_TowerEvent ) &&
 			currentScreen.GetType() == typeof( ScreenTowerMap )   )
 		{
 			return false;
 		}
 
         // ペアなので同じ処理
-        if (mapObj.GetType() == typeof(MapObject_Glotama_DivinePalace) &&
+        if (((object)mapObj).GetType() == typeof(MapObject_Glotama_DivinePalace) &&
             currentScreen.GetType() == typeof(ScreenDivinePalace))
         {
             return false;

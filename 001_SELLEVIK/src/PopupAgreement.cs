@@ -78,7 +78,7 @@ public class PopupAgreement : ModalWebWindow
 		// 閉じる
 		exitAction(null);
 		// The lock is never released after agreeing, so a second tap cannot call exitAction again.
-		ClosePanel();
+		Hide();
 	}
 
 	// キャンセル
@@ -130,7 +130,7 @@ public class PopupAgreement : ModalWebWindow
 	{
 		fontMain.SetActive(false);
 		titleObject.SetActive(false); 
-		WindowOpened();
+		OpenWeb(url);
 		openButton.SetActive(false);
 		agreementDiag.height	= diagHeight;
 		isOpen					= true;

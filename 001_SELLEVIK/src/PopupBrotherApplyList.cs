@@ -25,7 +25,7 @@ public class PopupBrotherApplyList : UIWindow
     [SerializeField] private UIWrapContentMulti m_wrap; // WrapContent
 
     // Member
-    BrotherManager BM { get { return SRPG.Singleton<BrotherManager>.Instance; } }
+    BrotherManager BM { get { return Singleton<BrotherManager>.Instance; } }
     Dictionary<int, BrotherData> ApplyDic { get { return BM.GetList(BrotherManager.ListViewType.WAITING_APPROVE); } }
     private System.Action Callback;
     /// <summary>

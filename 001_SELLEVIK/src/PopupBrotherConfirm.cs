@@ -112,7 +112,7 @@ public class PopupBrotherConfirm : UIWindow
     {
         // The target ID must be set on the manager before each call, because the API reads it from
         // there.
-        SRPG.Singleton<BrotherManager>.Instance.requestTargetUserId = Brother.UserId;
+        Singleton<BrotherManager>.Instance.requestTargetUserId = Brother.UserId;
         switch (Type)
         {
             case ConfirmType.Search:
@@ -135,7 +135,7 @@ public class PopupBrotherConfirm : UIWindow
         // In approval mode, cancel means denying the request, which is its own server call.
         if (Type == ConfirmType.Approval)
         {
-            SRPG.Singleton<BrotherManager>.Instance.requestTargetUserId = Brother.UserId;
+            Singleton<BrotherManager>.Instance.requestTargetUserId = Brother.UserId;
             APIAgent.Instance.Access(APIAccessId.ID.BROTHER_DENY, this, "SuccessCallback", "FailCallback");
         }
         else
@@ -158,7 +158,7 @@ public class PopupBrotherConfirm : UIWindow
     private void SuccessCallback()
     {
         // Clears the manager's timer so the next list open fetches fresh data.
-        SRPG.Singleton<BrotherManager>.Instance.ClearTimer();
+        Singleton<BrotherManager>.Instance.ClearTimer();
         if (Callback != null)
         {
             Callback();
@@ -168,7 +168,7 @@ public class PopupBrotherConfirm : UIWindow
     private void FailCallback()
     {
         // On failure the callback still runs and the window still closes, the same as on success.
-        SRPG.Singleton<BrotherManager>.Instance.ClearTimer();
+        Singleton<BrotherManager>.Instance.ClearTimer();
         if (Callback != null)
         {
             Callback();

@@ -271,23 +271,23 @@ public class PopupGachaMerchant : UIWindow
 	/// <param name="_attribute">Attribute.</param>
 	private string getAttributeText( int _attribute )
 	{
-		if (_attribute == (int)GameDefine._ATTRIBUTE.FIRE) 
+		if (_attribute == (int)monsterMasterData.MONSTER_ATTRIBUTE.ATTRIBUTE_RED) 
 		{
 			return UIManager.LocalizeKey ("MERCH_ATTR_1");
 		}
-		if (_attribute == (int)GameDefine._ATTRIBUTE.WATER) 
+		if (_attribute == (int)monsterMasterData.MONSTER_ATTRIBUTE.ATTRIBUTE_BLUE) 
 		{
 			return UIManager.LocalizeKey ("MERCH_ATTR_2");
 		}
-		if (_attribute == (int)GameDefine._ATTRIBUTE.WOOD) 
+		if (_attribute == (int)monsterMasterData.MONSTER_ATTRIBUTE.ATTRIBUTE_GREEN) 
 		{
 			return UIManager.LocalizeKey ("MERCH_ATTR_3");
 		}
-		if (_attribute == (int)GameDefine._ATTRIBUTE.LIGHT) 
+		if (_attribute == (int)monsterMasterData.MONSTER_ATTRIBUTE.ATTRIBUTE_YELLOW) 
 		{
 			return UIManager.LocalizeKey ("MERCH_ATTR_4");
 		}
-		if ( _attribute == (int)GameDefine._ATTRIBUTE.DARK ) 
+		if ( _attribute == (int)monsterMasterData.MONSTER_ATTRIBUTE.ATTRIBUTE_PURPLE ) 
 		{
 			return UIManager.LocalizeKey ("MERCH_ATTR_5");
 		}
@@ -300,23 +300,23 @@ public class PopupGachaMerchant : UIWindow
 	/// </summary>
 	private string getWeakAttributeText( int _attribute )
 	{
-		if (_attribute == (int)GameDefine._ATTRIBUTE.FIRE) 
+		if (_attribute == (int)monsterMasterData.MONSTER_ATTRIBUTE.ATTRIBUTE_RED) 
 		{
 			return UIManager.LocalizeKey ("MERCH_ATTR_3");
 		}
-		if (_attribute == (int)GameDefine._ATTRIBUTE.WATER) 
+		if (_attribute == (int)monsterMasterData.MONSTER_ATTRIBUTE.ATTRIBUTE_BLUE) 
 		{
 			return UIManager.LocalizeKey ("MERCH_ATTR_1");
 		}
-		if (_attribute == (int)GameDefine._ATTRIBUTE.WOOD) 
+		if (_attribute == (int)monsterMasterData.MONSTER_ATTRIBUTE.ATTRIBUTE_GREEN) 
 		{
 			return UIManager.LocalizeKey ("MERCH_ATTR_2");
 		}
-		if (_attribute == (int)GameDefine._ATTRIBUTE.LIGHT) 
+		if (_attribute == (int)monsterMasterData.MONSTER_ATTRIBUTE.ATTRIBUTE_YELLOW) 
 		{
 			return UIManager.LocalizeKey ("MERCH_ATTR_5");
 		}
-		if ( _attribute == (int)GameDefine._ATTRIBUTE.DARK ) 
+		if ( _attribute == (int)monsterMasterData.MONSTER_ATTRIBUTE.ATTRIBUTE_PURPLE ) 
 		{
 			return UIManager.LocalizeKey ("MERCH_ATTR_4");
 		}
@@ -330,23 +330,23 @@ public class PopupGachaMerchant : UIWindow
 	/// <param name="_attribute">Attribute.</param>
 	private Color getAttributeColor( int _attribute )
 	{
-		if (_attribute == (int)GameDefine._ATTRIBUTE.FIRE) 
+		if (_attribute == (int)monsterMasterData.MONSTER_ATTRIBUTE.ATTRIBUTE_RED) 
 		{
 			return Util.convertColor( 255f, 0f, 0f, 209f);
 		}
-		if (_attribute == (int)GameDefine._ATTRIBUTE.WATER) 
+		if (_attribute == (int)monsterMasterData.MONSTER_ATTRIBUTE.ATTRIBUTE_BLUE) 
 		{
 			return Util.convertColor( 0f, 140f, 255f, 209f);
 		}
-		if (_attribute == (int)GameDefine._ATTRIBUTE.WOOD) 
+		if (_attribute == (int)monsterMasterData.MONSTER_ATTRIBUTE.ATTRIBUTE_GREEN) 
 		{
 			return Util.convertColor( 30f, 165f, 30f, 209f);
 		}
-		if (_attribute == (int)GameDefine._ATTRIBUTE.LIGHT) 
+		if (_attribute == (int)monsterMasterData.MONSTER_ATTRIBUTE.ATTRIBUTE_YELLOW) 
 		{
 			return Util.convertColor( 255f, 200f, 0f, 209f);
 		}
-		if ( _attribute == (int)GameDefine._ATTRIBUTE.DARK ) 
+		if ( _attribute == (int)monsterMasterData.MONSTER_ATTRIBUTE.ATTRIBUTE_PURPLE ) 
 		{
 			return Util.convertColor( 125f, 0f, 255f, 209f);
 		}

@@ -37,7 +37,7 @@ public class PopupGachaShop : UIWindow
 		if (!isOnButton)
 		{
 			isOnButton = true;
-			ShopManager.OpenShop(PopupShop.SHOPTYPE.MANASHOP, false);
+			ShopManager.OpenShop(PopupShop.SHOP_LIST_TYPE.MANASHOP, false);
 			Hide();
 		}
 	}

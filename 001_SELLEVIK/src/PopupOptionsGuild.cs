@@ -57,7 +57,7 @@ public class PopupOptionsGuild : UIWindow
         foreach (ClientDataMgr.DATA_ID dataid in m_optionKeys)
         {
             int idx = GetIdxByDataId(dataid);
-            m_optionValues[idx] = ClientDataMgr.GetClientData(dataid);
+            m_optionValues[idx] = ClientDataMgr.GetClientData(dataid, 0);
             m_backupValues[idx] = m_optionValues[idx];
 
             UpdateDisp(dataid);

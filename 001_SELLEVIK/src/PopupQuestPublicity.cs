@@ -472,7 +472,7 @@ public class PopupQuestPublicity : UIWindow
         if (m_eventInfo != null && m_eventInfo.IsOpenTime())
         {
             // 神絶のみ残り時間表示
-            if (m_stageMaster != null && m_stageMaster.RankingStatus == WorldStageMasterData.RankingState.opened)
+            if (m_stageMaster != null && m_stageMaster.RankingStatus == WorldStageMasterData.RANKING_STATUS.RANKING_ON)
             {
                 // 開催後の神絶のみ表示
                 m_stageData = MasterDataAssets.GetWorldStageMasterByDungeonID(DungeonID);

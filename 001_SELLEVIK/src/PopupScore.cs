@@ -239,7 +239,7 @@ public class PopupScore : UIWindow
 				int eventType = 0;
 				string eventName;
 				bool isStageName = true;
-				if(masterDataManager.Instance.worldQuestData.eventRankingScore.EventType == EventData.EVENT_TYPE.NORMAL_TOWER){
+				if(masterDataManager.Instance.worldQuestData.eventRankingScore.EventType == (int)EventData.EVENT_TYPE.NORMAL_TOWER){
 					eventId = masterDataManager.Instance.worldQuestData.towerEventInfo.WorldTowerEventId;
 					eventType = (int)masterDataManager.Instance.worldQuestData.eventRankingScore.EventType;
 					eventName = masterDataManager.Instance.worldQuestData.towerEventInfo.WorldTowerEventTitle;

@@ -384,7 +384,7 @@ public class PopupTradeConfirm : UIWindow {
 		StartCoroutine(ItemGetAnimation());
 
 		/// コイン交換の場合はフラグを戻さないとおかしなことになる
-		if(m_exchangeType == (int)ExchangeData.EXCHANGE_TYPE.COIN)
+		if(m_exchangeType == (int)ExchangeData.EXCHANGE_TYPE.EXCHANGE_TYPE_LOGIN_COIN)
 		{
 			// A coin trade resets this stored flag to 0 after a successful exchange, as the
 			// comment above notes.

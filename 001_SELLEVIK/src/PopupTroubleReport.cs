@@ -52,9 +52,9 @@ public class PopupTroubleReport : UIWindow
 		m_TroubleUserList = new List<TroubleUser>();
 
 		for(int index = 0; index < m_UserContainObjs.Length; index++) {
-			TroubleUser TroubleUser = m_UserContainObjs[index].GetComponent<TroubleUser>();
+			TroubleUser troubleUser = m_UserContainObjs[index].GetComponent<TroubleUser>();
 			
-			m_TroubleUserList.Add(TroubleUser);
+			m_TroubleUserList.Add(troubleUser);
 			
 			m_UserContainObjs[index].SetActive( false );
 		}

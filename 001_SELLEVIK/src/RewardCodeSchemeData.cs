@@ -5,6 +5,10 @@ public class RewardCodeSchemeData
     public enum REWARD_CODE_TYPE
     {
         UNKNOWN = 0,
+        /// <summary>
+        /// No reward code (the same as UNKNOWN).
+        /// </summary>
+        NONE = UNKNOWN,
         FRIEND_INVITED,
         CAMPAIGN,
         BROTHER_APPLY,

@@ -301,7 +301,7 @@ public class ScreenGachaMachineMain : UIScreen {
 			SetNewIcon();
 			addSouls = res.m_hitMonsterSoul;
 
-			if (res.m_actionType == (int)GachaData.ActionType.FIXED_NEW || res.m_setAsset != null) {
+			if (res.m_actionType == (int)GachaResult.MonsterActionType.kNew || res.m_setAsset != null) {
 				newMonsters.Add(res);
 			}
 
@@ -887,20 +887,20 @@ public class ScreenGachaMachineMain : UIScreen {
 		raritySparkleEffect.gameObject.SetActive(true);
 		Color setColor;
 		switch (Result.GetHitAttribute()) {
-			case (int)AttributeType.ELEMENT_FIRE:
+			case (int)monsterMasterData.MONSTER_ATTRIBUTE.ATTRIBUTE_RED:
 			default:
 				setColor = raritySparkleEffect.gameObject.GetComponent<ParticleColorChange>().Red;
 				break;
-			case (int)AttributeType.ELEMENT_WATER:
+			case (int)monsterMasterData.MONSTER_ATTRIBUTE.ATTRIBUTE_BLUE:
 				setColor = raritySparkleEffect.gameObject.GetComponent<ParticleColorChange>().Blue;
 				break;
-			case (int)AttributeType.ELEMENT_GRASS:
+			case (int)monsterMasterData.MONSTER_ATTRIBUTE.ATTRIBUTE_GREEN:
 				setColor = raritySparkleEffect.gameObject.GetComponent<ParticleColorChange>().Green;
 				break;
-			case (int)AttributeType.ELEMENT_LIGHT:
+			case (int)monsterMasterData.MONSTER_ATTRIBUTE.ATTRIBUTE_YELLOW:
 				setColor = raritySparkleEffect.gameObject.GetComponent<ParticleColorChange>().Yellow;
 				break;
-			case (int)AttributeType.ELEMENT_DARK:
+			case (int)monsterMasterData.MONSTER_ATTRIBUTE.ATTRIBUTE_PURPLE:
 				setColor = raritySparkleEffect.gameObject.GetComponent<ParticleColorChange>().Purple;
 				break;
 		}
@@ -1512,7 +1512,7 @@ public class ScreenGachaMachineMain : UIScreen {
 				int addManaSoul = addSouls - (currentSouls -lastSoulIndex);
 
 				Dictionary<string, object> param = new Dictionary<string, object>();
-				if (Result.SoulOverItems != null && Result.m_actionType == (int)GachaData.ActionType.ITEM_ADD) {
+				if (Result.SoulOverItems != null && Result.m_actionType == (int)GachaResult.MonsterActionType.kItem) {
 					param.Add("SkipPlaySoul", true);
 					param.Add("CanSkip", true);
 				}

@@ -2320,7 +2320,7 @@ public class ScreenGachaTop : UIScreen
 		int rarity = m_nowGachaTopMonster.GetRarity();
 		
 		// Waits for any screen transition so the scroll animation isn't cut off by it.
-		while (UIManager.Internal.TransitionManager.GetTransitionState () != UIManager.Internal.TransitionManager.TRANSITION_STATE.READY) {
+		while (UIManager.Internal.TransitionManager.GetTransitionState () != UITransitionComponent.TRANSITION_STATE.READY) {
 			yield return new WaitForEndOfFrame ();
 		}
 		

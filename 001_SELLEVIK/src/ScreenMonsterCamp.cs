@@ -555,7 +555,7 @@ public class ScreenMonsterCamp : UIScreen, MonsterAuraEffectUser {
 		if (masterDataManager.Instance.userDataInfo.Gamemoney <= 0) {
 			UIManager.ShowModal("PopupEnhanceRequireMana", null, (dict) => {
 				if (dict.ContainsKey("yes")) {
-					ShopManager.OpenShop(PopupShop.SHOPTYPE.MANASHOP);
+					ShopManager.OpenShop(PopupShop.SHOP_LIST_TYPE.MANASHOP);
 				}
 			});
 			return;
@@ -574,7 +574,7 @@ public class ScreenMonsterCamp : UIScreen, MonsterAuraEffectUser {
 		if(CACHE_LevelNow == levelMax) {
 			UIManager.ShowModal("PopupEnhanceRequireMana", null, (dict) => {
 				if (dict.ContainsKey("yes")) {
-					ShopManager.OpenShop(PopupShop.SHOPTYPE.MANASHOP);
+					ShopManager.OpenShop(PopupShop.SHOP_LIST_TYPE.MANASHOP);
 				}
 			});
 			return;
@@ -1015,7 +1015,7 @@ public class ScreenMonsterCamp : UIScreen, MonsterAuraEffectUser {
 		if (masterDataManager.Instance.userDataInfo.Gamemoney <= 0) { 
 			UIManager.ShowModal("PopupEnhanceRequireMana", null, (dict) => {
 				if (dict.ContainsKey("yes")) {
-					ShopManager.OpenShop(PopupShop.SHOPTYPE.MANASHOP);
+					ShopManager.OpenShop(PopupShop.SHOP_LIST_TYPE.MANASHOP);
 				}
 			});
 		}

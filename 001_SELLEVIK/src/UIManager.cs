@@ -46,6 +46,9 @@ public class UIManager : MonoBehaviour
 	public List<GameObject> Backgrounds = new List<GameObject>();
 	private Dictionary<string, GameObject> m_overlays = new Dictionary<string, GameObject>();
 	private Dictionary<string, GameObject> m_cachedWidgets = new Dictionary<string, GameObject>();
+	// the announcements to every player waiting to be shown, and the one shown
+	private Queue<UIGlobalAnnouncement> m_globalAnnouncements = new Queue<UIGlobalAnnouncement>();
+	private UIGlobalAnnouncement m_shownGlobalAnnouncement;
 
 	private string m_previousScreenName = string.Empty;
 	private string m_nextScreenName = string.Empty;
@@ -408,6 +411,51 @@ public class UIManager : MonoBehaviour
 	}
 
 	/// <summary>
+	/// Called after a screen change is asked for: on a device that has warned of low memory, the
+	/// change also frees the hidden windows, meshes and monster images the cache keeps.
+	/// </summary>
+	public static void controlCacheBeforeChangeScreen()
+	{
+		if (!UIUtil.isLowmemory)
+		{
+			return;
+		}
+		UnloadInactiveMeshesOnScreenChange();
+		UnloadMonsterImagesOnScreenChange();
+		UnloadAllCachedWindows();
+	}
+
+	/// <summary>
+	/// Shows the announcement over the screen, after the ones before it are dismissed.
+	/// </summary>
+	public static void AddGlobalAnnouncement(UIGlobalAnnouncement announcement)
+	{
+		s_instance.m_globalAnnouncements.Enqueue(announcement);
+		if (s_instance.m_shownGlobalAnnouncement == null)
+		{
+			s_instance.ShowNextGlobalAnnouncement(null);
+		}
+	}
+
+	/// <summary>
+	/// The dismissed announcement gives way to the next one waiting.
+	/// </summary>
+	public void ShowNextGlobalAnnouncement(UIGlobalAnnouncement dismissed)
+	{
+		if (dismissed != m_shownGlobalAnnouncement)
+		{
+			return;
+		}
+		m_shownGlobalAnnouncement = m_globalAnnouncements.Count > 0 ? m_globalAnnouncements.Dequeue() : null;
+		if (m_shownGlobalAnnouncement != null)
+		{
+			Dictionary<string, object> data = new Dictionary<string, object>();
+			data["Announcement"] = m_shownGlobalAnnouncement;
+			ShowOverlay(UIGlobalAnnouncement.OVERLAY_NAME, data);
+		}
+	}
+
+	/// <summary>
 	/// Opens a common window (one of each name), or updates it with the data when it is open.
 	/// </summary>
 	public static UIBase ShowCommonWindow(string windowName, Dictionary<string, object> data = null, Action<Dictionary<string, object>> cb = null)
@@ -460,9 +508,9 @@ public class UIManager : MonoBehaviour
 		return modal;
 	}
 
-	public static UIBase ShowModalNoBgmFade(string windowName, Dictionary<string, object> data = null, Action<Dictionary<string, object>> cb = null)
+	public static UIBase ShowModalNoBgmFade(string windowName, Dictionary<string, object> data = null, Action<Dictionary<string, object>> cb = null, bool playSound = false)
 	{
-		return ShowModal(windowName, data, cb, false);
+		return ShowModal(windowName, data, cb, playSound);
 	}
 
 	/// <summary>

@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -5,6 +7,14 @@ using UnityEngine;
 /// </summary>
 public class UIScreen : UIBase
 {
+	/// <summary>
+	/// Where Back goes: the screen (by default the one this screen was opened from), the data it
+	/// is handed (what the screen added to its return data) and the transition.
+	/// </summary>
+	protected string m_PreviousScene;
+	protected Dictionary<string, object> m_ScreenPassingParameters;
+	protected string m_TransitionName;
+
 	/// <summary>
 	/// The screen's state as UIManager reads it (LOADING until the screen is ready).
 	/// </summary>
@@ -17,6 +27,24 @@ public class UIScreen : UIBase
 		set
 		{
 			m_state = value;
+		}
+	}
+
+	public override void Initialize(Dictionary<string, object> data, Action<Dictionary<string, object>> cb)
+	{
+		base.Initialize(data, cb);
+		m_PreviousScene = UIManager.PreviousScreen();
+		m_ScreenPassingParameters = m_returnData;
+	}
+
+	/// <summary>
+	/// Goes back to m_PreviousScene; with none, nothing happens.
+	/// </summary>
+	public override void OnBack()
+	{
+		if (!string.IsNullOrEmpty(m_PreviousScene))
+		{
+			UIManager.ChangeScreen(m_PreviousScene, m_ScreenPassingParameters, m_TransitionName);
 		}
 	}
 }

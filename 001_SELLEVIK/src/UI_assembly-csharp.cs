@@ -337,7 +337,7 @@ public class WindowTreasureIsland : UIWindow
 
 	private void SetTexture(string File, UITexture Tex)
 	{
-		Tex.mainTexture = AssetManager.LoadTexture(File, 1, 1, TextureFormat.RGBA4444, isUncompressed: false, useStreamingAsset: false);
+		Tex.mainTexture = AssetManager.LoadTexture(File, 1, 1, TextureFormat.RGBA4444);
 	}
 
 	public override void Hide()

@@ -37,6 +37,6 @@ public class WidgetDivinePalaceTrophyAll : UICommonWidget {
 		m_trophyCount.text = m_profile.CurrentTrophies.ToString("n0");
 		// The first placeholder is left empty, so with the fallback format this shows "/max".
 		m_trophyMax.text = String.Format(m_currentMaxCountFormat, String.Empty, m_profile.MaxTrophies); 
-		UserItemData.SetItemTexture(ItemCategory.TROPHY, m_trophyTexture);
+		UserItemData.SetItemTexture((int)UserItemData.ITEM_ID.DIVINE_TROPHY, m_trophyTexture);
 	}
 }

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 /// <summary>
 /// ガチャのモンスター/武器表示ウィジェット.
 /// </summary>
-public class WidgetGachaList : UICommonWidget
+public class WidgetGachaList : DRVColumn
 {
     // UI用のカテゴリタイプ.
     // SetActiveする時などに使用

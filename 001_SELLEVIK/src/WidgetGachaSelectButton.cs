@@ -598,7 +598,7 @@ public class WidgetGachaSelectButton : UICommonWidget
                 this.m_balloonObject.SetActive(false);
             }
 
-            if (pData.GetGachaWidgetBalloonIcon(this.m_gachaId) == GachaData.GachaWidgetBalloonIcon.NONE)
+            if (pData.GetGachaWidgetBalloonIcon(this.m_gachaId) == GachaData.GachaWidgetBalloonIcon.None)
             {
                 this.m_balloonNormalSet.SetActive(true);
                 this.m_balloonIconSet.SetActive(false);

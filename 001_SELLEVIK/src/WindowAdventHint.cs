@@ -193,7 +193,7 @@ public class WindowAdventHint : UIAdventHint
 		}
 		if (m_monsterId > 0)
 		{
-			MonsterMasterDataTable.MonsterDataWork monsterRecord = MasterDataAssets.GetMonsterRecord(m_monsterId);
+			MonsterTable.MonsterData monsterRecord = MasterDataAssets.GetMonsterRecord(m_monsterId);
 			m_Attribute = monsterRecord.Attribute;
 		}
 		selectWikiButton();

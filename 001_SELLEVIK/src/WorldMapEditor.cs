@@ -473,16 +473,16 @@ public class WorldMapEditor : MonoBehaviour
 		// maintain a list of event ids and path connection/start conditions
 		Dictionary<MapObject, Dictionary<int,int>> eventStartConditionMap = new Dictionary<MapObject, Dictionary<int,int>>();
 		
-		foreach( MapPath path in m_pathList )
+		foreach( MapPath mapPath in m_pathList )
 		{
-			path.Sort();
+			mapPath.Sort();
 			
-			List< MapObject > objList = path.GetObjectList();
+			List< MapObject > objList = mapPath.GetObjectList();
 			
 			if( pathCounter > 0 )
 				stringToFile += "$";
 			
-			stringToFile = stringToFile + path.ToString() + "#";
+			stringToFile = stringToFile + mapPath.ToString() + "#";
 			
 			int pointCounter = 0;
 			foreach( MapObject obj in objList )

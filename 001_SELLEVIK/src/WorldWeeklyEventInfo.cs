@@ -247,7 +247,7 @@ public class WorldWeeklyEventInfo
 
     public static string GetWebViewURL()
     {
-        return CrzInfo.ConstInfo.API_ROOT_URL + "information/WeeklyInfo";
+        return NpAddrController.GetApiRootUrl() + "information/WeeklyInfo";
     }
 
     private int now_week_id;

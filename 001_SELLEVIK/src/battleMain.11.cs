@@ -367,7 +367,7 @@ public partial class battleMain : MonoBehaviour {
             if(index < 0) continue;
             if(!BattlePlayer.unitData[num1].skillData.actionSkillTrigger) continue;
 
-            if(_category == ACTION_SKILL_CATEGORY.ACTION_SKILL_CATEGORY_FIRST_BUFFER_CHARGE) {
+            if(_category == ACTION_SKILL_CATEGORY.ACTION_SKILL_CATEGORY_FIRST_SKILL_GROWTH) {
                 if(BattlePlayer.unitData[num1].skillData.checkSkillTypeFirstSkillGrowth(index)) {
                     flag2 = true;
                 }

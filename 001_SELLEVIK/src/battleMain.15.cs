@@ -569,38 +569,38 @@ public partial class battleMain : MonoBehaviour
     if (_type == gb2Puzzle._PZL_TYPE._PZL_TYPE_DROP_MAX ||
         _type == gb2Puzzle._PZL_TYPE._PZL_TYPE_PLAYER_CORE_ATTACK)
     {
-      ret = BattlePlayer.abilityCoreBreakerPoint[(int)ABILITY_CORE_BREAKER_PARAM.ABILITY_CORE_BREAKER_PARAM_BREAK];
+      ret = BattlePlayer.abilityCoreBreakerPoint[(int)ABILITY_CORE_BREAKER.ABILITY_CORE_BREAKER_ATTACK];
     }
     else if (_type == gb2Puzzle._PZL_TYPE._PZL_TYPE_ENEMY_CORE_BARRIER ||
              _type == gb2Puzzle._PZL_TYPE._PZL_TYPE_PLAYER_CORE_BARRIER)
     {
-      ret = BattlePlayer.abilityCoreBreakerPoint[(int)ABILITY_CORE_BREAKER_PARAM.ABILITY_CORE_BREAKER_PARAM_BARRIER];
+      ret = BattlePlayer.abilityCoreBreakerPoint[(int)ABILITY_CORE_BREAKER.ABILITY_CORE_BREAKER_BARRIER];
     }
     else if (_type == gb2Puzzle._PZL_TYPE._PZL_TYPE_ENEMY_CORE_HEAL ||
              _type == gb2Puzzle._PZL_TYPE._PZL_TYPE_PLAYER_CORE_HEAL)
     {
-      ret = BattlePlayer.abilityCoreBreakerPoint[(int)ABILITY_CORE_BREAKER_PARAM.ABILITY_CORE_BREAKER_PARAM_RECOVER];
+      ret = BattlePlayer.abilityCoreBreakerPoint[(int)ABILITY_CORE_BREAKER.ABILITY_CORE_BREAKER_HEAL];
     }
     else if (_type == gb2Puzzle._PZL_TYPE._PZL_TYPE_ENEMY_CORE_SILENCE)
     {
       // 封印解除
-      ret = BattlePlayer.abilityCoreBreakerPoint[(int)ABILITY_CORE_BREAKER_PARAM.ABILITY_CORE_BREAKER_PARAM_SEALED];
+      ret = BattlePlayer.abilityCoreBreakerPoint[(int)ABILITY_CORE_BREAKER.ABILITY_CORE_BREAKER_SILENCE];
     }
     else if (_type == gb2Puzzle._PZL_TYPE._PZL_TYPE_ENEMY_CORE_COLOR_SEALED ||
              _type == gb2Puzzle._PZL_TYPE._PZL_TYPE_PLAYER_CORE_COLOR_SEALED)
     {
       // 色封印解除
-      ret = BattlePlayer.abilityCoreBreakerPoint[(int)ABILITY_CORE_BREAKER_PARAM.ABILITY_CORE_BREAKER_PARAM_COLOR_SEALED];
+      ret = BattlePlayer.abilityCoreBreakerPoint[(int)ABILITY_CORE_BREAKER.ABILITY_CORE_BREAKER_COLOR_SEALED];
     }
     else if (_type == gb2Puzzle._PZL_TYPE._PZL_TYPE_ENEMY_CORE_COLOR_CHANGE)
     {
       // 色変化解除
-      ret = BattlePlayer.abilityCoreBreakerPoint[(int)ABILITY_CORE_BREAKER_PARAM.ABILITY_CORE_BREAKER_PARAM_CHANGE];
+      ret = BattlePlayer.abilityCoreBreakerPoint[(int)ABILITY_CORE_BREAKER.ABILITY_CORE_BREAKER_COLOR_CHANGE];
     }
     else if (_type == gb2Puzzle._PZL_TYPE._PZL_TYPE_ENEMY_CORE_ROCK)
     {
       // 妨害解除
-      ret = BattlePlayer.abilityCoreBreakerPoint[(int)ABILITY_CORE_BREAKER_PARAM.ABILITY_CORE_BREAKER_PARAM_ROCK];
+      ret = BattlePlayer.abilityCoreBreakerPoint[(int)ABILITY_CORE_BREAKER.ABILITY_CORE_BREAKER_ROCK];
     }
 
     return ret;
@@ -610,14 +610,14 @@ public partial class battleMain : MonoBehaviour
   private void clearAbilityPieceGuard()
   {
     // The enemy player's flags are cleared only when an enemy player is targeted.
-    for (int i = 0; i < (int)ABILITY_GUARD_COLOR.ABILITY_GUARD_COLOR_MAX; ++i)
+    for (int i = 0; i < (int)ABILITY_PIECE_GUARD.ABILITY_PIECE_GUARD_MAX; ++i)
     {
       BattlePlayer.abilityPieceGuardJudge[i] = false;
     }
 
     if (checkTargetEnemyPlayer())
     {
-      for (int i = 0; i < (int)ABILITY_GUARD_COLOR.ABILITY_GUARD_COLOR_MAX; ++i)
+      for (int i = 0; i < (int)ABILITY_PIECE_GUARD.ABILITY_PIECE_GUARD_MAX; ++i)
       {
         BattleEnemyPlayer.abilityPieceGuardJudge[i] = false;
       }
@@ -636,7 +636,7 @@ public partial class battleMain : MonoBehaviour
     {
       num = num + (getActionSkillDancePointPartyAll(ref turnBattleEnemyPlayer, gb2PlayerUnitSkillData._DANCE_TYPE.PIECE_STATUS_GUARD, true) + getActionSkillPieceGuardPoint(ref turnBattleEnemyPlayer));
     }
-    for (int i = 0; i < (int)ABILITY_GUARD_COLOR.ABILITY_GUARD_COLOR_MAX; ++i)
+    for (int i = 0; i < (int)ABILITY_PIECE_GUARD.ABILITY_PIECE_GUARD_MAX; ++i)
     {
       BattlePlayer.abilityPieceGuardJudge[i] = false;
       randomValue = random(0, 100);

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System;
-using DirectPartyData = CHARACTER_PT_PARTY_INFO._PARTY_SET._PARTY_SET_DATA._DIRECT_PARTY;
 
 /// <summary>
 /// battle main クラス

@@ -540,7 +540,7 @@ public partial class battleMain : MonoBehaviour
 
 			// Only pieces with a condition are refreshed, yet any drawn piece still uses a pass
 			// and counts as an update for the sound.
-			if (pzl[target].conditionType != gb2Puzzle._CONDITION_TYPE.CONDITION_TYPE_NONE) {
+			if (pzl[target].conditionType != gb2Puzzle._PIECE_CONDITION._PIECE_CONDITION_NORMAL) {
 				//置き換え作成、条件ピース削除対応
 				deletePieceObject (target);
 				// Score is taken from the condition before statusRefresh clears it.

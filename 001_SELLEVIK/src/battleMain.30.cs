@@ -91,29 +91,13 @@ public partial class battleMain : MonoBehaviour
 		}
 	}
 	// ===== フロアステータススコアイベント用変数 =====
-	public struct SCORE_EVENT_DATA
-	{
-		public int						overKillPoint;					// オーバーキルボーナス
-		public int						overKillEnemyHp;				// オーバーキルボーナス参照敵HP
-		public int						turnNum;						// ターン経過数
-		public int						damagePoint;					// ダメージポイント
-		public int						comboNum;						// コンボ数
-		public int						pieceMoveCount;					// ピースの動いた回数
-		public float					pieceOperationTime;				// ピースを動かしていた時間
-	};
 	/// <summary>
 	/// Per-floor statistics. One entry is appended per floor, and the last entry is always the
 	/// floor in progress.
 	/// </summary>
 	private	SCORE_EVENT_DATA			m_scoreEventData;
-	private List<SCORE_EVENT_DATA>      scoreEventDataList;                 // スコアイベント用計算データ
 	private bool                        m_scoreEventConnectLogFlag;         // スコアイベントAPIからログ取得済みフラグ
 
-	/// <summary>
-	/// One slot per event skill pattern, index-aligned with eventSkillPatternList. 0 means the
-	/// pattern is still unused; otherwise it holds the action skill id that claimed it.
-	/// </summary>
-	private List<int>					eventSkillPatternSkillIdList;		// イベントスキルパターンチェック済みフラグ
 
 	// ===== スコアイベント関連：スコアイベントキャラ用バトルデータのスキル関連設定処理 =====
 	private void setEventSkillForm()
@@ -298,7 +282,7 @@ public partial class battleMain : MonoBehaviour
             {
 				// The bonus kind is taken from the event setting as a whole, not from each entry,
 				// so every entry is compared against the same skill field.
-				switch(eventSettingInfoData.Type)
+				switch((EventSettingInfoData.BonusType)eventSettingInfoData.Type)
                 {
 					case EventSettingInfoData.BonusType.属性:
 						if (listData[i].value == actionMaster.SkillAttribute)
@@ -337,7 +321,7 @@ public partial class battleMain : MonoBehaviour
 			List<EventSettingInfoData.SettingData> listData = this.eventSettingInfoData.SettingDataList;
 			for (int i = 0; i < listData.Count; i++)
 			{
-				switch (eventSettingInfoData.Type)
+				switch ((EventSettingInfoData.BonusType)eventSettingInfoData.Type)
 				{
 					case EventSettingInfoData.BonusType.属性:
 						if (listData[i].value == actionMaster.SkillAttribute)

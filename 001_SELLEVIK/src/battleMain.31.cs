@@ -427,7 +427,7 @@ public partial class battleMain : MonoBehaviour
             {
                 // Guarding is decided per pick from the player's leader-ability flags. A guarded
                 // pick still uses up a draw and a candidate, but only the guard effect is shown.
-                if( this.BattlePlayer.abilityPieceGuardJudge[ (int)PuzzleSkillLeaderAbilityDetailData.ABILITY_PIECE_GUARD.PIECE_POISON ] )
+                if( this.BattlePlayer.abilityPieceGuardJudge[ (int)ABILITY_PIECE_GUARD.ABILITY_PIECE_GUARD_POISON ] )
                 {
                     loadEffectDataParticle( guardEffectParticlePrefab, pzl[idx].getWorldPos().x, pzl[idx].getWorldPos().y, 1.0f, false );
                     guardFlg = true;
@@ -439,7 +439,7 @@ public partial class battleMain : MonoBehaviour
             }
             else if( _type == BattleGimmickList.GIMMICK_TYPE.PARALYSIS )
             {
-                if( this.BattlePlayer.abilityPieceGuardJudge[ (int)PuzzleSkillLeaderAbilityDetailData.ABILITY_PIECE_GUARD.PIECE_PARALYSIS ] )
+                if( this.BattlePlayer.abilityPieceGuardJudge[ (int)ABILITY_PIECE_GUARD.ABILITY_PIECE_GUARD_PARALYSIS ] )
                 {
                     loadEffectDataParticle( guardEffectParticlePrefab, pzl[idx].getWorldPos().x, pzl[idx].getWorldPos().y, 1.0f, false );
                     guardFlg = true;
@@ -451,7 +451,7 @@ public partial class battleMain : MonoBehaviour
             }
             else if( _type == BattleGimmickList.GIMMICK_TYPE.CONFUSION )
             {
-                if( this.BattlePlayer.abilityPieceGuardJudge[ (int)PuzzleSkillLeaderAbilityDetailData.ABILITY_PIECE_GUARD.PIECE_CONFUSION ] )
+                if( this.BattlePlayer.abilityPieceGuardJudge[ (int)ABILITY_PIECE_GUARD.ABILITY_PIECE_GUARD_BRAINWASHING ] )
                 {
                     loadEffectDataParticle( guardEffectParticlePrefab, pzl[idx].getWorldPos().x, pzl[idx].getWorldPos().y, 1.0f, false );
                     guardFlg = true;

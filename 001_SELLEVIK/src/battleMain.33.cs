@@ -137,7 +137,7 @@ public partial class battleMain : MonoBehaviour
 		data.Add("Title", UIManager.LocalizeTitleKey("GUEST_SIGNLE_CHECK_BORG", "[クエストを続行します！]"));
 		string message = UIManager.LocalizeKey("GUEST_SIGNLE_CHECK_BORG", "[オーナーとの通信が切れました\nクエストを続行します]");
 		data.Add("Message", message);
-		UIWindow window = UIManager.ShowModal("ModalMessage", data, res => {
+		UIWindow window = (UIWindow)UIManager.ShowModal("ModalMessage", data, res => {
 
 			m_seq_guest_single = _SUB_SEQ_MULTI_GUEST_SINGLE_MODE._SEQ_CHECK_PAYMENT_LIFE_END;
 
@@ -196,7 +196,7 @@ public partial class battleMain : MonoBehaviour
 		data.Add("stageId", _stageID);
 		data.Add("unitDead", checkPlayerUnitDead(ref battlePlayer));
 
-		UIWindow win = UIManager.ShowModal("ModalMultiContinueSingleConfirm", data, res => { // ゲストシングルモードに突入するために「受付処理」行う必要がある
+		UIWindow win = (UIWindow)UIManager.ShowModal("ModalMultiContinueSingleConfirm", data, res => { // ゲストシングルモードに突入するために「受付処理」行う必要がある
 
 			// Any response other than "success", including a missing key, deletes the local save
 			// and ends guest single mode.
@@ -317,7 +317,7 @@ public partial class battleMain : MonoBehaviour
 			{"IsGuestSingle", true}
 		};
 
-		UIWindow win = UIManager.ShowModal("PopupRefillStamina", staminaPopupDictionary);
+		UIWindow win = (UIWindow)UIManager.ShowModal("PopupRefillStamina", staminaPopupDictionary);
 		win.CloseOnOutsideTouch = false;
 	}
 

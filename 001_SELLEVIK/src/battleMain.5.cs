@@ -284,7 +284,7 @@ public partial class battleMain : MonoBehaviour {
 	}
 
 	// ユニット攻撃によるエネミーへのダメージ
-	IEnumerator unitAttackEnemyDamage(float _time, int _unit, int _totalAttack, int _totalSubAttack, bool _skill, List<int> _enemyList, bool _normalAttack, _DMG_VIEW_TYPE _dmgViewType) {
+	IEnumerator unitAttackEnemyDamage(float _time, int _unit, int _totalAttack, int _totalSubAttack, bool _skill, List<int> _enemyList, bool _normalAttack, _DMG_VIEW_TYPE _dmgViewType = _DMG_VIEW_TYPE._NORMAL) {
 		yield return new WaitForSeconds(_time);
 		int drainDamage = 0;
 		bool recoverFlag = false;

@@ -516,7 +516,7 @@ public partial class battleMain : MonoBehaviour
                     }
 
 					/* enemy monster tapEvent */
-                    else if (state == (int)battleMultiData.MULTI_ACTION_STATE.MULTI_ACTION_STATE_ENEMY_TAP_EVENT) {
+                    else if (state == (int)battleMultiData.MULTI_ACTION_STATE.MULTI_ACTION_STATE_ENEMY_TARGET) {
                         Debug.Log("receive================enemyTapEvent enemyId=" + selectPieceX);
                         if (GameManager.instance.GameMode == GameManager.GAME_MODE.GAME_MODE_MULTI) {
                             setEnemyTarget(selectPieceX);

@@ -784,7 +784,7 @@ public partial class battleMain : MonoBehaviour {
 				return "TUTORIAL_CORE_ATTACK1";
 			} else if (_step == _TUTORIAL_PIECE_STEP._HINT_2) {
 				return "TUTORIAL_CORE_ATTACK2";
-			} else if (_step == _TUTORIAL_PIECE_STEP._TEXT_DESCRIPTION) {
+			} else if (_step == _TUTORIAL_PIECE_STEP._INSTANT) {
 				return "BATTLE_CORE_EXPLAIN_ATTACK";
 			}
 		} else if (_type == _TUTORIAL_PIECE_CONDITION._TUTORIAL_PIECE_CONDITION_CORE_BARRIER) {
@@ -792,7 +792,7 @@ public partial class battleMain : MonoBehaviour {
 				return "TUTORIAL_CORE_BARRIER1";
 			} else if (_step == _TUTORIAL_PIECE_STEP._HINT_2) {
 				return "TUTORIAL_CORE_BARRIER2";
-			} else if (_step == _TUTORIAL_PIECE_STEP._TEXT_DESCRIPTION) {
+			} else if (_step == _TUTORIAL_PIECE_STEP._INSTANT) {
 				return "BATTLE_CORE_EXPLAIN_BARRIER";
 			}
 		} else if (_type == _TUTORIAL_PIECE_CONDITION._TUTORIAL_PIECE_CONDITION_CORE_HEAL) {
@@ -800,7 +800,7 @@ public partial class battleMain : MonoBehaviour {
 				return "TUTORIAL_CORE_HEAL1";
 			} else if (_step == _TUTORIAL_PIECE_STEP._HINT_2) {
 				return "TUTORIAL_CORE_HEAL2";
-			} else if (_step == _TUTORIAL_PIECE_STEP._TEXT_DESCRIPTION) {
+			} else if (_step == _TUTORIAL_PIECE_STEP._INSTANT) {
 				return "BATTLE_CORE_EXPLAIN_HEAL";
 			}
 		} else if (_type == _TUTORIAL_PIECE_CONDITION._TUTORIAL_PIECE_CONDITION_CORE_SILENCE) {
@@ -808,7 +808,7 @@ public partial class battleMain : MonoBehaviour {
 				return "TUTORIAL_CORE_SILENCE1";
 			} else if (_step == _TUTORIAL_PIECE_STEP._HINT_2) {
 				return "TUTORIAL_CORE_SILENCE2";
-			} else if (_step == _TUTORIAL_PIECE_STEP._TEXT_DESCRIPTION) {
+			} else if (_step == _TUTORIAL_PIECE_STEP._INSTANT) {
 				return "BATTLE_CORE_EXPLAIN_SILENCE";
 			}
 		} else if (_type == _TUTORIAL_PIECE_CONDITION._TUTORIAL_PIECE_CONDITION_POISON) {
@@ -816,7 +816,7 @@ public partial class battleMain : MonoBehaviour {
 				return "TUTORIAL_PIECE_POISON1";
 			} else if (_step == _TUTORIAL_PIECE_STEP._HINT_2) {
 				return "TUTORIAL_PIECE_POISON2";
-			} else if (_step == _TUTORIAL_PIECE_STEP._TEXT_DESCRIPTION) {
+			} else if (_step == _TUTORIAL_PIECE_STEP._INSTANT) {
 				return "BATTLE_CORE_EXPLAIN_POISON";
 			}
 		} else if (_type == _TUTORIAL_PIECE_CONDITION._TUTORIAL_PIECE_CONDITION_PARALYSIS) {
@@ -824,7 +824,7 @@ public partial class battleMain : MonoBehaviour {
 				return "TUTORIAL_PIECE_PARALYZE1";
 			} else if (_step == _TUTORIAL_PIECE_STEP._HINT_2) {
 				return "TUTORIAL_PIECE_PARALYZE2";
-			} else if (_step == _TUTORIAL_PIECE_STEP._TEXT_DESCRIPTION) {
+			} else if (_step == _TUTORIAL_PIECE_STEP._INSTANT) {
 				return "BATTLE_CORE_EXPLAIN_PARALYSIS";
 			}
 		} else if (_type == _TUTORIAL_PIECE_CONDITION._TUTORIAL_PIECE_CONDITION_BRAINWASHING) {
@@ -832,7 +832,7 @@ public partial class battleMain : MonoBehaviour {
 				return "TUTORIAL_PIECE_MIND1";
 			} else if (_step == _TUTORIAL_PIECE_STEP._HINT_2) {
 				return "TUTORIAL_PIECE_MIND2";
-			} else if (_step == _TUTORIAL_PIECE_STEP._TEXT_DESCRIPTION) {
+			} else if (_step == _TUTORIAL_PIECE_STEP._INSTANT) {
 				return "BATTLE_CORE_EXPLAIN_BRAINWASHING";
 
 			}
@@ -841,7 +841,7 @@ public partial class battleMain : MonoBehaviour {
 				return "TUTORIAL_CORE_ANTIPIECE1";
 			} else if (_step == _TUTORIAL_PIECE_STEP._HINT_2) {
 				return "TUTORIAL_CORE_ANTIPIECE2";
-			} else if (_step == _TUTORIAL_PIECE_STEP._TEXT_DESCRIPTION) {
+			} else if (_step == _TUTORIAL_PIECE_STEP._INSTANT) {
 				return "BATTLE_CORE_EXPLAIN_COLOR_SEALED";
 
 			}
@@ -850,7 +850,7 @@ public partial class battleMain : MonoBehaviour {
 				return "TUTORIAL_CORE_CHANGE1";
 			} else if (_step == _TUTORIAL_PIECE_STEP._HINT_2) {
 				return "TUTORIAL_CORE_CHANGE2";
-			} else if (_step == _TUTORIAL_PIECE_STEP._TEXT_DESCRIPTION) {
+			} else if (_step == _TUTORIAL_PIECE_STEP._INSTANT) {
 				return "BATTLE_CORE_EXPLAIN_COLOR_CHANGE";
 
 			}
@@ -876,7 +876,7 @@ public partial class battleMain : MonoBehaviour {
 				return "core_attack_01";
 			} else if (_step == _TUTORIAL_PIECE_STEP._HINT_2) {
 				return "core_02";
-			} else if (_step == _TUTORIAL_PIECE_STEP._TEXT_DESCRIPTION) {
+			} else if (_step == _TUTORIAL_PIECE_STEP._INSTANT) {
 				return "gimmick_icon_small_001";
 			}
 		} else if (_type == _TUTORIAL_PIECE_CONDITION._TUTORIAL_PIECE_CONDITION_CORE_BARRIER) {
@@ -884,7 +884,7 @@ public partial class battleMain : MonoBehaviour {
 				return "core_barrier_01";
 			} else if (_step == _TUTORIAL_PIECE_STEP._HINT_2) {
 				return "core_02";
-			} else if (_step == _TUTORIAL_PIECE_STEP._TEXT_DESCRIPTION) {
+			} else if (_step == _TUTORIAL_PIECE_STEP._INSTANT) {
 				return "gimmick_icon_small_002";
 			}
 		} else if (_type == _TUTORIAL_PIECE_CONDITION._TUTORIAL_PIECE_CONDITION_CORE_HEAL) {
@@ -892,7 +892,7 @@ public partial class battleMain : MonoBehaviour {
 				return "core_heal_01";
 			} else if (_step == _TUTORIAL_PIECE_STEP._HINT_2) {
 				return "core_02";
-			} else if (_step == _TUTORIAL_PIECE_STEP._TEXT_DESCRIPTION) {
+			} else if (_step == _TUTORIAL_PIECE_STEP._INSTANT) {
 				return "gimmick_icon_small_003";
 			}
 		} else if (_type == _TUTORIAL_PIECE_CONDITION._TUTORIAL_PIECE_CONDITION_CORE_SILENCE) {
@@ -900,7 +900,7 @@ public partial class battleMain : MonoBehaviour {
 				return "silence_01";
 			} else if (_step == _TUTORIAL_PIECE_STEP._HINT_2) {
 				return "silence_02";
-			} else if (_step == _TUTORIAL_PIECE_STEP._TEXT_DESCRIPTION) {
+			} else if (_step == _TUTORIAL_PIECE_STEP._INSTANT) {
 				return "gimmick_icon_small_005";
 			}
 		} else if (_type == _TUTORIAL_PIECE_CONDITION._TUTORIAL_PIECE_CONDITION_POISON) {
@@ -908,7 +908,7 @@ public partial class battleMain : MonoBehaviour {
 				return "poison_01";
 			} else if (_step == _TUTORIAL_PIECE_STEP._HINT_2) {
 				return "poison_02";
-			} else if (_step == _TUTORIAL_PIECE_STEP._TEXT_DESCRIPTION) {
+			} else if (_step == _TUTORIAL_PIECE_STEP._INSTANT) {
 				return "gimmick_icon_small_007";
 			}
 		} else if (_type == _TUTORIAL_PIECE_CONDITION._TUTORIAL_PIECE_CONDITION_PARALYSIS) {
@@ -916,7 +916,7 @@ public partial class battleMain : MonoBehaviour {
 				return "paralyze_01";
 			} else if (_step == _TUTORIAL_PIECE_STEP._HINT_2) {
 				return "paralyze_02";
-			} else if (_step == _TUTORIAL_PIECE_STEP._TEXT_DESCRIPTION) {
+			} else if (_step == _TUTORIAL_PIECE_STEP._INSTANT) {
 				return "gimmick_icon_small_009";
 			}
 		} else if (_type == _TUTORIAL_PIECE_CONDITION._TUTORIAL_PIECE_CONDITION_BRAINWASHING) {
@@ -924,7 +924,7 @@ public partial class battleMain : MonoBehaviour {
 				return "mind_01";
 			} else if (_step == _TUTORIAL_PIECE_STEP._HINT_2) {
 				return "mind_02";
-			} else if (_step == _TUTORIAL_PIECE_STEP._TEXT_DESCRIPTION) {
+			} else if (_step == _TUTORIAL_PIECE_STEP._INSTANT) {
 				return "gimmick_icon_small_008";
 
 			}
@@ -933,7 +933,7 @@ public partial class battleMain : MonoBehaviour {
 				return "core_antipiece_01";
 			} else if (_step == _TUTORIAL_PIECE_STEP._HINT_2) {
 				return "core_02";
-			} else if (_step == _TUTORIAL_PIECE_STEP._TEXT_DESCRIPTION) {
+			} else if (_step == _TUTORIAL_PIECE_STEP._INSTANT) {
 				return "gimmick_icon_small_004";
 
 			}
@@ -942,7 +942,7 @@ public partial class battleMain : MonoBehaviour {
 				return "core_change_01";
 			} else if (_step == _TUTORIAL_PIECE_STEP._HINT_2) {
 				return "core_02";
-			} else if (_step == _TUTORIAL_PIECE_STEP._TEXT_DESCRIPTION) {
+			} else if (_step == _TUTORIAL_PIECE_STEP._INSTANT) {
 				return "gimmick_icon_small_006";
 
 			}

@@ -783,7 +783,7 @@ public partial class battleMain : MonoBehaviour {
 		} else if (enemyList[actEnemy].aiPieceType == (int)_SKILL_CONDITION._SKILL_CONDITION_POISON) {
 			// A matching ailment guard blocks the poison. It plays the guard effect, counts it for
 			// score, and returns before the closing put sound.
-			if (BattlePlayer.abilityPieceGuardJudge[(int)PieceStatusGuardController.PIECE_STATUS_AILMENT_GUARD_INDEX.POISON]) {
+			if (BattlePlayer.abilityPieceGuardJudge[(int)ABILITY_PIECE_GUARD.ABILITY_PIECE_GUARD_POISON]) {
 				//状態異常ガード発動
 				loadEffectDataParticle(guardEffectParticlePrefab, pzl[_piece].getWorldPos().x, pzl[_piece].getWorldPos().y, 1);
 				GameSoundManager.Instance.playSE(GameSoundManager._SOUND_SE._SOUND_SE_PUZZLE_SKILL_GUARD, false, false, 3);
@@ -798,7 +798,7 @@ public partial class battleMain : MonoBehaviour {
 			);
 			GameSoundManager.Instance.playSE(GameSoundManager._SOUND_SE._SOUND_SE_PUZZLE_BAD_POISON, false, false, 3);
 		} else if (enemyList[actEnemy].aiPieceType == (int)_SKILL_CONDITION._SKILL_CONDITION_STIGMA) {
-			if (BattlePlayer.abilityPieceGuardJudge[(int)PieceStatusGuardController.PIECE_STATUS_AILMENT_GUARD_INDEX.CONFU]) {
+			if (BattlePlayer.abilityPieceGuardJudge[(int)ABILITY_PIECE_GUARD.ABILITY_PIECE_GUARD_BRAINWASHING]) {
 				//状態異常ガード発動
 				loadEffectDataParticle(guardEffectParticlePrefab, pzl[_piece].getWorldPos().x, pzl[_piece].getWorldPos().y, 1);
 				GameSoundManager.Instance.playSE(GameSoundManager._SOUND_SE._SOUND_SE_PUZZLE_SKILL_GUARD, false, false, 3);
@@ -813,7 +813,7 @@ public partial class battleMain : MonoBehaviour {
 			);
 			GameSoundManager.Instance.playSE(GameSoundManager._SOUND_SE._SOUND_SE_PUZZLE_BAD_CONFUSE, false, false, 3);
 		} else if (enemyList[actEnemy].aiPieceType == (int)_SKILL_CONDITION._SKILL_CONDITION_PARALYSIS) {
-			if (BattlePlayer.abilityPieceGuardJudge[(int)PieceStatusGuardController.PIECE_STATUS_AILMENT_GUARD_INDEX.PARALYSIS]) {
+			if (BattlePlayer.abilityPieceGuardJudge[(int)ABILITY_PIECE_GUARD.ABILITY_PIECE_GUARD_PARALYSIS]) {
 				//状態異常ガード発動
 				loadEffectDataParticle(guardEffectParticlePrefab, pzl[_piece].getWorldPos().x, pzl[_piece].getWorldPos().y, 1);
 				GameSoundManager.Instance.playSE(GameSoundManager._SOUND_SE._SOUND_SE_PUZZLE_SKILL_GUARD, false, false, 3);

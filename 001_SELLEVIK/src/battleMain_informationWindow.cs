@@ -351,7 +351,7 @@ public partial class battleMain : MonoBehaviour {
 		// ポイズンフィールド
 		// 漆黒の波動
 		// わざわざスキルターンを待つ必要のないスキル
-		if(_battlePlayer.unitData[ _unit ].skillData.actionSkillList[ _skill ].actionSkillData.Type == CHAT_BUBBLE_MIN_WIDTH ||
+		if(_battlePlayer.unitData[ _unit ].skillData.actionSkillList[ _skill ].actionSkillData.Type == 35 ||
 		   _battlePlayer.unitData[ _unit ].skillData.actionSkillList[ _skill ].actionSkillData.Type == 86 ||
 		   _battlePlayer.unitData[ _unit ].skillData.actionSkillList[ _skill ].actionSkillData.Type == 108 ||
 		   _battlePlayer.unitData[ _unit ].skillData.actionSkillList[ _skill ].actionSkillData.Type == 131 ||

@@ -323,7 +323,7 @@ public partial class battleMain : MonoBehaviour
 	// [ 接続を待っている間のメッセージを自分以外表示と、繋がったよ表示の2種類
 	//--------------------------------------------------------------
 	private void setMultiConnectWaitMessage(MULTI_CONNECT_WAIT_MESSAGE _type) {
-		if (_type == MULTI_CONNECT_WAIT_MESSAGE.MULTI_CONNECT_WAIT_MESSAGE_UPDATE) {
+		if (_type == MULTI_CONNECT_WAIT_MESSAGE.MULTI_CONNECT_WAIT_MESSAGE_USER_ACTION) {
 			multiUserStandByLabel.text = UIManager.LocalizeKey("MULTI_WAIT");
 		}
 

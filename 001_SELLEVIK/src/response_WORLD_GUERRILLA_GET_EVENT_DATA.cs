@@ -34,9 +34,11 @@ public class response_WORLD_GET_TREASURE_EVENTN_DATA
     private string assetbundlePath;
     private string accessPath;
     private Dictionary<int, int[]> eventDungeonIds;
+    private JSONObject json;
 
     public response_WORLD_GET_TREASURE_EVENTN_DATA(JSONObject json)
     {
+        this.json = json;
         //お宝イベントがない場合は設定されない
         if ((json != null) && json.HasField("informationId"))
         {
@@ -81,21 +83,7 @@ public class response_WORLD_GET_TREASURE_EVENTN_DATA
     
     public TreasureEventInfo CreateTreasureEventData()
     {
-        TreasureEventInfo eventinfo = new TreasureEventInfo(
-            eventId,
-            eventTitle,
-            description,
-            eventStartTime,
-            eventEndTime,
-            feverRemainingSecond,
-            informationId,
-            areaId,
-            monsterId,
-            slotIndex,
-            dropItemName,
-            assetbundlePath,
-            accessPath,
-            eventDungeonIds);
+        TreasureEventInfo eventinfo = new TreasureEventInfo(this.json);
         return eventinfo;
     }
 }

@@ -643,7 +643,7 @@ public class response_WORLD_START_MULTI_DUNGEON_FLOOR_MONSTER_AI_PATTERN : respo
             MaxHpRange = this.maxHpRange,
             Priority = this.priority,
             Rate = this.rate,
-            enemyNum = this.enemyNum,
+            EnemyNum = this.enemyNum,
             WorldEnemyAiSkillId = this.worldEnemyAiSkillId
         };
     }

@@ -64,7 +64,7 @@ public class userBerryData {
 		// The key name is the contract with the seed icon widget; the widget reads this entry.
 		param.Add("userBerryData", this);
 		// Shares the seed icon widget with userSeedData but passes the data under a different key.
-		Widget widget = UIManager.LoadCommonWidget("WidgetSeedIcon", param, null, true);
+		UIBase widget = UIManager.LoadCommonWidget("WidgetSeedIcon", param, null, true);
 
 		return widget.gameObject;
 	}

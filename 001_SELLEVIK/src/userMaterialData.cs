@@ -5,16 +5,20 @@ using System.Collections.Generic;
 /// </summary>
 public class userMaterialData {
 
+	protected int	user_material_id;	// 所持素材ID
 	protected int	material_id;		// 素材ID
+	protected int	material_code;		// 素材コード
 	protected int	material_num;		// 個数
 	
 	public userMaterialData(){}
 
 	/// <summary>
-	/// Copies only ID and count; a null argument throws.
+	/// Copies the ids, code and count; a null argument throws.
 	/// </summary>
 	public userMaterialData( userMaterialData data ) {
+		user_material_id = data.UserMaterialId;
 		material_id	= data.MaterialId;
+		material_code = data.MaterialCode;
 		material_num= data.MaterialNum;
 	}
 	
@@ -27,6 +31,24 @@ public class userMaterialData {
 		}
 	}
 	
+	public int UserMaterialId {
+		get {
+			return user_material_id;
+		}
+		set {
+			user_material_id = value;
+		}
+	}
+
+	public int MaterialCode {
+		get {
+			return material_code;
+		}
+		set {
+			material_code = value;
+		}
+	}
+
 	public int MaterialNum {
 		get {
 			return material_num;
@@ -60,7 +82,7 @@ public class userMaterialData {
 			foreach (var value in _param)
 				param.Add(value.Key, value.Value);
 		}
-		Widget widget = UIManager.LoadCommonWidget("WidgetMaterialObject", param, null, true);
+		UIBase widget = UIManager.LoadCommonWidget("WidgetMaterialObject", param, null, true);
 
 		return widget.gameObject;
 	}

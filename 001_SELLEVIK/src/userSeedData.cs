@@ -56,7 +56,7 @@ public class userSeedData {
 	{
 		Dictionary<string, object> param = new Dictionary<string, object>();
 		param.Add("SeedData", this);
-		Widget widget = UIManager.LoadCommonWidget("WidgetSeedIcon", param, null, true);
+		UIBase widget = UIManager.LoadCommonWidget("WidgetSeedIcon", param, null, true);
 
 		return widget.gameObject;
 	}

@@ -56,7 +56,7 @@ public class userStoneData {
 	{
 		Dictionary<string, object> param = new Dictionary<string, object>();
 		param.Add("StoneData", this);
-		Widget widget = UIManager.LoadCommonWidget("WidgetStoneIcon", param, null, true);
+		UIBase widget = UIManager.LoadCommonWidget("WidgetStoneIcon", param, null, true);
 
 		return widget.gameObject;
 	}

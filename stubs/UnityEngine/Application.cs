@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's Application: the data paths (under EngineHost.DataPath), the device's language, URLs and quitting.
+// Stand-in for the Unity engine's Application: the data paths (under EngineHost.DataPath), the device's language, the frame rate asked for (kept; the host steps the frames), URLs and quitting.
 using System.IO;
 
 namespace UnityEngine
@@ -15,6 +15,8 @@ namespace UnityEngine
             Directory.CreateDirectory(path);
             return path;
         }
+
+        public static int targetFrameRate { get; set; } = -1;
 
         public static string persistentDataPath
         {

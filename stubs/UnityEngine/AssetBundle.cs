@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's AssetBundle: a bundle is a zip archive (or a folder) whose entries are its assets by name; a relative path is looked up under EngineHost.DataPath/AssetBundles.
-// A text or data entry loads as a TextAsset; prefabs and art the bundle does not hold are blank placeholders, as with Resources.
+// A text or data entry loads as a TextAsset, a data asset (ScriptableObject) from its JSON entry; prefabs and art the bundle does not hold are blank placeholders, as with Resources.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -140,6 +140,10 @@ namespace UnityEngine
             if (m_entries.TryGetValue(key, out data) && (type == typeof(Object) || type == typeof(TextAsset)))
             {
                 return new TextAsset(StripExtension(Path.GetFileName(key)), data);
+            }
+            if (data != null && typeof(ScriptableObject).IsAssignableFrom(type))
+            {
+                return Assets.LoadData(type, StripExtension(Path.GetFileName(key)), data);
             }
             return Assets.LoadFrom(null, name, type);
         }

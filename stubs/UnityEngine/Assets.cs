@@ -64,7 +64,22 @@ namespace UnityEngine
             {
                 return null;
             }
+            if (file != null && typeof(ScriptableObject).IsAssignableFrom(type))
+            {
+                return LoadData(type, name, File.ReadAllBytes(file));
+            }
             return CreateAsset(type, name);
+        }
+
+        // A data asset (ScriptableObject) read from its JSON file: made, its serialized fields filled, then woken as the engine does on load.
+        internal static Object LoadData(Type type, string name, byte[] json)
+        {
+            ScriptableObject so = (ScriptableObject)Activator.CreateInstance(type, true);
+            so.name = name;
+            SerializedJson.Populate(so, json);
+            Engine.CallMessage(so, "Awake", null);
+            Engine.CallMessage(so, "OnEnable", null);
+            return so;
         }
 
         internal static Object CreateAsset(Type type, string name)

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's Screen and SleepTimeout: a fixed-size portrait phone screen that keeps its settings.
+// Stand-in for the Unity engine's Screen and SleepTimeout: a portrait phone screen (640x1136 until SetResolution) that keeps its settings.
 namespace UnityEngine
 {
     public static class Screen
@@ -19,6 +19,12 @@ namespace UnityEngine
         public static ScreenOrientation orientation { get; set; } = ScreenOrientation.Portrait;
 
         public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
+
+        public static void SetResolution(int width, int height, bool fullscreen)
+        {
+            s_width = width;
+            s_height = height;
+        }
     }
 
     public sealed class SleepTimeout

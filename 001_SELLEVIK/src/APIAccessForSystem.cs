@@ -1,0 +1,767 @@
+using System;
+using System.Collections.Generic;
+using JsonFx.Json;
+using UnityEngine;
+
+/// <summary>
+/// The system activities: sign-in and start of the game, the server's settings, the user's
+/// data, the tutorial steps, notices, account transfer and reports. Each setRequestOnline_ adds
+/// its activity with the parameters the caller set; each updateOnline_ reads the activity's
+/// reply (APIRequestResult.GetActivityResponse) into the game's data.
+/// </summary>
+public class APIAccessForSystem
+{
+	/// <summary>
+	/// The parts of the user's data that an access asks to have sent back with it (the
+	/// COMMON_GET_USER_INFO activity's "reqs").
+	/// </summary>
+	[Flags]
+	public enum COMMON_REQS
+	{
+		INFO = 1 << 0,
+		RESOURCE_GOLD = 1 << 1,
+		RESOURCE_FRIENDPOINT = 1 << 2,
+		MONSTER = 1 << 3,
+		MONSTER_CHUNK = 1 << 4,
+		MATERIAL = 1 << 5,
+		MATERIAL_STONES = 1 << 6,
+		QUEST_FLAG = 1 << 7,
+		SOUL_SEEDS = 1 << 8,
+		SOUL_BERRYS = 1 << 9,
+		ARTIFACTS = 1 << 10,
+		WEAPONS = 1 << 11,
+		NOTIFCATION = 1 << 12,
+		GAMESTART = 1 << 13,
+		NEW_MISSION = 1 << 14,
+		GACHA_LIST = 1 << 15,
+		ALL = (1 << 16) - 1,
+	}
+
+	//--------------------------------------------------------------------------------
+	// requests
+	//--------------------------------------------------------------------------------
+
+	/// <summary>
+	/// Adds the caller's named parameters (m_parameterDictionary) to the next activity.
+	/// </summary>
+	private static void AddParameters(APIRequest request, APIAccessParameter param)
+	{
+		if (param == null || param.m_parameterDictionary == null)
+		{
+			return;
+		}
+		foreach (KeyValuePair<string, object> pair in param.m_parameterDictionary)
+		{
+			request.AddRequestParam(pair.Key, pair.Value);
+		}
+	}
+
+	/// <summary>
+	/// The user's data parts that flags name come back with the access.
+	/// </summary>
+	public static void setRequestOnline_GET_USER_INFO_AND_ITEMS(APIRequest request, APIAccessParameter param, COMMON_REQS flags)
+	{
+		request.AddRequestParam("reqs", (int)flags);
+		request.SetRequestId(APIRequest.REQUEST_ID.COMMON_GET_USER_INFO);
+		if ((flags & COMMON_REQS.ARTIFACTS) != 0)
+		{
+			APIAccessForArtifact.setRequestOnline_COMMON_GET_USER_ARTIFACTS(request, param);
+		}
+	}
+
+	public static void setRequestOnline_START(APIRequest request, APIAccessParameter param)
+	{
+		request.AddRequestParam("appVersion", APIAgent.APP_VERSION);
+		request.SetRequestId(APIRequest.REQUEST_ID.START);
+		setRequestOnline_GET_USER_INFO_AND_ITEMS(request, param, COMMON_REQS.ALL);
+	}
+
+	public static void setRequestOnline_LOGIN(APIRequest request, APIAccessParameter param)
+	{
+		request.AddRequestParam("appVersion", APIAgent.APP_VERSION);
+		request.AddRequestParam("masterDataVersion", VersionDataMgr.MasterDataVersion);
+		request.AddRequestParam("assetBundleVersion", VersionDataMgr.AssetBundleVersion);
+		request.SetRequestId(APIRequest.REQUEST_ID.LOGIN);
+	}
+
+	public static void setRequestOnline_GET_FASTEST_CONF(APIRequest request, APIAccessParameter param)
+	{
+		request.AddRequestParam("appVersion", APIAgent.APP_VERSION);
+		request.SetRequestId(APIRequest.REQUEST_ID.GET_FASTEST_CONF);
+	}
+
+	public static void setRequestOnline_GET_SYSTEM_CONF(APIRequest request, APIAccessParameter param)
+	{
+		request.SetRequestId(APIRequest.REQUEST_ID.GET_SYSTEM_CONF);
+	}
+
+	public static void setRequestOnline_GET_MASTER_DATA_INFO(APIRequest request, APIAccessParameter param)
+	{
+		request.AddRequestParam("masterDataVersion", VersionDataMgr.MasterDataVersion);
+		request.SetRequestId(APIRequest.REQUEST_ID.GET_MASTER_DATA_INFO);
+	}
+
+	public static void setRequestOnline_GET_ASSET_BUNDLE_INFO(APIRequest request, APIAccessParameter param)
+	{
+		request.AddRequestParam("assetBundleVersion", VersionDataMgr.AssetBundleVersion);
+		request.SetRequestId(APIRequest.REQUEST_ID.GET_ASSET_BUNDLE_INFO);
+	}
+
+	public static void setRequestOnline_GET_USER_PROFILE_INFO(APIRequest request, APIAccessParameter param)
+	{
+		AddParameters(request, param);
+		request.SetRequestId(APIRequest.REQUEST_ID.GET_USER_PROFILE_INFO);
+	}
+
+	public static void setRequestOnline_SET_OPTION(APIRequest request, APIAccessParameter param)
+	{
+		AddParameters(request, param);
+		request.SetRequestId(APIRequest.REQUEST_ID.SET_OPTION);
+	}
+
+	public static void setRequestOnline_SET_USER_NAME(APIRequest request, APIAccessParameter param)
+	{
+		request.AddRequestParam("nickname", param.m_oStrNewPlayerName);
+		request.SetRequestId(APIRequest.REQUEST_ID.SET_USER_NAME);
+		setRequestOnline_GET_USER_INFO_AND_ITEMS(request, param, COMMON_REQS.INFO);
+	}
+
+	public static void setRequestOnline_SET_USER_PROFILE(APIRequest request, APIAccessParameter param)
+	{
+		AddParameters(request, param);
+		request.SetRequestId(APIRequest.REQUEST_ID.SET_USER_PROFILE);
+		setRequestOnline_GET_USER_INFO_AND_ITEMS(request, param, COMMON_REQS.INFO);
+	}
+
+	public static void setRequestOnline_GET_GLOBAL_ANNOUNCEMENT(APIRequest request, APIAccessParameter param)
+	{
+		request.SetRequestId(APIRequest.REQUEST_ID.GET_GLOBAL_ANNOUNCEMENT);
+	}
+
+	public static void setRequestOnline_ACCEPT_GLOBAL_ANNOUNCEMENT(APIRequest request, APIAccessParameter param)
+	{
+		AddParameters(request, param);
+		request.SetRequestId(APIRequest.REQUEST_ID.ACCEPT_GLOBAL_ANNOUNCEMENT);
+	}
+
+	public static void setRequestOnline_RESERVE_USER_REPAYMENT(APIRequest request, APIAccessParameter param)
+	{
+		request.SetRequestId(APIRequest.REQUEST_ID.RESERVE_USER_REPAYMENT);
+		setRequestOnline_GET_USER_INFO_AND_ITEMS(request, param, COMMON_REQS.ALL);
+	}
+
+	public static void setRequestOnline_GET_INFORMATION_LIST(APIRequest request, APIAccessParameter param)
+	{
+		request.SetRequestId(APIRequest.REQUEST_ID.GET_INFORMATION_LIST);
+	}
+
+	/// <summary>
+	/// Receives the prizes of the notices named (m_naPresentRecieveIds; with none, and type 1, all
+	/// of them), then reads the notices again.
+	/// </summary>
+	public static void setRequestOnline_INFORMATION_GET_PRESENT(APIRequest request, APIAccessParameter param)
+	{
+		request.AddRequestParam("type", param.m_nPresentRecieveType);
+		request.AddRequestParam("informationIds", param.m_naPresentRecieveIds ?? new int[0]);
+		if (param.m_nInformationId > 0)
+		{
+			request.AddRequestParam("informationId", param.m_nInformationId);
+		}
+		request.SetRequestId(APIRequest.REQUEST_ID.INFORMATION_GET_PRESENT);
+		request.SetRequestId(APIRequest.REQUEST_ID.GET_INFORMATION_LIST);
+		setRequestOnline_GET_USER_INFO_AND_ITEMS(request, param, COMMON_REQS.ALL);
+	}
+
+	public static void setRequestOnline_PRESENT_INFO_ITEM_RECEIVE(APIRequest request, APIAccessParameter param)
+	{
+		AddParameters(request, param);
+		request.AddRequestParam("presentIds", param.m_naPresentRecieveIds ?? new int[0]);
+		request.SetRequestId(APIRequest.REQUEST_ID.PRESENT_INFO_ITEM_RECEIVE);
+		setRequestOnline_GET_USER_INFO_AND_ITEMS(request, param, COMMON_REQS.ALL);
+	}
+
+	public static void setRequestOnline_RECOVER_STAMINA_ALL(APIRequest request, APIAccessParameter param)
+	{
+		AddParameters(request, param);
+		request.SetRequestId(APIRequest.REQUEST_ID.RECOVER_STAMINA_ALL);
+		setRequestOnline_GET_USER_INFO_AND_ITEMS(request, param, COMMON_REQS.INFO);
+	}
+
+	public static void setRequestOnline_GET_TRANSFER_CODE(APIRequest request, APIAccessParameter param)
+	{
+		request.SetRequestId(APIRequest.REQUEST_ID.GET_TRANSFER_CODE);
+	}
+
+	public static void setRequestOnline_SEND_TRANSFER_CODE(APIRequest request, APIAccessParameter param)
+	{
+		request.AddRequestParam("userCode", param.m_oStrTransferUserCode);
+		request.AddRequestParam("transferCode", param.m_oStrTransferCode);
+		request.SetRequestId(APIRequest.REQUEST_ID.SEND_TRANSFER_CODE);
+	}
+
+	/// <summary>
+	/// The mail address to back the account up to (m_oStrNewPlayerName); m_nBoostFlg 1 replaces an
+	/// address already set.
+	/// </summary>
+	public static void setRequestOnline_SAVE_USER_MAIL_ADDRESS(APIRequest request, APIAccessParameter param)
+	{
+		request.AddRequestParam("mailAddress", param.m_oStrNewPlayerName);
+		request.AddRequestParam("forceFlg", param.m_nBoostFlg);
+		request.SetRequestId(APIRequest.REQUEST_ID.SAVE_USER_MAIL_ADDRESS);
+	}
+
+	/// <summary>
+	/// The code that the backup mail gave (m_oStrNewPlayerName).
+	/// </summary>
+	public static void setRequestOnline_SEND_ADDRESS_TRANSFER_CODE(APIRequest request, APIAccessParameter param)
+	{
+		request.AddRequestParam("transferCode", param.m_oStrNewPlayerName);
+		request.SetRequestId(APIRequest.REQUEST_ID.SEND_ADDRESS_TRANSFER_CODE);
+	}
+
+	public static void setRequestOnline_SAVE_LATEST_USER_DEVICE(APIRequest request, APIAccessParameter param)
+	{
+		request.AddRequestParam("oldUserId", Singleton<CloudDataManager>.Instance.oldUserId);
+		request.SetRequestId(APIRequest.REQUEST_ID.SAVE_LATEST_USER_DEVICE);
+	}
+
+	public static void setRequestOnline_SAVE_ONCE_STATUS(APIRequest request, APIAccessParameter param)
+	{
+		AddParameters(request, param);
+		request.SetRequestId(APIRequest.REQUEST_ID.SAVE_ONCE_STATUS);
+	}
+
+	public static void setRequestOnline_GET_COMPASS_SUPPORT_URL(APIRequest request, APIAccessParameter param)
+	{
+		request.SetRequestId(APIRequest.REQUEST_ID.GET_COMPASS_SUPPORT_URL);
+	}
+
+	public static void setRequestOnline_GET_TRANSFER_DESCRIPTION_URL(APIRequest request, APIAccessParameter param)
+	{
+		request.SetRequestId(APIRequest.REQUEST_ID.GET_TRANSFER_DESCRIPTION_URL);
+	}
+
+	public static void setRequestOnline_GET_SOKET_SERVER_URL(APIRequest request, APIAccessParameter param)
+	{
+		request.SetRequestId(APIRequest.REQUEST_ID.GET_SOKET_SERVER_URL);
+	}
+
+	public static void setRequestOnline_GET_RECORD_INFO(APIRequest request, APIAccessParameter param)
+	{
+		request.SetRequestId(APIRequest.REQUEST_ID.GET_RECORD_INFO);
+	}
+
+	public static void setRequestOnline_REPORT_GENERAL_LOG(APIRequest request, APIAccessParameter param)
+	{
+		AddParameters(request, param);
+		request.SetRequestId(APIRequest.REQUEST_ID.REPORT_GENERAL_LOG);
+	}
+
+	/// <summary>
+	/// The device's memory as the title read it (UIUtil.AvailableMemoryMB, WarnedLowMemoryCnt).
+	/// </summary>
+	public static void setRequestOnline_REPORT_SYSTEM_INFO(APIRequest request, APIAccessParameter param)
+	{
+		request.AddRequestParam("availableMemoryMB", UIUtil.AvailableMemoryMB);
+		request.AddRequestParam("warnedLowMemoryCnt", UIUtil.WarnedLowMemoryCnt);
+		request.AddRequestParam("deviceModel", SystemInfo.deviceModel);
+		request.AddRequestParam("osVersion", NpDeviceInfoController.GetOSVersion());
+		request.SetRequestId(APIRequest.REQUEST_ID.REPORT_SYSTEM_INFO);
+	}
+
+	public static void setRequestOnline_GET_USER_COMPLETION_DATA(APIRequest request, APIAccessParameter param)
+	{
+		AddParameters(request, param);
+		request.SetRequestId(APIRequest.REQUEST_ID.GET_USER_COMPLETION_DATA);
+	}
+
+	/// <summary>
+	/// The trophies of one boss monster (m_nMonsterId).
+	/// </summary>
+	public static void setRequestOnline_GET_USER_COMPLETION_MONSTER(APIRequest request, APIAccessParameter param)
+	{
+		request.AddRequestParam("monsterId", param.m_nMonsterId);
+		request.SetRequestId(APIRequest.REQUEST_ID.GET_USER_COMPLETION_MONSTER);
+	}
+
+	public static void setRequestOnline_GET_USER_COMPLETION_REWARD(APIRequest request, APIAccessParameter param)
+	{
+		request.AddRequestParam("rewardIds", param.m_naPresentRecieveIds ?? new int[0]);
+		request.SetRequestId(APIRequest.REQUEST_ID.GET_USER_COMPLETION_REWARD);
+		setRequestOnline_GET_USER_INFO_AND_ITEMS(request, param, COMMON_REQS.ALL);
+	}
+
+	public static void setRequestOnline_GET_USER_COMPLETION_SERIES_REWARD(APIRequest request, APIAccessParameter param)
+	{
+		request.AddRequestParam("rewardIds", param.m_naPresentRecieveIds ?? new int[0]);
+		request.SetRequestId(APIRequest.REQUEST_ID.GET_USER_COMPLETION_SERIES_REWARD);
+		setRequestOnline_GET_USER_INFO_AND_ITEMS(request, param, COMMON_REQS.ALL);
+	}
+
+	public static void setRequestOnline_SCHEME_REFERER(APIRequest request, APIAccessParameter param)
+	{
+		AddParameters(request, param);
+		request.SetRequestId(APIRequest.REQUEST_ID.SCHEME_REFERER);
+	}
+
+	public static void setRequestOnline_TUTORIAL_SET_STEP(APIRequest request, APIAccessParameter param)
+	{
+		request.AddRequestParam("tutorialStep", param.m_nTutorialStep);
+		request.SetRequestId(APIRequest.REQUEST_ID.TUTORIAL_SET_STEP);
+	}
+
+	public static void setRequestOnline_ADDITIONAL_TUTORIAL_SET_STEP(APIRequest request, APIAccessParameter param)
+	{
+		request.AddRequestParam("step", param.m_nAdditionalTutorialStep);
+		request.SetRequestId(APIRequest.REQUEST_ID.ADDITIONAL_TUTORIAL_SET_STEP);
+	}
+
+	public static void setRequestOnline_TUTORIAL_END(APIRequest request, APIAccessParameter param)
+	{
+		request.SetRequestId(APIRequest.REQUEST_ID.TUTORIAL_END);
+		setRequestOnline_GET_USER_INFO_AND_ITEMS(request, param, COMMON_REQS.ALL);
+	}
+
+	/// <summary>
+	/// A trouble report on a player of a multi play: m_oDictRequest holds, under the activity's
+	/// name, the report's fields as the members of a JSON object ("coreDamage":{...}, ...).
+	/// </summary>
+	public static void setRequestOnline_MULTI_PLAY_USER_BLOCK(APIRequest request, APIAccessParameter param)
+	{
+		string fields;
+		if (param.m_oDictRequest != null && param.m_oDictRequest.TryGetValue(APIRequest.REQUEST_ID.MULTI_PLAY_USER_BLOCK.ToString(), out fields))
+		{
+			foreach (KeyValuePair<string, object> pair in JsonReader.Deserialize<Dictionary<string, object>>("{" + fields + "}"))
+			{
+				request.AddRequestParam(pair.Key, pair.Value);
+			}
+		}
+		request.SetRequestId(APIRequest.REQUEST_ID.MULTI_PLAY_USER_BLOCK);
+	}
+
+	//--------------------------------------------------------------------------------
+	// replies
+	//--------------------------------------------------------------------------------
+
+	/// <summary>
+	/// The user's data parts that came back: {"user":{the user}, "monsters":[user monsters],
+	/// "materials":[user materials]}; a part that is missing stays as it was.
+	/// </summary>
+	public static void updateOnline_COMMON_GET_USER_INFO(APIRequestResult result)
+	{
+		JSONObject json = result.GetActivityResponse(APIRequest.REQUEST_ID.COMMON_GET_USER_INFO);
+		if (json == null)
+		{
+			return;
+		}
+		masterDataManager mdm = masterDataManager.Instance;
+		JSONObject user = json.GetJSONObject("user");
+		if (user != null && user.HasField("userId"))
+		{
+			mdm.userDataInfo = new response_USER_DATA(user).CreateUserData();
+			APIAgent.Instance.SetUserId(mdm.userDataInfo.UserId);
+		}
+		JSONObject monsters = json.GetJSONObject("monsters");
+		if (monsters != null)
+		{
+			mdm.userMonster.clearMonsterList();
+			for (int i = 0; i < monsters.Count; i++)
+			{
+				mdm.userMonster.addMonsterData(new response_MONSTER_DATA(monsters[i]).CreateUserMonsterData());
+			}
+		}
+		JSONObject materials = json.GetJSONObject("materials");
+		if (materials != null)
+		{
+			mdm.userMonster.materialDataList.Clear();
+			for (int i = 0; i < materials.Count; i++)
+			{
+				mdm.userMonster.materialDataList.Add(new response_MATERIAL_DATA(materials[i]).CreateUserMaterialData());
+			}
+		}
+	}
+
+	/// <summary>
+	/// {"tutorial":{"status", "step", "gachaThemeId"}}: where the player is in the tutorial.
+	/// </summary>
+	public static void updateOnline_START(APIRequestResult result)
+	{
+		JSONObject json = result.GetActivityResponse(APIRequest.REQUEST_ID.START);
+		if (json == null)
+		{
+			return;
+		}
+		ReadTutorial(json.GetJSONObject("tutorial"));
+	}
+
+	private static void ReadTutorial(JSONObject json)
+	{
+		if (json == null || json.IsNull)
+		{
+			return;
+		}
+		TutorialData tutorial = masterDataManager.Instance.tutorialData;
+		tutorial.Status = (TutorialData.STATUS)json.GetInt("status", (int)tutorial.Status);
+		tutorial.Step = json.GetInt("step", tutorial.Step);
+		tutorial.GachaThemeId = json.GetInt("gachaThemeId", tutorial.GachaThemeId);
+		masterDataManager.Instance.userTemporary.m_nTutorialStep = tutorial.Step;
+	}
+
+	/// <summary>
+	/// {"assetbundleList":[bundles], "assetBundleVersion", "friendReferalUrl", and the server's
+	/// settings as GET_FASTEST_CONF sends them}: the bundles join the download list.
+	/// </summary>
+	public static void updateOnline_LOGIN(APIRequestResult result)
+	{
+		JSONObject json = result.GetActivityResponse(APIRequest.REQUEST_ID.LOGIN);
+		if (json == null)
+		{
+			return;
+		}
+		UserTemporary temporary = masterDataManager.Instance.userTemporary;
+		if (temporary.m_oDictAssetBundleInfo == null)
+		{
+			temporary.m_oDictAssetBundleInfo = new Dictionary<string, AssetBundleVersionInfo>();
+		}
+		APIAgent.Instance.DownloadAssetBundleList(json);
+		temporary.m_nAssetBundleVersion = json.GetInt("assetBundleVersion", temporary.m_nAssetBundleVersion);
+		UserEtcData etc = masterDataManager.Instance.userEtcData;
+		etc.friendReferalUrl = json.GetString("friendReferalUrl", etc.friendReferalUrl);
+		ReadSettings(json);
+	}
+
+	public static void updateOnline_GET_FASTEST_CONF(APIRequestResult result)
+	{
+		ReadSettings(result.GetActivityResponse(APIRequest.REQUEST_ID.GET_FASTEST_CONF));
+	}
+
+	public static void updateOnline_GET_SYSTEM_CONF(APIRequestResult result)
+	{
+		ReadSettings(result.GetActivityResponse(APIRequest.REQUEST_ID.GET_SYSTEM_CONF));
+	}
+
+	/// <summary>
+	/// The server's settings, each under the name masterDataManager keeps it by; a setting the
+	/// reply does not name keeps its value.
+	/// </summary>
+	private static void ReadSettings(JSONObject json)
+	{
+		if (json == null)
+		{
+			return;
+		}
+		masterDataManager mdm = masterDataManager.Instance;
+		mdm.ctrlGuildBf = json.GetInt("ctrlGuildBf", mdm.ctrlGuildBf);
+		mdm.ctrlWeaponBf = json.GetInt("ctrlWeaponBf", mdm.ctrlWeaponBf);
+		mdm.ctrlArtifactBf = json.GetInt("ctrlArtifactBf", mdm.ctrlArtifactBf);
+		mdm.ctrlStageSettingBf = json.GetInt("ctrlStageSettingBf", mdm.ctrlStageSettingBf);
+		mdm.ctrlBossSettingBf = json.GetInt("ctrlBossSettingBf", mdm.ctrlBossSettingBf);
+		mdm.ctrlSmartBeatBf = json.GetInt("ctrlSmartBeatBf", mdm.ctrlSmartBeatBf);
+		mdm.fcCloudBackupBf = json.GetInt("fcCloudBackupBf", mdm.fcCloudBackupBf);
+		mdm.fcFlexibleBf = json.GetInt("fcFlexibleBf", mdm.fcFlexibleBf);
+		mdm.fcSbReportBf = json.GetInt("fcSbReportBf", mdm.fcSbReportBf);
+		mdm.reportNetErrorBf = json.GetInt("reportNetErrorBf", mdm.reportNetErrorBf);
+		mdm.reportSystemInfo = json.GetInt("reportSystemInfo", mdm.reportSystemInfo);
+		mdm.alertMemory = json.GetInt("alertMemory", mdm.alertMemory);
+		mdm.safeModeFlg = json.GetInt("safeModeFlg", mdm.safeModeFlg);
+		mdm.useLuaFlg = ReadFlag(json, "useLuaFlg", mdm.useLuaFlg);
+		mdm.lobiUseFlg = ReadFlag(json, "lobiUseFlg", mdm.lobiUseFlg);
+		mdm.useAchievementFlg = ReadFlag(json, "useAchievementFlg", mdm.useAchievementFlg);
+		mdm.useCampaignCodeFlg = ReadFlag(json, "useCampaignCodeFlg", mdm.useCampaignCodeFlg);
+		mdm.useCreditFlg = ReadFlag(json, "useCreditFlg", mdm.useCreditFlg);
+		mdm.isEnableCloudBackup = ReadFlag(json, "isEnableCloudBackup", mdm.isEnableCloudBackup);
+		mdm.mailBkupFlg = ReadFlag(json, "mailBkupFlg", mdm.mailBkupFlg);
+		mdm.fastConfIsReleaseBundlesAtTitle = ReadFlag(json, "fastConfIsReleaseBundlesAtTitle", mdm.fastConfIsReleaseBundlesAtTitle);
+		mdm.fastConfCloudSignOutDelaySec = json.GetFloat("fastConfCloudSignOutDelaySec", mdm.fastConfCloudSignOutDelaySec);
+		mdm.transferDescSiteUrl = json.GetString("transferDescSiteUrl", mdm.transferDescSiteUrl);
+		mdm.gpsDescSiteUrl = json.GetString("gpsDescSiteUrl", mdm.gpsDescSiteUrl);
+		mdm.icloudDescSiteUrl = json.GetString("icloudDescSiteUrl", mdm.icloudDescSiteUrl);
+		mdm.campaignSiteUrl = json.GetString("campaignSiteUrl", mdm.campaignSiteUrl);
+		mdm.UpdateInfoId = json.GetInt("updateInfoId", mdm.UpdateInfoId);
+		mdm.UpdateInfoUrl = json.GetString("updateInfoUrl", mdm.UpdateInfoUrl);
+	}
+
+	private static bool ReadFlag(JSONObject json, string key, bool current)
+	{
+		return json.HasField(key) ? json.GetInt(key, 0) != 0 : current;
+	}
+
+	/// <summary>
+	/// {"masterDataVersion"}: the version of the master data to read next.
+	/// </summary>
+	public static void updateOnline_GET_MASTER_DATA_INFO(APIRequestResult result)
+	{
+		JSONObject json = result.GetActivityResponse(APIRequest.REQUEST_ID.GET_MASTER_DATA_INFO);
+		if (json == null)
+		{
+			return;
+		}
+		UserTemporary temporary = masterDataManager.Instance.userTemporary;
+		temporary.m_nMasterDataVersion = json.GetInt("masterDataVersion", temporary.m_nMasterDataVersion);
+	}
+
+	/// <summary>
+	/// {"assetbundleList":[bundles], "assetBundleVersion"}, as the login sends them.
+	/// </summary>
+	public static void updateOnline_GET_ASSET_BUNDLE_INFO(APIRequestResult result)
+	{
+		JSONObject json = result.GetActivityResponse(APIRequest.REQUEST_ID.GET_ASSET_BUNDLE_INFO);
+		if (json == null)
+		{
+			return;
+		}
+		UserTemporary temporary = masterDataManager.Instance.userTemporary;
+		if (temporary.m_oDictAssetBundleInfo == null)
+		{
+			temporary.m_oDictAssetBundleInfo = new Dictionary<string, AssetBundleVersionInfo>();
+		}
+		APIAgent.Instance.DownloadAssetBundleList(json);
+		temporary.m_nAssetBundleVersion = json.GetInt("assetBundleVersion", temporary.m_nAssetBundleVersion);
+	}
+
+	/// <summary>
+	/// {"user":{another player}}: the player the profile shows.
+	/// </summary>
+	public static void updateOnline_GET_USER_PROFILE_INFO(APIRequestResult result)
+	{
+		JSONObject json = result.GetActivityResponse(APIRequest.REQUEST_ID.GET_USER_PROFILE_INFO);
+		if (json == null)
+		{
+			return;
+		}
+		JSONObject user = json.GetJSONObject("user");
+		if (user != null && user.HasField("userId"))
+		{
+			masterDataManager.Instance.otherUserDataInfo = new response_USER_DATA(user).CreateUserData();
+		}
+	}
+
+	public static void updateOnline_SET_USER_NAME(APIRequestResult result)
+	{
+		JSONObject json = result.GetActivityRequest(APIRequest.REQUEST_ID.SET_USER_NAME);
+		userData user = masterDataManager.Instance.userDataInfo;
+		if (json != null && user != null)
+		{
+			user.Name = json.GetString("nickname", user.Name);
+		}
+	}
+
+	/// <summary>
+	/// {"announcements":[{announcement}]}: each is shown over the screen in turn.
+	/// </summary>
+	public static void updateOnline_GET_GLOBAL_ANNOUNCEMENT(APIRequestResult result)
+	{
+		JSONObject json = result.GetActivityResponse(APIRequest.REQUEST_ID.GET_GLOBAL_ANNOUNCEMENT);
+		if (json == null)
+		{
+			return;
+		}
+		JSONObject list = json.GetJSONObject("announcements");
+		if (list == null)
+		{
+			return;
+		}
+		for (int i = 0; i < list.Count; i++)
+		{
+			UIManager.AddGlobalAnnouncement(new UIGlobalAnnouncement(list[i]));
+		}
+	}
+
+	/// <summary>
+	/// {"informationList":[notices]}: the notices the news windows list.
+	/// </summary>
+	public static void updateOnline_GET_INFORMATION_LIST(APIRequestResult result)
+	{
+		JSONObject json = result.GetActivityResponse(APIRequest.REQUEST_ID.GET_INFORMATION_LIST);
+		if (json == null)
+		{
+			return;
+		}
+		JSONObject list = json.GetJSONObject("informationList");
+		if (list == null)
+		{
+			return;
+		}
+		UserEtcData etc = masterDataManager.Instance.userEtcData;
+		informationListItem[] items = new informationListItem[list.Count];
+		etc.InformationIndexList.Clear();
+		for (int i = 0; i < list.Count; i++)
+		{
+			items[i] = new informationListItem(list[i]);
+			etc.InformationIndexList[items[i].InformationId] = i;
+		}
+		etc.informationListItems = items;
+		etc.ResetUnConfirmCnt();
+	}
+
+	/// <summary>
+	/// {"campaignList":[campaigns]}: the campaigns running now.
+	/// </summary>
+	public static void updateOnline_GET_CAMPAIGN_LIST(APIRequestResult result)
+	{
+		JSONObject json = result.GetActivityResponse(APIRequest.REQUEST_ID.GET_CAMPAIGN_LIST);
+		if (json == null)
+		{
+			return;
+		}
+		JSONObject list = json.GetJSONObject("campaignList");
+		if (list == null)
+		{
+			return;
+		}
+		UserEtcData etc = masterDataManager.Instance.userEtcData;
+		Dictionary<int, CampaignListItem> campaigns = new Dictionary<int, CampaignListItem>();
+		for (int i = 0; i < list.Count; i++)
+		{
+			campaigns[list[i].GetInt("campaignId", i)] = new CampaignListItem(list[i]);
+		}
+		etc.campaignList = campaigns;
+		etc.campaignDataGetTime = DateTime.Now;
+	}
+
+	public static void updateOnline_INFORMATION_GET_PRESENT(APIRequestResult result)
+	{
+		updateOnline_GET_INFORMATION_LIST(result);
+	}
+
+	/// <summary>
+	/// {"transferCode", "expireTime"}: the code another device takes this account over with.
+	/// </summary>
+	public static void updateOnline_GET_TRANSFER_CODE(APIRequestResult result)
+	{
+		JSONObject json = result.GetActivityResponse(APIRequest.REQUEST_ID.GET_TRANSFER_CODE);
+		if (json == null)
+		{
+			return;
+		}
+		TransferData transfer = masterDataManager.Instance.userEtcData.transferData;
+		transfer.TransferCode = json.GetString("transferCode", string.Empty);
+		transfer.ExpireTime = json.GetString("expireTime", string.Empty);
+	}
+
+	/// <summary>
+	/// {"uuid", "userId"}: the account taken over; this device signs in as it from now on.
+	/// </summary>
+	public static void updateOnline_SEND_TRANSFER_CODE(APIRequestResult result)
+	{
+		TakeOverAccount(result.GetActivityResponse(APIRequest.REQUEST_ID.SEND_TRANSFER_CODE));
+	}
+
+	public static void updateOnline_SEND_ADDRESS_TRANSFER_CODE(APIRequestResult result)
+	{
+		TakeOverAccount(result.GetActivityResponse(APIRequest.REQUEST_ID.SEND_ADDRESS_TRANSFER_CODE));
+	}
+
+	/// <summary>
+	/// Keeps the account's id where the launch reads it (encrypted, as NpLaunchProcess keeps it)
+	/// and drops the sign-in of the old one.
+	/// </summary>
+	private static void TakeOverAccount(JSONObject json)
+	{
+		if (json == null)
+		{
+			return;
+		}
+		string uuid = json.GetString("uuid", string.Empty);
+		if (string.IsNullOrEmpty(uuid))
+		{
+			return;
+		}
+		PlayerPrefs.SetString("uuid", NpAesController.EncryptRJ256(uuid));
+		PlayerPrefs.SetString("userId", NpAesController.EncryptRJ256(json.GetInt("userId", 0).ToString()));
+		PlayerPrefs.Save();
+		NpOAuthController.clearInitialized();
+	}
+
+	/// <summary>
+	/// {"result"}: how the backup address was taken (PopupAccountEntry reads it).
+	/// </summary>
+	public static void updateOnline_SAVE_USER_MAIL_ADDRESS(APIRequestResult result)
+	{
+		JSONObject json = result.GetActivityResponse(APIRequest.REQUEST_ID.SAVE_USER_MAIL_ADDRESS);
+		if (json == null)
+		{
+			return;
+		}
+		masterDataManager.Instance.userTemporary.m_saveMailAddressResult = json.GetInt("result", 0);
+	}
+
+	/// <summary>
+	/// {"result"}: 1 to 3, how the account was moved to this device.
+	/// </summary>
+	public static void updateOnline_SAVE_LATEST_USER_DEVICE(APIRequestResult result)
+	{
+		JSONObject json = result.GetActivityResponse(APIRequest.REQUEST_ID.SAVE_LATEST_USER_DEVICE);
+		if (json == null)
+		{
+			return;
+		}
+		Singleton<CloudDataManager>.Instance.resultUpdateLatestDevice = json.GetInt("result", 0);
+	}
+
+	public static void updateOnline_GET_COMPASS_SUPPORT_URL(APIRequestResult result)
+	{
+		JSONObject json = result.GetActivityResponse(APIRequest.REQUEST_ID.GET_COMPASS_SUPPORT_URL);
+		if (json == null)
+		{
+			return;
+		}
+		masterDataManager.Instance.userTemporary.m_oStrCompassSupoortUrl = json.GetString("url", string.Empty);
+	}
+
+	public static void updateOnline_GET_TRANSFER_DESCRIPTION_URL(APIRequestResult result)
+	{
+		JSONObject json = result.GetActivityResponse(APIRequest.REQUEST_ID.GET_TRANSFER_DESCRIPTION_URL);
+		if (json == null)
+		{
+			return;
+		}
+		masterDataManager.Instance.transferDescSiteUrl = json.GetString("url", string.Empty);
+	}
+
+	public static void updateOnline_GET_SOKET_SERVER_URL(APIRequestResult result)
+	{
+		JSONObject json = result.GetActivityResponse(APIRequest.REQUEST_ID.GET_SOKET_SERVER_URL);
+		if (json == null)
+		{
+			return;
+		}
+		response_GET_SOKET_SERVER_URL data = new response_GET_SOKET_SERVER_URL(json);
+		UserTemporary temporary = masterDataManager.Instance.userTemporary;
+		temporary.m_sSocketUrl = data.url;
+		temporary.m_SocketTimeData = data.CreateSocketTimeData();
+	}
+
+	/// <summary>
+	/// {"monsterId", "outOfDivinePalace"...}: a boss monster's trophies, as the completion data
+	/// reads them.
+	/// </summary>
+	public static void updateOnline_GET_USER_COMPLETION_MONSTER(APIRequestResult result)
+	{
+		JSONObject json = result.GetActivityResponse(APIRequest.REQUEST_ID.GET_USER_COMPLETION_MONSTER);
+		if (json == null)
+		{
+			return;
+		}
+		masterDataManager.Instance.userCompletionData.LoadMonsterData(json);
+	}
+
+	/// <summary>
+	/// {"status", "step"}: the tutorial as the server keeps it after the step.
+	/// </summary>
+	public static void updateOnline_TUTORIAL_SET_STEP(APIRequestResult result)
+	{
+		JSONObject json = result.GetActivityResponse(APIRequest.REQUEST_ID.TUTORIAL_SET_STEP);
+		if (json == null)
+		{
+			return;
+		}
+		ReadTutorial(json);
+	}
+
+	public static void updateOnline_TUTORIAL_END(APIRequestResult result)
+	{
+		masterDataManager.Instance.tutorialData.Status = TutorialData.STATUS.FINISH;
+		ReadTutorial(result.GetActivityResponse(APIRequest.REQUEST_ID.TUTORIAL_END));
+	}
+}

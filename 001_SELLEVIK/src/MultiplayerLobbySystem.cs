@@ -1,0 +1,290 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// The lobby of a multiplayer quest (MultiplayerSystem.Lobby): the party and room settings the
+/// player chose, the room on the socket server the players meet in (made by CreateLobby), and who
+/// is in it. Players in the room greet each other with their names over the socket; the windows of
+/// the lobby's setup register how they are closed.
+/// </summary>
+public class MultiplayerLobbySystem
+{
+	/// <summary>
+	/// How a room was opened to others.
+	/// </summary>
+	public enum ROOM_TYPE
+	{
+		PUBLIC,
+		GUILD,
+		PRIVATE,
+		SNS,
+	}
+
+	private const string KEY_LOBBY = "lb";
+	private const string KEY_USER = "id";
+	private const string KEY_NAME = "nm";
+	private const string HELLO = "hello";
+	private const string BYE = "bye";
+	private const int ROOM_DETAIL_COUNT = 4;
+
+	private MultiplayerSystem m_system;
+	private int m_deckNum;
+	private int[] m_roomDetail = new int[ROOM_DETAIL_COUNT];
+	private List<Action> m_closeCallbacks = new List<Action>();
+	private Action m_refillStaminaClose;
+	private string m_lobbyId;
+	private Dictionary<int, string> m_members = new Dictionary<int, string>();
+
+	public MultiplayerLobbySystem(MultiplayerSystem system)
+	{
+		m_system = system;
+	}
+
+	public bool IsPublicRoom { get; set; }
+
+	public bool IsPrivateRoom { get; set; }
+
+	public bool IsGuildRoom { get; set; }
+
+	public bool IsLINERoom { get; set; }
+
+	/// <summary>
+	/// A room only those the LINE message reached can join.
+	/// </summary>
+	public bool IsLINEOnlyRoom { get; set; }
+
+	/// <summary>
+	/// Whether the lobby list shows only rooms of the same stage.
+	/// </summary>
+	public bool GetLobbyListSameStage { get; set; }
+
+	/// <summary>
+	/// The stage of the lobby.
+	/// </summary>
+	public int DungeonId { get; private set; }
+
+	/// <summary>
+	/// The users in the lobby (the player too) and their names.
+	/// </summary>
+	public Dictionary<int, string> Members
+	{
+		get { return m_members; }
+	}
+
+	public int GetDeckNum()
+	{
+		return m_deckNum;
+	}
+
+	public void SetDeckNum(int deckNum)
+	{
+		m_deckNum = deckNum;
+	}
+
+	/// <summary>
+	/// One of the room's details (its label and the like), shown to those looking for rooms.
+	/// </summary>
+	public void SetRoomDetail(int index, int value)
+	{
+		if (index >= 0 && index < m_roomDetail.Length)
+		{
+			m_roomDetail[index] = value;
+		}
+	}
+
+	public void ResetRoomDetail()
+	{
+		m_roomDetail = new int[ROOM_DETAIL_COUNT];
+	}
+
+	public string GetLobbyID()
+	{
+		return m_lobbyId;
+	}
+
+	/// <summary>
+	/// Registers how a window of the lobby's setup is closed (CloseSettingWindow closes them).
+	/// </summary>
+	public void AddCloseCallBack(Action close)
+	{
+		if (close != null)
+		{
+			m_closeCallbacks.Add(close);
+		}
+	}
+
+	public void RegisterRefillStaminaClose(Action close)
+	{
+		m_refillStaminaClose = close;
+	}
+
+	/// <summary>
+	/// Closes the windows of the lobby's setup.
+	/// </summary>
+	public void CloseSettingWindow()
+	{
+		List<Action> callbacks = new List<Action>(m_closeCallbacks);
+		m_closeCallbacks.Clear();
+		foreach (Action close in callbacks)
+		{
+			close();
+		}
+	}
+
+	/// <summary>
+	/// Closes every popup the lobby opened: the setup windows and the stamina refill.
+	/// </summary>
+	public void CloseLobbyPopUps()
+	{
+		this.CloseSettingWindow();
+		Action refill = m_refillStaminaClose;
+		m_refillStaminaClose = null;
+		if (refill != null)
+		{
+			refill();
+		}
+	}
+
+	/// <summary>
+	/// Opens a lobby of the stage as its host: opens the socket, makes the room and enters it.
+	/// success gets the lobby's id; failure a title and a message.
+	/// </summary>
+	public void CreateLobby(int dungeonId, int deckNum, Action<string> success, Action<string, string> failure)
+	{
+		DungeonId = dungeonId;
+		m_deckNum = deckNum;
+		m_members.Clear();
+		m_system.State = MultiplayerSystem.MultiplayerState.LOBBY;
+		m_system.OpenSocket(opened =>
+		{
+			if (!opened)
+			{
+				this.Fail(failure);
+				return;
+			}
+			m_system.Socket.CreateRoom(this.RoomName(), roomId =>
+			{
+				if (string.IsNullOrEmpty(roomId))
+				{
+					this.Fail(failure);
+					return;
+				}
+				m_lobbyId = roomId;
+				int me = MultiplayerBridgeCode.GetUserIDFromGame();
+				m_members[me] = masterDataManager.Instance.userDataInfo.Name;
+				this.Send(HELLO);
+				if (success != null)
+				{
+					success(roomId);
+				}
+			});
+		});
+	}
+
+	/// <summary>
+	/// True when the user is one of the player's brothers.
+	/// </summary>
+	public bool IsMyBrother(int userId)
+	{
+		return Singleton<BrotherManager>.Instance.IsBrother(userId);
+	}
+
+	/// <summary>
+	/// True when one of the others in the lobby is one of the player's brothers.
+	/// </summary>
+	public bool HasMyBrother()
+	{
+		int me = MultiplayerBridgeCode.GetUserIDFromGame();
+		foreach (int userId in m_members.Keys)
+		{
+			if (userId != me && this.IsMyBrother(userId))
+			{
+				return true;
+			}
+		}
+		return false;
+	}
+
+	/// <summary>
+	/// Leaves the lobby's room (saying so to the others).
+	/// </summary>
+	public void Leave()
+	{
+		if (m_system.Socket != null && !string.IsNullOrEmpty(m_lobbyId))
+		{
+			this.Send(BYE);
+			m_system.Socket.LeaveRoom();
+		}
+		m_lobbyId = null;
+		m_members.Clear();
+	}
+
+	/// <summary>
+	/// Forgets the lobby's settings.
+	/// </summary>
+	public void Reset()
+	{
+		IsPublicRoom = false;
+		IsPrivateRoom = false;
+		IsGuildRoom = false;
+		IsLINERoom = false;
+		IsLINEOnlyRoom = false;
+		this.ResetRoomDetail();
+		DungeonId = 0;
+	}
+
+	/// <summary>
+	/// A lobby message from the socket: someone came in (greeted back) or left.
+	/// </summary>
+	internal void Receive(JSONObject msg)
+	{
+		if (msg == null || !msg.HasField(KEY_LOBBY))
+		{
+			return;
+		}
+		int userId = msg.GetInt(KEY_USER, 0);
+		if (userId == 0 || userId == MultiplayerBridgeCode.GetUserIDFromGame())
+		{
+			return;
+		}
+		if (msg.GetString(KEY_LOBBY, string.Empty) == BYE)
+		{
+			m_members.Remove(userId);
+			return;
+		}
+		bool isNew = !m_members.ContainsKey(userId);
+		m_members[userId] = msg.GetString(KEY_NAME, string.Empty);
+		if (isNew)
+		{
+			this.Send(HELLO);
+		}
+	}
+
+	private void Send(string what)
+	{
+		int me = MultiplayerBridgeCode.GetUserIDFromGame();
+		Dictionary<string, object> data = new Dictionary<string, object>();
+		data.Add(KEY_LOBBY, what);
+		data.Add(KEY_USER, me);
+		data.Add(KEY_NAME, masterDataManager.Instance.userDataInfo.Name);
+		Message message = new Message(SendCategory.VIA_SERVER, KEY_LOBBY, data, me, SOCKET_INDEX_TYPE.FOR_MULTI);
+		m_system.Socket.AddMessage(message.GetString());
+	}
+
+	// The room's name tells those looking for rooms its stage, kind and details.
+	private string RoomName()
+	{
+		ROOM_TYPE type = IsGuildRoom ? ROOM_TYPE.GUILD : (IsLINERoom ? ROOM_TYPE.SNS : (IsPrivateRoom ? ROOM_TYPE.PRIVATE : ROOM_TYPE.PUBLIC));
+		return DungeonId + ":" + (int)type + ":" + string.Join(",", Array.ConvertAll(m_roomDetail, d => d.ToString()));
+	}
+
+	private void Fail(Action<string, string> failure)
+	{
+		m_system.State = MultiplayerSystem.MultiplayerState.NOT_IN_USE;
+		if (failure != null)
+		{
+			failure(UIManager.LocalizeTitleKey("ERROR_DISCONNECT_SOCKET_SERVER"), UIManager.LocalizeKey("ERROR_DISCONNECT_SOCKET_SERVER"));
+		}
+	}
+}

@@ -1,0 +1,43 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// The box opening of an artifact draw (the box of its "boxViewType" is the screen's prefab); a
+/// tap, or the end of the box's animation, goes back to the artifact gacha.
+/// </summary>
+public class ScreenArtifactGachaAnimation : UIScreen
+{
+	[SerializeField]
+	private Animation m_boxAnimation;
+
+	private bool m_isLeaving;
+
+	public override void Initialize(Dictionary<string, object> data, Action<Dictionary<string, object>> cb)
+	{
+		base.Initialize(data, cb);
+		m_isLeaving = false;
+		if (m_boxAnimation != null)
+		{
+			m_boxAnimation.Play();
+		}
+	}
+
+	void Update()
+	{
+		if (m_boxAnimation == null || !m_boxAnimation.isPlaying)
+		{
+			OnTap();
+		}
+	}
+
+	public void OnTap()
+	{
+		if (m_isLeaving)
+		{
+			return;
+		}
+		m_isLeaving = true;
+		UIManager.ChangeScreen("ScreenArtifactGachaTop");
+	}
+}

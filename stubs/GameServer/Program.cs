@@ -1,0 +1,31 @@
+// Stand-in for the game's API server (a game's server, not rebuilt): starts it on 127.0.0.1 at the port that --port or GAME_SERVER_PORT gives (default 8080, the game's default NP_API_ROOT_URL; 0: a free port), printed.
+using System;
+using System.Threading;
+
+public static class Program
+{
+    /// <summary>
+    /// Options: --port N (or GAME_SERVER_PORT). It checks the signatures with the consumer that
+    /// NP_CONSUMER_KEY and NP_CONSUMER_SECRET name, as the game signs with them. Runs until Ctrl+C.
+    /// </summary>
+    public static void Main(string[] args)
+    {
+        string port = Environment.GetEnvironmentVariable("GAME_SERVER_PORT");
+        for (int i = 0; i + 1 < args.Length; i++)
+        {
+            if (args[i] == "--port")
+            {
+                port = args[++i];
+            }
+        }
+
+        var server = new GameServerStandIn.GameServer(Environment.GetEnvironmentVariable("NP_CONSUMER_KEY"), Environment.GetEnvironmentVariable("NP_CONSUMER_SECRET"));
+        int bound = server.Start(string.IsNullOrEmpty(port) ? 8080 : int.Parse(port));
+        Console.WriteLine("Game API server stand-in on http://127.0.0.1:" + bound + "/ (NP_API_ROOT_URL)");
+
+        var stop = new ManualResetEvent(false);
+        Console.CancelKeyPress += (sender, e) => { e.Cancel = true; stop.Set(); };
+        stop.WaitOne();
+        server.Stop();
+    }
+}

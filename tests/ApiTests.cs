@@ -1,0 +1,71 @@
+using System;
+using System.IO;
+using System.Threading;
+using UnityEngine;
+using Xunit;
+
+public class ApiTests
+{
+    [Fact]
+    public void SignedActivityRequestGetsEachActivitysReplyFromTheGameServerStandIn()
+    {
+        EngineHost.DataPath = Path.Combine(Path.GetTempPath(), "api-" + Guid.NewGuid().ToString("N"));
+        var server = new GameServerStandIn.GameServer("game-key", "game-secret");
+        server.Start(0);
+        try
+        {
+            Environment.SetEnvironmentVariable("NP_API_ROOT_URL", "http://127.0.0.1:" + server.Port + "/");
+            Environment.SetEnvironmentVariable("NP_CONSUMER_KEY", "game-key");
+            Environment.SetEnvironmentVariable("NP_CONSUMER_SECRET", "game-secret");
+            NpOAuthController.clearInitialized();
+            RunCoroutine(NpComponentManager.GetComponent<NpLaunchProcess>().launchProcess(), () => NpOAuthController.isInitialized() || NpOAuthController.isInitializedErr());
+            Assert.True(NpOAuthController.isInitialized(), NpOAuthController.getInitializedErrMsg());
+
+            // Made as an access makes it: the login, with its parameter, and an activity that has no reply file.
+            APIRequest request = Send(APIRequest.REQUEST_ID.LOGIN, APIRequest.REQUEST_ID.WORLD_STAGE_HINT);
+            Assert.True(request.IsSuccess());
+            var result = new APIRequestResult();
+            result.SetData(request.GetResponseText());
+            Assert.True(result.IsSuccess());
+            Assert.Equal(1008, result.GetActivityRequest(APIRequest.REQUEST_ID.LOGIN).GetInt("appVersion", 0));
+            string login = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "replies", "LOGIN.json"));
+            Assert.Equal(new JSONObject(login).ToString(), result.GetActivityResponse(APIRequest.REQUEST_ID.LOGIN).ToString());
+            Assert.True(result.GetActivityResponse(APIRequest.REQUEST_ID.WORLD_STAGE_HINT).IsEmpty);
+
+            // Signed with another consumer secret: the stand-in refuses it.
+            Environment.SetEnvironmentVariable("NP_CONSUMER_SECRET", "not-the-secret");
+            Assert.False(Send(APIRequest.REQUEST_ID.LOGIN).IsSuccess());
+        }
+        finally
+        {
+            Environment.SetEnvironmentVariable("NP_CONSUMER_SECRET", "game-secret");
+            server.Stop();
+        }
+    }
+
+    private static APIRequest Send(params APIRequest.REQUEST_ID[] ids)
+    {
+        var request = new APIRequest();
+        foreach (APIRequest.REQUEST_ID id in ids)
+        {
+            request.AddRequestParam("appVersion", 1008);
+            request.SetRequestId(id);
+        }
+        NpWWWPlus www = request.CheckThenStartRequest(false, false, false);
+        RunCoroutine(www.send(), () => www.text != null || www.error != null);
+        request.FinishRequest();
+        return request;
+    }
+
+    private static void RunCoroutine(System.Collections.IEnumerator routine, Func<bool> done)
+    {
+        NpComponentManager.GetComponent<NpLaunchProcess>().StartCoroutine(routine);
+        for (int i = 0; i < 1000 && !done(); i++)
+        {
+            EngineHost.Step(0.02f);
+            Thread.Sleep(5);
+        }
+        EngineHost.Step(0.02f);
+        Assert.True(done());
+    }
+}

@@ -1,0 +1,50 @@
+using System;
+using System.IO;
+using System.IO.Compression;
+using System.Text;
+using UnityEngine;
+using Xunit;
+
+public class AssetTests
+{
+    const string MessagesJson = "{\"data_list\":[{\"message_id_\":1,\"search_key_\":\"OK_BTN\",\"message_title_\":\"\",\"message_text_\":\"OK\",\"version_\":1},"
+        + "{\"message_id_\":2,\"search_key_\":\"RETRY_BTN\",\"message_title_\":\"\",\"message_text_\":\"Retry\",\"version_\":1}]}";
+
+    [Fact]
+    public void TableInResourcesIsReadFromItsJsonFile()
+    {
+        EngineHost.DataPath = Path.Combine(Path.GetTempPath(), "asset-res-" + Guid.NewGuid().ToString("N"));
+        EngineHost.Reset();
+        Directory.CreateDirectory(Path.Combine(EngineHost.DataPath, "Resources"));
+        File.WriteAllText(Path.Combine(EngineHost.DataPath, "Resources", "MessageTable.json"), MessagesJson);
+
+        var load = DataAssetManager.Instance.LoadTable_Async("MessageTable");
+        while (load.MoveNext())
+        {
+        }
+
+        Assert.Equal(2, ((MessageTable)DataAssetManager.Instance.GetTable("MessageTable")).GetAllData.Length);
+        Assert.Equal("Retry", MasterDataAssets.GetMessageRecord("RETRY_BTN").MessageText);
+    }
+
+    [Fact]
+    public void TableInAnAssetBundleIsReadFromItsJsonEntry()
+    {
+        MemoryStream zip = new MemoryStream();
+        using (ZipArchive archive = new ZipArchive(zip, ZipArchiveMode.Create, true))
+        {
+            using (Stream s = archive.CreateEntry("MessageTable.json").Open())
+            {
+                byte[] b = Encoding.UTF8.GetBytes(MessagesJson);
+                s.Write(b, 0, b.Length);
+            }
+        }
+
+        AssetBundle bundle = AssetBundle.LoadFromMemory(zip.ToArray());
+        MessageTable table = bundle.LoadAsset<MessageTable>("MessageTable");
+
+        Assert.Equal("MessageTable", table.name);
+        Assert.Equal(new[] { 1, 2 }, Array.ConvertAll(table.GetAllData, d => d.MessageId));
+        Assert.Equal("OK_BTN", table.GetAllData[0].SearchKey);
+    }
+}
