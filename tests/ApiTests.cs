@@ -32,9 +32,13 @@ public class ApiTests
             Assert.Equal(new JSONObject(login).ToString(), result.GetActivityResponse(APIRequest.REQUEST_ID.LOGIN).ToString());
             Assert.True(result.GetActivityResponse(APIRequest.REQUEST_ID.WORLD_STAGE_HINT).IsEmpty);
 
-            // Signed with another consumer secret: the stand-in refuses it.
+            // Signed with another consumer secret: the stand-in refuses it, with an error the access shows.
             Environment.SetEnvironmentVariable("NP_CONSUMER_SECRET", "not-the-secret");
-            Assert.False(Send(APIRequest.REQUEST_ID.LOGIN).IsSuccess());
+            var refused = new APIRequestResult();
+            refused.SetData(Send(APIRequest.REQUEST_ID.LOGIN).GetResponseText());
+            Assert.True(refused.IsError());
+            Assert.Equal("401", refused.GetErrorCode());
+            Assert.Null(refused.GetActivityResponse(APIRequest.REQUEST_ID.LOGIN));
         }
         finally
         {

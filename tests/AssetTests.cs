@@ -47,4 +47,31 @@ public class AssetTests
         Assert.Equal(new[] { 1, 2 }, Array.ConvertAll(table.GetAllData, d => d.MessageId));
         Assert.Equal("OK_BTN", table.GetAllData[0].SearchKey);
     }
+
+    [Fact]
+    public void SoulAbilityIsTheHighestGrowthStepTheSoulsReach()
+    {
+        EngineHost.DataPath = Path.Combine(Path.GetTempPath(), "asset-soul-" + Guid.NewGuid().ToString("N"));
+        EngineHost.Reset();
+        string resources = Path.Combine(EngineHost.DataPath, "Resources");
+        Directory.CreateDirectory(resources);
+        File.WriteAllText(Path.Combine(resources, "AbilityGrowthTable.json"),
+            "{\"data_list\":[{\"ability_growth_id_\":1,\"ability_group_id_\":7,\"growth_point_\":10,\"ability_id_\":101},"
+            + "{\"ability_growth_id_\":2,\"ability_group_id_\":7,\"growth_point_\":30,\"ability_id_\":102}]}");
+        File.WriteAllText(Path.Combine(resources, "AbilityTable.json"),
+            "{\"data_list\":[{\"ability_id_\":101,\"name_\":\"Guard\"},{\"ability_id_\":102,\"name_\":\"Guard+\"}]}");
+        foreach (string table in new[] { "AbilityGrowthTable", "AbilityTable" })
+        {
+            var load = DataAssetManager.Instance.LoadTable_Async(table);
+            while (load.MoveNext())
+            {
+            }
+        }
+
+        Assert.Null(MasterDataAssets.GetSoulAbilityRecord(7, 9));
+        Assert.Equal("Guard", MasterDataAssets.GetSoulAbilityRecord(7, 29).Name);
+        Assert.Equal("Guard+", MasterDataAssets.GetSoulAbilityRecord(7, 99).Name);
+        Assert.Equal(102, MasterDataAssets.GetNextAbilityGrowthRecord(7, 10).AbilityId);
+        Assert.Null(MasterDataAssets.GetNextAbilityGrowthRecord(7, 30));
+    }
 }

@@ -58,6 +58,117 @@ public class APIAccessForGacha
 		MergeAssetBundleInfo(play.assetInfo);
 	}
 
+	/// <summary>
+	/// The monsters a gacha theme (m_nGachaThemeId) gives.
+	/// </summary>
+	public static void setRequestOnline_GET_MONSTER_LIST(APIRequest request, APIAccessParameter param)
+	{
+		request.AddRequestParam("themeId", param.m_nGachaThemeId);
+		request.SetRequestId(APIRequest.REQUEST_ID.GACHA_GET_MONSTER_LIST);
+	}
+
+	public static void updateOnline_GET_MONSTER_LIST(APIRequestResult result)
+	{
+		JSONObject json = result.GetActivityResponse(APIRequest.REQUEST_ID.GACHA_GET_MONSTER_LIST);
+		if (json == null)
+		{
+			return;
+		}
+		masterDataManager.Instance.gachaData.gachaMonsterList = new respones_GACHA_GET_MONSTER_LIST(json).gachaMonsterList;
+	}
+
+	public static void setRequestOnline_GET_HISTORY_LIST(APIRequest request, APIAccessParameter param)
+	{
+		request.SetRequestId(APIRequest.REQUEST_ID.GACHA_GET_HISTORY_LIST);
+	}
+
+	public static void updateOnline_GET_HISTORY_LIST(APIRequestResult result)
+	{
+		JSONObject json = result.GetActivityResponse(APIRequest.REQUEST_ID.GACHA_GET_HISTORY_LIST);
+		if (json == null)
+		{
+			return;
+		}
+		masterDataManager.Instance.gachaData.gachaHistoryListItemsForRare = new response_GACHA_GET_HISTORY_LIST(json).CreateGachaHistoryListItemForRare();
+	}
+
+	public static void setRequestOnline_GET_ARCHIVE_LIST(APIRequest request, APIAccessParameter param)
+	{
+		request.SetRequestId(APIRequest.REQUEST_ID.GACHA_GET_ARCHIVE_LIST);
+	}
+
+	public static void updateOnline_GET_ARCHIVE_LIST(APIRequestResult result)
+	{
+		JSONObject json = result.GetActivityResponse(APIRequest.REQUEST_ID.GACHA_GET_ARCHIVE_LIST);
+		if (json == null)
+		{
+			return;
+		}
+		response_GACHA_GET_ARCHIVE_LIST archive = new response_GACHA_GET_ARCHIVE_LIST(json);
+		GachaData gachaData = masterDataManager.Instance.gachaData;
+		gachaData.gachaArchiveList = archive.archiveListData;
+		gachaData.gachaRecommendArchiveList = archive.archiveRecommendListData;
+		gachaData.archiveNewPopList = archive.newPopList;
+	}
+
+	/// <summary>
+	/// The gacha of an archived theme (m_nGachaThemeId), joined to the gacha list.
+	/// </summary>
+	public static void setRequestOnline_GET_ARCHIVE_GACHA_INFO(APIRequest request, APIAccessParameter param)
+	{
+		request.AddRequestParam("themeId", param.m_nGachaThemeId);
+		request.SetRequestId(APIRequest.REQUEST_ID.GACHA_GET_ARCHIVE_GACHA_INFO);
+	}
+
+	public static void updateOnline_GET_ARCHIVE_GACHA_INFO(APIRequestResult result)
+	{
+		JSONObject json = result.GetActivityResponse(APIRequest.REQUEST_ID.GACHA_GET_ARCHIVE_GACHA_INFO);
+		if (json == null)
+		{
+			return;
+		}
+		response_GACHA_GET_ARCHIVE_GACHA_INFO info = new response_GACHA_GET_ARCHIVE_GACHA_INFO(json);
+		GachaData gachaData = masterDataManager.Instance.gachaData;
+		if (gachaData.gachaLists == null)
+		{
+			gachaData.gachaLists = new Dictionary<int, GachaList>();
+		}
+		foreach (KeyValuePair<int, GachaList> pair in info.CreateGachaLists())
+		{
+			gachaData.gachaLists[pair.Key] = pair.Value;
+		}
+		MergeAssetBundleInfo(info.CreateAssetBundleVersionInfoDict());
+	}
+
+	/// <summary>
+	/// Marks the gacha's notice (m_nInformationId, theme m_nGachaThemeId) as shown.
+	/// </summary>
+	public static void setRequestOnline_FORCE_INFO_OPEN(APIRequest request, APIAccessParameter param)
+	{
+		request.AddRequestParam("informationId", param.m_nInformationId);
+		request.AddRequestParam("themeId", param.m_nGachaThemeId);
+		request.SetRequestId(APIRequest.REQUEST_ID.GACHA_FORCE_INFO_OPEN);
+	}
+
+	/// <summary>
+	/// Whether the merchant's gacha that was cut off can be taken up again; its state comes back
+	/// with the user's data.
+	/// </summary>
+	public static void setRequestOnline_FUJIWARA_MERCHANT_SECOND_CHECK(APIRequest request, APIAccessParameter param)
+	{
+		request.SetRequestId(APIRequest.REQUEST_ID.GACHA_FUJIWARA_MERCHANT_SECOND_CHECK);
+		APIAccessForSystem.setRequestOnline_GET_USER_INFO_AND_ITEMS(request, param, APIAccessForSystem.COMMON_REQS.INFO);
+	}
+
+	/// <summary>
+	/// The gacha list again, after a ticket (item m_nItemId) changed what can be drawn.
+	/// </summary>
+	public static void setRequestOnline_USER_GACHA_DATA(APIRequest request, APIAccessParameter param)
+	{
+		request.AddRequestParam("itemId", param.m_nItemId);
+		setRequestOnline_GET_LIST(request, param);
+	}
+
 	private static void MergeAssetBundleInfo(Dictionary<string, AssetBundleVersionInfo> dictionary)
 	{
 		UserTemporary temporary = masterDataManager.Instance.userTemporary;

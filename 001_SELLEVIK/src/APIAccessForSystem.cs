@@ -733,8 +733,7 @@ public class APIAccessForSystem
 	}
 
 	/// <summary>
-	/// {"monsterId", "outOfDivinePalace"...}: a boss monster's trophies, as the completion data
-	/// reads them.
+	/// A boss monster's trophies, as the completion data reads them.
 	/// </summary>
 	public static void updateOnline_GET_USER_COMPLETION_MONSTER(APIRequestResult result)
 	{
@@ -744,6 +743,20 @@ public class APIAccessForSystem
 			return;
 		}
 		masterDataManager.Instance.userCompletionData.LoadMonsterData(json);
+	}
+
+	/// <summary>
+	/// The player's trophies and rewards of the completion events, as the completion data reads
+	/// them.
+	/// </summary>
+	public static void updateOnline_GET_USER_COMPLETION_DATA(APIRequestResult result)
+	{
+		JSONObject json = result.GetActivityResponse(APIRequest.REQUEST_ID.GET_USER_COMPLETION_DATA);
+		if (json == null)
+		{
+			return;
+		}
+		masterDataManager.Instance.userCompletionData.LoadData(json);
 	}
 
 	/// <summary>

@@ -103,6 +103,13 @@ public class APIAccessOnline
 		case APIAccessId.ID.GACHA_GET_LIST:							APIAccessForGacha.setRequestOnline_GET_LIST(request, param); break;
 		case APIAccessId.ID.GACHA_PLAY:								APIAccessForGacha.setRequestOnline_PLAY(request, param, false); break;
 		case APIAccessId.ID.GACHA_REPLAY:							APIAccessForGacha.setRequestOnline_PLAY(request, param, true); break;
+		case APIAccessId.ID.GACHA_GET_MONSTER_LIST:					APIAccessForGacha.setRequestOnline_GET_MONSTER_LIST(request, param); break;
+		case APIAccessId.ID.GACHA_GET_HISTORY_LIST:					APIAccessForGacha.setRequestOnline_GET_HISTORY_LIST(request, param); break;
+		case APIAccessId.ID.GACHA_GET_ARCHIVE_LIST:					APIAccessForGacha.setRequestOnline_GET_ARCHIVE_LIST(request, param); break;
+		case APIAccessId.ID.GACHA_GET_ARCHIVE_GACHA_INFO:			APIAccessForGacha.setRequestOnline_GET_ARCHIVE_GACHA_INFO(request, param); break;
+		case APIAccessId.ID.GACHA_FORCE_INFO_OPEN:					APIAccessForGacha.setRequestOnline_FORCE_INFO_OPEN(request, param); break;
+		case APIAccessId.ID.GACHA_FUJIWARA_MERCHANT_SECOND_CHECK:	APIAccessForGacha.setRequestOnline_FUJIWARA_MERCHANT_SECOND_CHECK(request, param); break;
+		case APIAccessId.ID.USER_GACHA_DATA:						APIAccessForGacha.setRequestOnline_USER_GACHA_DATA(request, param); break;
 		case APIAccessId.ID.AFGACHA_GET_LIST:						APIAccessForArtifact.setRequestOnline_GET_LIST(request, param); break;
 		case APIAccessId.ID.AFGACHA_PLAY:							APIAccessForArtifact.setRequestOnline_PLAY(request, param); break;
 		case APIAccessId.ID.AFGACHA_GET_HISTORY_LIST:				APIAccessForArtifact.setRequestOnline_GET_HISTORY_LIST(request, param); break;
@@ -244,6 +251,8 @@ public class APIAccessOnline
 		case APIAccessId.ID.SYSTEM_GET_TRANSFER_DESCRIPTION_URL:	APIAccessForSystem.updateOnline_GET_TRANSFER_DESCRIPTION_URL(result); break;
 		case APIAccessId.ID.SYSTEM_GET_SOKET_SERVER_URL:			APIAccessForSystem.updateOnline_GET_SOKET_SERVER_URL(result); break;
 		case APIAccessId.ID.SYSTEM_GET_USER_COMPLETION_MONSTER:		APIAccessForSystem.updateOnline_GET_USER_COMPLETION_MONSTER(result); break;
+		case APIAccessId.ID.SYSTEM_GET_USER_COMPLETION_DATA:
+		case APIAccessId.ID.SYSTEM_GET_USER_COMPLETION_REWARD_DATA:	APIAccessForSystem.updateOnline_GET_USER_COMPLETION_DATA(result); break;
 		case APIAccessId.ID.TUTORIAL_SET_STEP:						APIAccessForSystem.updateOnline_TUTORIAL_SET_STEP(result); break;
 		case APIAccessId.ID.TUTORIAL_END:							APIAccessForSystem.updateOnline_TUTORIAL_END(result); break;
 
@@ -251,6 +260,7 @@ public class APIAccessOnline
 		case APIAccessId.ID.MONSTER_ASSETBUNDLE:
 		case APIAccessId.ID.WEAPON_ASSETBUNDLE:						APIAccessForMonster.updateOnline_ASSETBUNDLE(result); break;
 		case APIAccessId.ID.MONSTER_POWER_UP:						APIAccessForMonster.updateOnline_POWER_UP(result); break;
+		case APIAccessId.ID.MONSTER_EVOLUTION:						APIAccessForMonster.updateOnline_EVOLUTION(result); break;
 		case APIAccessId.ID.MONSTER_SYNERGY_MONSTER_PARTY_LIST:		APIAccessForMonster.updateOnline_SYNERGY_MONSTER_PARTY_LIST(result); break;
 
 		// world
@@ -283,6 +293,10 @@ public class APIAccessOnline
 		case APIAccessId.ID.GACHA_GET_LIST:							APIAccessForGacha.updateOnline_GET_LIST(result); break;
 		case APIAccessId.ID.GACHA_PLAY:								APIAccessForGacha.updateOnline_PLAY(result, false); break;
 		case APIAccessId.ID.GACHA_REPLAY:							APIAccessForGacha.updateOnline_PLAY(result, true); break;
+		case APIAccessId.ID.GACHA_GET_MONSTER_LIST:					APIAccessForGacha.updateOnline_GET_MONSTER_LIST(result); break;
+		case APIAccessId.ID.GACHA_GET_HISTORY_LIST:					APIAccessForGacha.updateOnline_GET_HISTORY_LIST(result); break;
+		case APIAccessId.ID.GACHA_GET_ARCHIVE_LIST:					APIAccessForGacha.updateOnline_GET_ARCHIVE_LIST(result); break;
+		case APIAccessId.ID.GACHA_GET_ARCHIVE_GACHA_INFO:			APIAccessForGacha.updateOnline_GET_ARCHIVE_GACHA_INFO(result); break;
 		case APIAccessId.ID.AFGACHA_GET_LIST:						APIAccessForArtifact.updateOnline_GET_LIST(result); break;
 		case APIAccessId.ID.AFGACHA_PLAY:							APIAccessForArtifact.updateOnline_PLAY(result); break;
 		case APIAccessId.ID.AFGACHA_GET_HISTORY_LIST:				APIAccessForArtifact.updateOnline_GET_HISTORY_LIST(result); break;

@@ -21,18 +21,18 @@ public class BattleInfo
 	public int FloorMax { get; set; }
 
 	public int BgmId { get; set; }
-	public int BgmStart { get; set; }
-	public int BgmLoop { get; set; }
+	public float BgmStart { get; set; }
+	public float BgmLoop { get; set; }
 	public int BossBgmId { get; set; }
-	public int BossBgmStart { get; set; }
-	public int BossBgmLoop { get; set; }
+	public float BossBgmStart { get; set; }
+	public float BossBgmLoop { get; set; }
 	public int BossLastBgmId { get; set; }
-	public int BossLastBgmStart { get; set; }
-	public int BossLastBgmLoop { get; set; }
+	public float BossLastBgmStart { get; set; }
+	public float BossLastBgmLoop { get; set; }
 	public int BossLastBgmBorder { get; set; }
 	public int EpisodeBossBgmId { get; set; }
-	public int EpisodeBossBgmStart { get; set; }
-	public int EpisodeBossBgmLoop { get; set; }
+	public float EpisodeBossBgmStart { get; set; }
+	public float EpisodeBossBgmLoop { get; set; }
 
 	public int AnimationType { get; set; }
 	public int ContinueDropRatio { get; set; }

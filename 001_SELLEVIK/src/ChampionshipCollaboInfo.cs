@@ -2,7 +2,7 @@
 /// A collaboration held with the championship, from its event (EventData.EVENT_TYPE.COLLABO):
 /// the event, the coin it is fought for and the pictures it puts in place of the standard ones,
 /// all named in the event's settings (coinItemId, exchangeType, coinSprite, winTrophy,
-/// arenaTurnChara, rankingBg, topBanner).
+/// arenaTurnChara, rankingBg, topBanner, selectBanner).
 /// </summary>
 public class ChampionshipCollaboInfo
 {
@@ -59,6 +59,14 @@ public class ChampionshipCollaboInfo
 	public string RankingBgName
 	{
 		get { return this.GetSetting("rankingBg"); }
+	}
+
+	/// <summary>
+	/// The arena select window's championship banner (empty: the standard one).
+	/// </summary>
+	public string GetSelectBannerName
+	{
+		get { return this.GetSetting("selectBanner"); }
 	}
 
 	/// <summary>

@@ -18,9 +18,51 @@ public class ClientDataMgr
 		OPTION_SE,
 		PUSH_LIFE,
 		PUSH_MANA_WELL,
+		PUSH_UPDATE,
+		PUSH_BROTHER_MULTI_CALL,
+		OTHER_GUILD_INVITE,
+		ANDROID_PUSH_VERIFICATION,
+		OPTION_PERFORMANCE,
+		SYSTEM_AGREEMENT,
+		FIRST_DOWNLOAD_COMPLETE,
+		ANNIVERSARY_BEFORE_FIRST_DOWNLOAD,
+		MOVIE_GACHA_BEFORE_FIRST_DOWNLOAD,
+		RETRY_GACHA_FIXED,
+		REVIEW_REQUESTED,
+		API_PROFILE_COMMENT_DONE,
+		API_LEADER_MONSTER_DONE,
+		IS_BATTLE_AREAN_OPEN_EFFECT,
+		AREENA_END_TIME,
+		DIVINE_PALACE_BEFORE_TROPHIES,
+		DIVINE_PALACE_PREVIOUS_SERIES_REWARD,
+		DIVINE_PALACE_SEEN_HOWTO,
+		PREVIOUS_DEFEATED_BOSS,
+		TUTORIAL_LIFE_EMPTY_FIRSTIME,
+		TUTORIAL_BATTLE_CORE_ATTACK,
+		TUTORIAL_BATTLE_CORE_BARRIER,
+		TUTORIAL_BATTLE_CORE_HEAL,
+		TUTORIAL_BATTLE_CORE_SILENCE,
+		TUTORIAL_BATTLE_PIECE_POISON,
+		TUTORIAL_BATTLE_PIECE_BRAINWASHING,
+		TUTORIAL_BATTLE_PIECE_PARALYSIS,
+		UTORIAL_BATTLE_CORE_COLOR_SEALED,
+		UTORIAL_BATTLE_CORE_COLOR_CHANGE,
+		TUTORIAL_BATTLE_GIMMICK_HELP,
+		TUTORIAL_BATTLE_WEATHER,
+	}
+
+	/// <summary>
+	/// The value kept under DATA_ID.REVIEW_REQUESTED once the review prompt has been answered.
+	/// </summary>
+	public enum REVIEW_REQUESTED_STATE
+	{
+		NONE,
+		REFUSE,
+		AGREE,
 	}
 
 	private static string s_strFileName = "client_data.dat";
+	private static string s_strTransferFileName = "transfer_info.dat";
 	private static Dictionary<DATA_ID, int> s_oDictData = new Dictionary<DATA_ID, int>();
 
 	private static string FilePath()
@@ -71,7 +113,7 @@ public class ClientDataMgr
 		return true;
 	}
 
-	public static int GetClientData(DATA_ID id, int defValue)
+	public static int GetClientData(DATA_ID id, int defValue = 0)
 	{
 		int val;
 		if (s_oDictData.TryGetValue(id, out val))
@@ -97,5 +139,28 @@ public class ClientDataMgr
 	public static void SetClientFlag(DATA_ID id, bool flag)
 	{
 		SetClientData(id, flag ? 1 : 0);
+	}
+
+	/// <summary>
+	/// Reads the account's transfer code and its expiry, kept in their own file in the save path
+	/// (one a line); false when there are none.
+	/// </summary>
+	public static bool LoadTransferInfo(out string transferCode, out string expireTime)
+	{
+		transferCode = string.Empty;
+		expireTime = string.Empty;
+		string path = NpDirectoryController.CreateAndGetApplicationSupport() + "/" + s_strTransferFileName;
+		if (!File.Exists(path))
+		{
+			return false;
+		}
+		string[] lines = File.ReadAllLines(path, Encoding.UTF8);
+		if (lines.Length < 2 || lines[0].Length == 0)
+		{
+			return false;
+		}
+		transferCode = lines[0];
+		expireTime = lines[1];
+		return true;
 	}
 }

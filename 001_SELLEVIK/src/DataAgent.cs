@@ -398,13 +398,14 @@ public class DataAgent : MonoBehaviour
 	/// </summary>
 	public int ConvertPathToCheckPath(int path)
 	{
-		if (path <= 0)
+		MapPath mapPath;
+		if (!WorldMapDataManager.Instance.MapPaths.TryGetValue(path, out mapPath))
 		{
 			return 0;
 		}
-		foreach (MapObject mapObject in WorldMapDataManager.Instance.MapPaths[path].GetObjectList())
+		foreach (MapObject mapObject in mapPath.GetObjectList())
 		{
-			if (mapObject.GetType() == MapObjectType.TYPE_ISLAND)
+			if (mapObject.GetType() == MapObject.MapObjectType.TYPE_ISLAND)
 			{
 				return path;
 			}

@@ -60,6 +60,38 @@ public class DataAssetManager : MonoBehaviour
 	}
 
 	/// <summary>
+	/// Loads at once every data table the game has (each ScriptableObject class named ...Table),
+	/// from the top of the resources, and marks the tables loaded.
+	/// </summary>
+	public void LoadAllTables_Sync()
+	{
+		foreach (System.Type type in typeof(DataAssetManager).Assembly.GetTypes())
+		{
+			if (type.IsAbstract || !type.IsSubclassOf(typeof(ScriptableObject)) || !type.Name.EndsWith("Table"))
+			{
+				continue;
+			}
+			ScriptableObject table = Resources.Load(type.Name, type) as ScriptableObject;
+			if (table != null)
+			{
+				m_tables[type.Name] = table;
+			}
+		}
+		m_allTablesLoaded = true;
+	}
+
+	/// <summary>
+	/// Drops a loaded table, so the next load reads it again.
+	/// </summary>
+	public void DeleteTable(string tableName)
+	{
+		if (m_tables.Remove(tableName))
+		{
+			m_allTablesLoaded = false;
+		}
+	}
+
+	/// <summary>
 	/// A loaded table by name, or null.
 	/// </summary>
 	public ScriptableObject GetTable(string tableName)

@@ -82,6 +82,6 @@ public class DrumRollViewMissionRow : DRVRow
 		parm.Add("MissionCount", cbParam["MissionCount"]);
 		parm.Add("WorldMap", cbParam["WorldMap"]);
 
-		((WidgetMission)drvcol).UpdateData(parm, null);
+		m_Childs[index - m_IndexToData].GetComponent<WidgetMission>().UpdateData(parm, null);
 	}
 }

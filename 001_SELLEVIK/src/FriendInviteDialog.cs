@@ -318,7 +318,7 @@ public class FriendInviteDialog : UIWindow
         case (int)Const.AssetCategory.ITEM:   //アイテム
             {
                 obj.transform.FindChild ("Reward_obj").gameObject.SetActive (true);
-                UserItemData.SetItemTexture (data.AssetValue, obj.transform.FindChild ("Reward_obj").GetComponent<UITexture> (), null);
+                UserItemData.SetItemTexture (data.AssetValue, obj.transform.FindChild ("Reward_obj").GetComponent<UITexture> ());
                 break;
             }
         }

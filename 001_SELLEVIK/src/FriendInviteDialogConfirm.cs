@@ -146,7 +146,7 @@ public class FriendInviteDialogConfirm : UIWindow
             {
 
                 obj.transform.FindChild("reward_texture").gameObject.SetActive (true);
-                UserItemData.SetItemTexture (data.AssetValue, obj.transform.FindChild ("reward_texture").GetComponent<UITexture> (), null);
+                UserItemData.SetItemTexture (data.AssetValue, obj.transform.FindChild ("reward_texture").GetComponent<UITexture> ());
                 obj.transform.FindChild("label").gameObject.SetActive (true);
                 obj.transform.FindChild("label").gameObject.GetComponent<UILabel> ().text =  data.AssetInfo;
                 break;

@@ -56,6 +56,14 @@ public class GameManager : LocalBaseData
 		GAME_BATTLE_RESULT_GAMEOVER =	2,	
 	}
 
+	/// <summary>
+	/// The battle results under the names the share window reads lobiGameResult with.
+	/// </summary>
+	public static class GameResult
+	{
+		public const GAME_BATTLE_RESULT RESULT_CLEAR = GAME_BATTLE_RESULT.GAME_BATTLE_RESULT_WIN;
+	}
+
 	// ゲームのモード
 	GAME_MODE gameMode;
 	

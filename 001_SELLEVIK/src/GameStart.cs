@@ -3,8 +3,8 @@ using UnityEngine;
 
 /// <summary>
 /// The game's start: the component on the first scene's root object. It makes what that scene
-/// held (the UI root with the script engine and the UI manager, the sound manager, the API agent
-/// with its callback checker) and opens the first screen.
+/// held (the UI root with the script engine and the UI manager, the sound manager with the game's
+/// sound table, the API agent with its callback checker) and opens the first screen.
 /// </summary>
 public class GameStart : MonoBehaviour
 {
@@ -19,6 +19,7 @@ public class GameStart : MonoBehaviour
 		sound.AddComponent<GameSoundManager>();
 
 		GameObject api = new GameObject("APIAgent");
+		api.tag = "APIAgent";
 		api.AddComponent<APIAgent>();
 		api.AddComponent<APIAccessCallbackChecker>();
 	}

@@ -55,6 +55,16 @@ public class ItemTable : ScriptableObject
 		return result;
 
 	}
+	/// <summary>
+	/// An item's kind, the item master's type column (ItemData.Type).
+	/// </summary>
+	public enum ITEM_TYPE
+	{
+		GACHA_DRAW = 7,		// ガチャチケット
+		SOUL = 8,			// 魂
+		EVOLVE_PAPER = 10,	// 進化書
+	}
+
 	[CpLuaClass("ItemData")]
 
 	[System.Serializable]

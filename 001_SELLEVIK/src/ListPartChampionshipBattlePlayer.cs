@@ -138,7 +138,7 @@ public class ListPartChampionshipBattlePlayer : UIWindow
 					monsterIconLight.SetMonster(mstData.MonsterId, false, false, false);
 
 					// モンスターの枠と転生チェック
-					MonsterManager.SetMonsterBorderTexture( bIsArousal ? mstData.Attribute : Def.SERIES.DARK, monsterIconLight.MonsterBorder, monsterIconLight.MonsterKakusei, bIsExArousal );
+					MonsterManager.SetMonsterBorderTexture( bIsArousal ? mstData.Attribute : (int)monsterMasterData.MONSTER_ATTRIBUTE.ATTRIBUTE_PURPLE, monsterIconLight.MonsterBorder, monsterIconLight.MonsterKakusei, bIsExArousal );
 				}
 			}
 		}

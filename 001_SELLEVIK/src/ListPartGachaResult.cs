@@ -12,7 +12,8 @@ public class ListPartGachaResult : UICommonWidget
 	{
 		FallBall,
 		BallStatic,
-		Revealed
+		Revealed,
+		Hide		// 順番待ちで非表示(初期アニメーションなし)
 	}
 
 	/*! @enum TweenIndex */

@@ -500,7 +500,7 @@ public class ListPartTrade : UICommonWidget
                     // A drop-info entry is removed only when the reward was a PIECE_DROPINFO
                     // asset. Trades of the same item from the material exchange leave the drop
                     // list alone.
-                    if(m_exchangeRewardData.assetCategoryId == AssetData.CATEGORY.PIECE_DROPINFO && masterDataManager.Instance.materialDropInfo != null) {
+                    if(m_exchangeRewardData.assetCategoryId == (int)AssetData.CATEGORY.PIECE_DROPINFO && masterDataManager.Instance.materialDropInfo != null) {
                         // 交換したアイテムが入手ドロップ一覧から入手したモノであれば一覧から削除する
                         // 素材交換から交換したことを考えて、入手ドロップ一覧からの交換のみ削除する
                         masterDataManager.Instance.materialDropInfo.RemoveDropInfoItem(m_exchangeRewardData.assetValue);

@@ -10,7 +10,7 @@ public class LocalBaseData
 	/// <summary>
 	/// The id of the record, which each kind of record saves first.
 	/// </summary>
-	protected int m_nId;
+	public int m_nId;
 	private string m_strSepVal = "\t";
 	private Queue<string> m_oWork = new Queue<string>();
 

@@ -45,6 +45,11 @@ public class MapObjectEventLevel : MapObject_Glotama_BossLevel
 
 	private GameObject m_zoomOutBoard;
 	private WorldEventInfo m_eventInfo;
+	/// <summary>
+	/// The gate of the underground (or its collaboration) open at one of the spot's positions.
+	/// </summary>
+	private AdditionalWorldGateInfo m_gateInfo;
+	private int m_gatePosition;
 
 	public MapObjectEventLevel()
 		: base()
@@ -84,10 +89,33 @@ public class MapObjectEventLevel : MapObject_Glotama_BossLevel
 	public virtual void RefreshEventLocation(bool useUnlockEffect = false)
 	{
 		m_eventInfo = null;
+		m_gateInfo = null;
+		m_gatePosition = 0;
 		m_UsingStageID = -1;
 		Param.Clear();
 		WorldQuestData data = masterDataManager.Instance.worldQuestData;
-		if (data != null && data.worldEventInfo != null)
+		if (data != null)
+		{
+			foreach (int position in m_possibleEvents)
+			{
+				UndergroundGateInfo underground;
+				CollaboGateInfo collabo;
+				if (data.UndergroundGateDic.TryGetValue(position, out underground) && underground.IsOpen && underground.IsValid)
+				{
+					m_gateInfo = underground;
+				}
+				else if (data.CollaboGateDic.TryGetValue(position, out collabo) && collabo.IsOpen && collabo.IsValid)
+				{
+					m_gateInfo = collabo;
+				}
+				if (m_gateInfo != null)
+				{
+					m_gatePosition = position;
+					break;
+				}
+			}
+		}
+		if (m_gateInfo == null && data != null && data.worldEventInfo != null)
 		{
 			foreach (int position in m_possibleEvents)
 			{
@@ -103,7 +131,15 @@ public class MapObjectEventLevel : MapObject_Glotama_BossLevel
 		{
 			return;
 		}
-		if (m_eventInfo != null)
+		if (m_gateInfo != null)
+		{
+			m_UsingStageID = m_gateInfo.StageId;
+			Param.Add("EventId", m_gatePosition);
+			UpdateLock(m_gateInfo.RequiredRank);
+			m_gameObject.collider2D.enabled = true;
+			m_drawable.SetCurrentDrawable(MapDrawable.DrawableType.ACTIVE);
+		}
+		else if (m_eventInfo != null)
 		{
 			m_UsingStageID = m_eventInfo.WorldStageId;
 			Param.Add("EventInfo", m_eventInfo);
@@ -187,6 +223,15 @@ public class MapObjectEventLevel : MapObject_Glotama_BossLevel
 		if (!IsAccessAble)
 		{
 			WorldMapStaticInterface.ShowNoEntryPopup(WorldMapDataManager.Instance.GetAccessableDungeon(GetPathObject(), true));
+		}
+		else if (m_gateInfo != null && m_lockText != null)
+		{
+			WorldMapStaticInterface.ShowRankLockedPopup(this, m_gateInfo.RequiredRank);
+		}
+		else if (m_gateInfo != null)
+		{
+			// A gate opens its underground's window on the gate's event.
+			UIManager.ShowModal(m_gateInfo is CollaboGateInfo ? "ModalUndergroundCollabo" : "ModalUnderground", new Dictionary<string, object>(Param));
 		}
 		else if (m_eventInfo != null && m_lockText != null)
 		{

@@ -18,6 +18,14 @@ public class MissionData
 	public const int SECOND_MONSTER_MISSION_CATEGORY = 58;		// 最初のページに出るミッション（ユーザの進行状況に関係の無いミッション
 	public const int CM_MISSION_DESTINATION_TYPE = 21;			// CMミッション
 	public const int GRADE_MISSION_DESTINATION_TYPE = 25;		// グレードミッション
+
+	/// <summary>
+	/// Mission category ids the client treats specially.
+	/// </summary>
+	public enum MISSION_NOMAL_ID
+	{
+		BACKUP = 972,	// クラウドバックアップ (PopupMissionChallenge.cloudBackupMissionCategoryId)
+	}
 	//--------------------------------------------------------------------------------
 	// プロパティ
 	//--------------------------------------------------------------------------------
@@ -45,6 +53,9 @@ public class MissionData
 	public DateTime limitationList { get; private set; }										// ミッションリスト画面更新時の期限付きミッションのチェック時間
 	public int currentCount{ get; private set; }												// 現在の進行度
 	public bool MissionBadgeDirtyFlg;															// ミッションのバッジを表示に再検査を行うか
+	public GachaResultData[] newMonster = new GachaResultData[0];								// ミッション報酬で新しく得たモンスター
+	public GachaLimiteBreakData[] soulMonster = new GachaLimiteBreakData[0];					// ミッション報酬で魂が上がったモンスター
+	public int[] orbMonster = new int[0];														// ミッション報酬で魂の指輪が上がったモンスター
 	public System.Collections.Generic.List<AssetData> MonsterPrizeList
 	{
 		get
@@ -97,6 +108,17 @@ public class MissionData
 	public System.Collections.Generic.List<IMissionRewardMonster> RewardMonsterList
 	{
 		get { return _RewardMonsterList; }
+	}
+
+	/// <summary>
+	/// Keeps the monsters a mission prize gave, split as the gacha reply splits them (new, soul up,
+	/// orb), for the confirm window to show the first.
+	/// </summary>
+	public void SetPrizeMonster(response_GACHA_PLAY monsterDrop)
+	{
+		newMonster = monsterDrop.CreateGachaResultData();
+		soulMonster = monsterDrop.CreateGachaLimiteBreakData();
+		orbMonster = monsterDrop.CreateGachaOrbData() ?? new int[0];
 	}
 
 	//--------------------------------------------------------------------------------

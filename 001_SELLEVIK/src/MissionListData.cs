@@ -23,6 +23,40 @@ public class MissionListData
 		SPECIAL,
 		ANNIVERSARY,
 	}
+
+	/// <summary>
+	/// Where a mission's Go button leads; the values are destinationType's, the same numbers as
+	/// TargetMissionManager.DESTINATION_CATEGORY.
+	/// </summary>
+	public enum DESTINATION_TYPE
+	{
+		DESTINATION_STAGE = 1,
+		CURRENT_STAGE = 2,
+		MANA_SPAWN = 3,
+		MONSTER_CAMP = 4,
+		MONSTER_ILLUST = 5,
+		GACHA = 6,
+		EVENT_INFO = 8,
+		DISTNATION_INFO = 9,
+		MULTIPLAY = 10,
+		ARENA = 11,
+		TWITTER = 12,
+		LINE = 13,
+		LOBI = 14,
+		COLLECT_MONSTER_CHUNK = 15,
+		INVITE = 16,
+		EVENT_LIST = 17,
+		EVENT_STAGE_OR_SCHEDULE = 18,
+		EVENT_STAGE_OR_WIKI = 19,
+		MOVE_DESTINATION_POSITION = 20,
+		DESTINATION_GRANDE = 21,
+		MISSION_WEBVIEW = 23,
+		CLOUD_BACKUP = 24,
+		CLOSE_MODAL_GRADE = 25,
+		BROTHER_QUEST = 26,
+		BROTHER_EVENT = 27,
+		SEARCH_BROTHER = 28,
+	}
     #endregion
 
     //=================================================
@@ -97,6 +131,21 @@ public class MissionListData
 	public List<MissionDecentData> missionDecentList { get; private set; }
     /// <summary>ミッション報酬の種別</summary>
     public List<MissionPrizeData> missionPrizeList { get; private set; }
+    /// <summary>報酬種別（先頭の報酬、無ければ0）</summary>
+    public int prizeCategory
+    {
+        get { return missionPrizeList.Count > 0 ? missionPrizeList[0].prizeCategory : 0; }
+    }
+    /// <summary>報酬値（先頭の報酬、無ければ0）</summary>
+    public int prizeValue
+    {
+        get { return missionPrizeList.Count > 0 ? missionPrizeList[0].prizeValue : 0; }
+    }
+    /// <summary>報酬数（先頭の報酬、無ければ0）</summary>
+    public int prizeNum
+    {
+        get { return missionPrizeList.Count > 0 ? missionPrizeList[0].prizeNum : 0; }
+    }
     #endregion
 
     //=================================================

@@ -7,6 +7,19 @@ using System;
 public class MissionPrizeData
 {
     //=================================================
+    #region 定数
+    /// <summary>ミッション報酬の種別(prizeCategory)</summary>
+    public const int PRIZE_CATEGORY_MONSTER     = 1;    // モンスター
+    public const int PRIZE_CATEGORY_EGG         = 6;    // タマゴ
+    public const int PRIZE_CATEGORY_MATERIAL    = 12;   // 素材
+    public const int PRIZE_CATEGORY_SEED        = 14;   // 魂の種
+    public const int PRIZE_CATEGORY_SOUL        = 20;   // 魂
+    public const int PRIZE_CATEGORY_USER_STATUS = 23;   // ユーザーステータス
+    public const int PRIZE_CATEGORY_ARTIFACT    = 24;   // 降魔
+    public const int PRIZE_CATEGORY_USER_WEAPON = 27;   // 武器
+    #endregion
+
+    //=================================================
     #region プロパティ
     /// <summary>ミッション報酬の種別</summary>
     public int prizeCategory { get; private set; }

@@ -97,6 +97,10 @@ public class ModalGachaResultList : UIWindow
 
 	private List<ListPartGachaResult> ResultList = new List<ListPartGachaResult>();
 	private int GachaIndex;
+	/// <summary>
+	/// Back closes the window only once every result is shown.
+	/// </summary>
+	private bool IsUseOnBack;
 	private IRetryStrategy Retry;
 	private static readonly IDictionary<GachaData.GachaPrice, Func<int, IRetryStrategy>> RetryFactoryDic = new Dictionary<GachaData.GachaPrice, Func<int, IRetryStrategy>>() {
 		{ GachaData.GachaPrice.Mana, (int gachaIndex) => new RetryMana(gachaIndex) },
@@ -260,6 +264,14 @@ public class ModalGachaResultList : UIWindow
 		yield return new WaitForSeconds(LimitTime);
 		UIUtil.SetGray(this.openBtn, false);
 		yield break;
+	}
+
+	public override void OnBack()
+	{
+		if (IsUseOnBack)
+		{
+			base.OnBack();
+		}
 	}
 
 	public override void Hide()

@@ -876,7 +876,7 @@ public class ModalGachaSelection : UIWindow
 		ArtifactManager.GACHABLE gachable = Singleton<ArtifactManager>.Instance.CheckGachable();
 
 
-		if(gachable == ArtifactManager.GACHABLE.DENY_NONE)
+		if(gachable == ArtifactManager.GACHABLE.DENY_FORCE)
 		{
 			UILabel labelText2 = m_artifactDeactiveButton.transform.FindChild("Text2").gameObject.GetComponent<UILabel>();
 			if(labelText2 != null){

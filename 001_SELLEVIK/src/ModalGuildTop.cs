@@ -190,7 +190,7 @@ public class ModalGuildTop : UIWindow
 		SetupMemberIcons();
 
 		// ギルド作成者チュートリアル
-		bool isCreateTutorial = (ElestPrefs.GetInt("GUILD_NEED_SEARCH_MEMBER_TUTO", 0) != 0);
+		bool isCreateTutorial = (ElestPrefs.GetInt("GUILD_NEED_SEARCH_MEMBER_TUTO") != 0);
 		if(isCreateTutorial) {
 			GuildMemberData.ROLE myRole = gm.GetSelfRole();
 			// Only a leader keeps the search-member tutorial; for anyone else the saved flag is
@@ -208,7 +208,7 @@ public class ModalGuildTop : UIWindow
 			UIManager.ShowModal("PopupSlideHelp", param);
 		}
 		// ギルドに参加したのでギルド参加チュートリアル
-		bool isJoinTutorial = (ElestPrefs.GetInt("GUILD_NEED_JOINER_TUTO", 0) != 0);
+		bool isJoinTutorial = (ElestPrefs.GetInt("GUILD_NEED_JOINER_TUTO") != 0);
 		// When the creator tutorial is shown, the joiner flag is cleared without a popup so the
 		// two slide helps never stack.
 		if(isJoinTutorial && isCreateTutorial) {

@@ -339,7 +339,7 @@ public class ModalUnderground : ModalAdditionalWorldBase<UndergroundGateInfo, Un
 		if(this.Slider == null){ return; }
 		// Interpolates linearly from BgLimitTop at slider value 0 to BgLimitBottom at 1. For
 		// example, with top 0 and bottom 1000, a value of 0.25 gives y = 250.
-		float y = UIUtil.Ease(UIUtil.Easing.Linear, this.BgLimitTop, this.BgLimitBottom, this.Slider.sliderValue);
+		float y = UIUtil.Ease(UIUtil.Easing.Linear, this.BgLimitTop, this.BgLimitBottom, this.Slider.value);
 		// Only BgBase's null check is skipped here. If it is unassigned this line throws, although
 		// BgHeight allows for it.
 		this.BgBase.transform.localPosition = new Vector3(0,y,0);

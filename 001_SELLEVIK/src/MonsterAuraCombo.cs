@@ -52,6 +52,15 @@ public class MonsterAuraCombo : MonoBehaviour
 	private ParticleSystem[] m_systems;
 	private float[] m_baseSizes;
 
+	/// <summary>
+	/// As SetAura, with the aura stretched to width and height (in hundredths of its own size).
+	/// </summary>
+	public void SetAura(AuraSize size, AuraLevel level, AwakenLevel awakenLevel, AuraColor color, int width, int height)
+	{
+		transform.localScale = new Vector3(width * 0.01f, height * 0.01f, 1f);
+		SetAura(size, level, awakenLevel, color);
+	}
+
 	public void SetAura(AuraSize size, AuraLevel level, AwakenLevel awakenLevel, AuraColor color)
 	{
 		if (m_systems == null)

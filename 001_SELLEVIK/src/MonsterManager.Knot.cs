@@ -23,6 +23,8 @@ public partial class MonsterManager
 	{
 		public int id;
 		public Texture tex;
+		/// <summary>The picture's outline (monster_NNNN_mask), for its glow.</summary>
+		public Texture mask;
 	}
 
 	private const int PARTY_GROUP_MONSTER_ICON_BASE = 10000;
@@ -35,7 +37,7 @@ public partial class MonsterManager
 	private static List<UIMonsterData> s_grepList = null;
 	private static bool s_forceAbilityGrep = false;
 	private static int s_grepAttribute = 0;
-	private static int s_grepSkill = 0;
+	private static string s_grepPattern = null;
 	private static Action s_partySaveSuccess = null;
 	private static Action s_partySaveFaild = null;
 	private static bool s_useMonsterCamp = false;
@@ -238,6 +240,45 @@ public partial class MonsterManager
 	}
 
 	/// <summary>
+	/// A monster icon (the MonsterIcon widget) showing the monster; with isSeasonal its seasonal
+	/// form.
+	/// </summary>
+	public static GameObject LoadMonsterIconPrefab(UIMonsterData data, bool isSeasonal = false)
+	{
+		Dictionary<string, object> param = new Dictionary<string, object>();
+		param["UIMonsterData"] = data;
+		param["IsSeasonal"] = isSeasonal;
+		return UIManager.LoadCommonWidget("MonsterIcon", param).gameObject;
+	}
+
+	/// <summary>
+	/// A monster icon of the player's monster (by user monster id) in that state.
+	/// </summary>
+	public static GameObject LoadMonsterIconPrefab(int userMonsterId, UIMonsterData.ICON_STATE state, bool isSeasonal)
+	{
+		UIMonsterData data = IconData(userMonsterId);
+		data.IconState = state;
+		return LoadMonsterIconPrefab(data, isSeasonal);
+	}
+
+	/// <summary>
+	/// A monster icon of the player's monster (by user monster id), greyed out when disable.
+	/// </summary>
+	public static GameObject LoadMonsterIconPrefab(int userMonsterId, bool disable, bool isSeasonal)
+	{
+		UIMonsterData data = IconData(userMonsterId);
+		data.IsDisable = disable;
+		return LoadMonsterIconPrefab(data, isSeasonal);
+	}
+
+	// The icon's own copy of the monster's list data (a blank one for an id the player lacks).
+	private static UIMonsterData IconData(int userMonsterId)
+	{
+		UIMonsterData held = GetMonsterDataByUniqueID(userMonsterId);
+		return held != null ? new UIMonsterData(held.data) : new UIMonsterData(userMonsterId, 0);
+	}
+
+	/// <summary>
 	/// The player's monster the player got first (the tutorial's), or null.
 	/// </summary>
 	public static userMonsterData getMyMonsterUserData()
@@ -339,18 +380,18 @@ public partial class MonsterManager
 	{
 		s_grepList = null;
 		s_grepAttribute = 0;
-		s_grepSkill = 0;
+		s_grepPattern = null;
 		s_forceAbilityGrep = false;
 	}
 
 	/// <summary>
 	/// Filters the lists to the monsters a weapon fits: of its attribute (0: any) and, with the
-	/// ability filter forced, of a skill of its skill pattern.
+	/// ability filter forced, with an action skill of its skill's puzzle shape.
 	/// </summary>
-	public static void SetEquipWeaponGrep(int attribute, int skillMaster)
+	public static void SetEquipWeaponGrep(int attribute, WeaponActionSkillMasterCache skillMaster)
 	{
 		s_grepAttribute = attribute;
-		s_grepSkill = skillMaster;
+		s_grepPattern = skillMaster != null ? skillMaster.PuzzleParam : null;
 		ResetGrep();
 	}
 
@@ -376,21 +417,20 @@ public partial class MonsterManager
 	{
 		s_grepList = s_monsterDataList.Where(d => d.data != null
 			&& (s_grepAttribute <= 0 || d.data.Attribute == s_grepAttribute)
-			&& (!s_forceAbilityGrep || s_grepSkill <= 0 || HasSkillOfPattern(d.data.MonsterId, s_grepSkill))).ToList();
+			&& (!s_forceAbilityGrep || string.IsNullOrEmpty(s_grepPattern) || HasSkillOfPattern(d.data.MonsterId, s_grepPattern))).ToList();
 	}
 
-	private static bool HasSkillOfPattern(int monsterId, int skillId)
+	private static bool HasSkillOfPattern(int monsterId, string pattern)
 	{
-		MonsterActionSkillTable.MonsterActionSkillData skill = MasterDataAssets.GetMonsterActionSkillRecord(skillId);
 		monsterMasterData monster = masterDataManager.Instance.getMonsterMasterData(monsterId);
-		if (skill == null || monster == null)
+		if (monster == null)
 		{
 			return false;
 		}
 		foreach (int id in new int[] { monster.ActionSkillId1, monster.ActionSkillId2, monster.ActionSkillId3 })
 		{
 			MonsterActionSkillTable.MonsterActionSkillData own = MasterDataAssets.GetMonsterActionSkillRecord(id);
-			if (own != null && own.PuzzleParam == skill.PuzzleParam)
+			if (own != null && own.PuzzleParam == pattern)
 			{
 				return true;
 			}
@@ -842,11 +882,11 @@ public partial class MonsterManager
 	}
 
 	/// <summary>
-	/// True when the monster has got the ability.
+	/// True when the monster gets the ability by being unlocked (awakened): its hidden ability.
 	/// </summary>
-	public static bool IsAbilityGetAtUnlocked(int abilityId, userMonsterData monster)
+	public static bool IsAbilityGetAtUnlocked(int abilityId, monsterMasterData monster)
 	{
-		return IsAbilityUnlocked(monster, abilityId);
+		return monster != null && abilityId > 0 && abilityId == monster.SecretAbilityId1;
 	}
 
 	/// <summary>
@@ -980,23 +1020,24 @@ public partial class MonsterManager
 	}
 
 	/// <summary>
-	/// Puts the monster's picture on the UITexture and the material; with cache it is kept for
-	/// GetMonsterTextureFromCache.
+	/// Puts the monster's picture on the UITexture and the material. A full picture (not isThumb,
+	/// for a small view) is kept for GetMonsterTextureFromCache.
 	/// </summary>
-	public static void SetMonsterTexture(int monsterId, UITexture uiTexture, Material material = null, bool cache = false)
+	public static void SetMonsterTexture(int monsterId, UITexture uiTexture, Material material = null, bool isThumb = false)
 	{
 		Texture texture = Instance.GetMonsterTextureFromCache(monsterId).tex;
 		if (texture == null)
 		{
 			texture = LoadImage("Images/QuestMonster/", MonsterImageName(monsterId));
-			if (texture != null && cache)
+			if (texture != null && !isThumb)
 			{
 				List<MonsterTexture> list = Instance.m_monsterTextureCache;
 				if (list.Count >= MONSTER_TEXTURE_CACHE_MAX)
 				{
 					list.RemoveAt(0);
 				}
-				list.Add(new MonsterTexture { id = monsterId, tex = texture });
+				Texture mask = LoadImage("Images/QuestMonster/", MonsterImageName(monsterId) + "_mask");
+				list.Add(new MonsterTexture { id = monsterId, tex = texture, mask = mask });
 			}
 		}
 		if (texture == null)
@@ -1014,9 +1055,10 @@ public partial class MonsterManager
 	}
 
 	/// <summary>
-	/// Puts the monster's icon on the UITexture and the material (id 0: the icon is hidden).
+	/// Puts the monster's icon on the UITexture and the material (id 0: the icon is hidden); false
+	/// when the monster has no icon.
 	/// </summary>
-	public static void SetMonsterIconTexture(int monsterId, UITexture uiTexture, Material material = null)
+	public static bool SetMonsterIconTexture(int monsterId, UITexture uiTexture, Material material = null)
 	{
 		Texture texture = null;
 		if (monsterId > 0 && !Instance.m_iconCache.TryGetValue(monsterId, out texture))
@@ -1036,6 +1078,7 @@ public partial class MonsterManager
 		{
 			material.mainTexture = texture;
 		}
+		return texture != null;
 	}
 
 	/// <summary>
@@ -1080,6 +1123,17 @@ public partial class MonsterManager
 		{
 			awaken.gameObject.SetActive(attribute > 0 || exUnlock);
 			awaken.spriteName = exUnlock ? "MonsterIconAwakenEx" : "MonsterIconAwaken";
+		}
+	}
+
+	/// <summary>
+	/// Puts the border of the attribute (MonsterIconFrame_N of the general icons) on a UITexture.
+	/// </summary>
+	public static void SetMonsterBorderTexture(int attribute, UITexture border)
+	{
+		if (border != null)
+		{
+			border.mainTexture = AssetManager.GetGeneralIcon("MonsterIconFrame_" + attribute);
 		}
 	}
 
@@ -1170,16 +1224,35 @@ public partial class MonsterManager
 	}
 
 	/// <summary>
+	/// Puts the weapon skill's puzzle shape on the UITexture.
+	/// </summary>
+	public static void SetSkillPatternIconTexture(WeaponActionSkillMasterCache skill, UITexture uiTexture)
+	{
+		if (skill != null)
+		{
+			SetPatternTexture(skill.PuzzleParam, uiTexture, false);
+		}
+	}
+
+	/// <summary>
 	/// Puts the action skill's puzzle shape on the UITexture, lit (its _a image) when active.
 	/// </summary>
 	public static void SetSkillPatternTexture(int skillId, UITexture uiTexture, bool active)
 	{
 		MonsterActionSkillTable.MonsterActionSkillData skill = MasterDataAssets.GetMonsterActionSkillRecord(skillId);
-		if (uiTexture == null || skill == null || string.IsNullOrEmpty(skill.PuzzleParam))
+		if (skill != null)
+		{
+			SetPatternTexture(skill.PuzzleParam, uiTexture, active);
+		}
+	}
+
+	private static void SetPatternTexture(string pattern, UITexture uiTexture, bool active)
+	{
+		if (uiTexture == null || string.IsNullOrEmpty(pattern))
 		{
 			return;
 		}
-		uiTexture.mainTexture = AssetManager.LoadTexture("Images/SkillPatterns/" + skill.PuzzleParam + (active ? "_a" : string.Empty), 1, 1, TextureFormat.RGBA32);
+		uiTexture.mainTexture = AssetManager.LoadTexture("Images/SkillPatterns/" + pattern + (active ? "_a" : string.Empty), 1, 1, TextureFormat.RGBA32);
 	}
 
 	/// <summary>
@@ -1201,7 +1274,7 @@ public partial class MonsterManager
 	/// <summary>
 	/// Shows a soul seed: its rank (soul_seed_N), attribute and tribe.
 	/// </summary>
-	public static void SetSeedImage(int rank, int attribute, int tribe, UISprite seedSprite, UISprite attributeSprite, UITexture tribeTexture)
+	public static void SetSeedImage(int rank, int attribute, int tribe, UISprite seedSprite, UISprite attributeSprite = null, UITexture tribeTexture = null)
 	{
 		if (seedSprite != null)
 		{
@@ -1214,7 +1287,7 @@ public partial class MonsterManager
 	/// <summary>
 	/// Shows a soul berry: its rank (soul_berry_N), attribute and tribe.
 	/// </summary>
-	public static void SetBerryImage(int rank, int attribute, int tribe, UISprite berrySprite, UISprite attributeSprite, UITexture tribeTexture)
+	public static void SetBerryImage(int rank, int attribute, int tribe, UISprite berrySprite, UISprite attributeSprite = null, UITexture tribeTexture = null)
 	{
 		if (berrySprite != null)
 		{
@@ -1227,7 +1300,7 @@ public partial class MonsterManager
 	/// <summary>
 	/// Shows an evolution stone: its rank (evolve_stone_N) and tribe.
 	/// </summary>
-	public static void SetStoneImage(int rank, int tribe, UISprite stoneSprite, UITexture tribeTexture)
+	public static void SetStoneImage(int rank, int tribe, UISprite stoneSprite, UITexture tribeTexture = null)
 	{
 		if (stoneSprite != null)
 		{

@@ -29,6 +29,14 @@ public class MyPageStatus
         get { return num_info; }
         set { num_info = value; }
     }
+    // プロフィールコメントの未読数
+    private int num_profile_comment;
+    /// <summary>プロフィールコメントの未読数</summary>
+    public int NumProfileComment
+    {
+        get { return num_profile_comment; }
+        set { num_profile_comment = value; }
+    }
     #endregion
 
 	//=================================================
@@ -38,6 +46,7 @@ public class MyPageStatus
 	{
 		num_prize = 0;
         num_info = 0;
+        num_profile_comment = 0;
 	}
 
 

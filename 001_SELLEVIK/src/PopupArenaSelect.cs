@@ -205,7 +205,7 @@ public class PopupArenaSelect : UIWindow
         TutorialOverlayManager TutorialOverlay = UIManager.ShowOverlay("TutorialOverlay").GetComponent<TutorialOverlayManager>();
         // カーソルを表示
         Vector3 pos = new Vector3(128f, -210f, 0f);
-        TutorialOverlay.ShowCursor(pos, (int)FINGER.UP_LEFT);
+        TutorialOverlay.ShowCursor(pos, (int)TutorialOverlayManager._CURSOR_DIR.UP_LEFT);
     }
 
     private void SetBalloon(bool _canChamp)

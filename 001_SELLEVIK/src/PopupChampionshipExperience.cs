@@ -74,6 +74,7 @@ public class PopupChampionshipExperience : UIWindow
 
     void SetupData()
     {                
+        m_experience = UIUtil.GetData<ChampionshipExperienceData>(m_data, "Experience", null) ?? new ChampionshipExperienceData(null);
         SetData();
     }
 
@@ -95,8 +96,7 @@ public class PopupChampionshipExperience : UIWindow
         m_monsterIcon = UIManager.LoadCommonWidget("WidgetMonsterIconLight", null, MonsterIconPos.transform) as MonsterIconLight;
         if (m_monsterIcon != null)
         {
-            // m_experience is never assigned in this class, so these reads depend on it being set
-            // before Initialize.
+            // m_experience comes from the data's "Experience" (an empty record without it).
             m_monsterIcon.SetMonster(m_experience.IconMonsterId, false, false, false);
         }
 

@@ -16,6 +16,9 @@ public class PopupMissionChallenge : UIWindow, IAlviVoTweenListener {
     private const float goButtonLeftPos = -353;
 
     public float TweenTime = 0.4f;
+    // The clip played as the pop-up closes (none when null).
+    [SerializeField]
+    private AnimationClip m_CloseAnimation;
     private int VisibleItem = 3;
 
     [SerializeField]

@@ -890,7 +890,7 @@ public partial class PopupQuestConfirm : UIWindow
 						List<MapObject> MapObjectList = WorldMapDataManager.Instance.MapPaths[CheckPath].GetObjectList();
 						foreach(MapObject MO in MapObjectList)
 						{
-							if(MO.GetType() == MapObjectType.TYPE_ISLAND)
+							if(MO.GetType() == MapObject.MapObjectType.TYPE_ISLAND)
 							{
 									CheckProgress = MO.GetUnlockProgress();
 								break;

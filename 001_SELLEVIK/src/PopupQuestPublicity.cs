@@ -22,6 +22,8 @@ public class PopupQuestPublicity : UIWindow
     WorldStageMasterData m_stageMaster = null;
     WorldEventInfo m_eventInfo = null;
     WorldEventInfo m_forceOpenEventInfo = null;
+    // Whether the back button closes the pop-up.
+    bool IsUseOnBack = true;
 
     [SerializeField] Transform m_wrap;
     [SerializeField] UISprite m_backgroundSprite;
@@ -1961,6 +1963,14 @@ public class PopupQuestPublicity : UIWindow
                 { "ImageFileName"   , "Tutorial_seasonal_04" },
             } );
             return param;
+        }
+    }
+
+    public override void OnBack()
+    {
+        if (IsUseOnBack)
+        {
+            base.OnBack();
         }
     }
 }

@@ -6,7 +6,7 @@ using System.Collections.Generic;
 /// opponent's party (monsters, artifacts, weapons) as the party detail window takes them.
 /// {userId, targetName, frameId, titleId, createUxTime, result (1: won), isNpc, targetMonsterId,
 /// isArousal, targetArenaClassId, monsterList: [{monsterId, level, souls, isArousal, exUnlock}],
-/// artifactList: [{artifactId, level}], weaponList: [{weaponId, level, soul}]}.
+/// artifactList: [{artifactId, level}], weaponList: [{weaponId, soul}]}.
 /// </summary>
 public class PvPHistory
 {
@@ -49,8 +49,8 @@ public class PvPHistory
 		{
 			Dictionary<string, object> monster = new Dictionary<string, object>();
 			monster.Add("MonsterId", monsters[i].GetInt("monsterId", 0));
-			monster.Add("Level", monsters[i].GetInt("level", 0));
-			monster.Add("Souls", monsters[i].GetInt("souls", 0));
+			monster.Add("MonsterLv", monsters[i].GetInt("level", 0));
+			monster.Add("Soul", monsters[i].GetInt("souls", 0));
 			monster.Add("IsArousal", monsters[i].GetInt("isArousal", 0) == 1);
 			monster.Add("exUnlock", monsters[i].GetInt("exUnlock", 0) == 1);
 			MonsterList.Add(monster);
@@ -59,17 +59,17 @@ public class PvPHistory
 		for (int i = 0; artifacts != null && i < artifacts.Count; i++)
 		{
 			Dictionary<string, object> artifact = new Dictionary<string, object>();
-			artifact.Add("ArtifactId", artifacts[i].GetInt("artifactId", 0));
-			artifact.Add("Level", artifacts[i].GetInt("level", 0));
+			artifact.Add("index", i);
+			artifact.Add("artifactId", artifacts[i].GetInt("artifactId", 0));
+			artifact.Add("level", artifacts[i].GetInt("level", 0));
 			ArtifactList.Add(artifact);
 		}
 		JSONObject weapons = json.GetJSONObject("weaponList");
 		for (int i = 0; weapons != null && i < weapons.Count; i++)
 		{
 			Dictionary<string, object> weapon = new Dictionary<string, object>();
-			weapon.Add("WeaponId", weapons[i].GetInt("weaponId", 0));
-			weapon.Add("Level", weapons[i].GetInt("level", 0));
-			weapon.Add("Soul", weapons[i].GetInt("soul", 0));
+			weapon.Add("weaponId", weapons[i].GetInt("weaponId", 0));
+			weapon.Add("soul", weapons[i].GetInt("soul", 0));
 			WeaponList.Add(weapon);
 		}
 	}

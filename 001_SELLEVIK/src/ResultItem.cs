@@ -75,7 +75,17 @@ using UnityEngine;
                 DROP_BEGINNER_CAMPAIGN_LARGE,
 
                 DROP_CAMPAIGN,            // ドロップ上昇
-                DROP_CAMPAIGN_LARGE      // ドロップ上昇：大
+                DROP_CAMPAIGN_LARGE,      // ドロップ上昇：大
+
+                // The same ribbons under the names the reward list's rows use.
+                TRIPLE = BOOST,
+                TRIBE_DROP = TRIBE_BOOST,
+                GUILD_DOUBLE = GUILD_BOOST,
+                DUAL = DROP_GAUGE_BONUS,
+                ADJUSTMENT_SMALL = DROP_BEGINNER_CAMPAIGN,
+                ADJUSTMENT_LARGE = DROP_BEGINNER_CAMPAIGN_LARGE,
+                CAMPAIGN_SMALL = DROP_CAMPAIGN,
+                CAMPAIGN_LARGE = DROP_CAMPAIGN_LARGE,
         }
 
 		public ResultItem(DungeonEventDropData _dungeonEventData)
@@ -220,9 +230,9 @@ using UnityEngine;
 			get { return m_prizeId; }
 		}
 
-        public int RibbonType
+        public RIBBON_TYPE RibbonType
         {
-            get { return ribbonType; }
+            get { return (RIBBON_TYPE)ribbonType; }
         }
 
         public int RibbonId

@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// The box opening of an artifact draw (the box of its "boxViewType" is the screen's prefab); a
-/// tap, or the end of the box's animation, goes back to the artifact gacha.
+/// The box opening of an artifact draw: the box's animation plays, and a tap or its end goes back
+/// to the artifact gacha.
 /// </summary>
 public class ScreenArtifactGachaAnimation : UIScreen
 {

@@ -894,7 +894,7 @@ public class ScreenWorldMap : UIScreen
             int pathnum = (int)m_data["JumpToPath"];
             MapPath path = m_map.GetPathByNumber(pathnum);
             int progress = path.GetProgress();
-            while (progress >= 0 && path.GetObjectAt(progress) != null && path.GetObjectAt(progress).GetType() != MapObjectType.LEVEL)
+            while (progress >= 0 && path.GetObjectAt(progress) != null && path.GetObjectAt(progress).GetType() != MapObject.MapObjectType.LEVEL)
             {
                 progress--;
             }
@@ -1310,7 +1310,7 @@ public class ScreenWorldMap : UIScreen
         List<MapObject> objectList = firstPath.GetObjectList();
         for (int i = 0; i < objectList.Count; i++)
         {
-            if (objectList[i].GetType() == MapObjectType.LEVEL && objectList[i].GetUnlockProgress() == StageID)
+            if (objectList[i].GetType() == MapObject.MapObjectType.LEVEL && objectList[i].GetUnlockProgress() == StageID)
             {
                 target = objectList[i];
             }
@@ -1458,7 +1458,7 @@ public class ScreenWorldMap : UIScreen
         List<MapObject> objectList = path.GetObjectList();
         for (int i = 0; i < objectList.Count; i++)
         {
-            if (objectList[i].GetType() == MapObjectType.LEVEL && i == progressIndex)
+            if (objectList[i].GetType() == MapObject.MapObjectType.LEVEL && i == progressIndex)
             {
                 target = objectList[i];
             }
@@ -1546,7 +1546,7 @@ public class ScreenWorldMap : UIScreen
             return null;
         }
 
-        if (target.GetType() == MapObjectType.LEVEL)
+        if (target.GetType() == MapObject.MapObjectType.LEVEL)
         {
             MapObjectLevel level = (MapObjectLevel)target;
             level.RemoveDropMarker();
@@ -1596,7 +1596,7 @@ public class ScreenWorldMap : UIScreen
             {
                 balloon.SetGachaActiveAndText(UIManager.LocalizeKey("MINIGACHA_BALLOON_TOP"), UIManager.LocalizeKey("MINIGACHA_BALLOON_BOTTOM"));
             }
-            if (target.IsBlocked() && target.GetType() == MapObjectType.LEVEL)
+            if (target.IsBlocked() && target.GetType() == MapObject.MapObjectType.LEVEL)
             {
                 MapObjectLevel level = (MapObjectLevel)target;
                 level.CheckMinigachaPathBoss();
@@ -4190,7 +4190,7 @@ public class ScreenWorldMap : UIScreen
                     {
                         WorldMap worldMap = WorldMapDataManager.Instance.WorldMapObj.GetComponent<WorldMap>();
                         MapObject mapObject = worldMap.GetMapObjectFromStageId(stageId);
-                        if (mapObject != null && mapObject.GetType() == MapObjectType.LEVEL)
+                        if (mapObject != null && mapObject.GetType() == MapObject.MapObjectType.LEVEL)
                         {
                             mapObject.ForceTouch();
                         }

@@ -61,6 +61,21 @@ public class ShopData
 	}
 
 	/// <summary>
+	/// The store product id of the product of the purchase id, or empty.
+	/// </summary>
+	public string getPruductId(int purchaseId)
+	{
+		foreach (ShopStarPieceUserData item in ShopPurchaseItemList)
+		{
+			if (item != null && item.PurchaseId == purchaseId)
+			{
+				return item.ProductId;
+			}
+		}
+		return string.Empty;
+	}
+
+	/// <summary>
 	/// The first product on sale of the category, or null.
 	/// </summary>
 	public ShopStarPieceUserData GetProductByCategory(AssetData.CATEGORY category)

@@ -64,15 +64,21 @@ public static class ShopManager
 	}
 
 	/// <summary>
-	/// Opens the shop at the product of the store product id, on the tab the product is on.
+	/// Opens the shop at the product of the store product id, on the tab the product is on; the
+	/// other arguments are those of the list's OpenShop.
 	/// </summary>
-	public static void OpenShop(string productId, Action successCB = null, Action cancelCB = null, Action quickFail = null, bool displayInviteDialog = false)
+	public static void OpenShop(string productId, Action successCB = null, Action cancelCB = null, Action quickFail = null, bool allDone = false, bool displayInviteDialog = false, FromWhrere from = FromWhrere.NONE, int needValue = 0)
 	{
 		ShopStarPieceUserData product = masterDataManager.Instance.shopData.GetProduct(productId);
 		PopupShop.SHOP_LIST_TYPE shopType = (product != null && product.TabType == ShopData.SHOP_TAB_TYPE.NORMAL) ? PopupShop.SHOP_LIST_TYPE.NORMALTOP : PopupShop.SHOP_LIST_TYPE.RECOMMEND;
 		Dictionary<string, object> data = new Dictionary<string, object>();
 		data.Add("ShopType", shopType);
 		data.Add("productId", productId);
+		data.Add("from", from);
+		if (needValue > 0)
+		{
+			data.Add("needCrystal", needValue);
+		}
 		if (quickFail != null)
 		{
 			data.Add("QuickFail", quickFail);
@@ -82,8 +88,8 @@ public static class ShopManager
 			data.Add("EnableInviteDialog", true);
 		}
 		PopupShop.CrystalOnly = false;
-		PopupShop.AllDone = false;
-		Show(data, GachaData.GachaPrice.Crystal, 0, successCB, cancelCB);
+		PopupShop.AllDone = allDone;
+		Show(data, GachaData.GachaPrice.Crystal, needValue, successCB, cancelCB);
 	}
 
 	/// <summary>

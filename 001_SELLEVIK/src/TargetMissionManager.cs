@@ -1042,8 +1042,8 @@ public sealed class TargetMissionManager : MonoBehaviour
         MissionData data = masterDataManager.Instance.missionData;
         if (data != null)
         {
-            List<MissionListData> BroQuest = data.GetMissionListDataByDestinationType((int)TargetMissionManager.DESTINATION_CATEGORY.WITH_BROTHER_QUEST);
-            List<MissionListData> BroBattle = data.GetMissionListDataByDestinationType((int)TargetMissionManager.DESTINATION_CATEGORY.WITH_BROTHER_EVENT);
+            List<MissionListData> BroQuest = data.GetMissionListDataByDestinationType((int)TargetMissionManager.DESTINATION_CATEGORY.WITH_BROTHER_QUEST, 0);
+            List<MissionListData> BroBattle = data.GetMissionListDataByDestinationType((int)TargetMissionManager.DESTINATION_CATEGORY.WITH_BROTHER_EVENT, 0);
             if (BroQuest.Count > 0 || BroBattle.Count > 0)
             {
                 return true;

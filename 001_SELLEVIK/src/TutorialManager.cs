@@ -265,17 +265,21 @@ public class TutorialManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The last stage reached on the tutorial island (0: none).
+	/// The last stage (level or dungeon of the map) reached on the tutorial island (0: none).
 	/// </summary>
 	public int LatestStageId
 	{
 		get
 		{
-			MapPath path = WorldMapDataManager.Instance.MapPaths[(int)WorldMapDataManager.PathType.TUTORIAL];
+			MapPath path;
+			if (!WorldMapDataManager.Instance.MapPaths.TryGetValue((int)WorldMapDataManager.PathType.TUTORIAL, out path))
+			{
+				return 0;
+			}
 			for (int progress = path.GetProgress(); progress >= 0; progress--)
 			{
 				MapObject mapObject = path.GetObjectAt(progress);
-				if (mapObject != null && mapObject.GetType() == MapObjectType.DUNGEON)
+				if (mapObject != null && (mapObject.GetType() == MapObject.MapObjectType.LEVEL || mapObject.GetType() == MapObject.MapObjectType.DUNGEON))
 				{
 					return mapObject.GetID();
 				}

@@ -166,6 +166,10 @@ public class UIManager : MonoBehaviour
 			yield break;
 		}
 		m_isChangingScreen = true;
+		if (m_ActiveScreen is UIScreen)
+		{
+			((UIScreen)m_ActiveScreen).StartTransition();
+		}
 
 		UITransitionComponent.TRANSITION_TYPE type = UIUtil.GetData<UITransitionComponent.TRANSITION_TYPE>(data, "transitionType", UITransitionComponent.TRANSITION_TYPE.NORMAL);
 		if (!string.IsNullOrEmpty(transition))
@@ -198,6 +202,10 @@ public class UIManager : MonoBehaviour
 		if (m_ActiveScreen != null)
 		{
 			m_previousScreenName = m_ActiveScreen.Name;
+			if (m_ActiveScreen is UIScreen)
+			{
+				((UIScreen)m_ActiveScreen).OnScreenChange(data);
+			}
 			FinalizeUI(m_ActiveScreen);
 		}
 		UIBridgeCode.ClearCachedLists(m_unloadMeshesOnChange, false);

@@ -38,6 +38,23 @@ public class UIScreen : UIBase
 	}
 
 	/// <summary>
+	/// UIManager calls this on the screen being left when another screen is asked for, before the
+	/// transition closes it.
+	/// </summary>
+	public virtual void StartTransition()
+	{
+	}
+
+	/// <summary>
+	/// UIManager calls this on the screen being left, with the data the next screen is handed,
+	/// just before it is finalized: the screen is done (FINAL).
+	/// </summary>
+	public virtual void OnScreenChange(Dictionary<string, object> passingParameters)
+	{
+		m_state = UIState.FINAL;
+	}
+
+	/// <summary>
 	/// Goes back to m_PreviousScene; with none, nothing happens.
 	/// </summary>
 	public override void OnBack()

@@ -59,16 +59,16 @@ public partial class UIUtil
 	private static Dictionary<UILabel, string> s_localizedKeys = new Dictionary<UILabel, string>();
 
 	/// <summary>
-	/// The value under key in the parameters when it is there and of type T, else defValue.
+	/// The value under key in the parameters when it is there and of type T, else defaultValue.
 	/// </summary>
-	public static T GetData<T>(Dictionary<string, object> data, string key, T defValue = default(T))
+	public static T GetData<T>(Dictionary<string, object> data, string key, T defaultValue = default(T))
 	{
 		object val;
 		if (data != null && key != null && data.TryGetValue(key, out val) && val is T)
 		{
 			return (T)val;
 		}
-		return defValue;
+		return defaultValue;
 	}
 
 	/// <summary>

@@ -107,17 +107,18 @@ public class UIWrapContentMulti : MonoBehaviour
 			group.ShownIndex.Add(-1);
 		}
 		m_groups.Add(group);
-		WrapGroup(group, true);
+		WrapGroup(group, true, true);
 	}
 
 	/// <summary>
-	/// Moves the recycled objects to the entries in view.
+	/// Moves the recycled objects to the entries in view; refillAll fills every object again,
+	/// hideOutOfRange hides the objects past a group's last entry.
 	/// </summary>
-	public void WrapContent()
+	public void WrapContent(bool refillAll, bool hideOutOfRange)
 	{
 		foreach (Group group in m_groups)
 		{
-			WrapGroup(group, false);
+			WrapGroup(group, refillAll, hideOutOfRange);
 		}
 	}
 
@@ -126,15 +127,12 @@ public class UIWrapContentMulti : MonoBehaviour
 	/// </summary>
 	public void UpdateAllItems()
 	{
-		foreach (Group group in m_groups)
-		{
-			WrapGroup(group, true);
-		}
+		WrapContent(true, true);
 	}
 
 	private void OnMove(UIPanel panel)
 	{
-		WrapContent();
+		WrapContent(false, true);
 	}
 
 	private void FindPanel()
@@ -174,7 +172,7 @@ public class UIWrapContentMulti : MonoBehaviour
 		return Mathf.FloorToInt((topDistance - group.Offset) / group.ItemSize);
 	}
 
-	private void WrapGroup(Group group, bool refillAll)
+	private void WrapGroup(Group group, bool refillAll, bool hideOutOfRange)
 	{
 		int count = group.Items.Count;
 		int first = 0;
@@ -193,7 +191,7 @@ public class UIWrapContentMulti : MonoBehaviour
 				continue;
 			}
 			bool inRange = entry < group.DataCount;
-			if (item.gameObject.activeSelf != inRange)
+			if (hideOutOfRange && item.gameObject.activeSelf != inRange)
 			{
 				item.gameObject.SetActive(inRange);
 			}

@@ -107,12 +107,12 @@ public class WidgetChampionshipTournamentHistory : UICommonWidget
 		
 		switch( m_histInfo.RoundType )
 		{
-		case ChampionshipManager.RoundType.WORLD:
+		case (int)PvPInfomation.RoundType.FINAL:
 			UIUtil.SetActive(m_MonsterIconObj,false);
 			UIUtil.SetActive(m_AttributeIconObj,false);
 			UIUtil.SetActive(m_WorldIconObj,true);
 			break;
-		case ChampionshipManager.RoundType.PURE:
+		case (int)PvPInfomation.RoundType.SEMIFINALS:
 			UIUtil.SetActive(m_WorldIconObj,false);
 			UIUtil.SetActive(m_MonsterIconObj,false);
 			// An ExValue outside the attribute enum leaves every icon hidden instead of casting an
@@ -124,7 +124,7 @@ public class WidgetChampionshipTournamentHistory : UICommonWidget
 				MonsterManager.SetAttributeSprite( (MonsterManager.MONSTER_ATTRIBUTE)m_histInfo.ExValue, m_AttributeSprite);
 			}
 			break;
-		case ChampionshipManager.RoundType.MONSTER:
+		case (int)PvPInfomation.RoundType.QUALIFYING:
 			UIUtil.SetActive(m_MonsterIconObj,true);
 			UIUtil.SetActive(m_AttributeIconObj,false);
 			UIUtil.SetActive(m_WorldIconObj,false);

@@ -219,6 +219,41 @@ public class WidgetGachaList : DRVColumn
     }
 
     /// <summary>
+    /// 空の枠を表示する(召喚演出でまだ開いていない).
+    /// </summary>
+    public void ShowEmpty()
+    {
+        isEmpty = true;
+        isEndBall = false;
+        for (int i = 0; i < m_wrapList.Count; ++i)
+        {
+            UIUtil.SetActive(m_wrapList[i], false);
+        }
+    }
+
+    /// <summary>
+    /// 召喚結果を開く. 表示し終えたら結果ウィンドウを閉じて次の召喚へ渡す("ModalHide").
+    /// </summary>
+    public void RevealGacha()
+    {
+        isEmpty = false;
+        SetUpData();
+        transform.localScale = Vector3.one * 1.3f;
+        Action onEnd = OnRevealEnd;
+        iTween.ScaleTo(gameObject, iTween.Hash("scale", Vector3.one, "time", 0.3f, "easetype", iTween.EaseType.easeOutBack, "oncomplete", onEnd));
+    }
+
+    private void OnRevealEnd()
+    {
+        isEndBall = true;
+        Action modalHide = UIUtil.GetData<Action>(m_data, "ModalHide", null);
+        if (modalHide != null)
+        {
+            modalHide();
+        }
+    }
+
+    /// <summary>
     /// セット一覧を閲覧する.
     /// </summary>
     public void OnGachaSetList()

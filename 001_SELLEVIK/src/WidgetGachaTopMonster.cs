@@ -18,6 +18,8 @@ public class WidgetGachaTopMonster : UIBase
 	private UILabel m_descriptionLabel;
 	[SerializeField]
 	private UILabel[] m_skillLabels = new UILabel[2];
+	[SerializeField]
+	private Animation m_rareRainbowAnimation;
 
 	private Action m_infoCallback;
 
@@ -27,6 +29,14 @@ public class WidgetGachaTopMonster : UIBase
 	public int MonsterNumber;
 	public GachaTopMonster gachaTopMonster;
 	public int PageNumber;
+
+	/// <summary>
+	/// The monster's picture.
+	/// </summary>
+	public UITexture Image
+	{
+		get { return m_monsterTexture; }
+	}
 
 	public Vector3 localPosition
 	{
@@ -77,6 +87,14 @@ public class WidgetGachaTopMonster : UIBase
 			m_areaLabel.text = gachaTopMonster.areaName;
 			m_descriptionLabel.text = gachaTopMonster.description;
 		}
+	}
+
+	/// <summary>
+	/// Plays the entrance of a monster of rainbow rarity.
+	/// </summary>
+	public void PlayMonsterRareRainbowAnim()
+	{
+		m_rareRainbowAnimation.Play();
 	}
 
 	public void OnTapMonster()

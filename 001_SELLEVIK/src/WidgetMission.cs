@@ -110,8 +110,8 @@ public class WidgetMission : UICommonWidget
 			{
 				return;
 			}
-			modalMission.SetLock(locked: true);
-			modalMission.SetCloseSound(isSet: false);
+			modalMission.SetLock(is_lock: true);
+			modalMission.SetCloseSound(flg: false);
 		}
 		Dictionary<string, object> modalParams = new Dictionary<string, object>();
 		modalParams.Add("MissionId", m_missionData.missionId);

@@ -75,7 +75,7 @@ public class WidgetMissionRewardSelectIcon : UICommonWidget
 			MonsterEvolutionPieceTable.MonsterEvolutionPieceData stoneMaster = MasterDataAssets.GetMonsterStone (m_rewardId);
 			bundle.Add ("StoneMaster", stoneMaster);			
 			
-			GameObject socketObject = UIManager.LoadCommonWidget ("WidgetStoneIcon", bundle, iconParentObject.transform);
+			GameObject socketObject = UIManager.LoadCommonWidget ("WidgetStoneIcon", bundle, iconParentObject.transform).gameObject;
 			socketObject.transform.localScale = Vector3.one * 0.86f;
 			break;
 		case AssetData.CATEGORY.SOUL_CHUNK:			
@@ -84,7 +84,7 @@ public class WidgetMissionRewardSelectIcon : UICommonWidget
 			MonsterSoulPieceTable.MonsterSoulPieceData seedMaster = MasterDataAssets.GetMonsterSeed (m_rewardId);
 			bundle.Add ("SeedMaster", seedMaster);			
 			
-			GameObject seedObject = UIManager.LoadCommonWidget ("WidgetSeedIcon", bundle, iconParentObject.transform);
+			GameObject seedObject = UIManager.LoadCommonWidget ("WidgetSeedIcon", bundle, iconParentObject.transform).gameObject;
 			seedObject.transform.localScale = Vector3.one * 0.86f;
 			break;
 		case AssetData.CATEGORY.SOUL_BERRY:			
@@ -94,7 +94,7 @@ public class WidgetMissionRewardSelectIcon : UICommonWidget
 			bundle.Add ("berryData", berryData);		
 			
 			// Berries reuse the seed icon widget and set it apart by the "berryData" key.
-			GameObject berryObject = UIManager.LoadCommonWidget ("WidgetSeedIcon", bundle, iconParentObject.transform);
+			GameObject berryObject = UIManager.LoadCommonWidget ("WidgetSeedIcon", bundle, iconParentObject.transform).gameObject;
 			berryObject.transform.localScale = Vector3.one * 0.86f;
 			break;
 		default:

@@ -141,7 +141,7 @@ public class WidgetSkillAbilityCom : UICommonWidget
 		
 	
 		// Soul ability is looked up at level 1, since there is no owned monster here.
-		abilityMasterData sam = masterDataManager.Instance.getSoulAbilityMasterData(monsterId,1);
+		AbilityTable.AbilityData sam = masterDataManager.Instance.getSoulAbilityMasterData(monsterId,1);
 
 		if(sam != null)
 		{
@@ -278,7 +278,7 @@ public class WidgetSkillAbilityCom : UICommonWidget
 		
 		// The soul ability depends on the monster's current soul count; the lock means a next
 		// growth step exists.
-		abilityMasterData sam = masterDataManager.Instance.getSoulAbilityMasterData(monster.MonsterId, monster.Souls);
+		AbilityTable.AbilityData sam = masterDataManager.Instance.getSoulAbilityMasterData(monster.MonsterId, monster.Souls);
 		
 		if(sam != null)
 		{

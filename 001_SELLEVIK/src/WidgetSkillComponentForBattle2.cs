@@ -271,7 +271,7 @@ public class WidgetSkillComponentForBattle2 : UIWindow
 			return 2;
 		}
 
-		abilityMasterData SecretAbility = masterDataManager.Instance.getSoulAbilityMasterData(_monsterID, _soulValue);
+		AbilityTable.AbilityData SecretAbility = masterDataManager.Instance.getSoulAbilityMasterData(data != null ? data.SoulAbilityGroupId : 0, _soulValue);
 		if (SecretAbility != null && SecretAbility.AbilityId == _abilityID)
 		{
 			//魂の絆解除属性

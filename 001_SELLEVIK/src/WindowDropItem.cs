@@ -339,7 +339,7 @@ public class WindowDropItem : UIWindow
                     var data = new Dictionary<string, object>();
                     // Monsters split into 6 pieces use the full piece layout; any other count uses
                     // TYPE2.
-                    data.Add("Type", MasterDataAssets.getMonsterChunkCount(Item.ChunkData.MonsterId) == 6 ? WidgetMonsterPiece.PIECETYPE.FULL : WidgetMonsterPiece.PIECETYPE.TYPE2);
+                    data.Add("Type", MasterDataAssets.getMonsterChunkCount(Item.ChunkData.MonsterId) == 6 ? WidgetMonsterPiece.PIECETYPE.Evolution : WidgetMonsterPiece.PIECETYPE.Trans);
                     data.Add("Unique", true);
                     data.Add("UniqueID", Item.ChunkData.SortId);
                     data.Add("MonsterID", Item.ChunkData.MonsterId);

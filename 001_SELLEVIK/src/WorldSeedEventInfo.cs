@@ -47,6 +47,14 @@ public class WorldSeedEventInfo
 	public bool PushRecivedFlg { get; private set; }
 
 	/// <summary>
+	/// Seconds until the dungeon closes (0 or less once it has).
+	/// </summary>
+	public int TimeTillClose
+	{
+		get { return RemainingSecond - (UIUtil.GetNowTime() - m_creationTime); }
+	}
+
+	/// <summary>
 	/// True while fewer than RemainingSecond seconds have passed since the info was read.
 	/// </summary>
 	public bool IsValid

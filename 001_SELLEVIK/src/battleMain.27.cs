@@ -934,7 +934,7 @@ public partial class battleMain : MonoBehaviour
                         BattlePlayer.unitData[i].unitFullObj.SetActive(true);
                         // The unit is shrunk away and lifted 120 units so the effect is drawn on
                         // an enlarged unit. UNIT_END_EFFECT_INIT reverses both steps.
-                        BattlePlayer.unitData[i].setMonsterScale(0f, 1f);
+                        BattlePlayer.unitData[i].setMonsterScale(0f, 1f, 0);
 
                         iTween.ScaleTo(BattlePlayer.unitData[i].unitBaseObj, iTween.Hash("x", 0f, "y", 0f, "time", 0.05f, "islocal", true, "easetype", iTween.EaseType.linear));
                         iTween.MoveTo(BattlePlayer.unitData[i].unitFullObj, iTween.Hash("y", 120f, "islocal", true, "time", 0.05f, "easetype", iTween.EaseType.linear));
@@ -1008,7 +1008,7 @@ public partial class battleMain : MonoBehaviour
 
                         // iTween on obj is stopped first so an earlier tween doesn't fight the
                         // scale-back.
-                        BattlePlayer.unitData[i].setMonsterScale(1f, 0f);
+                        BattlePlayer.unitData[i].setMonsterScale(1f, 0f, 0);
                         iTween.ScaleTo(BattlePlayer.unitData[i].unitBaseObj, iTween.Hash("x", 1f, "y", 1f, "time", TIME_EFFECT_PARTICLE_DELAY, "islocal", true, "easetype", iTween.EaseType.linear));
                         iTween.MoveTo(BattlePlayer.unitData[i].unitFullObj, iTween.Hash("y", 0f, "islocal", true, "time", 0.05f, "easetype", iTween.EaseType.linear));
                     }

@@ -252,13 +252,13 @@ public partial class battleMain : MonoBehaviour
         }
         for (int i=0; i < this.battlePlayer.unitData.Length; i++)
         {
-            this.battlePlayer.unitData[i].skillData.setActionSkillAttackUp( _point );
+            this.battlePlayer.unitData[i].skillData.setActionSkillAttackUp( _point, false );
         }
         if( GameManager.instance.GameMode == GameManager.GAME_MODE.GAME_MODE_PVP )
         {
             for (int i=0; i < this.battleEnemyPlayer.unitData.Length; i++)
             {
-                this.battleEnemyPlayer.unitData[i].skillData.setActionSkillAttackUp( _point );
+                this.battleEnemyPlayer.unitData[i].skillData.setActionSkillAttackUp( _point, false );
             }
         }
         GameSoundManager.Instance.playSE(GameSoundManager._SOUND_SE._SOUND_SE_PUZZLE_SKILL_STATUSUP);

@@ -90,7 +90,7 @@ public partial class battleMain : MonoBehaviour
 		tutorialController.setTutorialCursorAnime(pzl[basePieceNo].getLocalPos().x, pzl[basePieceNo].getLocalPos().y - 90.0f,
 												  				pzl[exchangePieceNo].getLocalPos().x, pzl[exchangePieceNo].getLocalPos().y - 90.0f,
 												  				0.0f, fpsController.m_puzzleTutorialPieceMoveFrame,
-												  				fpsController.m_puzzleTutorialPieceMoveStartFrame, fpsController.m_puzzleTutorialPieceMoveEndFrame
+												  				fpsController.m_puzzleTutorialPieceMoveStartFrame, fpsController.m_puzzleTutorialPieceMoveEndFrame, false
 												  				);
 
 		// Each piece cursor moves from 80 above its piece down to 60 above it.

@@ -9,8 +9,7 @@ using UnityEngine;
 public partial class battleMain : MonoBehaviour {
 	#region 自動保存
 	/// <summary>
-	/// Writes the battle's state at this point into the autosave (what setLoadSaveData reads back)
-	/// and has it stored.
+	/// Writes the battle's state at this point into the autosave (what setLoadSaveData reads back).
 	/// </summary>
 	private void setSaveData( battleAutoSaveController.AUTO_SAVE_POINT _point ) {
 		if( tutorialController.tutorialFlag || checkGameModePvp() ) {
@@ -22,14 +21,13 @@ public partial class battleMain : MonoBehaviour {
 		setSaveEnemyData();
 		autoSaveController.loadCount = loadCount;
 		autoSaveController.multiGuestCostPayment = battleMultiData.multiGuestCostPayment;
-		autoSaveController.saveData( _point );
 	}
 
 	/// <summary>
 	/// The battle is over: its autosave is removed.
 	/// </summary>
 	private void clearSaveData() {
-		autoSaveController.clearData();
+		autoSaveController = new battleAutoSaveController();
 	}
 
 	/// <summary>
@@ -251,7 +249,15 @@ public partial class battleMain : MonoBehaviour {
 				autoSaveController.unitData[ i ].actionSkillUseCount[ j ] = unit.skillData.actionSkillList[ j ].actionSkillUseCount;
 				autoSaveController.unitData[ i ].actionSKillDamageUpUseCount[ j ] = unit.skillData.actionSkillList[ j ].actionSKillDamageUpUseCount;
 			}
-			autoSaveController.unitData[ i ].actionSkillMetamorphoseSkillIdList = unit.actionSkillMetamorphoseSkillIdList.ToArray();
+			// a transformed unit keeps the skills it took (setActionSkillMetamorphose gives them back on load)
+			if( unit.skillData.actionSkillMetamorphoseMonsterId > 0 ) {
+				autoSaveController.unitData[ i ].actionSkillMetamorphoseSkillIdList = new int[ skillNum ];
+				for( int j = 0; j < skillNum; j++ ) {
+					autoSaveController.unitData[ i ].actionSkillMetamorphoseSkillIdList[ j ] = unit.skillData.actionSkillList[ j ].actionSkillId;
+				}
+			} else {
+				autoSaveController.unitData[ i ].actionSkillMetamorphoseSkillIdList = null;
+			}
 			autoSaveController.unitData[ i ].weaponSkillRestNum = unit.equipWeaponData.getEquipSkillRestNum();
 			autoSaveController.unitData[ i ].weaponSkillChargeTurn = unit.equipWeaponData.getEquipNowSkillChargeTurn();
 			autoSaveController.unitData[ i ].weaponSkillChargeTurnReduceFlg = unit.equipWeaponData.checkEquipSkillChargeTurnReduceFlag();

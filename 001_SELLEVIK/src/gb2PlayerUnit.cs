@@ -154,6 +154,7 @@ public class gb2PlayerUnit
 	public GameObject unitFullObj;
 	public GameObject unitFullThumTex;
 	public GameObject skillIconObj;
+	public GameObject skillIconBgObj;
 	public GameObject attackTargetObj;
 	public Texture thumUnitTexture;
 	public Texture thumUnitFrameTexture;
@@ -591,6 +592,7 @@ public class gb2PlayerUnit
 		unitFullObj = findChild(_root, "fullObj");
 		unitFullThumTex = findChild(_root, "fullObj/fullThumTex");
 		skillIconObj = findChild(_root, "skillIcon");
+		skillIconBgObj = findChild(_root, "skillIconBg");
 		attackTargetObj = findChild(_root, "attackTarget");
 		m_hpGaugeBarObj = findChild(_root, "hpGauge/gaugeBar");
 		GameObject count = findChild(_root, "chargeCount");
@@ -730,9 +732,13 @@ public class gb2PlayerUnit
 		m_hpGaugeBarObj.transform.localScale = scale;
 	}
 
-	public void checkLearnExAbility()
+	/// <summary>
+	/// Whether the monster's EX ability is among the unit's abilities.
+	/// </summary>
+	public bool checkLearnExAbility()
 	{
-		skillData.setArousalEffect();
+		monsterMasterData master = masterDataManager.Instance.getMonsterMasterData(monsterID);
+		return master != null && master.ExAbilityId > 0 && skillData.checkAbilityId(master.ExAbilityId);
 	}
 
 	public bool checkArousal()

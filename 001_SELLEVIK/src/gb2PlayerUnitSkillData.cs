@@ -351,6 +351,14 @@ public class gb2PlayerUnitSkillData
 		return data;
 	}
 
+	/// <summary>
+	/// The skill the unit's icon shows: its first action skill.
+	/// </summary>
+	public actionSkillMasterData getIconActionSKillData()
+	{
+		return getSkill(0);
+	}
+
 	private static bool isArena()
 	{
 		return GameManager.instance.GameMode == GameManager.GAME_MODE.GAME_MODE_PVP;

@@ -42,7 +42,24 @@ public class monsterMasterData
 		/// Values from 99 up sit outside the monster attribute range.
 		/// </summary>
 		ATTRIBUTE_BERRY_MAX = 99,
+		/// <summary>
+		/// The same attributes under their element names (thunder is green, as
+		/// masterDataManager.SKILL_TARGET_ATTRIBUTE maps it).
+		/// </summary>
+		ATTRIBUTE_FIRE = ATTRIBUTE_RED,
+		ATTRIBUTE_WATER = ATTRIBUTE_BLUE,
+		ATTRIBUTE_THUNDER = ATTRIBUTE_GREEN,
+		ATTRIBUTE_LIGHT = ATTRIBUTE_YELLOW,
 	};
+
+	/// <summary>
+	/// A unit's bad condition in battle, as an ability's ConditionType names it; the numbers are
+	/// gb2Puzzle._PIECE_CONDITION's (a worsened paralysis is the coma).
+	/// </summary>
+	public enum BATTLE_STATE
+	{
+		BATTLE_STATE_COMA = 3,
+	}
 
 	// 各出現方法
 	public enum MONSTER_DROP_TYPE
@@ -353,6 +370,22 @@ public class monsterMasterData
 		get;
 		private set;
 	}
+	/// <summary>
+	/// 足かせID 1～3 (通常、転生、EX; 無ければ0)
+	/// </summary>
+	public int AbilityId1 {
+		get { return AbilityId; }
+	}
+	public int AbilityId2 {
+		get { return rebirth_ability_id; }
+	}
+	public int AbilityId3 {
+		get { return ex_ability_id; }
+	}
+	/// <summary>
+	/// ガチャ一覧でリボン(おすすめ)を付けるか(1:付ける); 一覧が並べる前に入れる
+	/// </summary>
+	public int ribbonFlg;
 	/// <summary>
 	/// 隠し足かせID
 	/// </summary>

@@ -104,6 +104,14 @@ public class userMonsterPartyData {
 		userMonsterId4 = ( aParty.Length >= 4 )? aParty[3] : 0;
 	}
 	
+	/// <summary>
+	/// The party's user monster ids, slot by slot (0 for an empty slot).
+	/// </summary>
+	public int[] GetMonsterIds()
+	{
+		return new int[] { userMonsterId1, userMonsterId2, userMonsterId3, userMonsterId4 };
+	}
+
 	public int[] GetMonsterMasterIds()
 	{
 		// Slots whose user monster ID is not found, including 0, become 0 in the result.

@@ -41,6 +41,14 @@ public class NpAddrController
 		get { return Setting("NP_PT_ANDROID_APP_KEY", string.Empty); }
 	}
 
+	/// <summary>
+	/// The sender id the push service is set up with.
+	/// </summary>
+	public static string PUSH_API_SENDERID
+	{
+		get { return Setting("NP_PUSH_API_SENDERID", string.Empty); }
+	}
+
 	public static string GetApiRootUrl()
 	{
 		return Setting("NP_API_ROOT_URL", "http://127.0.0.1:8080/");

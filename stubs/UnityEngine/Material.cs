@@ -165,6 +165,7 @@ namespace UnityEngine
         ARGBHalf = 2,
         RGB565 = 4,
         ARGB4444 = 5,
+        ARGB1555 = 6,
         Default = 7
     }
 }
