@@ -14,7 +14,7 @@ public class LuaTests
     public void ScriptUsesTheValueABoundModuleReturns()
     {
         var sandbox = NewEngine().GetNewSandbox();
-        var data = new GenreGrepTable.GenreGrepData { Name = "Relics", Sort = 7 };
+        var data = new GenreGrepTable.GenreGrepData { name_ = "Relics", sort_ = 7 };
         var rets = new object[1];
 
         Assert.True(sandbox.DoString("local G = require 'GenreGrepData'\nfunction Describe(d) return d:Get_Name() .. '#' .. d:Get_Sort() * 2 end", null), sandbox.LastErrorMessage);

@@ -12,12 +12,11 @@ public class StartTests
     }
 
     [Fact]
-    public void StartRunsBothLogoScreensAndAsksForTheDownloadTitle()
+    public void StartRunsBothLogoScreensAndOpensTheDownloadTitle()
     {
         Assert.True(Launcher.Run(NewDataFolder(), 10.0f));
-        Assert.Equal("ScreenSellevikLogo", UIManager.PreviousScreen());
-        Assert.Equal("ScreenAllalioLogo", UIManager.CurrentScreen().Name);
-        Assert.Equal("ScreenDownloadTitle", UIManager.NextScreen());
+        Assert.Equal("ScreenAllalioLogo", UIManager.PreviousScreen());
+        Assert.Equal("ScreenDownloadTitle", UIManager.CurrentScreen().Name);
     }
 
     [Fact]

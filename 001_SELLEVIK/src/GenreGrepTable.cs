@@ -66,8 +66,8 @@ public class GenreGrepTable : ScriptableObject
 		public int GenreGrepId { get { return this.genre_grep_id_; } }
 		public int Type { get { return this.type_; } }
 		public string ArvalBytype { get { return this.arval_bytype_; } }
-		public string Name { get { return this.name_; } set { this.name_ = value; } }
-		public int Sort { get { return this.sort_; } set { this.sort_ = value; } }
+		public string Name { get { return this.name_; } }
+		public int Sort { get { return this.sort_; } }
 	}
 
 }

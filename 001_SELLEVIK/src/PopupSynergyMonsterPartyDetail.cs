@@ -341,7 +341,7 @@ public class PopupSynergyMonsterPartyDetail : UIWindow
 			else
 			{
 				actionSkillMasterData actionSkillMasterData = masterDataManager.Instance.getActionSkillMasterData(array[i]);
-				this.SkillPatterns[i].SetData(actionSkillMasterData, this.SkillNumStr[i], -1);
+				this.SkillPatterns[i].SetData(actionSkillMasterData, this.SkillNumStr[i]);
 				this.SkillPatterns[i].ActiveTrue();
 			}
 		}

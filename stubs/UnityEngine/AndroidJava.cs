@@ -1,13 +1,39 @@
 // Stand-in for the Unity engine's Java bridge (AndroidJavaObject, AndroidJavaClass, AndroidJNI, AndroidJNIHelper, jvalue): the device's Java side, as a
-// device without the game's Java plug-ins: every call does nothing and answers default(T); raw handles are zero.
+// device without the game's Java plug-ins: every call does nothing and answers default(T); raw handles are zero. A static call on a Java class
+// that a loaded assembly replaces with a C# class of the same full name (a plug-in's stand-in) runs that class's public static method of the name.
 using System;
+using System.Reflection;
 
 namespace UnityEngine
 {
     public class AndroidJavaObject : IDisposable
     {
+        readonly string m_className;
+
         public AndroidJavaObject(string className, params object[] args)
         {
+            m_className = className;
+        }
+
+        // The plug-in stand-in's static method of the name and number of arguments, or null.
+        MethodInfo StaticReplacement(string methodName, object[] args)
+        {
+            foreach (Assembly assembly in AppDomain.CurrentDomain.GetAssemblies())
+            {
+                Type type = assembly.GetType(m_className ?? string.Empty);
+                if (type == null)
+                {
+                    continue;
+                }
+                foreach (MethodInfo method in type.GetMethods(BindingFlags.Public | BindingFlags.Static))
+                {
+                    if (method.Name == methodName && method.GetParameters().Length == (args == null ? 0 : args.Length))
+                    {
+                        return method;
+                    }
+                }
+            }
+            return null;
         }
 
         public void Call(string methodName, params object[] args)
@@ -21,11 +47,17 @@ namespace UnityEngine
 
         public void CallStatic(string methodName, params object[] args)
         {
+            MethodInfo method = StaticReplacement(methodName, args);
+            if (method != null)
+            {
+                method.Invoke(null, args);
+            }
         }
 
         public ReturnType CallStatic<ReturnType>(string methodName, params object[] args)
         {
-            return default(ReturnType);
+            MethodInfo method = StaticReplacement(methodName, args);
+            return method != null ? (ReturnType)method.Invoke(null, args) : default(ReturnType);
         }
 
         public FieldType Get<FieldType>(string fieldName)
