@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Threading;
 using UnityEngine;
@@ -9,18 +10,9 @@ public class ApiTests
     [Fact]
     public void SignedActivityRequestGetsEachActivitysReplyFromTheGameServerStandIn()
     {
-        EngineHost.DataPath = Path.Combine(Path.GetTempPath(), "api-" + Guid.NewGuid().ToString("N"));
-        var server = new GameServerStandIn.GameServer("game-key", "game-secret");
-        server.Start(0);
+        var server = StartSignedIn();
         try
         {
-            Environment.SetEnvironmentVariable("NP_API_ROOT_URL", "http://127.0.0.1:" + server.Port + "/");
-            Environment.SetEnvironmentVariable("NP_CONSUMER_KEY", "game-key");
-            Environment.SetEnvironmentVariable("NP_CONSUMER_SECRET", "game-secret");
-            NpOAuthController.clearInitialized();
-            RunCoroutine(NpComponentManager.GetComponent<NpLaunchProcess>().launchProcess(), () => NpOAuthController.isInitialized() || NpOAuthController.isInitializedErr());
-            Assert.True(NpOAuthController.isInitialized(), NpOAuthController.getInitializedErrMsg());
-
             // Made as an access makes it: the login, with its parameter, and an activity that has no reply file.
             APIRequest request = Send(APIRequest.REQUEST_ID.LOGIN, APIRequest.REQUEST_ID.WORLD_STAGE_HINT);
             Assert.True(request.IsSuccess());
@@ -47,6 +39,43 @@ public class ApiTests
         }
     }
 
+    [Fact]
+    public void AnAccessIsRoutedToItsActivityAndItsReplyReadIntoTheGame()
+    {
+        var server = StartSignedIn();
+        try
+        {
+            // The guild edit window's create: APIAccessOnline hands it to the guild activities, the reply makes the player's guild.
+            var param = new APIAccessParameter();
+            param.m_parameterDictionary = new Dictionary<string, object> { { GuildData.KEY_GDNAME, "guild" } };
+            var request = new APIRequest();
+            APIAccessOnline.SetAccessRequest(request, APIAccessId.ID.GUILD_CREATE, param);
+            var result = new APIRequestResult();
+            result.SetData(Send(request).GetResponseText());
+            APIAccessOnline.UpdateResult(APIAccessId.ID.GUILD_CREATE, result);
+            Assert.Equal("guild", result.GetActivityRequest(APIRequest.REQUEST_ID.GUILD_CREATE).GetString(GuildData.KEY_GDNAME));
+            Assert.True(Singleton<GuildManager>.Instance.IsInGuild());
+        }
+        finally
+        {
+            server.Stop();
+        }
+    }
+
+    private static GameServerStandIn.GameServer StartSignedIn()
+    {
+        EngineHost.DataPath = Path.Combine(Path.GetTempPath(), "api-" + Guid.NewGuid().ToString("N"));
+        var server = new GameServerStandIn.GameServer("game-key", "game-secret");
+        server.Start(0);
+        Environment.SetEnvironmentVariable("NP_API_ROOT_URL", "http://127.0.0.1:" + server.Port + "/");
+        Environment.SetEnvironmentVariable("NP_CONSUMER_KEY", "game-key");
+        Environment.SetEnvironmentVariable("NP_CONSUMER_SECRET", "game-secret");
+        NpOAuthController.clearInitialized();
+        RunCoroutine(NpComponentManager.GetComponent<NpLaunchProcess>().launchProcess(), () => NpOAuthController.isInitialized() || NpOAuthController.isInitializedErr());
+        Assert.True(NpOAuthController.isInitialized(), NpOAuthController.getInitializedErrMsg());
+        return server;
+    }
+
     private static APIRequest Send(params APIRequest.REQUEST_ID[] ids)
     {
         var request = new APIRequest();
@@ -55,6 +84,11 @@ public class ApiTests
             request.AddRequestParam("appVersion", 1008);
             request.SetRequestId(id);
         }
+        return Send(request);
+    }
+
+    private static APIRequest Send(APIRequest request)
+    {
         NpWWWPlus www = request.CheckThenStartRequest(false, false, false);
         RunCoroutine(www.send(), () => www.text != null || www.error != null);
         request.FinishRequest();

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -17,6 +18,55 @@ public class StartTests
         Assert.True(Launcher.Run(NewDataFolder(), 10.0f));
         Assert.Equal("ScreenAllalioLogo", UIManager.PreviousScreen());
         Assert.Equal("ScreenDownloadTitle", UIManager.CurrentScreen().Name);
+    }
+
+    // The game signs with this consumer; the stand-in checks it. As in a new process, the game
+    // is not signed in from an earlier run.
+    static GameServerStandIn.GameServer StartGameServer()
+    {
+        var server = new GameServerStandIn.GameServer("game-key", "game-secret");
+        server.Start(0);
+        Environment.SetEnvironmentVariable("NP_API_ROOT_URL", "http://127.0.0.1:" + server.Port + "/");
+        Environment.SetEnvironmentVariable("NP_CONSUMER_KEY", "game-key");
+        Environment.SetEnvironmentVariable("NP_CONSUMER_SECRET", "game-secret");
+        NpOAuthController.clearInitialized();
+        return server;
+    }
+
+    [Fact]
+    public void TitleLogsInDownloadsAndLoadsTheMasterDataAndOpensTheWorldMap()
+    {
+        var server = StartGameServer();
+        try
+        {
+            Assert.True(Launcher.Run(NewDataFolder(), 13.0f, "OnAgree", "OnTapStart"));
+        }
+        finally
+        {
+            server.Stop();
+        }
+        Assert.Equal("ScreenDownloadTitle", UIManager.PreviousScreen());
+        Assert.Equal("ScreenWorldMap", UIManager.CurrentScreen().Name);
+        // From the master data bundle the server served (MasterData/MasterData.zip).
+        Assert.Equal(1, masterDataManager.Instance.getMonsterMasterData(2).MonsterCategoryId);
+        // The world map opened the chat's connection, the SDK's one a process (NpCloud): it ends
+        // here, as with the process, not when the collector finds it in a later test's.
+        ChatSystem chat = UnityEngine.Object.FindObjectOfType<ChatSystem>();
+        ((IDisposable)typeof(ChatSystem).GetField("mCloud", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(chat)).Dispose();
+    }
+
+    [Fact]
+    public void WithTheServerStoppedTheTitleShowsItsNetworkErrorDialog()
+    {
+        var server = StartGameServer();
+        server.Stop();
+        Assert.True(Launcher.Run(NewDataFolder(), 10.0f, "OnAgree", "OnTapStart"));
+        Assert.Equal("ScreenDownloadTitle", UIManager.CurrentScreen().Name);
+        UIBase dialog = UIManager.GetTopModal();
+        Assert.Equal("ModalMessage", dialog.Name);
+        // The sign-in's error dialog: a network error, or a weak signal where the machine has no network.
+        string[] titles = { UIManager.LocalizeTitleKey("ERROR_ACCESS_LIMIT", "通信エラー"), UIManager.LocalizeTitleKey("ERROR_WEAK_SIGNAL_USER", "電波状況を\n確認してください") };
+        Assert.Contains(dialog.transform.Find("wrap/Title").GetComponent<UILabel>().text, titles);
     }
 
     [Fact]

@@ -358,6 +358,7 @@ public class APIAccess : APIAccessBase
 					}
 					m_oRequest.SetSuccessForLocal();
 				}
+				Debug.Log("APIAccess: " + m_nId + " [" + m_oRequest.GetRequestIds() + "] " + (!m_oRequest.IsSuccess() ? "network error" : m_oResult.IsSuccess() ? "success" : "error " + m_oResult.GetErrorCode()));
 				// m_oRequest success means transport success. m_oResult success is the server's
 				// status and is checked separately.
 				if (m_oRequest.IsSuccess())

@@ -353,6 +353,7 @@ public class APIAccessForMission
 
 		//プレゼントの付与.
 		masterDataManager.Instance.missionData.RewardMonsterList.AddRange( responseData.monsterDrop.CreateRewardMonsterList() );
+		masterDataManager.Instance.missionData.SetPrizeMonster( responseData.monsterDrop );
 
 		//Enom付与時の対応->IDが取得されるリソースを　DictAssetBundleInfo など
 		UserTemporary userTemporary = masterDataManager.Instance.userTemporary;

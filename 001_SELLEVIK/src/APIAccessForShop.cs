@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using JsonFx.Json;
 using UnityEngine;
 
 
@@ -139,6 +141,23 @@ public class APIAccessForShop
 		request.AddRequestParam("shopRecommendId", param.m_nMerchantPopupViewId);
 		request.SetRequestId(APIRequest.REQUEST_ID.SHOP_MERCHANT_POPUP_VIEW);
     }
+
+	//au課金購入: m_oDictRequest holds the receipt's fields under the purchase's activity code, as the
+	//members of a JSON object ("productId":...,"receiptData":...,"signature":...)
+	public static void setRequestOnline_SHOP_PURCHASE_AU(APIRequest request, APIAccessParameter param)
+	{
+		if (param.m_oDictRequest != null)
+		{
+			foreach (string fields in param.m_oDictRequest.Values)
+			{
+				foreach (KeyValuePair<string, object> pair in JsonReader.Deserialize<Dictionary<string, object>>("{" + fields + "}"))
+				{
+					request.AddRequestParam(pair.Key, pair.Value);
+				}
+			}
+		}
+		request.SetRequestId(APIRequest.REQUEST_ID.SHOP_PURCHASE_AU);
+	}
 	
 	//商品コードからショップのノーマルポップアップを表示
 	public static void setRequestOnline_SHOP_RECOMMEND_NOTICE(APIRequest request, APIAccessParameter param)

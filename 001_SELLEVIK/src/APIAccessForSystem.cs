@@ -568,7 +568,8 @@ public class APIAccessForSystem
 	}
 
 	/// <summary>
-	/// {"informationList":[notices]}: the notices the news windows list.
+	/// {"informationList":[notices], and the present information list as PresentInfoList reads it}:
+	/// the notices the news windows list, the present entries the event list and world map show.
 	/// </summary>
 	public static void updateOnline_GET_INFORMATION_LIST(APIRequestResult result)
 	{
@@ -577,6 +578,7 @@ public class APIAccessForSystem
 		{
 			return;
 		}
+		masterDataManager.Instance.presentInfoList = new PresentInfoList(json);
 		JSONObject list = json.GetJSONObject("informationList");
 		if (list == null)
 		{
@@ -622,6 +624,18 @@ public class APIAccessForSystem
 	public static void updateOnline_INFORMATION_GET_PRESENT(APIRequestResult result)
 	{
 		updateOnline_GET_INFORMATION_LIST(result);
+	}
+
+	/// <summary>
+	/// What the receive got, and the present entries again (PresentInfoList.SetReceivedPresents).
+	/// </summary>
+	public static void updateOnline_PRESENT_INFO_ITEM_RECEIVE(APIRequestResult result)
+	{
+		JSONObject json = result.GetActivityResponse(APIRequest.REQUEST_ID.PRESENT_INFO_ITEM_RECEIVE);
+		if (json != null && masterDataManager.Instance.presentInfoList != null)
+		{
+			masterDataManager.Instance.presentInfoList.SetReceivedPresents(json);
+		}
 	}
 
 	/// <summary>

@@ -126,6 +126,7 @@ public class APIAccessOnline
 		case APIAccessId.ID.SHOP_RESERVE_ITEM:						APIAccessForShop.setRequestOnline_RESERVE_ITEM(request, param); break;
 		case APIAccessId.ID.SHOP_VIPCARD_MERCHANT:					APIAccessForShop.setRequestOnline_VIPCARD_MERCHANT_INFO(request, param); break;
 		case APIAccessId.ID.SHOP_MERCHANT_POPUP_VIEW:				APIAccessForShop.setRequestOnline_SET_MERCHANT_POPUP_VIEW(request, param); break;
+		case APIAccessId.ID.SHOP_PURCHASE_AU:						APIAccessForShop.setRequestOnline_SHOP_PURCHASE_AU(request, param); break;
 		case APIAccessId.ID.SHOP_RECOMMEND_NOTICE:					APIAccessForShop.setRequestOnline_SHOP_RECOMMEND_NOTICE(request, param); break;
 		case APIAccessId.ID.SHOP_PURCHASE_CHECK:					APIAccessForShop.setRequestOnline_SHOP_PURCHASE_CHECK(request, param); break;
 		case APIAccessId.ID.GET_PURCHASE_CARD_INFO:					APIAccessForShop.setRequestOnline_GET_PURCHASE_CARD_INFO(request, param); break;
@@ -198,7 +199,14 @@ public class APIAccessOnline
 		case APIAccessId.ID.GUILD_MEMBER_LIST:
 		case APIAccessId.ID.GUILD_USER_INVITE_LIST:
 		case APIAccessId.ID.GUILD_BREAK_UP:
-		case APIAccessId.ID.GUILD_LEAVE:							APIAccessForGuild.setRequestOnline_GUILD(request, id, param); break;
+		case APIAccessId.ID.GUILD_LEAVE:
+		case APIAccessId.ID.GUILD_CREATE:
+		case APIAccessId.ID.GUILD_JOIN_REQUEST:
+		case APIAccessId.ID.GUILD_JOIN_REPLY:
+		case APIAccessId.ID.GUILD_INVITE_REPLY:
+		case APIAccessId.ID.GUILD_INVITE_CANCEL:
+		case APIAccessId.ID.GUILD_EXPEL:
+		case APIAccessId.ID.GUILD_UPDATE_MEMBER_ROLE:				APIAccessForGuild.setRequestOnline_GUILD(request, id, param); break;
 		case APIAccessId.ID.GUILD_USER_RECRUIT:						APIAccessForGuild.setRequestOnline_GUILD_USER_RECRUIT(request, param); break;
 		case APIAccessId.ID.BROTHER_LIST:
 		case APIAccessId.ID.BROTHER_APPROVE:
@@ -241,6 +249,7 @@ public class APIAccessOnline
 		case APIAccessId.ID.SYSTEM_SET_USER_LEADER:					APIAccessForProfile.updateOnline_SET_LEADER_MONSTER(result); break;
 		case APIAccessId.ID.SYSTEM_GET_GLOBAL_ANNOUNCEMENT:			APIAccessForSystem.updateOnline_GET_GLOBAL_ANNOUNCEMENT(result); break;
 		case APIAccessId.ID.SYSTEM_GET_INFORMATION_LIST:			APIAccessForSystem.updateOnline_GET_INFORMATION_LIST(result); break;
+		case APIAccessId.ID.SYSTEM_PRESENT_INFO_ITEM_RECEIVE:		APIAccessForSystem.updateOnline_PRESENT_INFO_ITEM_RECEIVE(result); break;
 		case APIAccessId.ID.INFORMATION_GET_PRESENT:				APIAccessForSystem.updateOnline_INFORMATION_GET_PRESENT(result); break;
 		case APIAccessId.ID.SYSTEM_GET_TRANSFER_CODE:				APIAccessForSystem.updateOnline_GET_TRANSFER_CODE(result); break;
 		case APIAccessId.ID.SYSTEM_SEND_TRANSFER_CODE:				APIAccessForSystem.updateOnline_SEND_TRANSFER_CODE(result); break;
@@ -384,6 +393,13 @@ public class APIAccessOnline
 		case APIAccessId.ID.GUILD_USER_INVITE_LIST:
 		case APIAccessId.ID.GUILD_BREAK_UP:
 		case APIAccessId.ID.GUILD_LEAVE:
+		case APIAccessId.ID.GUILD_CREATE:
+		case APIAccessId.ID.GUILD_JOIN_REQUEST:
+		case APIAccessId.ID.GUILD_JOIN_REPLY:
+		case APIAccessId.ID.GUILD_INVITE_REPLY:
+		case APIAccessId.ID.GUILD_INVITE_CANCEL:
+		case APIAccessId.ID.GUILD_EXPEL:
+		case APIAccessId.ID.GUILD_UPDATE_MEMBER_ROLE:
 		case APIAccessId.ID.GUILD_USER_RECRUIT:						APIAccessForGuild.updateOnline_GUILD(result, id); break;
 		case APIAccessId.ID.BROTHER_LIST:
 		case APIAccessId.ID.BROTHER_APPLY:

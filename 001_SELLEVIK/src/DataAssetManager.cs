@@ -3,10 +3,14 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Loads the game's data tables (table assets such as MessageTable) by name and keeps them.
+/// Loads the game's data tables (table assets such as MessageTable) by name and keeps them: from
+/// the master data bundle once it is downloaded (MasterData/MasterData.zip, unpacked in the data
+/// folder), a table it does not hold from the resources.
 /// </summary>
 public class DataAssetManager : MonoBehaviour
 {
+	private const string MASTER_DATA_BUNDLE = "MasterData/MasterData";
+
 	private static DataAssetManager s_instance = null;
 	private Dictionary<string, ScriptableObject> m_tables = new Dictionary<string, ScriptableObject>();
 	private bool m_allTablesLoaded = false;
@@ -50,7 +54,12 @@ public class DataAssetManager : MonoBehaviour
 	{
 		yield return null;
 		string assetPath = string.IsNullOrEmpty(path) ? tableName : path + "/" + tableName;
-		ScriptableObject table = Resources.Load(assetPath, System.Type.GetType(tableName)) as ScriptableObject;
+		AssetBundle bundle = AssetManager.OpenAssetBundle(MASTER_DATA_BUNDLE);
+		ScriptableObject table = Load(bundle, tableName, assetPath, System.Type.GetType(tableName));
+		if (bundle != null)
+		{
+			bundle.Unload(false);
+		}
 		if (table == null)
 		{
 			Debug.LogWarning("DataAssetManager: table " + tableName + " not found");
@@ -61,23 +70,38 @@ public class DataAssetManager : MonoBehaviour
 
 	/// <summary>
 	/// Loads at once every data table the game has (each ScriptableObject class named ...Table),
-	/// from the top of the resources, and marks the tables loaded.
+	/// from the master data bundle or the top of the resources, and marks the tables loaded.
 	/// </summary>
 	public void LoadAllTables_Sync()
 	{
+		AssetBundle bundle = AssetManager.OpenAssetBundle(MASTER_DATA_BUNDLE);
 		foreach (System.Type type in typeof(DataAssetManager).Assembly.GetTypes())
 		{
 			if (type.IsAbstract || !type.IsSubclassOf(typeof(ScriptableObject)) || !type.Name.EndsWith("Table"))
 			{
 				continue;
 			}
-			ScriptableObject table = Resources.Load(type.Name, type) as ScriptableObject;
+			ScriptableObject table = Load(bundle, type.Name, type.Name, type);
 			if (table != null)
 			{
 				m_tables[type.Name] = table;
 			}
 		}
+		if (bundle != null)
+		{
+			bundle.Unload(false);
+		}
 		m_allTablesLoaded = true;
+	}
+
+	// The table from the bundle when it holds it, else from the resources at assetPath.
+	private static ScriptableObject Load(AssetBundle bundle, string tableName, string assetPath, System.Type type)
+	{
+		if (bundle != null && bundle.Contains(tableName))
+		{
+			return bundle.Load(tableName, type) as ScriptableObject;
+		}
+		return Resources.Load(assetPath, type) as ScriptableObject;
 	}
 
 	/// <summary>

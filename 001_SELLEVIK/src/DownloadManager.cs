@@ -77,9 +77,10 @@ public class DownloadManager : MonoBehaviour
 
 	/// <summary>
 	/// Fetches the asset bundles of the user's list (masterDataManager.userTemporary) that are
-	/// missing or newer than the saved ones, then calls onComplete. StartAction is called first
-	/// when there is anything to fetch; the download bar is asked for from useBarIfCount files
-	/// on. With isTitle the counts add to the title's.
+	/// missing or newer than the saved ones, then calls onComplete; with nothing to fetch it does
+	/// nothing (the access ends by itself). StartAction is called first when there is anything
+	/// to fetch; the download bar is asked for from useBarIfCount files on. With isTitle the
+	/// counts add to the title's.
 	/// </summary>
 	public void StartDownload(Action onComplete, bool isTitle, int useBarIfCount)
 	{
@@ -97,10 +98,6 @@ public class DownloadManager : MonoBehaviour
 		}
 		if (list.Count == 0)
 		{
-			if (onComplete != null)
-			{
-				onComplete();
-			}
 			return;
 		}
 		if (!isTitle)
@@ -149,6 +146,7 @@ public class DownloadManager : MonoBehaviour
 			}
 			else
 			{
+				Debug.Log("DownloadManager: " + url);
 				abvi.DownloadProgress = 1.0f;
 				abvi.ErrorType = Save(abvi, m_current.bytes);
 				if (abvi.ErrorType == AssetManager.ErrorType.NONE)

@@ -10,11 +10,13 @@ using UnityEngine;
 public partial class MasterDataAssets
 {
 	/// <summary>
-	/// Fills masterDataManager's master lists (monsters with their evolution order, stages,
-	/// areas, evolutions) from the loaded tables, after the master data bundle is read.
+	/// Reads the tables again (from the master data bundle, once downloaded) and fills
+	/// masterDataManager's master lists (monsters with their evolution order, stages, areas,
+	/// evolutions) from them.
 	/// </summary>
 	public static void LoadAllMasterDataFromAssets()
 	{
+		DataAssetManager.Instance.LoadAllTables_Sync();
 		masterDataManager master = masterDataManager.Instance;
 
 		Dictionary<int, List<monsterMasterData>> evolveMap = new Dictionary<int, List<monsterMasterData>>();

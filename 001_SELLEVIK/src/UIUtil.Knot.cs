@@ -48,12 +48,13 @@ public partial class UIUtil
 	}
 
 	/// <summary>
-	/// Reports the user when the id the game keeps (PlayerPrefs) is not the one it signs in with.
+	/// Reports the user when the id the game keeps (PlayerPrefs, encrypted) is not the one it signs
+	/// in with.
 	/// </summary>
 	public static void checkPlayerPrefsReport(string userCode, string prefsUuid)
 	{
 		string uuid = NpOAuthController.getUuid();
-		if (!string.IsNullOrEmpty(prefsUuid) && prefsUuid != uuid)
+		if (!string.IsNullOrEmpty(prefsUuid) && NpAesController.DecryptRJ256(prefsUuid) != uuid)
 		{
 			reportGeneralLog("usercode:" + userCode + " prefs:" + prefsUuid + " uuid:" + uuid, GENERAL_LOG_TYPE.TYPE_PLAYERPREFS_UUID);
 		}

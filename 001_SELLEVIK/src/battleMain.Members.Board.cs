@@ -7,7 +7,7 @@ using UnityEngine;
 /// </summary>
 public partial class battleMain : MonoBehaviour {
 	/// <summary>
-	/// State of the battle's own random sequence. It is seeded once (multiplayer: the shared seed)
+	/// State of the battle's own random sequence. It is seeded once (multiplayer: the shared seed, else the stage's)
 	/// and can be replaced by a saved one, so a resumed or shared battle draws the same numbers.
 	/// </summary>
 	private int m_randomState;
@@ -28,7 +28,7 @@ public partial class battleMain : MonoBehaviour {
 			autoSaveController.replaceSeedFlag = false;
 		}
 		if( !m_randomSeeded ) {
-			m_randomState = ( battleMultiData.multiRandSeed != 0 ) ? battleMultiData.multiRandSeed : System.Environment.TickCount;
+			m_randomState = ( battleMultiData.multiRandSeed != 0 ) ? battleMultiData.multiRandSeed : ( masterDataManager.Instance.battleData.battleInfo.RandomSeed != 0 ) ? masterDataManager.Instance.battleData.battleInfo.RandomSeed : System.Environment.TickCount;
 			m_randomSeeded = true;
 		}
 		unchecked {
@@ -220,11 +220,10 @@ public partial class battleMain : MonoBehaviour {
 		}
 		for( int x = 0; x < FIELD_WIDTH; x++ ) {
 			for( int y = 0; y < FIELD_HEIGHT; y++ ) {
+				// setTouchPosition keeps a cell's touch area by its corner and size.
 				PUZZLE_MAS mas = pzlMas[ x ][ y ];
-				float halfWidth = mas.touchWidth * 0.5f;
-				float halfHeight = mas.touchHeight * 0.5f;
-				if( _x >= mas.touchX - halfWidth && _x < mas.touchX + halfWidth &&
-				    _y >= mas.touchY - halfHeight && _y < mas.touchY + halfHeight ) {
+				if( _x >= mas.touchX && _x < mas.touchX + mas.touchWidth &&
+				    _y >= mas.touchY && _y < mas.touchY + mas.touchHeight ) {
 					ret.indexX = x;
 					ret.indexY = y;
 					return ret;

@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.IO.Compression;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
@@ -19,8 +20,8 @@ namespace GameServerStandIn
     /// consumer secret and the token secret handed out) whose JSON body {"reqData":{ACTIVITY:{...}}}
     /// gets {"resData":{ACTIVITY:reply}, "reqData":the request's}, each reply read from
     /// replies/ACTIVITY.json (an empty object when there is no file); POST error/send with
-    /// {"result":1}; and GET of any other path with the file at that path under files/. A request
-    /// whose OAuth signature does not check gets 401.
+    /// {"result":1}; and GET of any other path with the file at that path under files/ (a folder
+    /// there zipped on the fly). A request whose OAuth signature does not check gets 401.
     /// </summary>
     public class GameServer
     {
@@ -192,13 +193,36 @@ namespace GameServerStandIn
         {
             string root = Path.GetFullPath(filesDir);
             string file = Path.GetFullPath(Path.Combine(root, Uri.UnescapeDataString(path).TrimStart('/')));
-            if (!file.StartsWith(root, StringComparison.Ordinal) || !File.Exists(file))
+            if (!file.StartsWith(root, StringComparison.Ordinal) || !(File.Exists(file) || Directory.Exists(file)))
             {
                 AnswerJson(response, 404, "{}");
                 return;
             }
             response.ContentType = "application/octet-stream";
-            Answer(response, 200, File.ReadAllBytes(file));
+            Answer(response, 200, File.Exists(file) ? File.ReadAllBytes(file) : Zip(file));
+        }
+
+        /// <summary>
+        /// A folder as a zip archive: its files as entries of their names, each folder in it as an
+        /// entry of its name holding that folder zipped (an asset bundle in the engine stand-in).
+        /// </summary>
+        private static byte[] Zip(string folder)
+        {
+            using (var ms = new MemoryStream())
+            {
+                using (var zip = new ZipArchive(ms, ZipArchiveMode.Create, true))
+                {
+                    foreach (string entry in Directory.GetFileSystemEntries(folder).OrderBy(e => e, StringComparer.Ordinal))
+                    {
+                        byte[] bytes = File.Exists(entry) ? File.ReadAllBytes(entry) : Zip(entry);
+                        using (Stream s = zip.CreateEntry(Path.GetFileName(entry)).Open())
+                        {
+                            s.Write(bytes, 0, bytes.Length);
+                        }
+                    }
+                }
+                return ms.ToArray();
+            }
         }
 
         /// <summary>

@@ -8,7 +8,7 @@ namespace UnityEngine
 {
     internal static class ArrayLengths
     {
-        static readonly Dictionary<short, OpCode> s_opcodes = new Dictionary<short, OpCode>();
+        internal static readonly Dictionary<short, OpCode> s_opcodes = new Dictionary<short, OpCode>();
         static readonly Dictionary<Type, Dictionary<FieldInfo, int>> s_byType = new Dictionary<Type, Dictionary<FieldInfo, int>>();
 
         static ArrayLengths()
@@ -142,7 +142,7 @@ namespace UnityEngine
             }
         }
 
-        static int OperandSize(OpCode op, byte[] il, int pos)
+        internal static int OperandSize(OpCode op, byte[] il, int pos)
         {
             switch (op.OperandType)
             {

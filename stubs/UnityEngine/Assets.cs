@@ -9,10 +9,16 @@ namespace UnityEngine
 {
     internal static class Assets
     {
-        const int MaxFillDepth = 2;
+        internal const int MaxFillDepth = 2;
 
         static Dictionary<string, Type> s_componentTypes;
         static int s_assemblyCount;
+
+        // The prefabs whose component class goes by another name than the prefab (the game loads the one and asks it for the other).
+        static readonly Dictionary<string, string> s_prefabComponents = new Dictionary<string, string>
+        {
+            { "TutorialOverlay", "TutorialOverlayManager" },
+        };
 
         internal static string FindFile(string root, string path)
         {
@@ -136,7 +142,8 @@ namespace UnityEngine
         internal static GameObject BuildPrefab(string name, Type componentType)
         {
             GameObject root = new GameObject(name, true);
-            Type type = componentType ?? FindComponentType(name);
+            string component;
+            Type type = componentType ?? FindComponentType(s_prefabComponents.TryGetValue(name, out component) ? component : name);
             if (type != null && !type.IsAbstract && type != typeof(Transform))
             {
                 Fill(root.AddComponent(type), 1);
@@ -155,6 +162,7 @@ namespace UnityEngine
             {
                 return;
             }
+            PrefabPaths.Build(c);
             for (Type t = c.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType)
             {
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
@@ -240,6 +248,7 @@ namespace UnityEngine
                 return CreateAsset(type, name);
             }
             GameObject child = new GameObject(name, owner.gameObject.m_isAsset);
+            child.m_placeholder = true;
             child.transform.SetParent(owner.transform, false);
             if (type == typeof(GameObject))
             {
@@ -249,7 +258,7 @@ namespace UnityEngine
             {
                 return child.transform;
             }
-            Component c = child.GetComponent(type) ?? child.AddComponent(type);
+            Component c = child.FindComponent(type) ?? child.AddComponent(type);
             if (depth < MaxFillDepth)
             {
                 Fill(c, depth + 1);

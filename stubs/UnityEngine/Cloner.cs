@@ -67,6 +67,7 @@ namespace UnityEngine
             clone.m_activeSelf = source.m_activeSelf;
             clone.tag = source.tag;
             clone.layer = source.layer;
+            clone.m_placeholder = source.m_placeholder;
             map[source] = clone;
             Transform st = source.transform;
             Transform ct = clone.transform;

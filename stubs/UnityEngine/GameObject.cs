@@ -11,6 +11,7 @@ namespace UnityEngine
         [NonSerialized] internal bool m_activeSelf = true;
         [NonSerialized] internal bool m_isAsset;
         [NonSerialized] internal bool m_dontDestroyOnLoad;
+        [NonSerialized] internal bool m_placeholder;
         [NonSerialized] Transform m_transform;
 
         public GameObject() : this("New Game Object")
@@ -136,6 +137,12 @@ namespace UnityEngine
 
         public Component AddComponent(Type componentType)
         {
+            return AddComponent(componentType, false);
+        }
+
+        // filled: its serialized fields get their placeholders before it wakes, as a prefab's component is read before Awake.
+        internal Component AddComponent(Type componentType, bool filled)
+        {
             Component c = Engine.CreateComponent(componentType);
             c.m_gameObject = this;
             m_components.Add(c);
@@ -143,11 +150,15 @@ namespace UnityEngine
             {
                 foreach (Type t in new Type[] { req.m_Type0, req.m_Type1, req.m_Type2 })
                 {
-                    if (t != null && GetComponent(t) == null)
+                    if (t != null && FindComponent(t) == null)
                     {
                         AddComponent(t);
                     }
                 }
+            }
+            if (filled)
+            {
+                Assets.Fill(c, Assets.MaxFillDepth);
             }
             Engine.ComponentAdded(c);
             return c;
@@ -159,6 +170,12 @@ namespace UnityEngine
         }
 
         public Component GetComponent(Type type)
+        {
+            Component found = FindComponent(type);
+            return found != null || !m_placeholder ? found : Placeholders.Grow(this, type);
+        }
+
+        internal Component FindComponent(Type type)
         {
             foreach (Component c in m_components)
             {
@@ -235,7 +252,7 @@ namespace UnityEngine
             {
                 return null;
             }
-            Component c = GetComponent(type);
+            Component c = FindComponent(type);
             if (c != null)
             {
                 return c;
@@ -321,7 +338,7 @@ namespace UnityEngine
         {
             for (Transform t = m_transform; t != null; t = t.parent)
             {
-                Component c = t.gameObject.GetComponent(type);
+                Component c = t.gameObject.FindComponent(type);
                 if (c != null)
                 {
                     return c;

@@ -185,6 +185,10 @@ namespace UnityEngine
                         break;
                     }
                 }
+                if (found == null && t.gameObject.m_placeholder)
+                {
+                    found = Placeholders.GrowChild(t, part);
+                }
                 if (found == null)
                 {
                     return null;
