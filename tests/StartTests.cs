@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using UnityEngine;
@@ -37,18 +38,29 @@ public class StartTests
     public void TitleLogsInDownloadsAndLoadsTheMasterDataAndOpensTheWorldMap()
     {
         var server = StartGameServer();
+        var exceptions = new List<string>();
+        Application.LogCallback onLog = (condition, stackTrace, type) => { if (type == LogType.Exception) exceptions.Add(condition); };
+        Application.logMessageReceived += onLog;
         try
         {
             Assert.True(Launcher.Run(NewDataFolder(), 13.0f, "OnAgree", "OnTapStart"));
         }
         finally
         {
+            Application.logMessageReceived -= onLog;
             server.Stop();
         }
+        Assert.Empty(exceptions);
         Assert.Equal("ScreenDownloadTitle", UIManager.PreviousScreen());
         Assert.Equal("ScreenWorldMap", UIManager.CurrentScreen().Name);
         // From the master data bundle the server served (MasterData/MasterData.zip).
         Assert.Equal(1, masterDataManager.Instance.getMonsterMasterData(2).MonsterCategoryId);
+        // The world map is built from the map bundle (WorldMap/WorldMap.zip) and the start's replies
+        // (stage 1 cleared, path 0 at 2), and waits for the player on stage 2, a master data stage.
+        Assert.Equal(UIBase.UIState.READY, UIManager.CurrentScreen().CurrentState);
+        MapObject stage = WorldMapDataManager.Instance.WorldMap.GetComponent<WorldMap>().GetWorldmapAvatar().GetCurrentLocation();
+        Assert.Equal(2, stage.GetID());
+        Assert.Equal("Stage 2", masterDataManager.Instance.getWorldStageMasterData(stage.GetID()).Name);
         // The world map opened the chat's connection, the SDK's one a process (NpCloud): it ends
         // here, as with the process, not when the collector finds it in a later test's.
         ChatSystem chat = UnityEngine.Object.FindObjectOfType<ChatSystem>();

@@ -67,6 +67,10 @@ public class APIAccessForSystem
 		{
 			APIAccessForArtifact.setRequestOnline_COMMON_GET_USER_ARTIFACTS(request, param);
 		}
+		if ((flags & COMMON_REQS.GACHA_LIST) != 0)
+		{
+			APIAccessForGacha.setRequestOnline_GET_LIST(request, param);
+		}
 	}
 
 	public static void setRequestOnline_START(APIRequest request, APIAccessParameter param)
@@ -74,6 +78,10 @@ public class APIAccessForSystem
 		request.AddRequestParam("appVersion", APIAgent.APP_VERSION);
 		request.SetRequestId(APIRequest.REQUEST_ID.START);
 		setRequestOnline_GET_USER_INFO_AND_ITEMS(request, param, COMMON_REQS.ALL);
+		// The world map the start opens reads the world's stages and the progress on its paths.
+		APIAccessForWorld.setRequestOnline_COMMON_WORLD_GET_DUNGEON_INFO(request, 1);
+		request.AddRequestParam("worldId", 1);
+		request.SetRequestId(APIRequest.REQUEST_ID.COMMON_WORLD_MAP_ACTION_INFO);
 	}
 
 	public static void setRequestOnline_LOGIN(APIRequest request, APIAccessParameter param)
@@ -382,7 +390,8 @@ public class APIAccessForSystem
 	}
 
 	/// <summary>
-	/// {"tutorial":{"status", "step", "gachaThemeId"}}: where the player is in the tutorial.
+	/// {"tutorial":{"status", "step", "gachaThemeId"}}: where the player is in the tutorial; and
+	/// the gacha list that came with the user's data.
 	/// </summary>
 	public static void updateOnline_START(APIRequestResult result)
 	{
@@ -392,6 +401,7 @@ public class APIAccessForSystem
 			return;
 		}
 		ReadTutorial(json.GetJSONObject("tutorial"));
+		APIAccessForGacha.updateOnline_GET_LIST(result);
 	}
 
 	private static void ReadTutorial(JSONObject json)

@@ -5,7 +5,8 @@ using UnityEngine;
 /// setRequestOnline_ method of its APIAccessFor* class, which adds the activities to the
 /// request; UpdateResult hands the answer to the updateOnline_ methods, which read the
 /// activities' replies into the game's data. The user info that any access asks for
-/// (APIAccessForSystem.setRequestOnline_GET_USER_INFO_AND_ITEMS) is read first, for every id.
+/// (APIAccessForSystem.setRequestOnline_GET_USER_INFO_AND_ITEMS), with its artifacts, and the
+/// world's stage and map data that accesses ask with it are read first, for every id.
 /// </summary>
 public class APIAccessOnline
 {
@@ -233,6 +234,9 @@ public class APIAccessOnline
 	public static void UpdateResult(APIAccessId.ID id, APIRequestResult result)
 	{
 		APIAccessForSystem.updateOnline_COMMON_GET_USER_INFO(result);
+		APIAccessForArtifact.updateOnline_COMMON_GET_USER_ARTIFACTS(result);
+		APIAccessForWorld.updateOnline_COMMON_WORLD_GET_DUNGEON_INFO(result);
+		APIAccessForWorld.updateOnline_COMMON_WORLD_MAP_ACTION_INFO(result);
 		switch (id)
 		{
 		// system

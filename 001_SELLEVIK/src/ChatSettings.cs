@@ -6,7 +6,7 @@ public class ChatSettings
     /// {0} is replaced with the user id, and the request returns the TCP domain used for
     /// TCP_URL_PRM.
     /// </summary>
-    public const string TCP_PORT_API = "http://chat.example/socket/ShardingOn?id={0}";
+    public static string TCP_PORT_API { get { return NpAddrController.CHAT_PORT_API_URL; } }
     public const string TCP_URL_PRM = "{0}/?projectid=gsgurotama";
     public const int DECK_POST_WAIT_TIME = 10;
 

@@ -163,7 +163,7 @@ public class WorldMap : MonoBehaviour
 		m_eventManager.SetWorldMap(this);
 
 		m_Paths = WorldMapDataManager.Instance.LoadMapPaths(this);
-		if (Resources.Load("EventData") != null)
+		if (WorldMapDataManager.LoadMapText("EventData").Length > 0)
 		{
 			m_eventManager.LoadEvents();
 		}
@@ -187,6 +187,12 @@ public class WorldMap : MonoBehaviour
 		}
 		RedrawPaths();
 		m_State = MapState.FREE;
+		int objects = 0;
+		foreach (MapPath path in m_Paths.Values)
+		{
+			objects += path.GetObjectList().Count;
+		}
+		Debug.Log("WorldMap: " + m_Paths.Count + " paths, " + objects + " objects" + (location != null ? ", the player at " + location.GetGameObject().name : string.Empty));
 		CheckForNewEvents();
 	}
 

@@ -4,7 +4,8 @@ using UnityEngine;
 /// <summary>
 /// battleMain's engine hooks and main loop: Start sets the battle up from the stage start data
 /// (the mode's battle data, the board, the party), Update runs the frame's managers and steps the
-/// battle's sequence (mSeq) from loading through the floor's entry to the player's puzzle turn.
+/// battle's sequence (mSeq) from loading through each floor's entry, the turns (battleMain.Loop.Turn)
+/// and the game over to the battle's end.
 /// </summary>
 public partial class battleMain : MonoBehaviour {
 	/// <summary>
@@ -275,7 +276,36 @@ public partial class battleMain : MonoBehaviour {
 			}
 			break;
 		case _SEQ_PUZZLE._SEQ_PUZZLE_MAIN:
-			playPuzzleMain();
+			if( playPuzzleMain() ) {
+				mSeqPlayerAttack = _SEQ_PLAYER_ATTACK._SEQ_PLAYER_ATTACK_INIT;
+				mSeq = _SEQ_PUZZLE._SEQ_PUZZLE_PLAYER_TERN;
+			}
+			break;
+		case _SEQ_PUZZLE._SEQ_PUZZLE_PLAYER_TERN:
+			if( playerAttackMain() ) {
+				mSeq = checkPlayerUnitDead( ref battlePlayer ) ? _SEQ_PUZZLE._SEQ_PUZZLE_GAMEOVER_CHECK : _SEQ_PUZZLE._SEQ_PUZZLE_ENEMY_TERN;
+			}
+			break;
+		case _SEQ_PUZZLE._SEQ_PUZZLE_ENEMY_TERN:
+		case _SEQ_PUZZLE._SEQ_PUZZLE_ENEMY_TERN_ATTACK:
+		case _SEQ_PUZZLE._SEQ_PUZZLE_ENEMY_TERN_ATTACK_MAIN:
+		case _SEQ_PUZZLE._SEQ_PUZZLE_PLAYER_COUNTER:
+		case _SEQ_PUZZLE._SEQ_PUZZLE_ENEMY_CORE_EFFECT:
+		case _SEQ_PUZZLE._SEQ_PUZZLE_PLAYER_CORE_EFFECT:
+		case _SEQ_PUZZLE._SEQ_PUZZLE_PLAYER_ABILITY_TURN_END:
+		case _SEQ_PUZZLE._SEQ_PUZZLE_ENEMY_ESCAPE:
+		case _SEQ_PUZZLE._SEQ_PUZZLE_GIMMICK_TURN_END:
+		case _SEQ_PUZZLE._SEQ_PUZZLE_TURN_END:
+			enemyTurnSequence();
+			break;
+		case _SEQ_PUZZLE._SEQ_PUZZLE_GAMEOVER_CHECK:
+		case _SEQ_PUZZLE._SEQ_PUZZLE_GAMEOVER_EFFECT:
+		case _SEQ_PUZZLE._SEQ_PUZZLE_CONTINUE_INIT:
+		case _SEQ_PUZZLE._SEQ_PUZZLE_CONTINUE:
+		case _SEQ_PUZZLE._SEQ_PUZZLE_CONTINUE_CONECT:
+		case _SEQ_PUZZLE._SEQ_PUZZLE_CONTINUE_CONECT_WAIT:
+		case _SEQ_PUZZLE._SEQ_PUZZLE_CONTINUE_END:
+			gameOverSequence();
 			break;
 		case _SEQ_PUZZLE._SEQ_PUZZLE_GAME_END:
 			resultMain();
@@ -285,20 +315,27 @@ public partial class battleMain : MonoBehaviour {
 
 	/// <summary>
 	/// The player's turn: the pieces are picked and moved (puzzleSelectMain) until the move is
-	/// made.
+	/// made, then the move is resolved on the board; true once the turn's pieces are counted.
 	/// </summary>
-	private void playPuzzleMain() {
+	private bool playPuzzleMain() {
 		switch( mSeqPlay ) {
 		case _SUB_SEQ_PLAY_PUZZLE._SUB_SEQ_PLAY_PUZZLE_INIT:
+			// このターンの揃えた数・連鎖数
+			BattlePlayer.pzlMatch = 0;
+			pzlCombo = 0;
 			mSeqPuzzleSelect = _SUB_SEQ_PUZZLE_SELECT._SUB_SEQ_PUZZLE_SELECT_INIT;
 			mSeqPlay = _SUB_SEQ_PLAY_PUZZLE._SUB_SEQ_PLAY_PUZZLE_SELECT;
 			break;
 		case _SUB_SEQ_PLAY_PUZZLE._SUB_SEQ_PLAY_PUZZLE_SELECT:
 			if( puzzleSelectMain() ) {
+				mSeqUnitSilence = _SEQ_UNIT_SILENCE._SEQ_UNIT_SILENCE_INIT;
 				mSeqPlay = _SUB_SEQ_PLAY_PUZZLE._SUB_SEQ_PLAY_PUZZLE_SILENCE_CHECK;
 			}
 			break;
+		default:
+			return playPuzzleResolveMain();
 		}
+		return false;
 	}
 	#endregion
 }

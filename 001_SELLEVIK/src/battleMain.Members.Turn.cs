@@ -580,18 +580,22 @@ public partial class battleMain : MonoBehaviour {
 
 	#region 持続ダメージ
 	/// <summary>
-	/// The lasting damage at the end of the turn: the meteors the units set fall, then the
-	/// poison on the enemies (each with the enemies' final actions before it lands); true once
+	/// The lasting damage at the end of the turn: the units' turn-end magic, the meteors the units
+	/// set fall, then the poison on the enemies (each with the enemies' final actions before it lands); true once
 	/// done.
 	/// </summary>
 	private bool skillContinueDamageMain() {
 		bool endFlag = false;
 		switch( mSeqSkillContinueDamage ) {
 		case _SEQ_SKILL_CONTINUE_DAMAGE._SEQ_SKILL_CONTINUE_DAMAGE_INIT:
+			m_seqSkillTurnEndMagic = _SEQ_SKILL_TURN_END_MAGIC.INIT;
 			mSeqSkillContinueDamage = _SEQ_SKILL_CONTINUE_DAMAGE._SEQ_SKILL_CONTINUE_DAMAGE_TURNEND_MAGIC;
 			break;
 		case _SEQ_SKILL_CONTINUE_DAMAGE._SEQ_SKILL_CONTINUE_DAMAGE_TURNEND_MAGIC:
-			mSeqSkillContinueDamage = _SEQ_SKILL_CONTINUE_DAMAGE._SEQ_SKILL_CONTINUE_DAMAGE_METEOR_INIT;
+			// ターンエンドスキル(魔法石)
+			if( skillTurnEndMagicMain() ) {
+				mSeqSkillContinueDamage = _SEQ_SKILL_CONTINUE_DAMAGE._SEQ_SKILL_CONTINUE_DAMAGE_METEOR_INIT;
+			}
 			break;
 		case _SEQ_SKILL_CONTINUE_DAMAGE._SEQ_SKILL_CONTINUE_DAMAGE_METEOR_INIT:
 			mSeqSkillContinueDamage = _SEQ_SKILL_CONTINUE_DAMAGE._SEQ_SKILL_CONTINUE_DAMAGE_METEOR_EFFECT_LOAD_INIT;

@@ -105,6 +105,7 @@ public class gb2Enemy
 	public int baseAttack;
 	private int m_baseDefense;
 	private int m_attackTern;
+	private int m_attackTargetType;
 	public monsterMasterData.MONSTER_ATTRIBUTE attribute;
 	private monsterMasterData.MONSTER_TRIBE m_tribe;
 	public monsterMasterData.MONSTER_GENDER gender;
@@ -249,6 +250,7 @@ public class gb2Enemy
 		baseAttack = _data.Attack;
 		m_baseDefense = _data.Deffence;
 		m_attackTern = Mathf.Max(_data.AttackTern, 1);
+		m_attackTargetType = _data.AttackTargetType;
 		attackTurn = _data.FirstAttackTern > 0 ? _data.FirstAttackTern : m_attackTern;
 		attribute = (monsterMasterData.MONSTER_ATTRIBUTE)_data.Attribute;
 		m_tribe = (monsterMasterData.MONSTER_TRIBE)_data.Tribe;
@@ -408,17 +410,24 @@ public class gb2Enemy
 	}
 
 	/// <summary>
-	/// The damage of a hit lands; true when the enemy is dead by it (a skill's hit ignores a
-	/// guard of the turn, _guard is the unit's guard-breaking value).
+	/// The damage the hits piled up (totalDamage) lands on the HP; true when the enemy is dead by
+	/// it. An enemy that must endure (_skill: the tutorial's endure mode, an ensured enemy) keeps
+	/// _guard HP, at least 1.
 	/// </summary>
 	public bool damageHit(bool _skill, int _guard)
 	{
-		if (state == _ENEMY_STATE._ENEMY_STATE_DEAD)
+		if (state == _ENEMY_STATE._ENEMY_STATE_DEAD || state == _ENEMY_STATE._ENEMY_STATE_NONE)
 		{
 			return false;
 		}
+		hp = Mathf.Max(hp - totalDamage, 0);
+		totalDamage = 0;
+		if (_skill)
+		{
+			hp = Mathf.Max(hp, Mathf.Max(_guard, 1));
+		}
 		setHpGaugeDamage(0, false, false);
-		if (totalDamage < hp)
+		if (hp > 0)
 		{
 			return false;
 		}
@@ -472,7 +481,7 @@ public class gb2Enemy
 	}
 
 	/// <summary>
-	/// One frame of the enemy: its appearance ends, its HP gauge moves.
+	/// One frame of the enemy: its appearance ends, a dead enemy leaves the field.
 	/// </summary>
 	public void manager()
 	{
@@ -492,6 +501,11 @@ public class gb2Enemy
 		{
 			checkDanger();
 			state = _ENEMY_STATE._ENEMY_STATE_APPEARANCE_DANGER_HP_ANIME;
+		}
+		else if (state == _ENEMY_STATE._ENEMY_STATE_DEAD)
+		{
+			// The dead enemy has left the field (setDeadEffect hid it): it is off the board.
+			state = _ENEMY_STATE._ENEMY_STATE_NONE;
 		}
 	}
 
@@ -539,7 +553,8 @@ public class gb2Enemy
 	/*  attack, defence                                                             */
 	/*==============================================================================*/
 	/// <summary>
-	/// The attack of this turn: the base attack with its ups and downs (percent).
+	/// The attack of this turn: the base attack with its ups and downs (percent), and the weather's
+	/// rate for its attribute (0: the weather leaves it as it is).
 	/// </summary>
 	public int getTurnAttack()
 	{
@@ -557,7 +572,7 @@ public class gb2Enemy
 			up -= 50;
 		}
 		int attack = baseAttack + baseAttack * up / 100;
-		return Mathf.Max((int)(attack * weatherCoefficient), 0);
+		return Mathf.Max(weatherCoefficient > 0.0f ? (int)(attack * weatherCoefficient) : attack, 0);
 	}
 
 	/// <summary>
@@ -1333,9 +1348,12 @@ public class gb2Enemy
 		return m_actionSkill != null ? m_actionSkill.Tribe : 0;
 	}
 
+	/// <summary>
+	/// How many the action works on (a plain attack, with no skill drawn: one unit).
+	/// </summary>
 	public int getActionNum()
 	{
-		return m_actionSkill != null ? m_actionSkill.Num : 0;
+		return m_actionSkill != null ? m_actionSkill.Num : 1;
 	}
 
 	public int getActionTurn()
@@ -1387,11 +1405,11 @@ public class gb2Enemy
 	}
 
 	/// <summary>
-	/// The target the action names (the pattern's target monster).
+	/// How the enemy's plain attack picks its target unit (its floor record's attack target type).
 	/// </summary>
 	public int getActionTarget()
 	{
-		return m_actionPattern != null ? m_actionPattern.TargetMonsterId : 0;
+		return m_attackTargetType;
 	}
 
 	/*==============================================================================*/

@@ -242,13 +242,14 @@ public class gb2PlayerUnit
 	}
 
 	/// <summary>
-	/// The attack: the deck attack raised by the attack ups of abilities and artifacts (percent).
+	/// The attack: the deck attack raised by the attack ups of abilities and artifacts (percent),
+	/// and by the weather's rate for its attribute (0: the weather leaves it as it is).
 	/// </summary>
 	public int getAttackPower()
 	{
 		int up = serverParameterUp + skillData.abilityAtkUp + skillData.abilityAtkUpAll + skillData.artifactAtkUp + skillData.abilityBerserkAttackUp + skillData.abilityAtkUpRevenger + skillData.abilityTurnAtkUp + m_attackUpPercent;
 		int attack = baseAttack + baseAttack * up / 100 + attributeAttack;
-		return Mathf.Max((int)(attack * weatherCoefficient), 0);
+		return Mathf.Max(weatherCoefficient > 0.0f ? (int)(attack * weatherCoefficient) : attack, 0);
 	}
 
 	public void clearAttackUpPercent()

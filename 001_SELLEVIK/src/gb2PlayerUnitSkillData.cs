@@ -615,13 +615,14 @@ public class gb2PlayerUnitSkillData
 	}
 
 	/// <summary>
-	/// Whether the skill may be used now: it has uses left and is not sealed.
+	/// Whether the unit may attack with the skill selected: it has uses left and is not sealed
+	/// (with no skill selected nothing holds the attack back).
 	/// </summary>
 	public bool checkAttackPossible(int _index)
 	{
 		if (_index < 0 || _index >= actionSkillList.Count)
 		{
-			return false;
+			return true;
 		}
 		return !actionSkillList[_index].actionSkillLimit && !checkSkillSealed();
 	}

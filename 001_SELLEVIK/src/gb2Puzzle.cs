@@ -929,8 +929,9 @@ public class gb2Puzzle
 		m_moveFrame = 0;
 		if (m_clearMove)
 		{
+			// Fallen off the board, hidden, and at rest (the clear waits for every piece to stop).
 			m_clearMove = false;
-			state = _PZL_STATE._PZL_STATE_NONE;
+			state = _PZL_STATE._PZL_STATE_LIVE;
 			setActive(puzzleObj, false);
 			return;
 		}

@@ -54,6 +54,14 @@ public class NpAddrController
 		return Setting("NP_API_ROOT_URL", "http://127.0.0.1:8080/");
 	}
 
+	/// <summary>
+	/// The chat's port lookup: a GET that answers the chat server's host:port ({0}: the user id).
+	/// </summary>
+	public static string CHAT_PORT_API_URL
+	{
+		get { return Setting("NP_CHAT_PORT_API_URL", GetApiRootUrl() + "socket/ShardingOn?id={0}"); }
+	}
+
 	public static string GetActiveControllerUrl()
 	{
 		return GetApiRootUrl() + "activity/";

@@ -1,4 +1,4 @@
-// Part of the engine stand-in (no Unity type): how many elements a prefab's serialized array held, read from the script's own code: the largest constant index it reads from the array, plus one.
+// Part of the engine stand-in (no Unity type): how many elements a prefab's serialized array or List held, read from the script's own code: the largest constant index it reads from it, plus one.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -62,7 +62,7 @@ namespace UnityEngine
             }
         }
 
-        // Finds "ldfld <array field of owner>; ldc.i4 N; ldelem" and keeps the largest N + 1 for each field.
+        // Finds "ldfld <array or List field of owner>; ldc.i4 N; ldelem (or List's get_Item)" and keeps the largest N + 1 for each field.
         static void ScanBody(Type owner, MethodBase method, byte[] il, Dictionary<FieldInfo, int> lengths)
         {
             FieldInfo lastField = null;
@@ -89,7 +89,7 @@ namespace UnityEngine
                 {
                     lastField = Resolve(method, BitConverter.ToInt32(il, operand));
                     lastFieldEnd = pos;
-                    if (lastField != null && (lastField.DeclaringType != owner || !lastField.FieldType.IsArray))
+                    if (lastField != null && (lastField.DeclaringType != owner || !(lastField.FieldType.IsArray || IsList(lastField.FieldType))))
                     {
                         lastField = null;
                     }
@@ -98,7 +98,7 @@ namespace UnityEngine
                 {
                     constantEnd = pos;
                 }
-                else if (start == constantEnd && lastField != null && op.Name.StartsWith("ldelem"))
+                else if (start == constantEnd && lastField != null && (op.Name.StartsWith("ldelem") || (op == OpCodes.Callvirt && IsList(lastField.FieldType) && ResolveMethod(method, BitConverter.ToInt32(il, operand)) == "get_Item")))
                 {
                     int old;
                     if (!lengths.TryGetValue(lastField, out old) || old < constant + 1)
@@ -126,6 +126,25 @@ namespace UnityEngine
                 value = op.Value - OpCodes.Ldc_I4_0.Value;
             }
             return value >= 0 && value < 64;
+        }
+
+        internal static bool IsList(Type t)
+        {
+            return t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>);
+        }
+
+        static string ResolveMethod(MethodBase method, int token)
+        {
+            try
+            {
+                Type[] typeArgs = method.DeclaringType != null && method.DeclaringType.IsGenericType ? method.DeclaringType.GetGenericArguments() : null;
+                Type[] methodArgs = method.IsGenericMethod ? method.GetGenericArguments() : null;
+                return method.Module.ResolveMethod(token, typeArgs, methodArgs).Name;
+            }
+            catch (Exception)
+            {
+                return null;
+            }
         }
 
         static FieldInfo Resolve(MethodBase method, int token)

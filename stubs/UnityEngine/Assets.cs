@@ -138,12 +138,13 @@ namespace UnityEngine
             return s_componentTypes.TryGetValue(name, out found) ? found : null;
         }
 
-        // A prefab stand-in: an asset object (outside the scene) holding the component its name or type gives, its serialized fields filled with placeholders.
+        // A prefab stand-in: an asset object (outside the scene) holding the component its name or type gives, its serialized fields filled with placeholders; one that no class gives (art) is a placeholder itself.
         internal static GameObject BuildPrefab(string name, Type componentType)
         {
             GameObject root = new GameObject(name, true);
             string component;
             Type type = componentType ?? FindComponentType(s_prefabComponents.TryGetValue(name, out component) ? component : name);
+            root.m_placeholder = type == null;
             if (type != null && !type.IsAbstract && type != typeof(Transform))
             {
                 Fill(root.AddComponent(type), 1);
@@ -198,7 +199,10 @@ namespace UnityEngine
                         }
                         if (list.Count == 0)
                         {
-                            list.Add(Make(c, ft.GetGenericArguments()[0], f.Name, depth));
+                            for (int i = ArrayLengths.For(f); i > 0; i--)
+                            {
+                                list.Add(Make(c, ft.GetGenericArguments()[0], f.Name, depth));
+                            }
                         }
                         f.SetValue(c, list);
                     }
@@ -247,9 +251,9 @@ namespace UnityEngine
             {
                 return CreateAsset(type, name);
             }
-            GameObject child = new GameObject(name, owner.gameObject.m_isAsset);
-            child.m_placeholder = true;
-            child.transform.SetParent(owner.transform, false);
+            // Each sits in a blank holder of its own, as a prefab's widget sits in its group: a script that hides the widget's parent hides the holder, not the owner.
+            Transform holder = Placeholders.GrowChild(owner.transform, name);
+            GameObject child = Placeholders.GrowChild(holder, name).gameObject;
             if (type == typeof(GameObject))
             {
                 return child;
