@@ -83,7 +83,7 @@ public static class Launcher
 
     static void Tap(string[] taps)
     {
-        UIBase top = UIManager.GetModalCount() > 0 ? UIManager.GetTopModal() : UIManager.CurrentScreen();
+        UIBase top = UIManager.GetTopModal() ?? UIManager.CurrentScreen();
         if (top == null)
         {
             return;

@@ -65,12 +65,7 @@ public class ApiTests
     private static GameServerStandIn.GameServer StartSignedIn()
     {
         EngineHost.DataPath = Path.Combine(Path.GetTempPath(), "api-" + Guid.NewGuid().ToString("N"));
-        var server = new GameServerStandIn.GameServer("game-key", "game-secret");
-        server.Start(0);
-        Environment.SetEnvironmentVariable("NP_API_ROOT_URL", "http://127.0.0.1:" + server.Port + "/");
-        Environment.SetEnvironmentVariable("NP_CONSUMER_KEY", "game-key");
-        Environment.SetEnvironmentVariable("NP_CONSUMER_SECRET", "game-secret");
-        NpOAuthController.clearInitialized();
+        var server = StartTests.StartGameServer();
         RunCoroutine(NpComponentManager.GetComponent<NpLaunchProcess>().launchProcess(), () => NpOAuthController.isInitialized() || NpOAuthController.isInitializedErr());
         Assert.True(NpOAuthController.isInitialized(), NpOAuthController.getInitializedErrMsg());
         return server;

@@ -23,7 +23,7 @@ public class StartTests
 
     // The game signs with this consumer; the stand-in checks it. As in a new process, the game
     // is not signed in from an earlier run.
-    static GameServerStandIn.GameServer StartGameServer()
+    internal static GameServerStandIn.GameServer StartGameServer()
     {
         var server = new GameServerStandIn.GameServer("game-key", "game-secret");
         server.Start(0);
