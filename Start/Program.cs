@@ -1,9 +1,11 @@
 // The host's part: what the engine does at launch. It builds the first scene's root object with
 // the game's start class (by its name, as the scene names it) and steps the engine stand-in's
 // frames in real time; the UI manager's log shows each screen, modal and overlay as it opens. The
-// player's touches are given as the handlers of the buttons tapped (--tap), as the scenes' buttons
-// are not written.
+// player's touches are given as the buttons tapped (--tap: the handler a button calls, on the
+// component it calls it on) and the finger put on an object of the world (--touch), as the
+// scenes' buttons are not written.
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Globalization;
@@ -15,12 +17,16 @@ public static class Launcher
 {
     public const string StartClass = "GameStart";
     public const float FrameTime = 1.0f / 30.0f;
+    // A player taps what they have seen for a moment, and one thing at a time.
+    public const float Settle = 1.0f;
+    // The frames a touch holds the finger down.
+    public const int TouchFrames = 3;
 
     public static int Main(string[] args)
     {
         string data = "gamedata";
         float seconds = 10.0f;
-        List<string> taps = new List<string>();
+        List<string> actions = new List<string>();
         for (int i = 0; i < args.Length; i += 2)
         {
             if (args[i] == "--data" && i + 1 < args.Length)
@@ -33,23 +39,29 @@ public static class Launcher
             }
             else if (args[i] == "--tap" && i + 1 < args.Length)
             {
-                taps.Add(args[i + 1]);
+                actions.Add(args[i + 1]);
+            }
+            else if ((args[i] == "--touch" || args[i] == "--wait") && i + 1 < args.Length)
+            {
+                actions.Add(args[i] + " " + args[i + 1]);
             }
             else
             {
-                Console.Error.WriteLine("usage: Start [--data FOLDER] [--seconds N] [--tap HANDLER]...");
+                Console.Error.WriteLine("usage: Start [--data FOLDER] [--seconds N] [--tap [TARGET[N].]HANDLER[(ARG)] | --touch OBJECT | --wait SECONDS]...");
                 return 1;
             }
         }
-        return Run(data, seconds, taps.ToArray()) ? 0 : 1;
+        return Run(data, seconds, actions.ToArray()) ? 0 : 1;
     }
 
     /// <summary>
     /// Launches the game on the data folder and runs its frames for the given seconds; false when
-    /// the start class is not in the build. Once a second the player taps each of the taps, a
-    /// button handler, on the window on top (the top modal, else the screen).
+    /// the start class is not in the build. The player's actions are done in order, one a second
+    /// at most: a tap ("TARGET[N].HANDLER(ARG)", or "HANDLER" on the window on top) once its
+    /// target has been live for a second, a touch ("--touch OBJECT") on the object's place on the
+    /// screen, a wait ("--wait SECONDS").
     /// </summary>
-    public static bool Run(string data, float seconds, params string[] taps)
+    public static bool Run(string data, float seconds, params string[] actions)
     {
         EngineHost.Reset();
         EngineHost.DataPath = data;
@@ -62,35 +74,209 @@ public static class Launcher
             Console.Error.WriteLine("Start: the start class " + StartClass + " is not in the build yet");
             return false;
         }
+        Player player = new Player(actions);
         // The engine runs its frames in real time, as the network answers in real time: each frame
         // waits for its moment on the clock.
         Stopwatch clock = Stopwatch.StartNew();
         for (float t = 0.0f; t < seconds; t += FrameTime)
         {
             EngineHost.Step(FrameTime);
-            if ((int)(t + FrameTime) > (int)t)
-            {
-                Tap(taps);
-            }
+            player.Act(t + FrameTime);
             int wait = (int)((t + FrameTime) * 1000.0f - clock.ElapsedMilliseconds);
             if (wait > 0)
             {
                 Thread.Sleep(wait);
             }
         }
+        player.Report();
         return true;
     }
 
-    static void Tap(string[] taps)
+    // The player: does the actions in order, each once.
+    class Player
     {
-        UIBase top = UIManager.GetTopModal() ?? UIManager.CurrentScreen();
-        if (top == null)
+        readonly string[] m_actions;
+        int m_next;
+        float m_readyAt;
+        float m_seenAt = -1.0f;
+        int m_liftFrames;
+
+        public Player(string[] actions)
         {
-            return;
+            m_actions = actions;
         }
-        foreach (string handler in taps)
+
+        public void Act(float now)
         {
-            top.SendMessage(handler, SendMessageOptions.DontRequireReceiver);
+            if (m_liftFrames > 0 && --m_liftFrames == 0)
+            {
+                EngineHost.Finger(Input.mousePosition, false);
+            }
+            if (m_next >= m_actions.Length || now < m_readyAt || m_liftFrames > 0)
+            {
+                return;
+            }
+            string action = m_actions[m_next];
+            if (action.StartsWith("--wait ", StringComparison.Ordinal))
+            {
+                m_readyAt = now + float.Parse(action.Substring(7), CultureInfo.InvariantCulture);
+                m_next++;
+                return;
+            }
+            bool touch = action.StartsWith("--touch ", StringComparison.Ordinal);
+            Tap tap = touch ? null : Tap.Parse(action);
+            object target = touch ? (object)Shown(GameObject.Find(action.Substring(8))) : tap.Find();
+            if (target == null)
+            {
+                m_seenAt = -1.0f;
+                return;
+            }
+            if (m_seenAt < 0.0f)
+            {
+                m_seenAt = now;
+            }
+            if (now < m_seenAt + Settle)
+            {
+                return;
+            }
+            if (touch)
+            {
+                Vector3 place = CameraOf((GameObject)target).WorldToScreenPoint(((GameObject)target).transform.position);
+                UnityEngine.Debug.Log("Start: touch " + ((GameObject)target).name + " at (" + (int)place.x + ", " + (int)place.y + ")");
+                EngineHost.Finger(place, true);
+                m_liftFrames = TouchFrames;
+            }
+            else
+            {
+                tap.Do((Component)target);
+            }
+            m_next++;
+            m_seenAt = -1.0f;
+            m_readyAt = now + Settle;
+        }
+
+        // An object the player can see: one that a camera draws.
+        static GameObject Shown(GameObject go)
+        {
+            return go != null && CameraOf(go) != null ? go : null;
+        }
+
+        public void Report()
+        {
+            if (m_next < m_actions.Length)
+            {
+                Console.Error.WriteLine("Start: not done, waiting for its target: " + m_actions[m_next]);
+            }
+        }
+
+        // The camera that shows the object: of those that draw its layer, the one in front.
+        static Camera CameraOf(GameObject go)
+        {
+            Camera front = null;
+            foreach (Camera c in UnityEngine.Object.FindObjectsOfType<Camera>())
+            {
+                if ((c.cullingMask & (1 << go.layer)) != 0 && (front == null || c.depth > front.depth))
+                {
+                    front = c;
+                }
+            }
+            return front;
+        }
+    }
+
+    // A tap: TARGET (a component's class or its object's name; the Nth live one, counting from 1,
+    // in the order they were made), the HANDLER its button calls, and the value the button passes.
+    class Tap
+    {
+        string m_target;
+        int m_index = 1;
+        string m_handler;
+        string m_arg;
+
+        public static Tap Parse(string text)
+        {
+            Tap tap = new Tap();
+            int open = text.IndexOf('(');
+            if (open >= 0)
+            {
+                tap.m_arg = text.Substring(open + 1, text.LastIndexOf(')') - open - 1);
+                text = text.Substring(0, open);
+            }
+            int dot = text.LastIndexOf('.');
+            tap.m_handler = text.Substring(dot + 1);
+            if (dot > 0)
+            {
+                tap.m_target = text.Substring(0, dot);
+                int bracket = tap.m_target.IndexOf('[');
+                if (bracket > 0)
+                {
+                    tap.m_index = int.Parse(tap.m_target.Substring(bracket + 1, tap.m_target.Length - bracket - 2), CultureInfo.InvariantCulture);
+                    tap.m_target = tap.m_target.Substring(0, bracket);
+                }
+            }
+            return tap;
+        }
+
+        // The live component the tap reaches, or null while there is none.
+        public Component Find()
+        {
+            if (m_target == null)
+            {
+                UIBase top = UIManager.Internal == null ? null : UIManager.GetTopModal() ?? UIManager.CurrentScreen();
+                return top != null && Handler(top.GetType()) != null ? top : null;
+            }
+            int seen = 0;
+            foreach (MonoBehaviour c in UnityEngine.Object.FindObjectsOfType<MonoBehaviour>())
+            {
+                if ((c.GetType().Name == m_target || c.gameObject.name == m_target) && Handler(c.GetType()) != null && ++seen == m_index)
+                {
+                    return c;
+                }
+            }
+            return null;
+        }
+
+        MethodInfo Handler(Type type)
+        {
+            for (Type t = type; t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+            {
+                foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    int count = m.GetParameters().Length;
+                    if (m.Name == m_handler && (m_arg == null ? count <= 1 : count == 1))
+                    {
+                        return m;
+                    }
+                }
+            }
+            return null;
+        }
+
+        // Calls the handler as the button does, with its value (a button that passes its own
+        // object passes the target's).
+        public void Do(Component target)
+        {
+            UnityEngine.Debug.Log("Start: tap " + target.GetType().Name + "." + m_handler + (m_arg != null ? "(" + m_arg + ")" : ""));
+            MethodInfo m = Handler(target.GetType());
+            object[] args = null;
+            if (m.GetParameters().Length == 1)
+            {
+                Type type = m.GetParameters()[0].ParameterType;
+                args = new object[] { m_arg == null ? (type == typeof(GameObject) ? target.gameObject : type.IsValueType ? Activator.CreateInstance(type) : null)
+                    : type.IsEnum ? Enum.Parse(type, m_arg) : Convert.ChangeType(m_arg, type, CultureInfo.InvariantCulture) };
+            }
+            try
+            {
+                IEnumerator routine = m.Invoke(target, args) as IEnumerator;
+                if (routine != null)
+                {
+                    ((MonoBehaviour)target).StartCoroutine(routine);
+                }
+            }
+            catch (TargetInvocationException e)
+            {
+                UnityEngine.Debug.LogException(e.InnerException);
+            }
         }
     }
 }

@@ -43,7 +43,7 @@ public class StartTests
         Application.logMessageReceived += onLog;
         try
         {
-            Assert.True(Launcher.Run(NewDataFolder(), 13.0f, "OnAgree", "OnTapStart"));
+            Assert.True(Launcher.Run(NewDataFolder(), 13.0f, "OnTapStart", "OnAgree"));
         }
         finally
         {
@@ -67,12 +67,53 @@ public class StartTests
         ((IDisposable)typeof(ChatSystem).GetField("mCloud", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(chat)).Dispose();
     }
 
+    // A caller of the API agent, as a window is: the agent calls back the handler it is given.
+    class AccessCaller : MonoBehaviour
+    {
+        public List<string> Calls = new List<string>();
+
+        void Done(object result) { Calls.Add("done"); }
+
+        void Failed(object result) { Calls.Add("failed"); }
+    }
+
+    [Fact]
+    public void OnTheWorldMapEveryAccessCallsItsCallerBackEvenAnErrorOrDuringAnotherAccesssDownloads()
+    {
+        var server = StartGameServer();
+        try
+        {
+            Assert.True(Launcher.Run(NewDataFolder(), 13.0f, "OnTapStart", "OnAgree"));
+            Assert.Equal("ScreenWorldMap", UIManager.CurrentScreen().Name);
+            AccessCaller first = new GameObject("first").AddComponent<AccessCaller>();
+            AccessCaller second = new GameObject("second").AddComponent<AccessCaller>();
+            AccessCaller shop = new GameObject("shop").AddComponent<AccessCaller>();
+            // Two accesses end together, each then fetching the gacha list's images, which the
+            // server lacks; and the shop's list, whose store answers an error (no store here).
+            APIAgent.Instance.Access(APIAccessId.ID.MISSION_LIST, first, "Done", "Failed");
+            APIAgent.Instance.Access(APIAccessId.ID.MISSION_LIST, second, "Done", "Failed");
+            APIAgent.Instance.Access(APIAccessId.ID.SHOP_GET_LIST, shop, "Done", "Failed");
+            for (int i = 0; i < 300 && (first.Calls.Count == 0 || second.Calls.Count == 0 || shop.Calls.Count == 0); i++)
+            {
+                EngineHost.Step(Launcher.FrameTime);
+                System.Threading.Thread.Sleep(10);
+            }
+            Assert.Equal(new[] { "done" }, first.Calls);
+            Assert.Equal(new[] { "done" }, second.Calls);
+            Assert.Equal(new[] { "failed" }, shop.Calls);
+        }
+        finally
+        {
+            server.Stop();
+        }
+    }
+
     [Fact]
     public void WithTheServerStoppedTheTitleShowsItsNetworkErrorDialog()
     {
         var server = StartGameServer();
         server.Stop();
-        Assert.True(Launcher.Run(NewDataFolder(), 10.0f, "OnAgree", "OnTapStart"));
+        Assert.True(Launcher.Run(NewDataFolder(), 10.0f, "OnTapStart"));
         Assert.Equal("ScreenDownloadTitle", UIManager.CurrentScreen().Name);
         UIBase dialog = UIManager.GetTopModal();
         Assert.Equal("ModalMessage", dialog.Name);

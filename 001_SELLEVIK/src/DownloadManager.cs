@@ -135,12 +135,14 @@ public class DownloadManager : MonoBehaviour
 			}
 			abvi.CurrentState = AssetBundleVersionInfo.DownloadState.DOWNLOADING;
 			string url = ToUrl(abvi.AccessPath + abvi.FileName);
-			m_current = new WWW(url);
-			abvi.www = m_current;
-			yield return m_current;
-			if (!string.IsNullOrEmpty(m_current.error))
+			// Each download keeps its own request; m_current is the latest, for the progress.
+			WWW www = new WWW(url);
+			m_current = www;
+			abvi.www = www;
+			yield return www;
+			if (!string.IsNullOrEmpty(www.error))
 			{
-				Debug.LogWarning("DownloadManager: " + url + ": " + m_current.error);
+				Debug.LogWarning("DownloadManager: " + url + ": " + www.error);
 				abvi.ErrorType = AssetManager.ErrorType.OTHER;
 				abvi.CurrentState = AssetBundleVersionInfo.DownloadState.DOWNLOADING_FAIL;
 			}
@@ -148,7 +150,7 @@ public class DownloadManager : MonoBehaviour
 			{
 				Debug.Log("DownloadManager: " + url);
 				abvi.DownloadProgress = 1.0f;
-				abvi.ErrorType = Save(abvi, m_current.bytes);
+				abvi.ErrorType = Save(abvi, www.bytes);
 				if (abvi.ErrorType == AssetManager.ErrorType.NONE)
 				{
 					VersionDataMgr.UpdateAssetBundleInfoVersion(abvi);
@@ -160,8 +162,11 @@ public class DownloadManager : MonoBehaviour
 					abvi.CurrentState = abvi.HashFailed ? AssetBundleVersionInfo.DownloadState.DOWNLOADING_HASH_FAIL : AssetBundleVersionInfo.DownloadState.EXTRACTING_FAIL;
 				}
 			}
-			m_current.Dispose();
-			m_current = null;
+			www.Dispose();
+			if (m_current == www)
+			{
+				m_current = null;
+			}
 			downloadCount++;
 		}
 		if (onComplete != null)

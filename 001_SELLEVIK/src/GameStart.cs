@@ -20,8 +20,11 @@ public class GameStart : MonoBehaviour
 
 		GameObject api = new GameObject("APIAgent");
 		api.tag = "APIAgent";
+		// As the scene held both: the agent and its callback checker wake once both are there.
+		api.SetActive(false);
 		api.AddComponent<APIAgent>();
 		api.AddComponent<APIAccessCallbackChecker>();
+		api.SetActive(true);
 	}
 
 	void Start()

@@ -44,6 +44,7 @@ public class UIManager : MonoBehaviour
 	public List<UIBase> Modals = new List<UIBase>();
 	public Dictionary<string, UITransitionComponent> Transitions = new Dictionary<string, UITransitionComponent>();
 	public List<GameObject> Backgrounds = new List<GameObject>();
+	private GameObject m_modalContainer;
 	private Dictionary<string, GameObject> m_overlays = new Dictionary<string, GameObject>();
 	private Dictionary<string, GameObject> m_cachedWidgets = new Dictionary<string, GameObject>();
 	// the announcements to every player waiting to be shown, and the one shown
@@ -101,6 +102,24 @@ public class UIManager : MonoBehaviour
 		{
 			TransitionManager = gameObject.AddComponent<UITransitionComponent>();
 		}
+		if (MainCamera == null)
+		{
+			// The UI root's camera, as the scene held it.
+			GameObject camera = new GameObject("Camera");
+			camera.transform.parent = Root.transform;
+			MainCamera = camera.AddComponent<Camera>();
+			MainCamera.orthographic = true;
+			MainCamera.orthographicSize = 1f;
+			MainCamera.cullingMask = (1 << LayerNoBlur) | (1 << LayerBlur);
+			// The UI's unit is the screen's pixel: the camera shows two units of height.
+			Root.transform.localScale = Vector3.one * (2f / Screen.height);
+		}
+		// The modals' container, with the collider that blocks the touches behind them.
+		m_modalContainer = new GameObject("ModalContainer");
+		m_modalContainer.transform.SetParent(Root.transform, false);
+		GameObject blocker = new GameObject("Collider");
+		blocker.transform.SetParent(m_modalContainer.transform, false);
+		blocker.AddComponent<BoxCollider>();
 	}
 
 	void OnDestroy()
@@ -646,7 +665,7 @@ public class UIManager : MonoBehaviour
 			GameObject prefab = Resources.Load(overlayName) as GameObject;
 			overlay = prefab != null ? (GameObject)UnityEngine.Object.Instantiate(prefab) : new GameObject();
 			overlay.name = overlayName;
-			overlay.transform.parent = s_instance.Root.transform;
+			overlay.transform.SetParent(s_instance.Root.transform, false);
 			s_instance.m_overlays[overlayName] = overlay;
 			Debug.Log("UIManager: overlay " + overlayName);
 		}
@@ -811,7 +830,7 @@ public class UIManager : MonoBehaviour
 	private UIBase LoadUI(string uiName, string kind)
 	{
 		GameObject prefab = Resources.Load(uiName) as GameObject;
-		UIBase ui = Instantiate(prefab, uiName, kind, Root.transform);
+		UIBase ui = Instantiate(prefab, uiName, kind, kind == "modal" ? m_modalContainer.transform : Root.transform);
 		if (ui != null)
 		{
 			Debug.Log("UIManager: " + kind + " " + uiName);
@@ -821,7 +840,8 @@ public class UIManager : MonoBehaviour
 
 	private UIBase Instantiate(GameObject prefab, string uiName, string kind, Transform parent)
 	{
-		if (prefab == null || prefab.GetComponent<UIBase>() == null)
+		// What the prefab holds (GetComponents): a blank placeholder would make the one asked of it.
+		if (prefab == null || prefab.GetComponents<UIBase>().Length == 0)
 		{
 			Debug.LogError("UIManager: " + kind + " " + uiName + " is not in the build yet (no class of that name)");
 			return null;
@@ -830,7 +850,7 @@ public class UIManager : MonoBehaviour
 		go.name = uiName;
 		if (parent != null)
 		{
-			go.transform.parent = parent;
+			go.transform.SetParent(parent, false);
 		}
 		return go.GetComponent<UIBase>();
 	}

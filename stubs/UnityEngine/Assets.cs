@@ -147,7 +147,9 @@ namespace UnityEngine
             root.m_placeholder = type == null;
             if (type != null && !type.IsAbstract && type != typeof(Transform))
             {
-                Fill(root.AddComponent(type), 1);
+                Component c = root.AddComponent(type);
+                Fill(c, 1);
+                PrefabData.Apply(c, name);
             }
             return root;
         }
@@ -245,7 +247,7 @@ namespace UnityEngine
             return typeof(Object).IsAssignableFrom(t) && t != typeof(Object) && !(typeof(Component).IsAssignableFrom(t) && t.IsAbstract) && !t.IsGenericTypeDefinition;
         }
 
-        static Object Make(Component owner, Type type, string name, int depth)
+        internal static Object Make(Component owner, Type type, string name, int depth)
         {
             if (type != typeof(GameObject) && !typeof(Component).IsAssignableFrom(type))
             {

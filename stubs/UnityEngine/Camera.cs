@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's Camera: keeps its settings; nothing is rendered.
+// Stand-in for the Unity engine's Camera: keeps its settings and maps world points to the screen as an unturned orthographic camera does; nothing is rendered.
 namespace UnityEngine
 {
     public class Camera : Behaviour
@@ -33,6 +33,14 @@ namespace UnityEngine
         public float aspect
         {
             get { return (float)Screen.width / Screen.height; }
+        }
+
+        // The screen pixel where an orthographic camera shows a world point (the screen's middle is the camera's position).
+        public Vector3 WorldToScreenPoint(Vector3 position)
+        {
+            float pixelsPerUnit = Screen.height / (orthographicSize * 2f);
+            Vector3 d = position - transform.position;
+            return new Vector3(Screen.width * 0.5f + d.x * pixelsPerUnit, Screen.height * 0.5f + d.y * pixelsPerUnit, d.z);
         }
 
         public Ray ScreenPointToRay(Vector3 position)

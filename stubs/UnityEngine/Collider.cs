@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's 3D and 2D colliders and Rigidbody2D: keep their shape and settings; there is no physics.
+// Stand-in for the Unity engine's 3D and 2D colliders and Rigidbody2D: keep their shape and settings; a 2D collider tells whether a world point lies in its shape (scaled, not turned); there is no physics.
 namespace UnityEngine
 {
     public class Collider : Component
@@ -27,8 +27,12 @@ namespace UnityEngine
 
     public class Collider2D : Behaviour
     {
-
         public bool OverlapPoint(Vector2 point)
+        {
+            return Holds(point - (Vector2)transform.position, transform.lossyScale);
+        }
+
+        internal virtual bool Holds(Vector2 local, Vector3 scale)
         {
             return false;
         }
@@ -39,12 +43,23 @@ namespace UnityEngine
         public Vector2 center { get; set; }
         public Vector2 offset { get; set; }
         public Vector2 size { get; set; } = Vector2.one;
+
+        internal override bool Holds(Vector2 local, Vector3 scale)
+        {
+            return Mathf.Abs(local.x - offset.x * scale.x) <= Mathf.Abs(size.x * scale.x) * 0.5f && Mathf.Abs(local.y - offset.y * scale.y) <= Mathf.Abs(size.y * scale.y) * 0.5f;
+        }
     }
 
     public class CircleCollider2D : Collider2D
     {
         public Vector2 offset { get; set; }
         public float radius { get; set; } = 0.5f;
+
+        internal override bool Holds(Vector2 local, Vector3 scale)
+        {
+            Vector2 d = local - new Vector2(offset.x * scale.x, offset.y * scale.y);
+            return d.magnitude <= radius * Mathf.Max(Mathf.Abs(scale.x), Mathf.Abs(scale.y));
+        }
     }
 
     public class Rigidbody2D : Component

@@ -238,6 +238,7 @@ namespace UnityEngine
         internal static void Step(float deltaTime)
         {
             Time.Advance(deltaTime);
+            Input.NextFrame(deltaTime);
             if (s_pendingScene != null)
             {
                 SceneManagement.SceneManager.FinishLoad();

@@ -28,10 +28,17 @@ namespace UnityEngine
             Engine.Step(deltaTime);
         }
 
+        // The player's finger, in screen pixels: put down (or moved) where down, else lifted; the next frame sees it.
+        public static void Finger(Vector2 position, bool down)
+        {
+            Input.SetFinger(position, down);
+        }
+
         // Destroys every object and clears the loop and Time.
         public static void Reset()
         {
             Engine.Reset();
+            Input.Reset();
             QuitRequested = false;
         }
     }

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's Physics, Physics2D, Ray and RaycastHit: there is no physics world, so nothing is hit.
+// Stand-in for the Unity engine's Physics, Physics2D, Ray and RaycastHit: there is no physics world, so no ray hits; a point hits the live 2D colliders whose shape holds it.
 namespace UnityEngine
 {
     public static class Physics
@@ -20,6 +20,13 @@ namespace UnityEngine
     {
         public static Collider2D OverlapPoint(Vector2 point)
         {
+            foreach (Collider2D c in Object.FindObjectsOfType<Collider2D>())
+            {
+                if (c.enabled && c.OverlapPoint(point))
+                {
+                    return c;
+                }
+            }
             return null;
         }
     }

@@ -20,7 +20,8 @@ namespace UnityEngine
             {
                 return null;
             }
-            return go.AddComponent(type, true);
+            // The engine's 2D collider is abstract: a blank one is its plainest kind, a box.
+            return go.AddComponent(type == typeof(Collider2D) ? typeof(BoxCollider2D) : type, true);
         }
     }
 }

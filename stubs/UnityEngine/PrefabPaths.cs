@@ -1,4 +1,6 @@
-// Part of the engine stand-in (no Unity type): the named children a prefab held, read from its script's own code: each constant path the script finds under its own object (transform.Find("wrap/Title")), with the component it then asks of that child (.GetComponent<UILabel>()).
+// Part of the engine stand-in (no Unity type): what a prefab held, read from its script's own code: the components the script asks of its own object (GetComponent<UIWidget>()), and the
+// named children: each constant path the script finds under its own object (transform.Find("wrap/Title"), or a path under a child it found so and keeps in a variable), with the
+// component it then asks of that child (.GetComponent<UILabel>()).
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -10,11 +12,19 @@ namespace UnityEngine
     {
         static readonly Dictionary<Type, Dictionary<string, Type>> s_byType = new Dictionary<Type, Dictionary<string, Type>>();
 
-        // Adds the children the script of c finds by path (blank, as its other placeholders), each with the component asked of it.
+        // Adds the components the script of c asks of its own object (the path "") and the children it finds by path (blank, as its other placeholders), each with the component asked of it.
         internal static void Build(Component c)
         {
             foreach (KeyValuePair<string, Type> path in For(c.GetType()))
             {
+                if (path.Key.StartsWith("|", StringComparison.Ordinal))
+                {
+                    if (c.gameObject.FindComponent(path.Value) == null)
+                    {
+                        c.gameObject.AddComponent(path.Value, true);
+                    }
+                    continue;
+                }
                 Transform t = c.transform;
                 foreach (string part in path.Key.Split('/', StringSplitOptions.RemoveEmptyEntries))
                 {
@@ -75,14 +85,18 @@ namespace UnityEngine
             }
         }
 
-        // Finds "ldarg.0 (ldfld <>4__this); call get_transform; ldstr PATH; call Find" and a "call GetComponent<T>" right after.
+        // Finds "ldarg.0 (ldfld <>4__this); call get_transform; ldstr PATH; call Find" and a "call GetComponent<T>" right after, a found child kept in a local ("stloc N")
+        // and found under again ("ldloc N; ldstr PATH; call Find"), and "ldarg.0 (ldfld <>4__this) (call get_gameObject); call GetComponent<T>" (kept under "|T").
         static void ScanBody(MethodBase method, byte[] il, Dictionary<string, Type> paths)
         {
             int selfEnd = -1;
+            int gameObjectEnd = -1;
             int transformEnd = -1;
             int pathEnd = -1;
             int foundEnd = -1;
             string path = null;
+            string under = null;
+            Dictionary<int, string> locals = new Dictionary<int, string>();
             int pos = 0;
             while (pos < il.Length)
             {
@@ -111,10 +125,37 @@ namespace UnityEngine
                 else if (call && start == selfEnd && Called(method, il, operand, "get_transform") != null)
                 {
                     transformEnd = pos;
+                    under = null;
+                }
+                else if (call && start == selfEnd && Called(method, il, operand, "get_gameObject") != null)
+                {
+                    gameObjectEnd = pos;
+                }
+                else if (call && (start == selfEnd || start == gameObjectEnd))
+                {
+                    MethodBase get = Called(method, il, operand, "GetComponent");
+                    Type asked = get != null && get.IsGenericMethod ? get.GetGenericArguments()[0] : null;
+                    if (asked != null && !asked.IsGenericParameter && typeof(Component).IsAssignableFrom(asked) && !asked.IsAbstract && asked != typeof(Transform))
+                    {
+                        paths["|" + asked.FullName] = asked;
+                    }
+                }
+                else if (Local(op, il, operand) >= 0 && start == foundEnd && path != null && IsStore(op))
+                {
+                    locals[Local(op, il, operand)] = path;
+                }
+                else if (Local(op, il, operand) >= 0 && !IsStore(op) && locals.ContainsKey(Local(op, il, operand)))
+                {
+                    transformEnd = pos;
+                    under = locals[Local(op, il, operand)];
                 }
                 else if (op == OpCodes.Ldstr && start == transformEnd)
                 {
                     path = Resolve(method, BitConverter.ToInt32(il, operand));
+                    if (path != null && under != null)
+                    {
+                        path = under + "/" + path;
+                    }
                     pathEnd = pos;
                 }
                 else if (call && start == pathEnd && path != null)
@@ -138,6 +179,23 @@ namespace UnityEngine
                     }
                 }
             }
+        }
+
+        static bool IsStore(OpCode op)
+        {
+            return op == OpCodes.Stloc_0 || op == OpCodes.Stloc_1 || op == OpCodes.Stloc_2 || op == OpCodes.Stloc_3 || op == OpCodes.Stloc_S || op == OpCodes.Stloc;
+        }
+
+        // The local a stloc or ldloc names, or -1.
+        static int Local(OpCode op, byte[] il, int operand)
+        {
+            if (op == OpCodes.Stloc_0 || op == OpCodes.Ldloc_0) return 0;
+            if (op == OpCodes.Stloc_1 || op == OpCodes.Ldloc_1) return 1;
+            if (op == OpCodes.Stloc_2 || op == OpCodes.Ldloc_2) return 2;
+            if (op == OpCodes.Stloc_3 || op == OpCodes.Ldloc_3) return 3;
+            if (op == OpCodes.Stloc_S || op == OpCodes.Ldloc_S) return il[operand];
+            if (op == OpCodes.Stloc || op == OpCodes.Ldloc) return BitConverter.ToUInt16(il, operand);
+            return -1;
         }
 
         static bool IsThisField(MethodBase method, int token)
