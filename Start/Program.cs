@@ -256,7 +256,7 @@ public static class Launcher
         // object passes the target's).
         public void Do(Component target)
         {
-            UnityEngine.Debug.Log("Start: tap " + target.GetType().Name + "." + m_handler + (m_arg != null ? "(" + m_arg + ")" : ""));
+            UnityEngine.Debug.Log("Start: tap " + target.GetType().Name + (m_index > 1 ? "[" + m_index + "]" : "") + "." + m_handler + (m_arg != null ? "(" + m_arg + ")" : ""));
             MethodInfo m = Handler(target.GetType());
             object[] args = null;
             if (m.GetParameters().Length == 1)
