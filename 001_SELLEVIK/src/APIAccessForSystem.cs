@@ -161,6 +161,10 @@ public class APIAccessForSystem
 	public static void setRequestOnline_GET_INFORMATION_LIST(APIRequest request, APIAccessParameter param)
 	{
 		request.SetRequestId(APIRequest.REQUEST_ID.GET_INFORMATION_LIST);
+		// The world map's first request: its events and the event list come with the notices
+		// (ScreenWorldMap.GetInformatinSuccess rechecks the map's event spots).
+		request.SetRequestId(APIRequest.REQUEST_ID.COMMON_WORLD_GET_EVENT_INFO);
+		request.SetRequestId(APIRequest.REQUEST_ID.GET_EVENT_LIST);
 	}
 
 	/// <summary>

@@ -683,6 +683,11 @@ public class APIAccessForWorld
 		APIAccessForSystem.updateOnline_GET_INFORMATION_LIST(result);
 		APIAccessForSystem.updateOnline_GET_USER_PROFILE_INFO(result);
 		APIAccessForSystem.updateOnline_GET_CAMPAIGN_LIST(result);
+		updateOnline_GET_EVENT_LIST(result);
+	}
+
+	public static void updateOnline_GET_EVENT_LIST(APIRequestResult result)
+	{
 		JSONObject activityResponse2 = result.GetActivityResponse(APIRequest.REQUEST_ID.GET_EVENT_LIST);
 		if (activityResponse2 != null)
 		{

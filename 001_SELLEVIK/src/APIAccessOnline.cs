@@ -252,7 +252,11 @@ public class APIAccessOnline
 		case APIAccessId.ID.SYSTEM_SET_USER_COMMENT:				APIAccessForProfile.updateOnline_SET_MESSAGE(result); break;
 		case APIAccessId.ID.SYSTEM_SET_USER_LEADER:					APIAccessForProfile.updateOnline_SET_LEADER_MONSTER(result); break;
 		case APIAccessId.ID.SYSTEM_GET_GLOBAL_ANNOUNCEMENT:			APIAccessForSystem.updateOnline_GET_GLOBAL_ANNOUNCEMENT(result); break;
-		case APIAccessId.ID.SYSTEM_GET_INFORMATION_LIST:			APIAccessForSystem.updateOnline_GET_INFORMATION_LIST(result); break;
+		case APIAccessId.ID.SYSTEM_GET_INFORMATION_LIST:
+			APIAccessForSystem.updateOnline_GET_INFORMATION_LIST(result);
+			APIAccessForWorld.updateOnline_COMMON_WORLD_GET_EVENT_INFO(result);
+			APIAccessForWorld.updateOnline_GET_EVENT_LIST(result);
+			break;
 		case APIAccessId.ID.SYSTEM_PRESENT_INFO_ITEM_RECEIVE:		APIAccessForSystem.updateOnline_PRESENT_INFO_ITEM_RECEIVE(result); break;
 		case APIAccessId.ID.INFORMATION_GET_PRESENT:				APIAccessForSystem.updateOnline_INFORMATION_GET_PRESENT(result); break;
 		case APIAccessId.ID.SYSTEM_GET_TRANSFER_CODE:				APIAccessForSystem.updateOnline_GET_TRANSFER_CODE(result); break;

@@ -177,6 +177,11 @@ public class MapObject
 		{
 			return;
 		}
+		if (m_drawable == null)
+		{
+			// A subclass that loads its own prefab (the boss and event spots) draws through it too.
+			m_drawable = go.GetComponent<MapDrawable>();
+		}
 		go.transform.localPosition = m_position;
 		go.name = m_className + "_" + m_uniqueID;
 		PostCreateGameObject();

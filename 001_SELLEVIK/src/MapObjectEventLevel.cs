@@ -203,6 +203,11 @@ public class MapObjectEventLevel : MapObject_Glotama_BossLevel
 		});
 	}
 
+	protected override void PostCreateGameObject()
+	{
+		PrepareEventIDs();
+	}
+
 	public override bool OnProgressionChange(int progress)
 	{
 		if (m_world == null)

@@ -18,6 +18,10 @@ namespace UnityEngine
         static readonly Dictionary<string, string> s_prefabComponents = new Dictionary<string, string>
         {
             { "TutorialOverlay", "TutorialOverlayManager" },
+            { "LIstPartSingleEvent", "ListPartSingleEventItem" },
+            { "LIstPartChampionshipEvent", "ListPartChampionshipEvent" },
+            { "ListPartEventDaily", "ListPartDailyEvent" },
+            { "WidgetMonsterIconLight", "MonsterIconLight" },
         };
 
         internal static string FindFile(string root, string path)
