@@ -317,6 +317,8 @@ public class APIAccessForWorld
         var json = result.GetActivityResponse(APIRequest.REQUEST_ID.COMMON_WORLD_GET_EVENT_INFO);
         if (json == null)
             return;
+        // The underground's gates, layers and stages ("ugInfo") are read with the world's events.
+        updateOnline_COMMON_WORLD_GET_EVENT_INFO(result);
     }
 
     public static void setRequestOnline_WORLD_UNLOCK_GATE(APIRequest request, APIAccessParameter param)
