@@ -317,6 +317,8 @@ public class APIAccessForWorld
         var json = result.GetActivityResponse(APIRequest.REQUEST_ID.COMMON_WORLD_GET_EVENT_INFO);
         if (json == null)
             return;
+        // The underground's gates, layers and stages ("ugInfo") are read with the world's events.
+        updateOnline_COMMON_WORLD_GET_EVENT_INFO(result);
     }
 
     public static void setRequestOnline_WORLD_UNLOCK_GATE(APIRequest request, APIAccessParameter param)
@@ -683,6 +685,11 @@ public class APIAccessForWorld
 		APIAccessForSystem.updateOnline_GET_INFORMATION_LIST(result);
 		APIAccessForSystem.updateOnline_GET_USER_PROFILE_INFO(result);
 		APIAccessForSystem.updateOnline_GET_CAMPAIGN_LIST(result);
+		updateOnline_GET_EVENT_LIST(result);
+	}
+
+	public static void updateOnline_GET_EVENT_LIST(APIRequestResult result)
+	{
 		JSONObject activityResponse2 = result.GetActivityResponse(APIRequest.REQUEST_ID.GET_EVENT_LIST);
 		if (activityResponse2 != null)
 		{
