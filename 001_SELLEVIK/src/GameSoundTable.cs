@@ -4,7 +4,9 @@ using System.Collections.Generic;
 /// <summary>
 /// The game's sound effect table (SoundManagerInterface.SelectTable, before GameSoundManager
 /// wakes): every sound of _SOUND_SE, named after it in the sound bundles as the background music
-/// is (_SOUND_SE_OK is Sound/se_ok).
+/// is (_SOUND_SE_OK is Sound/se_ok). A sound is of the type that loads it: the rebirth screen's
+/// (_SE_REBIRTH_TOP, loaded and unloaded by ScreenRebirthTop), every other one CHAT, which the
+/// title loads for all sounds (ScreenDownloadTitle's loadAllSEofType).
 /// </summary>
 public class GameSoundTable : InternalSoundTable
 {
@@ -18,7 +20,8 @@ public class GameSoundTable : InternalSoundTable
 				continue;
 			}
 			string fileName = "se_" + se.ToString().Substring("_SOUND_SE_".Length).ToLowerInvariant();
-			dict[se] = new SoundInfo(fileName, GameSoundManager._SOUND_SE_TYPE._SE_NORMAL);
+			GameSoundManager._SOUND_SE_TYPE type = fileName.StartsWith("se_rebirth_") ? GameSoundManager._SOUND_SE_TYPE._SE_REBIRTH_TOP : GameSoundManager._SOUND_SE_TYPE.CHAT;
+			dict[se] = new SoundInfo(fileName, type);
 		}
 	}
 }

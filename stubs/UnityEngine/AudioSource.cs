@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's AudioSource and AudioClip: keeps what the code sets and its play state; nothing sounds, and a blank clip of no length ends as soon as it plays unless it loops.
+// Stand-in for the Unity engine's AudioSource and AudioClip: keeps what the code sets and its play state; nothing sounds (each clip played is logged), and a blank clip of no length ends as soon as it plays unless it loops.
 namespace UnityEngine
 {
     public class AudioSource : Behaviour
@@ -35,6 +35,10 @@ namespace UnityEngine
         {
             m_playing = true;
             m_startTime = Time.time;
+            if (clip != null)
+            {
+                Debug.Log("AudioSource: play " + clip.name + (loop ? " (loop)" : ""));
+            }
         }
 
         public void Play(ulong delay)

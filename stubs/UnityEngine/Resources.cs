@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's Resources: loads files under EngineHost.DataPath/Resources; prefabs named after a component class are built from that class, data assets (ScriptableObject) are read from their JSON file, art is a blank placeholder.
+// Stand-in for the Unity engine's Resources: loads files under EngineHost.DataPath/Resources (an untyped load gives the file's own type: a sound file is a blank audio clip, another file a TextAsset); prefabs named after a component class are built from that class, data assets (ScriptableObject) are read from their JSON file, art is a blank placeholder.
 using System;
 using System.Collections.Generic;
 using System.IO;
