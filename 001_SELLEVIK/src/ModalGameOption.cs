@@ -61,10 +61,10 @@ public class ModalGameOption : UIWindow
 		isLock = false;
 
 		//パラメータ取得
-		mode = (int)data["mode"]; // 0:通常　1:冒険　3:PVP
-		int stageid = (int)data["stageid"];
-		string areaName = (string)data["areaName"];
-		string stageName = (string)data["stageName"];
+		mode = UIUtil.GetData(data, "mode", 0); // 0:通常　1:冒険　3:PVP
+		int stageid = UIUtil.GetData(data, "stageid", 0);
+		string areaName = UIUtil.GetData(data, "areaName", string.Empty);
+		string stageName = UIUtil.GetData(data, "stageName", string.Empty);
 		wave = UIUtil.GetData(data, "wave", 0);
 
 		//出力
@@ -206,6 +206,7 @@ public class ModalGameOption : UIWindow
 		// Truncates rather than rounds, e.g. 0.999 saves 99, so a round trip can lose up to one
 		// percent.
 		ClientDataMgr.SetClientData(ClientDataMgr.DATA_ID.OPTION_BGM, (int)(val * 100));
+		ClientDataMgr.SaveAll();
 
 		GameSoundManager.Instance.updateBGMSetting();
 	}
@@ -213,6 +214,7 @@ public class ModalGameOption : UIWindow
 	public void SetSE() {
 		float val = comSESlider.value;
 		ClientDataMgr.SetClientData(ClientDataMgr.DATA_ID.OPTION_SE, (int)(val * 100));
+		ClientDataMgr.SaveAll();
 
 		GameSoundManager.Instance.updateSESetting();
 	}

@@ -21,6 +21,8 @@ public class ScreenSellevikLogo : UIScreen
 
         //セーブデータの初期化
         ClientDataMgr.LoadAll();
+        GameSoundManager.Instance.updateBGMSetting();
+        GameSoundManager.Instance.updateSESetting();
 
         // START_UP_STATE is set to 1 below on every launch, so while it stays under 3 each launch
         // adds one to the launch count.

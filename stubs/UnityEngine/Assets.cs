@@ -18,7 +18,14 @@ namespace UnityEngine
         static readonly Dictionary<string, string> s_prefabComponents = new Dictionary<string, string>
         {
             { "TutorialOverlay", "TutorialOverlayManager" },
+            { "ModalOther", "OtherScreenController" },
+            { "PopupOptions", "ModalGameOption" },
+            { "PopupTitleOption", "ModalTitleOption" },
+            { "PopupTransferTitle", "TransferTitle" },
+            { "PopupTransferPlatformSelect", "TransferSelectDialog" },
         };
+
+        static readonly string[] s_audioExtensions = { ".wav", ".mp3", ".ogg", ".aif", ".aiff" };
 
         internal static string FindFile(string root, string path)
         {
@@ -58,7 +65,11 @@ namespace UnityEngine
                 GameObject prefab = BuildPrefab(name, typeof(Component).IsAssignableFrom(type) ? type : null);
                 return type == typeof(GameObject) ? (Object)prefab : prefab.GetComponent(type);
             }
-            if (file != null && (type == typeof(Object) || type == typeof(TextAsset)))
+            if (file != null && type == typeof(Object))
+            {
+                type = TypeOfFile(file);
+            }
+            if (file != null && type == typeof(TextAsset))
             {
                 return new TextAsset(name, File.ReadAllBytes(file));
             }
@@ -75,6 +86,12 @@ namespace UnityEngine
                 return LoadData(type, name, File.ReadAllBytes(file));
             }
             return CreateAsset(type, name);
+        }
+
+        // An untyped load gives the asset's own type, as the engine imported it from its file: a sound file is an audio clip (blank), any other file a TextAsset.
+        static Type TypeOfFile(string file)
+        {
+            return Array.IndexOf(s_audioExtensions, Path.GetExtension(file).ToLowerInvariant()) >= 0 ? typeof(AudioClip) : typeof(TextAsset);
         }
 
         // A data asset (ScriptableObject) read from its JSON file: made, its serialized fields filled, then woken as the engine does on load.
