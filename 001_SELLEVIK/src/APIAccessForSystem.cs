@@ -115,10 +115,25 @@ public class APIAccessForSystem
 		request.SetRequestId(APIRequest.REQUEST_ID.GET_ASSET_BUNDLE_INFO);
 	}
 
+	/// <summary>
+	/// The player a profile shows ("targetUserId"; 0: the signed-in player), with their profile
+	/// top and play data (APIAccessForProfile).
+	/// </summary>
 	public static void setRequestOnline_GET_USER_PROFILE_INFO(APIRequest request, APIAccessParameter param)
 	{
 		AddParameters(request, param);
 		request.SetRequestId(APIRequest.REQUEST_ID.GET_USER_PROFILE_INFO);
+		int targetUserId = (param != null) ? UIUtil.GetData(param.m_parameterDictionary, "targetUserId", 0) : 0;
+		if (targetUserId == 0 || targetUserId == APIAgent.Instance.userId)
+		{
+			APIAccessForProfile.setRequestOnline_GET_TOP(request, param);
+		}
+		else
+		{
+			APIAccessParameter target = new APIAccessParameter();
+			target.m_nProfileTargetUserId = targetUserId;
+			APIAccessForProfile.setRequestOnline_GET_DETAIL(request, target);
+		}
 	}
 
 	public static void setRequestOnline_SET_OPTION(APIRequest request, APIAccessParameter param)
@@ -161,6 +176,8 @@ public class APIAccessForSystem
 	public static void setRequestOnline_GET_INFORMATION_LIST(APIRequest request, APIAccessParameter param)
 	{
 		request.SetRequestId(APIRequest.REQUEST_ID.GET_INFORMATION_LIST);
+		// The world map's community button reads the community list.
+		APIAccessForSocial.setRequestOnline_COMMUNITY_INFO(request, param);
 	}
 
 	/// <summary>
@@ -352,8 +369,9 @@ public class APIAccessForSystem
 	//--------------------------------------------------------------------------------
 
 	/// <summary>
-	/// The user's data parts that came back: {"user":{the user}, "monsters":[user monsters],
-	/// "materials":[user materials]}; a part that is missing stays as it was.
+	/// The user's data parts that came back: {"user":{the user}, "vipTicket"/"vipTicketData": the
+	/// user's VIP card (response_VIP_DATA), "monsters":[user monsters], "materials":[user
+	/// materials]}; a part that is missing stays as it was.
 	/// </summary>
 	public static void updateOnline_COMMON_GET_USER_INFO(APIRequestResult result)
 	{
@@ -368,6 +386,10 @@ public class APIAccessForSystem
 		{
 			mdm.userDataInfo = new response_USER_DATA(user).CreateUserData();
 			APIAgent.Instance.SetUserId(mdm.userDataInfo.UserId);
+		}
+		if (json.HasField("vipTicket"))
+		{
+			mdm.userDataInfo.Vip = new response_VIP_DATA(json).CreateVipData();
 		}
 		JSONObject monsters = json.GetJSONObject("monsters");
 		if (monsters != null)
@@ -479,6 +501,7 @@ public class APIAccessForSystem
 		mdm.useAchievementFlg = ReadFlag(json, "useAchievementFlg", mdm.useAchievementFlg);
 		mdm.useCampaignCodeFlg = ReadFlag(json, "useCampaignCodeFlg", mdm.useCampaignCodeFlg);
 		mdm.useCreditFlg = ReadFlag(json, "useCreditFlg", mdm.useCreditFlg);
+		mdm.friendInviteFlg = ReadFlag(json, "friendInviteFlg", mdm.friendInviteFlg);
 		mdm.isEnableCloudBackup = ReadFlag(json, "isEnableCloudBackup", mdm.isEnableCloudBackup);
 		mdm.mailBkupFlg = ReadFlag(json, "mailBkupFlg", mdm.mailBkupFlg);
 		mdm.fastConfIsReleaseBundlesAtTitle = ReadFlag(json, "fastConfIsReleaseBundlesAtTitle", mdm.fastConfIsReleaseBundlesAtTitle);
@@ -530,10 +553,13 @@ public class APIAccessForSystem
 	}
 
 	/// <summary>
-	/// {"user":{another player}}: the player the profile shows.
+	/// {"user":{a player, with their profile extras (userData.AddExtraInfo)}}: the player the
+	/// profile shows (the signed-in player's own extras pass on to their data); with it the profile
+	/// top and play data.
 	/// </summary>
 	public static void updateOnline_GET_USER_PROFILE_INFO(APIRequestResult result)
 	{
+		APIAccessForProfile.updateOnline_GET_DETAIL(result);
 		JSONObject json = result.GetActivityResponse(APIRequest.REQUEST_ID.GET_USER_PROFILE_INFO);
 		if (json == null)
 		{
@@ -542,7 +568,9 @@ public class APIAccessForSystem
 		JSONObject user = json.GetJSONObject("user");
 		if (user != null && user.HasField("userId"))
 		{
-			masterDataManager.Instance.otherUserDataInfo = new response_USER_DATA(user).CreateUserData();
+			userData other = new response_USER_DATA(user).CreateUserData();
+			other.AddExtraInfo(user, true);
+			masterDataManager.Instance.otherUserDataInfo = other;
 		}
 	}
 
@@ -579,10 +607,12 @@ public class APIAccessForSystem
 
 	/// <summary>
 	/// {"informationList":[notices], and the present information list as PresentInfoList reads it}:
-	/// the notices the news windows list, the present entries the event list and world map show.
+	/// the notices the news windows list, the present entries the event list and world map show;
+	/// with it the community list.
 	/// </summary>
 	public static void updateOnline_GET_INFORMATION_LIST(APIRequestResult result)
 	{
+		APIAccessForSocial.updateOnline_COMMUNITY_INFO(result);
 		JSONObject json = result.GetActivityResponse(APIRequest.REQUEST_ID.GET_INFORMATION_LIST);
 		if (json == null)
 		{

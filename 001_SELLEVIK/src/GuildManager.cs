@@ -8,8 +8,8 @@ using UnityEngine;
 /// requests and invites), the members chosen for a call, the caller of a guild call, which guild
 /// data wants fetching again (dirty) and how often the guild top may fetch, and the guild windows
 /// (top, toast, notices). Replies: {gdInfo: guild, mList: [member], gdList: [guild], reqGd: guild,
-/// reqCnt, invCnt, newInvCnt}, each part only when the activity carries it; leaving or breaking up
-/// clears the player's guild.
+/// reqCnt, invCnt, newInvCnt}, each part only when the activity carries it; the guild made, or
+/// joined by answering its invite, is the player's; leaving or breaking up clears it.
 /// </summary>
 public class GuildManager : Singleton<GuildManager>
 {
@@ -118,7 +118,7 @@ public class GuildManager : Singleton<GuildManager>
 		if (info != null && !info.IsNull)
 		{
 			GuildData guild = new GuildData(info);
-			if (id == APIAccessId.ID.GUILD_INFO || id == APIAccessId.ID.GUILD_CREATE || id == APIAccessId.ID.GUILD_UPDATE_INFO || this.IsMyGuild(guild))
+			if (id == APIAccessId.ID.GUILD_INFO || id == APIAccessId.ID.GUILD_CREATE || id == APIAccessId.ID.GUILD_UPDATE_INFO || id == APIAccessId.ID.GUILD_INVITE_REPLY || this.IsMyGuild(guild))
 			{
 				m_myGuild = guild;
 			}

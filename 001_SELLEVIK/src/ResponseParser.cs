@@ -179,6 +179,7 @@ public class response_USER_DATA : responseBase
     public int deckMaxCost;
     public int gemePlayTime;
     public int loginCount;
+    public int frameId;
     private int missionNum;
     private Dictionary<int, int> itemList = new Dictionary<int, int>(); // アイテム保持状態
 
@@ -214,6 +215,7 @@ public class response_USER_DATA : responseBase
         gemePlayTime = json.GetInt("gemePlayTime");
         loginCount = json.GetInt("loginCount");
         missionNum = json.GetInt("missionNum");
+        frameId = json.GetInt("frameId");
         
         // 所持アイテムデータ
         if (json.HasField("itemList"))
@@ -253,6 +255,7 @@ public class response_USER_DATA : responseBase
         // side show in both.
         _user.ItemList = itemList;
         _user.missionNum = missionNum;
+        _user.FrameId = frameId;
         // Runs after StaminaMax and RecoverySec are set, because the stamina-recovery fix-up may
         // depend on them.
         _user.FixTimeForStaminaRecovery();

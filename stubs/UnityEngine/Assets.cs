@@ -18,6 +18,13 @@ namespace UnityEngine
         static readonly Dictionary<string, string> s_prefabComponents = new Dictionary<string, string>
         {
             { "TutorialOverlay", "TutorialOverlayManager" },
+            { "PopupGuildHint", "PopupBrotherHint" },
+            { "PopupInvite", "FriendInviteDialog" },
+            { "ModalLineConfirmFriend", "ModalLineConfirm" },
+            { "PopupInviteCodeInput", "ModalInviteCodeInput" },
+            { "PopupInviteHelp", "InviteHelpDialog" },
+            { "WidgetMonsterIconLight", "MonsterIconLight" },
+            { "ModalOther", "OtherScreenController" },
         };
 
         internal static string FindFile(string root, string path)

@@ -1,6 +1,6 @@
 // Part of the engine stand-in (no Unity type): what a prefab held, read from its script's own code: the components the script asks of its own object (GetComponent<UIWidget>()), and the
 // named children: each constant path the script finds under its own object (transform.Find("wrap/Title"), or a path under a child it found so and keeps in a variable), with the
-// component it then asks of that child (.GetComponent<UILabel>()).
+// component it then asks of that child (.GetComponent<UILabel>(), at once or from the variable that keeps the child or its gameObject).
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -85,8 +85,8 @@ namespace UnityEngine
             }
         }
 
-        // Finds "ldarg.0 (ldfld <>4__this); call get_transform; ldstr PATH; call Find" and a "call GetComponent<T>" right after, a found child kept in a local ("stloc N")
-        // and found under again ("ldloc N; ldstr PATH; call Find"), and "ldarg.0 (ldfld <>4__this) (call get_gameObject); call GetComponent<T>" (kept under "|T").
+        // Finds "ldarg.0 (ldfld <>4__this); call get_transform; ldstr PATH; call Find" (then maybe "call get_gameObject") and a "call GetComponent<T>" right after, a found
+        // child kept in a local ("stloc N"), found under again ("ldloc N; ldstr PATH; call Find") or asked for a component ("ldloc N; call GetComponent<T>"), and "ldarg.0 (ldfld <>4__this) (call get_gameObject); call GetComponent<T>" (kept under "|T").
         static void ScanBody(MethodBase method, byte[] il, Dictionary<string, Type> paths)
         {
             int selfEnd = -1;
@@ -148,6 +148,8 @@ namespace UnityEngine
                 {
                     transformEnd = pos;
                     under = locals[Local(op, il, operand)];
+                    foundEnd = pos;
+                    path = under;
                 }
                 else if (op == OpCodes.Ldstr && start == transformEnd)
                 {
@@ -169,6 +171,10 @@ namespace UnityEngine
                             paths[path] = null;
                         }
                     }
+                }
+                else if (call && start == foundEnd && Called(method, il, operand, "get_gameObject") != null)
+                {
+                    foundEnd = pos;
                 }
                 else if (call && start == foundEnd)
                 {
