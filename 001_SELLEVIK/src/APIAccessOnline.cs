@@ -207,6 +207,7 @@ public class APIAccessOnline
 		case APIAccessId.ID.GUILD_INVITE_REPLY:
 		case APIAccessId.ID.GUILD_INVITE_CANCEL:
 		case APIAccessId.ID.GUILD_EXPEL:
+		case APIAccessId.ID.GUILD_SEARCH_MEMBER_CANDIDATE:
 		case APIAccessId.ID.GUILD_UPDATE_MEMBER_ROLE:				APIAccessForGuild.setRequestOnline_GUILD(request, id, param); break;
 		case APIAccessId.ID.GUILD_USER_RECRUIT:						APIAccessForGuild.setRequestOnline_GUILD_USER_RECRUIT(request, param); break;
 		case APIAccessId.ID.BROTHER_LIST:
@@ -403,6 +404,7 @@ public class APIAccessOnline
 		case APIAccessId.ID.GUILD_INVITE_REPLY:
 		case APIAccessId.ID.GUILD_INVITE_CANCEL:
 		case APIAccessId.ID.GUILD_EXPEL:
+		case APIAccessId.ID.GUILD_SEARCH_MEMBER_CANDIDATE:
 		case APIAccessId.ID.GUILD_UPDATE_MEMBER_ROLE:
 		case APIAccessId.ID.GUILD_USER_RECRUIT:						APIAccessForGuild.updateOnline_GUILD(result, id); break;
 		case APIAccessId.ID.BROTHER_LIST:

@@ -4,10 +4,10 @@ using UnityEngine;
 
 /// <summary>
 /// The player's guild: what the guild replies tell (SetResponse: the player's guild and its
-/// members, the guilds that invite the player, the guild the player asked to join, the counts of
-/// requests and invites), the members chosen for a call, the caller of a guild call, which guild
-/// data wants fetching again (dirty) and how often the guild top may fetch, and the guild windows
-/// (top, toast, notices). Replies: {gdInfo: guild, mList: [member], gdList: [guild], reqGd: guild,
+/// members, the users the member search found, the guilds that invite the player, the guild the
+/// player asked to join, the counts of requests and invites), the members chosen for a call, the
+/// caller of a guild call, which guild data wants fetching again (dirty) and how often the guild
+/// top may fetch, and the guild windows (top, toast, notices). Replies: {gdInfo: guild, mList: [member], gdList: [guild], reqGd: guild,
 /// reqCnt, invCnt, newInvCnt}, each part only when the activity carries it; the guild made, or
 /// joined by answering its invite, is the player's; leaving or breaking up clears it.
 /// </summary>
@@ -45,6 +45,7 @@ public class GuildManager : Singleton<GuildManager>
 
 	private GuildData m_myGuild = new GuildData();
 	private List<GuildMemberData> m_members = new List<GuildMemberData>();
+	private List<GuildMemberData> m_searchMembers = new List<GuildMemberData>();
 	private List<GuildData> m_inviteMeGuilds = new List<GuildData>();
 	private GuildData m_joinRequestingGuild;
 	private GuildData m_editGuild;
@@ -92,6 +93,7 @@ public class GuildManager : Singleton<GuildManager>
 	{
 		m_myGuild = new GuildData();
 		m_members.Clear();
+		m_searchMembers.Clear();
 		m_inviteMeGuilds.Clear();
 		m_joinRequestingGuild = null;
 		m_reqUserIdList.Clear();
@@ -126,10 +128,11 @@ public class GuildManager : Singleton<GuildManager>
 		JSONObject members = json.GetJSONObject(KEY_MEMBER_LIST);
 		if (members != null && !members.IsNull)
 		{
-			m_members.Clear();
+			List<GuildMemberData> list = (id == APIAccessId.ID.GUILD_SEARCH_MEMBER_CANDIDATE) ? m_searchMembers : m_members;
+			list.Clear();
 			for (int i = 0; i < members.Count; i++)
 			{
-				m_members.Add(new GuildMemberData(members[i]));
+				list.Add(new GuildMemberData(members[i]));
 			}
 		}
 		JSONObject guilds = json.GetJSONObject(KEY_GUILD_LIST);
@@ -238,6 +241,14 @@ public class GuildManager : Singleton<GuildManager>
 			}
 		}
 		return list;
+	}
+
+	/// <summary>
+	/// The users the member search found, whom the guild may invite.
+	/// </summary>
+	public List<GuildMemberData> GetSearchMemberList()
+	{
+		return m_searchMembers;
 	}
 
 	public GuildMemberData.ROLE GetSelfRole()
