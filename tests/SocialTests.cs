@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -29,12 +28,7 @@ public class SocialTests
         {
             Application.logMessageReceived -= onLog;
             server.Stop();
-            // The world map's chat connection ends with the run, as with the process.
-            ChatSystem chat = UnityEngine.Object.FindObjectOfType<ChatSystem>();
-            if (chat != null)
-            {
-                ((IDisposable)typeof(ChatSystem).GetField("mCloud", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(chat)).Dispose();
-            }
+            StartTests.EndChatConnection();
         }
         return log;
     }

@@ -61,8 +61,13 @@ public class StartTests
         MapObject stage = WorldMapDataManager.Instance.WorldMap.GetComponent<WorldMap>().GetWorldmapAvatar().GetCurrentLocation();
         Assert.Equal(2, stage.GetID());
         Assert.Equal("Stage 2", masterDataManager.Instance.getWorldStageMasterData(stage.GetID()).Name);
-        // The world map opened the chat's connection, the SDK's one a process (NpCloud): it ends
-        // here, as with the process, not when the collector finds it in a later test's.
+        EndChatConnection();
+    }
+
+    // The world map opened the chat's connection, the SDK's one a process (NpCloud): it ends
+    // here, as with the process, not when the collector finds it in a later test's.
+    internal static void EndChatConnection()
+    {
         ChatSystem chat = UnityEngine.Object.FindObjectOfType<ChatSystem>();
         ((IDisposable)typeof(ChatSystem).GetField("mCloud", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(chat)).Dispose();
     }
@@ -101,6 +106,7 @@ public class StartTests
             Assert.Equal(new[] { "done" }, first.Calls);
             Assert.Equal(new[] { "done" }, second.Calls);
             Assert.Equal(new[] { "failed" }, shop.Calls);
+            EndChatConnection();
         }
         finally
         {
