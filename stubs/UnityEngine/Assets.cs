@@ -27,6 +27,11 @@ namespace UnityEngine
             { "PopupTitleOption", "ModalTitleOption" },
             { "PopupTransferTitle", "TransferTitle" },
             { "PopupTransferPlatformSelect", "TransferSelectDialog" },
+            { "PopupGuildHint", "PopupBrotherHint" },
+            { "PopupInvite", "FriendInviteDialog" },
+            { "ModalLineConfirmFriend", "ModalLineConfirm" },
+            { "PopupInviteCodeInput", "ModalInviteCodeInput" },
+            { "PopupInviteHelp", "InviteHelpDialog" },
         };
 
         static readonly string[] s_audioExtensions = { ".wav", ".mp3", ".ogg", ".aif", ".aiff" };
