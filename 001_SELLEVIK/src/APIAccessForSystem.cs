@@ -71,6 +71,10 @@ public class APIAccessForSystem
 		{
 			APIAccessForGacha.setRequestOnline_GET_LIST(request, param);
 		}
+		if ((flags & COMMON_REQS.NEW_MISSION) != 0)
+		{
+			APIAccessForMission.setRequestOnline_MISSION_LIST(request, param);
+		}
 	}
 
 	public static void setRequestOnline_START(APIRequest request, APIAccessParameter param)
@@ -391,7 +395,7 @@ public class APIAccessForSystem
 
 	/// <summary>
 	/// {"tutorial":{"status", "step", "gachaThemeId"}}: where the player is in the tutorial; and
-	/// the gacha list that came with the user's data.
+	/// the gacha list and the mission list that came with the user's data.
 	/// </summary>
 	public static void updateOnline_START(APIRequestResult result)
 	{
@@ -402,6 +406,7 @@ public class APIAccessForSystem
 		}
 		ReadTutorial(json.GetJSONObject("tutorial"));
 		APIAccessForGacha.updateOnline_GET_LIST(result);
+		APIAccessForMission.updateOnline_MISSION_LIST(result);
 	}
 
 	private static void ReadTutorial(JSONObject json)

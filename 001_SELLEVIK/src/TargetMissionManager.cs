@@ -528,8 +528,7 @@ public sealed class TargetMissionManager : MonoBehaviour
                 return;
             }
             MissionListData missiondata = masterDataManager.Instance.missionData.GetMissionListDataByMissionID(_notification.missionId, _notification.eventType);
-            // This path opens the result popup directly, without the cut-in or a camera move.
-            PopupMissionClearWindow(missiondata, _useShortAnimation);
+            WorldClearAnimation(missiondata, _useShortAnimation);
         }
     }
 

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's Animation, AnimationState and AnimationClip: legacy animation that keeps its clips and play state; blank clips have no length, so they end as soon as they play unless they loop.
+// Stand-in for the Unity engine's Animation, AnimationState and AnimationClip: legacy animation that keeps its clips and play state; blank clips have no length, so they end at the next frame's animation pass after they play unless they loop.
 using System.Collections;
 using System.Collections.Generic;
 
@@ -119,6 +119,7 @@ namespace UnityEngine
             }
             s.enabled = true;
             s.m_startTime = Time.time;
+            s.m_startFrame = Time.frameCount;
             return true;
         }
 
@@ -167,6 +168,7 @@ namespace UnityEngine
     public class AnimationState
     {
         internal float m_startTime;
+        internal int m_startFrame;
 
         public string name { get; set; }
         public AnimationClip clip { get; internal set; }
@@ -199,7 +201,8 @@ namespace UnityEngine
                 return false;
             }
             WrapMode mode = wrapMode != WrapMode.Default ? wrapMode : owner.wrapMode != WrapMode.Default ? owner.wrapMode : clip != null ? clip.wrapMode : WrapMode.Default;
-            return mode == WrapMode.Loop || mode == WrapMode.PingPong || mode == WrapMode.ClampForever || time < length;
+            // A clip played is playing until the engine's next animation pass, the frame after: blank clips too, as art is not shipped.
+            return mode == WrapMode.Loop || mode == WrapMode.PingPong || mode == WrapMode.ClampForever || time < length || Time.frameCount <= m_startFrame + 1;
         }
     }
 

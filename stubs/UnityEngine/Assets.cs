@@ -18,6 +18,15 @@ namespace UnityEngine
         static readonly Dictionary<string, string> s_prefabComponents = new Dictionary<string, string>
         {
             { "TutorialOverlay", "TutorialOverlayManager" },
+            { "PopupMission", "ModalMission" },
+            { "ListPartMission", "WidgetMission" },
+            { "PopupNewsInfo", "ModalNewsInfo" },
+            { "PopupNewsTwitter", "ModalNewsTwitter" },
+            { "PopupNewsPresent", "ModalNewsPresent" },
+            { "ListPartNews", "WidgetNews" },
+            { "ListPartNewsPresent", "WidgetNewsPresent" },
+            { "WindowMissionClearListAnimation", "WindowMissionClearAnimation" },
+            { "PartyIndicator", "PageIndicator" },
         };
 
         internal static string FindFile(string root, string path)

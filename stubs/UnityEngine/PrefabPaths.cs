@@ -39,7 +39,7 @@ namespace UnityEngine
                 }
                 if (path.Value != null && t != c.transform && t.GetComponent(path.Value) == null)
                 {
-                    t.gameObject.AddComponent(path.Value);
+                    t.gameObject.AddComponent(path.Value, true);
                 }
             }
         }
