@@ -394,8 +394,10 @@ public class APIAccessForSystem
 	}
 
 	/// <summary>
-	/// {"tutorial":{"status", "step", "gachaThemeId"}}: where the player is in the tutorial; and
-	/// the gacha list and the mission list that came with the user's data.
+	/// {"tutorial":{"status", "step", "gachaThemeId"}, "loginBonus", "needWorldPopInformation"}:
+	/// where the player is in the tutorial, the notice of today's login bonus (its information id)
+	/// and whether the world map shows the new notices; and the gacha list and the mission list
+	/// that came with the user's data.
 	/// </summary>
 	public static void updateOnline_START(APIRequestResult result)
 	{
@@ -407,6 +409,9 @@ public class APIAccessForSystem
 		ReadTutorial(json.GetJSONObject("tutorial"));
 		APIAccessForGacha.updateOnline_GET_LIST(result);
 		APIAccessForMission.updateOnline_MISSION_LIST(result);
+		masterDataManager mdm = masterDataManager.Instance;
+		mdm.loginBonus = json.GetInt("loginBonus", mdm.loginBonus);
+		mdm.needWorldPopInformation = ReadFlag(json, "needWorldPopInformation", mdm.needWorldPopInformation);
 	}
 
 	private static void ReadTutorial(JSONObject json)

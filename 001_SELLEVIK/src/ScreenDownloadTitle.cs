@@ -1051,6 +1051,10 @@ public class ScreenDownloadTitle : UIScreen {
 		}
 
 		UIManager.CloseOverlay("SpinnerBottomLeft");
+
+		// 全体メッセージのポーリング開始
+		PollingManager polling = Singleton<PollingManager>.Instance;
+		polling.SetPolling(PollingManager.POLLING_ID.REQ_GLOBAL_ANNOUNCE, polling.GetConstNumber(PollingManager.CONST_ID.GANNOUNCE_REQ_INTERVAL_SEC), true);
         StateAction = EndAction;
 
 		// スタートアップ状態終了

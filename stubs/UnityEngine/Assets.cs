@@ -27,6 +27,8 @@ namespace UnityEngine
             { "ListPartNewsPresent", "WidgetNewsPresent" },
             { "WindowMissionClearListAnimation", "WindowMissionClearAnimation" },
             { "PartyIndicator", "PageIndicator" },
+            { "ModalOther", "OtherScreenController" },
+            { "WidgetMonsterIconLight", "MonsterIconLight" },
         };
 
         internal static string FindFile(string root, string path)
