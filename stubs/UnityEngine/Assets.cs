@@ -32,6 +32,15 @@ namespace UnityEngine
             { "ModalLineConfirmFriend", "ModalLineConfirm" },
             { "PopupInviteCodeInput", "ModalInviteCodeInput" },
             { "PopupInviteHelp", "InviteHelpDialog" },
+            { "PopupMission", "ModalMission" },
+            { "ListPartMission", "WidgetMission" },
+            { "PopupNewsInfo", "ModalNewsInfo" },
+            { "PopupNewsTwitter", "ModalNewsTwitter" },
+            { "PopupNewsPresent", "ModalNewsPresent" },
+            { "ListPartNews", "WidgetNews" },
+            { "ListPartNewsPresent", "WidgetNewsPresent" },
+            { "WindowMissionClearListAnimation", "WindowMissionClearAnimation" },
+            { "PartyIndicator", "PageIndicator" },
         };
 
         static readonly string[] s_audioExtensions = { ".wav", ".mp3", ".ogg", ".aif", ".aiff" };
