@@ -24,17 +24,18 @@ public class APIAccessForGacha
 		GachaData gachaData = masterDataManager.Instance.gachaData;
 		gachaData.gachaLists = list.CreateGachaLists();
 		gachaData.gachaEventData = list.CreateGachaEventData();
+		gachaData.gcachaTopMonsterListOrigin = list.gcachaTopMonsterList;
+		gachaData.SortGachaTopMonster();
 		MergeAssetBundleInfo(list.CreateAssetBundleVersionInfoDict());
 	}
 
 	/// <summary>
-	/// A draw of the gacha m_nGachaId (theme m_nGachaThemeId, m_nGachaPlayNum times, free when
-	/// m_bFree); replay draws the last draw again, m_bResume takes up a draw that was cut off.
+	/// A draw of the gacha theme m_nGachaId (m_nGachaPlayNum times, free when m_bFree); replay
+	/// draws the last draw again, m_bResume takes up a draw that was cut off.
 	/// </summary>
 	public static void setRequestOnline_PLAY(APIRequest request, APIAccessParameter param, bool replay)
 	{
-		request.AddRequestParam("gachaId", param.m_nGachaId);
-		request.AddRequestParam("themeId", param.m_nGachaThemeId);
+		request.AddRequestParam("themeId", param.m_nGachaId);
 		request.AddRequestParam("playNum", param.m_nGachaPlayNum);
 		request.AddRequestParam("free", param.m_bFree ? 1 : 0);
 		request.AddRequestParam("resume", param.m_bResume ? 1 : 0);

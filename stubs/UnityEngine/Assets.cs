@@ -18,6 +18,12 @@ namespace UnityEngine
         static readonly Dictionary<string, string> s_prefabComponents = new Dictionary<string, string>
         {
             { "TutorialOverlay", "TutorialOverlayManager" },
+            { "PartyIndicator", "PageIndicator" },
+            { "WidgetGachaSelect_XL", "WidgetGachaSelectButton" },
+            { "WidgetGachaSelect_L", "WidgetGachaSelectButton" },
+            { "WidgetGachaSelect_M", "WidgetGachaSelectButton" },
+            { "WidgetGachaSelect_S", "WidgetGachaSelectButton" },
+            { "ScreenGachaMachine", "ScreenGachaMachineMain" },
         };
 
         internal static string FindFile(string root, string path)
@@ -269,6 +275,7 @@ namespace UnityEngine
             {
                 Fill(c, depth + 1);
             }
+            PrefabData.Apply(c, type.Name);
             return c;
         }
     }

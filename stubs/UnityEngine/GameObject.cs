@@ -140,7 +140,7 @@ namespace UnityEngine
             return AddComponent(componentType, false);
         }
 
-        // filled: its serialized fields get their placeholders before it wakes, as a prefab's component is read before Awake.
+        // filled: its serialized fields get their placeholders, and its class's prefab data, before it wakes, as a prefab's component is read before Awake.
         internal Component AddComponent(Type componentType, bool filled)
         {
             Component c = Engine.CreateComponent(componentType);
@@ -159,6 +159,7 @@ namespace UnityEngine
             if (filled)
             {
                 Assets.Fill(c, Assets.MaxFillDepth);
+                PrefabData.Apply(c, componentType.Name);
             }
             Engine.ComponentAdded(c);
             return c;

@@ -1,4 +1,4 @@
-// Part of the engine stand-in (no Unity type): what a prefab held, read from its script's own code: the components the script asks of its own object (GetComponent<UIWidget>()), and the
+// Part of the engine stand-in (no Unity type): what a prefab held, read from its script's own code: the components the script asks of its own object (GetComponent<UIWidget>(), or its shortcut: animation), and the
 // named children: each constant path the script finds under its own object (transform.Find("wrap/Title"), or a path under a child it found so and keeps in a variable), with the
 // component it then asks of that child (.GetComponent<UILabel>()).
 using System;
@@ -85,8 +85,9 @@ namespace UnityEngine
             }
         }
 
-        // Finds "ldarg.0 (ldfld <>4__this); call get_transform; ldstr PATH; call Find" and a "call GetComponent<T>" right after, a found child kept in a local ("stloc N")
-        // and found under again ("ldloc N; ldstr PATH; call Find"), and "ldarg.0 (ldfld <>4__this) (call get_gameObject); call GetComponent<T>" (kept under "|T").
+        // Finds "ldarg.0 (ldfld <>4__this); call get_transform; ldstr PATH; call Find" and a "call GetComponent<T>" right after, a found child kept in a local ("stloc N";
+        // one local may keep several, found in turn) and found under again ("ldloc N; ldstr PATH; call Find": under each), and "ldarg.0 (ldfld <>4__this) (call get_gameObject);
+        // call GetComponent<T>" or a component shortcut of Component or GameObject ("call get_animation") (kept under "|T").
         static void ScanBody(MethodBase method, byte[] il, Dictionary<string, Type> paths)
         {
             int selfEnd = -1;
@@ -94,9 +95,9 @@ namespace UnityEngine
             int transformEnd = -1;
             int pathEnd = -1;
             int foundEnd = -1;
-            string path = null;
-            string under = null;
-            Dictionary<int, string> locals = new Dictionary<int, string>();
+            List<string> path = null;
+            List<string> under = null;
+            Dictionary<int, List<string>> locals = new Dictionary<int, List<string>>();
             int pos = 0;
             while (pos < il.Length)
             {
@@ -135,6 +136,11 @@ namespace UnityEngine
                 {
                     MethodBase get = Called(method, il, operand, "GetComponent");
                     Type asked = get != null && get.IsGenericMethod ? get.GetGenericArguments()[0] : null;
+                    MethodInfo shortcut = Called(method, il, operand, null) as MethodInfo;
+                    if (asked == null && shortcut != null && shortcut.Name.StartsWith("get_", StringComparison.Ordinal) && (shortcut.DeclaringType == typeof(Component) || shortcut.DeclaringType == typeof(GameObject)))
+                    {
+                        asked = shortcut.ReturnType;
+                    }
                     if (asked != null && !asked.IsGenericParameter && typeof(Component).IsAssignableFrom(asked) && !asked.IsAbstract && asked != typeof(Transform))
                     {
                         paths["|" + asked.FullName] = asked;
@@ -142,7 +148,12 @@ namespace UnityEngine
                 }
                 else if (Local(op, il, operand) >= 0 && start == foundEnd && path != null && IsStore(op))
                 {
-                    locals[Local(op, il, operand)] = path;
+                    List<string> kept;
+                    if (!locals.TryGetValue(Local(op, il, operand), out kept))
+                    {
+                        kept = locals[Local(op, il, operand)] = new List<string>();
+                    }
+                    kept.AddRange(path);
                 }
                 else if (Local(op, il, operand) >= 0 && !IsStore(op) && locals.ContainsKey(Local(op, il, operand)))
                 {
@@ -151,11 +162,8 @@ namespace UnityEngine
                 }
                 else if (op == OpCodes.Ldstr && start == transformEnd)
                 {
-                    path = Resolve(method, BitConverter.ToInt32(il, operand));
-                    if (path != null && under != null)
-                    {
-                        path = under + "/" + path;
-                    }
+                    string found = Resolve(method, BitConverter.ToInt32(il, operand));
+                    path = found == null ? null : under == null ? new List<string> { found } : under.ConvertAll(u => u + "/" + found);
                     pathEnd = pos;
                 }
                 else if (call && start == pathEnd && path != null)
@@ -164,9 +172,12 @@ namespace UnityEngine
                     if (find != null && find.DeclaringType == typeof(Transform))
                     {
                         foundEnd = pos;
-                        if (!paths.ContainsKey(path))
+                        foreach (string p in path)
                         {
-                            paths[path] = null;
+                            if (!paths.ContainsKey(p))
+                            {
+                                paths[p] = null;
+                            }
                         }
                     }
                 }
@@ -175,7 +186,10 @@ namespace UnityEngine
                     MethodBase get = Called(method, il, operand, "GetComponent");
                     if (get != null && get.IsGenericMethod && typeof(Component).IsAssignableFrom(get.GetGenericArguments()[0]) && !get.GetGenericArguments()[0].IsAbstract)
                     {
-                        paths[path] = get.GetGenericArguments()[0];
+                        foreach (string p in path)
+                        {
+                            paths[p] = get.GetGenericArguments()[0];
+                        }
                     }
                 }
             }
@@ -216,7 +230,7 @@ namespace UnityEngine
             try
             {
                 MethodBase called = method.Module.ResolveMethod(BitConverter.ToInt32(il, operand), Args(method.DeclaringType), method.IsGenericMethod ? method.GetGenericArguments() : null);
-                return called != null && called.Name == name ? called : null;
+                return called != null && (name == null || called.Name == name) ? called : null;
             }
             catch (Exception)
             {
