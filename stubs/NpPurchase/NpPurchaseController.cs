@@ -1,20 +1,16 @@
 // Stands in for the platform store's billing plug-in: a plain stand-in with no store, so nothing is ever bought or paid.
 public static class NpPurchaseController
 {
-	/// <summary>The state and code the callers' own store failure uses.</summary>
-	private const int STORE_ERROR_STATE = 2;
-	private const string STORE_ERROR_CODE = "999";
-
 	public static void PurchaseInit(string publicKey, NpPurchaseParentController.RetryTransactionSuccessCallback successCall, NpPurchaseParentController.RetryTransactionErrorCallback errorCall)
 	{
 	}
 
-	/// <summary>There is no store to list products from: the error callback answers.</summary>
+	/// <summary>The store knows none of the products: it lists none (an empty list), so the game keeps the prices its server gave.</summary>
 	public static void RequestProducts(NpPurchaseParentController.requestCallback method, NpPurchaseParentController.requestErrorCallback errorMethod, string[] productList)
 	{
-		if (errorMethod != null)
+		if (method != null)
 		{
-			errorMethod(STORE_ERROR_STATE, STORE_ERROR_CODE);
+			method("[]");
 		}
 	}
 

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's Animation, AnimationState and AnimationClip: legacy animation that keeps its clips and play state; blank clips have no length, so they end as soon as they play unless they loop.
+// Stand-in for the Unity engine's Animation, AnimationState and AnimationClip: legacy animation that keeps its clips and play state; blank clips have no length, so they play through the next frame (a script waiting for the end sees them play) and then end unless they loop.
 using System.Collections;
 using System.Collections.Generic;
 
@@ -119,6 +119,7 @@ namespace UnityEngine
             }
             s.enabled = true;
             s.m_startTime = Time.time;
+            s.m_startFrame = Time.frameCount;
             return true;
         }
 
@@ -167,6 +168,7 @@ namespace UnityEngine
     public class AnimationState
     {
         internal float m_startTime;
+        internal int m_startFrame;
 
         public string name { get; set; }
         public AnimationClip clip { get; internal set; }
@@ -199,7 +201,7 @@ namespace UnityEngine
                 return false;
             }
             WrapMode mode = wrapMode != WrapMode.Default ? wrapMode : owner.wrapMode != WrapMode.Default ? owner.wrapMode : clip != null ? clip.wrapMode : WrapMode.Default;
-            return mode == WrapMode.Loop || mode == WrapMode.PingPong || mode == WrapMode.ClampForever || time < length;
+            return mode == WrapMode.Loop || mode == WrapMode.PingPong || mode == WrapMode.ClampForever || time < length || (length == 0f && Time.frameCount <= m_startFrame + 1);
         }
     }
 

@@ -24,6 +24,8 @@ namespace UnityEngine
             { "WidgetGachaSelect_M", "WidgetGachaSelectButton" },
             { "WidgetGachaSelect_S", "WidgetGachaSelectButton" },
             { "ScreenGachaMachine", "ScreenGachaMachineMain" },
+            { "PopupShopAgeConfirm", "PopupAgeConfirmation" },
+            { "ModalOther", "OtherScreenController" },
         };
 
         internal static string FindFile(string root, string path)

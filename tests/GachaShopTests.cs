@@ -1,0 +1,74 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+[Collection("engine")]
+public class GachaShopTests
+{
+    // A new user on the world map (about 11 s in), then the player's actions; the log's lines kept.
+    static List<string> RunFromTheWorldMap(float seconds, params string[] actions)
+    {
+        var server = StartTests.StartGameServer();
+        var log = new List<string>();
+        Application.LogCallback onLog = (condition, stackTrace, type) => log.Add(type + ": " + condition);
+        Application.logMessageReceived += onLog;
+        var all = new List<string> { "OnTapStart", "OnAgree", "--wait 3" };
+        all.AddRange(actions);
+        try
+        {
+            Assert.True(Launcher.Run(Path.Combine(Path.GetTempPath(), "gacha-shop-" + Guid.NewGuid().ToString("N")), seconds, all.ToArray()));
+        }
+        finally
+        {
+            Application.logMessageReceived -= onLog;
+            server.Stop();
+            // The world map's chat connection ends with the run, as with the process.
+            ChatSystem chat = UnityEngine.Object.FindObjectOfType<ChatSystem>();
+            if (chat != null)
+            {
+                ((IDisposable)typeof(ChatSystem).GetField("mCloud", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(chat)).Dispose();
+            }
+        }
+        Assert.DoesNotContain(log, l => l.StartsWith("Exception") || l.Contains("not done, waiting"));
+        return log;
+    }
+
+    [Fact]
+    public void GachaDrawTakesTheStonesAndGivesTheMonster()
+    {
+        RunFromTheWorldMap(28f, "Footer.ChangeToGachaScreen", "ScreenGachaTop.OnPressGacha(0)", "PopupGachaConfirm.OnRunGacha", "--wait 2");
+        Assert.Equal("ScreenGachaMachine", UIManager.CurrentScreen().Name);
+        // The draw's result, and the user's data the server gave with it: monster 2 drawn new,
+        // 5 of the 10 stones taken.
+        GachaResult result = masterDataManager.Instance.gachaData.m_gachaResultList[0];
+        Assert.Equal(2, result.m_hitMonsterId);
+        Assert.NotNull(masterDataManager.Instance.userMonster.getMonsterByCategory(masterDataManager.Instance.getMonsterMasterData(2).MonsterCategoryId));
+        Assert.Equal(5, masterDataManager.Instance.userDataInfo.StarPiece);
+    }
+
+    [Fact]
+    public void CrystalPackBuyIsAnsweredUnpaidAndTheStonesStay()
+    {
+        List<string> log = RunFromTheWorldMap(25f, "ScreenWorldMap.OpenBuyCrystalPopup", "ListPartShop.AccessShop", "PopupBuyConfirm.OnTapPurchase", "--wait 2");
+        Assert.Contains(log, l => l.Contains("no store for crystal_5, nothing is paid"));
+        Assert.Null(UIManager.GetWindow("PopupBuyConfirm"));
+        Assert.NotNull(UIManager.GetWindow("PopupShop"));
+        Assert.False(DataAgent.Instance.HaltPurchase);
+        Assert.Equal(10, masterDataManager.Instance.userDataInfo.StarPiece);
+    }
+
+    [Fact]
+    public void TradeGivesTheRewardForTheItems()
+    {
+        RunFromTheWorldMap(28f, "Footer.ChangeToOthersScreen", "OtherScreenController.OnTrade", "ListPartPrizeExchange.OnGoToTrade", "ListPartTrade.OnExchange", "PopupTradeConfirm.Trade", "--wait 2");
+        // The exchange's reply (5,000 mana) and the user's data with it: the 10 coins (item 3) spent.
+        AssetData got = Assert.Single(masterDataManager.Instance.exchangeData.exchangeAssetList);
+        Assert.Equal(AssetData.CATEGORY.MANA, got.AssetCategoryId);
+        Assert.Equal(5000, got.AssetNum);
+        Assert.Equal(5000, masterDataManager.Instance.userDataInfo.Gamemoney);
+        Assert.Equal(0, masterDataManager.Instance.userDataInfo.GetItemCount(3));
+    }
+}
