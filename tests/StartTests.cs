@@ -89,7 +89,7 @@ public class StartTests
             AccessCaller second = new GameObject("second").AddComponent<AccessCaller>();
             AccessCaller shop = new GameObject("shop").AddComponent<AccessCaller>();
             // Two accesses end together, each then fetching the gacha list's images, which the
-            // server lacks; and the shop's list, whose store answers an error (no store here).
+            // server lacks; and the shop's list, whose store then lists no product (no store here).
             APIAgent.Instance.Access(APIAccessId.ID.MISSION_LIST, first, "Done", "Failed");
             APIAgent.Instance.Access(APIAccessId.ID.MISSION_LIST, second, "Done", "Failed");
             APIAgent.Instance.Access(APIAccessId.ID.SHOP_GET_LIST, shop, "Done", "Failed");
@@ -100,11 +100,17 @@ public class StartTests
             }
             Assert.Equal(new[] { "done" }, first.Calls);
             Assert.Equal(new[] { "done" }, second.Calls);
-            Assert.Equal(new[] { "failed" }, shop.Calls);
+            Assert.Equal(new[] { "done" }, shop.Calls);
         }
         finally
         {
             server.Stop();
+            // The world map's chat connection ends with the run, as in the test above.
+            ChatSystem chat = UnityEngine.Object.FindObjectOfType<ChatSystem>();
+            if (chat != null)
+            {
+                ((IDisposable)typeof(ChatSystem).GetField("mCloud", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(chat)).Dispose();
+            }
         }
     }
 
