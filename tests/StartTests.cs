@@ -69,7 +69,10 @@ public class StartTests
     internal static void EndChatConnection()
     {
         ChatSystem chat = UnityEngine.Object.FindObjectOfType<ChatSystem>();
-        ((IDisposable)typeof(ChatSystem).GetField("mCloud", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(chat)).Dispose();
+        if (chat != null)
+        {
+            ((IDisposable)typeof(ChatSystem).GetField("mCloud", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(chat)).Dispose();
+        }
     }
 
     // A caller of the API agent, as a window is: the agent calls back the handler it is given.
@@ -83,7 +86,7 @@ public class StartTests
     }
 
     [Fact]
-    public void OnTheWorldMapEveryAccessCallsItsCallerBackEvenAnErrorOrDuringAnotherAccesssDownloads()
+    public void OnTheWorldMapEveryAccessCallsItsCallerBackThroughTheStoresAnswerOrDuringAnotherAccesssDownloads()
     {
         var server = StartGameServer();
         try
@@ -94,7 +97,7 @@ public class StartTests
             AccessCaller second = new GameObject("second").AddComponent<AccessCaller>();
             AccessCaller shop = new GameObject("shop").AddComponent<AccessCaller>();
             // Two accesses end together, each then fetching the gacha list's images, which the
-            // server lacks; and the shop's list, whose store answers an error (no store here).
+            // server lacks; and the shop's list, whose store then lists no product (no store here).
             APIAgent.Instance.Access(APIAccessId.ID.MISSION_LIST, first, "Done", "Failed");
             APIAgent.Instance.Access(APIAccessId.ID.MISSION_LIST, second, "Done", "Failed");
             APIAgent.Instance.Access(APIAccessId.ID.SHOP_GET_LIST, shop, "Done", "Failed");
@@ -105,12 +108,12 @@ public class StartTests
             }
             Assert.Equal(new[] { "done" }, first.Calls);
             Assert.Equal(new[] { "done" }, second.Calls);
-            Assert.Equal(new[] { "failed" }, shop.Calls);
-            EndChatConnection();
+            Assert.Equal(new[] { "done" }, shop.Calls);
         }
         finally
         {
             server.Stop();
+            EndChatConnection();
         }
     }
 

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's Animation, AnimationState and AnimationClip: legacy animation that keeps its clips and play state; blank clips have no length, so they end at the next frame's animation pass after they play unless they loop.
+// Stand-in for the Unity engine's Animation, AnimationState and AnimationClip: legacy animation that keeps its clips and play state; blank clips have no length, so they play through the next frame (a script waiting for the end sees them play) and then end unless they loop.
 using System.Collections;
 using System.Collections.Generic;
 
@@ -201,8 +201,7 @@ namespace UnityEngine
                 return false;
             }
             WrapMode mode = wrapMode != WrapMode.Default ? wrapMode : owner.wrapMode != WrapMode.Default ? owner.wrapMode : clip != null ? clip.wrapMode : WrapMode.Default;
-            // A clip played is playing until the engine's next animation pass, the frame after: blank clips too, as art is not shipped.
-            return mode == WrapMode.Loop || mode == WrapMode.PingPong || mode == WrapMode.ClampForever || time < length || Time.frameCount <= m_startFrame + 1;
+            return mode == WrapMode.Loop || mode == WrapMode.PingPong || mode == WrapMode.ClampForever || time < length || (length == 0f && Time.frameCount <= m_startFrame + 1);
         }
     }
 

@@ -41,6 +41,12 @@ namespace UnityEngine
             { "ListPartNewsPresent", "WidgetNewsPresent" },
             { "WindowMissionClearListAnimation", "WindowMissionClearAnimation" },
             { "PartyIndicator", "PageIndicator" },
+            { "WidgetGachaSelect_XL", "WidgetGachaSelectButton" },
+            { "WidgetGachaSelect_L", "WidgetGachaSelectButton" },
+            { "WidgetGachaSelect_M", "WidgetGachaSelectButton" },
+            { "WidgetGachaSelect_S", "WidgetGachaSelectButton" },
+            { "ScreenGachaMachine", "ScreenGachaMachineMain" },
+            { "PopupShopAgeConfirm", "PopupAgeConfirmation" },
         };
 
         static readonly string[] s_audioExtensions = { ".wav", ".mp3", ".ogg", ".aif", ".aiff" };
@@ -304,6 +310,7 @@ namespace UnityEngine
             {
                 Fill(c, depth + 1);
             }
+            PrefabData.Apply(c, type.Name);
             return c;
         }
     }
