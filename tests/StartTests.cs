@@ -61,17 +61,20 @@ public class StartTests
         MapObject stage = WorldMapDataManager.Instance.WorldMap.GetComponent<WorldMap>().GetWorldmapAvatar().GetCurrentLocation();
         Assert.Equal(2, stage.GetID());
         Assert.Equal("Stage 2", masterDataManager.Instance.getWorldStageMasterData(stage.GetID()).Name);
-        EndChatConnection();
     }
 
     // The world map opened the chat's connection, the SDK's one a process (NpCloud): it ends
     // here, as with the process, not when the collector finds it in a later test's.
     internal static void EndChatConnection()
     {
-        ChatSystem chat = UnityEngine.Object.FindObjectOfType<ChatSystem>();
-        if (chat != null)
+        FieldInfo cloud = typeof(ChatSystem).GetField("mCloud", BindingFlags.Instance | BindingFlags.NonPublic);
+        foreach (ChatSystem chat in UnityEngine.Object.FindObjectsOfType<ChatSystem>())
         {
-            ((IDisposable)typeof(ChatSystem).GetField("mCloud", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(chat)).Dispose();
+            if (cloud.GetValue(chat) != null)
+            {
+                ((IDisposable)cloud.GetValue(chat)).Dispose();
+                cloud.SetValue(chat, null);
+            }
         }
     }
 
@@ -113,7 +116,6 @@ public class StartTests
         finally
         {
             server.Stop();
-            EndChatConnection();
         }
     }
 
