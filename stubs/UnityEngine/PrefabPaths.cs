@@ -32,6 +32,7 @@ namespace UnityEngine
                     if (next == null)
                     {
                         GameObject child = new GameObject(part, c.gameObject.m_isAsset);
+                        child.m_placeholder = true;
                         child.transform.SetParent(t, false);
                         next = child.transform;
                     }
