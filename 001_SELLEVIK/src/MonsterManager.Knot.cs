@@ -241,14 +241,26 @@ public partial class MonsterManager
 
 	/// <summary>
 	/// A monster icon (the MonsterIcon widget) showing the monster; with isSeasonal its seasonal
-	/// form.
+	/// form. Its press, tap and release go to the icon handlers with the monster.
 	/// </summary>
 	public static GameObject LoadMonsterIconPrefab(UIMonsterData data, bool isSeasonal = false)
 	{
 		Dictionary<string, object> param = new Dictionary<string, object>();
 		param["UIMonsterData"] = data;
 		param["IsSeasonal"] = isSeasonal;
-		return UIManager.LoadCommonWidget("MonsterIcon", param).gameObject;
+		GameObject icon = UIManager.LoadCommonWidget("MonsterIcon", param).gameObject;
+		UIEventTrigger trigger = icon.AddComponent<UIEventTrigger>();
+		trigger.onPress.Add(IconDelegate("_MonsterIconOnPress", data));
+		trigger.onClick.Add(IconDelegate("_MonsterIconOnClick", data));
+		trigger.onRelease.Add(new EventDelegate(Instance, "_MonsterIconOnRelease"));
+		return icon;
+	}
+
+	private static EventDelegate IconDelegate(string method, UIMonsterData data)
+	{
+		EventDelegate handler = new EventDelegate(Instance, method);
+		handler.parameters[0] = new EventDelegate.Parameter(data);
+		return handler;
 	}
 
 	/// <summary>
@@ -392,6 +404,15 @@ public partial class MonsterManager
 	{
 		s_grepAttribute = attribute;
 		s_grepPattern = skillMaster != null ? skillMaster.PuzzleParam : null;
+		ResetGrep();
+	}
+
+	/// <summary>
+	/// Filters the lists to the monsters of the attribute.
+	/// </summary>
+	public static void SetAttributeGrep(int attribute)
+	{
+		s_grepAttribute = attribute;
 		ResetGrep();
 	}
 
@@ -711,7 +732,9 @@ public partial class MonsterManager
 		else if (s_useMonsterCamp && data != null)
 		{
 			monsterDataSelection = data;
-			UIManager.ChangeScreen("ScreenMonsterCamp");
+			Dictionary<string, object> param = new Dictionary<string, object>();
+			param["userMonsterData"] = data.data;
+			UIManager.ChangeScreen("ScreenMonsterCamp", param);
 		}
 	}
 
