@@ -80,6 +80,19 @@ public class APIAccessForMonster
 			return;
 		}
 		masterDataManager.Instance.userTemporary.m_nPowerUpResult = new response_MONSTER_POWER_UP(json);
+		updateOnline_USER_MONSTER(json);
+	}
+
+	/// <summary>
+	/// The monster as the activity left it ("userMonster"), in place of the one held.
+	/// </summary>
+	private static void updateOnline_USER_MONSTER(JSONObject json)
+	{
+		JSONObject monster = json.GetJSONObject("userMonster");
+		if (monster != null)
+		{
+			masterDataManager.Instance.userMonster.addMonsterData(new response_MONSTER_DATA(monster).CreateUserMonsterData());
+		}
 	}
 
 	/// <summary>
@@ -102,6 +115,7 @@ public class APIAccessForMonster
 			return;
 		}
 		masterDataManager.Instance.userTemporary.m_nUserMonsterIdAfterEvolution = json.GetInt("userMonsterId", 0);
+		updateOnline_USER_MONSTER(json);
 		updateOnline_ASSETBUNDLE(json);
 	}
 

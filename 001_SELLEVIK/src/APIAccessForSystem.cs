@@ -353,7 +353,8 @@ public class APIAccessForSystem
 
 	/// <summary>
 	/// The user's data parts that came back: {"user":{the user}, "monsters":[user monsters],
-	/// "materials":[user materials]}; a part that is missing stays as it was.
+	/// "userWeaponList":{the user's weapons}, "materials":[user materials]}; a part that is
+	/// missing stays as it was.
 	/// </summary>
 	public static void updateOnline_COMMON_GET_USER_INFO(APIRequestResult result)
 	{
@@ -377,6 +378,10 @@ public class APIAccessForSystem
 			{
 				mdm.userMonster.addMonsterData(new response_MONSTER_DATA(monsters[i]).CreateUserMonsterData());
 			}
+		}
+		if (json.HasField("userWeaponList"))
+		{
+			Singleton<WeaponManager>.Instance.SetUserWeaponDataList(UserWeaponData.CreateListByJson(json), true);
 		}
 		JSONObject materials = json.GetJSONObject("materials");
 		if (materials != null)

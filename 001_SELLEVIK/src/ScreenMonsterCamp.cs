@@ -1247,6 +1247,7 @@ public class ScreenMonsterCamp : UIScreen, MonsterAuraEffectUser {
 	    }else if(m_eChangeScreenType == eCHANGESCREEN.EVOLUTION){
 			APIAccessParameter param = new APIAccessParameter();
 			param.m_nMonsterTargetId = monsterConfirmation.UserMonsterId;
+			param.m_nMonsterId = monsterConfirmation.MonsterId;
 			
 			// API
 			APIAgent.Instance.Access( APIAccessId.ID.MONSTER_EVOLUTION, this, "EvolveSuccess", "EvolveError", param);
@@ -1370,6 +1371,8 @@ public class ScreenMonsterCamp : UIScreen, MonsterAuraEffectUser {
 
 		CACHE_ExpNow = monsterConfirmation.ExpFromLevel;
 		CACHE_LevelNow = monsterConfirmation.Level;
+		this.reverseCurrentMana = masterDataManager.Instance.userDataInfo.Gamemoney;
+		this.reverseCurrentExpCache = (int)this.CACHE_ExpNow;
 		MonsterManager.UpdateMonsterData();
 
 		WindowIndicator indicator = UIManager.ShowCommonWindow("WindowIndicator", null, null) as WindowIndicator;

@@ -144,6 +144,6 @@ public class WindowMonsterPartyEdit : UIWindow
 
 	private void SaveParty()
 	{
-		APIAgent.Instance.Access(APIAccessId.ID.MONSTER_SET_PARTY_ALL, this, null, null, null);
+		MonsterManager.GetPartySaveCallback();
 	}
 }
