@@ -51,6 +51,7 @@ public class APIAccessForArtifact
         }
         List<UserArtifactData> userArtifacts = UserArtifactData.CreateListByJson(jOnRes);
         Singleton<ArtifactManager>.Instance.SetUserArtifactDataList(userArtifacts, isRefresh);
+        Singleton<ArtifactManager>.Instance.SetUserArtifactDeckDataList(UserArtifactDeckData.CreateListByJson(jOnRes));
     }
 
     public static void setRequestOnline_ARTIFACT_DECK_EDIT(APIRequest request, APIAccessParameter param)

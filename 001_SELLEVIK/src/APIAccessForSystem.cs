@@ -353,8 +353,8 @@ public class APIAccessForSystem
 
 	/// <summary>
 	/// The user's data parts that came back: {"user":{the user}, "monsters":[user monsters],
-	/// "userWeaponList":{the user's weapons}, "materials":[user materials]}; a part that is
-	/// missing stays as it was.
+	/// "parties":[{"deckId", "userMonsterIds"}], "userWeaponList":{the user's weapons},
+	/// "materials":[user materials]}; a part that is missing stays as it was.
 	/// </summary>
 	public static void updateOnline_COMMON_GET_USER_INFO(APIRequestResult result)
 	{
@@ -377,6 +377,18 @@ public class APIAccessForSystem
 			for (int i = 0; i < monsters.Count; i++)
 			{
 				mdm.userMonster.addMonsterData(new response_MONSTER_DATA(monsters[i]).CreateUserMonsterData());
+			}
+		}
+		JSONObject parties = json.GetJSONObject("parties");
+		if (parties != null)
+		{
+			mdm.userMonster.clearMonsterPartyList();
+			for (int i = 0; i < parties.Count; i++)
+			{
+				userMonsterPartyData party = new userMonsterPartyData();
+				party.DeckId = parties[i].GetInt("deckId");
+				party.SetParty(parties[i].GetIntArray("userMonsterIds"));
+				mdm.userMonster.addMonsterPartyData(party);
 			}
 		}
 		if (json.HasField("userWeaponList"))

@@ -12,7 +12,7 @@ public partial class MasterDataAssets
 	/// <summary>
 	/// Reads the tables again (from the master data bundle, once downloaded) and fills
 	/// masterDataManager's master lists (monsters with their evolution order, stages, areas,
-	/// evolutions) and the weapon masters from them.
+	/// evolutions) and the weapon and artifact masters from them.
 	/// </summary>
 	public static void LoadAllMasterDataFromAssets()
 	{
@@ -54,6 +54,7 @@ public partial class MasterDataAssets
 		weapons.SetWeaponMaster(Rows<WeaponTable, WeaponTable.WeaponData>(t => t.GetAllData).Select(WeaponMasterCache.makeInstance).ToArray());
 		weapons.SetWeaponGrowthMaster(Rows<WeaponGrowthTable, WeaponGrowthTable.WeaponGrowthData>(t => t.GetAllData).Select(WeaponGrowthMasterCache.makeInstance).ToArray());
 		weapons.SetWeaponSkillMaster(Rows<WeaponActionSkillTable, WeaponActionSkillTable.WeaponActionSkillData>(t => t.GetAllData).Select(WeaponActionSkillMasterCache.makeInstance).ToArray());
+		Singleton<ArtifactManager>.Instance.SetArtifactMaster(Rows<ArtifactTable, ArtifactTable.ArtifactData>(t => t.GetAllData).Select(ArtifactMasterCache.makeInstance).ToArray());
 	}
 
 	public static MonsterTable.MonsterData GetMonsterRecord(int monsterId)

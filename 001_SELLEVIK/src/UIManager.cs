@@ -170,6 +170,8 @@ public class UIManager : MonoBehaviour
 
 	private IEnumerator _ChangeScreen(string screenName, Dictionary<string, object> data, string transition, bool reload)
 	{
+		// a screen that hands on to another while it opens is passed over as the previous screen
+		bool passOver = m_isChangingScreen;
 		while (m_isChangingScreen)
 		{
 			yield return null;
@@ -220,7 +222,10 @@ public class UIManager : MonoBehaviour
 		HideAllModals();
 		if (m_ActiveScreen != null)
 		{
-			m_previousScreenName = m_ActiveScreen.Name;
+			if (!passOver)
+			{
+				m_previousScreenName = m_ActiveScreen.Name;
+			}
 			if (m_ActiveScreen is UIScreen)
 			{
 				((UIScreen)m_ActiveScreen).OnScreenChange(data);

@@ -55,6 +55,7 @@ public class WindowMonsterPartyEdit : UIWindow
 		m_monsterList.PartyNumber = m_partyNumber;
 		m_monsterList.EditMode = UIUtil.GetData<int>(data, "EditMonsterMode", (int)EDIT_MODE.SINGLE);
 		m_monsterList.ParentWindow = this;
+		MonsterManager.monsterIconOnTouch = (UIMonsterData monster) => m_monsterList.UpdateSelectList(monster);
 		m_monsterList.Setup();
 		m_monsterList.Begin();
 	}
@@ -73,6 +74,35 @@ public class WindowMonsterPartyEdit : UIWindow
 	public void OnTapArtifactTab()
 	{
 		SwitchTab(TAB_TYPE.ARTIFACT);
+	}
+
+	/// <summary>
+	/// In the artifact tab: puts the player's artifact in the first empty slot of the party's
+	/// artifact deck, or takes it off when the deck holds it; the decks are saved at once when the
+	/// editor saves at once.
+	/// </summary>
+	public void OnTapArtifact(int userArtifactId)
+	{
+		EditableUserArtifactDeckData deck = Singleton<ArtifactManager>.Instance.GetEditableUserArtifactDeck(m_partyNumber);
+		int slot = Array.IndexOf(deck.UserArtifactIds, userArtifactId);
+		if (slot >= 0)
+		{
+			deck.EditSlot(slot);
+		}
+		else
+		{
+			slot = Array.IndexOf(deck.UserArtifactIds, 0);
+			if (slot < 0)
+			{
+				return;
+			}
+			deck.EditSlot(slot, Singleton<ArtifactManager>.Instance.GetUserArtifactData(userArtifactId));
+		}
+		m_isChanged = true;
+		if (m_saveImmediately)
+		{
+			APIAgent.Instance.Access(APIAccessId.ID.ARTIFACT_DECK_EDIT, this, null, null, null);
+		}
 	}
 
 	/// <summary>

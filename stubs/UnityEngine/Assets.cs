@@ -19,6 +19,8 @@ namespace UnityEngine
         {
             { "TutorialOverlay", "TutorialOverlayManager" },
             { "ScreenEvolveAnimation", "ScreenEvolve" },
+            { "PartyIndicator", "PageIndicator" },
+            { "ModalOther", "OtherScreenController" },
         };
 
         internal static string FindFile(string root, string path)

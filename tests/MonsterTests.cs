@@ -1,0 +1,142 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+[Collection("engine")]
+public class MonsterTests
+{
+    // The user's monsters in the stand-in's user info: 1001 (monster 1, evolvable, in party 1),
+    // 1002 (monster 2) and 1003 (monster 101, of the second attribute).
+    static readonly string[] ToTheList = { "OnTapStart", "OnAgree", "--wait 3", "Footer.ChangeToMonsterTopScreen", "--wait 2" };
+
+    // The log of the last run.
+    static List<string> s_log = new List<string>();
+
+    // Runs the actions from the start against the game server stand-in; the exceptions and the
+    // actions left undone come back.
+    static List<string> Play(float seconds, params string[] actions)
+    {
+        var server = StartTests.StartGameServer();
+        // As in a new process: the camp's evolution tutorial not half done, the lists in their first order.
+        typeof(ScreenMonsterCamp).GetField("isEvolveTutorialStep2", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
+        MonsterManager.CurrentBehaviour = MonsterManager.MONSTER_SORT_BEHAVIOUR.NEW;
+        var problems = new List<string>();
+        s_log.Clear();
+        Application.LogCallback onLog = (condition, stackTrace, type) =>
+        {
+            s_log.Add(condition);
+            if (type == LogType.Exception)
+            {
+                problems.Add(condition + "\n" + stackTrace);
+            }
+        };
+        Application.logMessageReceived += onLog;
+        TextWriter error = Console.Error;
+        var undone = new StringWriter();
+        Console.SetError(undone);
+        try
+        {
+            Assert.True(Launcher.Run(Path.Combine(Path.GetTempPath(), "monster-" + Guid.NewGuid().ToString("N")), seconds, ToTheList.Concat(actions).ToArray()));
+        }
+        finally
+        {
+            Console.SetError(error);
+            Application.logMessageReceived -= onLog;
+            server.Stop();
+            // The world map's chat connection ends with the run, as with the process.
+            ChatSystem chat = UnityEngine.Object.FindObjectOfType<ChatSystem>();
+            if (chat != null)
+            {
+                ((IDisposable)typeof(ChatSystem).GetField("mCloud", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(chat)).Dispose();
+            }
+        }
+        if (undone.ToString().Contains("not done"))
+        {
+            problems.Add(undone.ToString());
+        }
+        return problems;
+    }
+
+    static void AssertAccessed(string access)
+    {
+        Assert.Contains(s_log, line => line.StartsWith("APIAccess: " + access + " [", StringComparison.Ordinal) && line.EndsWith("] success", StringComparison.Ordinal));
+    }
+
+    static userMonsterData Monster(int userMonsterId)
+    {
+        return masterDataManager.Instance.userMonster.getMonsterData(userMonsterId);
+    }
+
+    [Fact]
+    public void TheMonsterListShowsTheUsersMonstersSortedAndFilteredAndARowOpensItsInformation()
+    {
+        List<string> problems = Play(40.0f,
+            "ModalMonsterList.OpenSortPopup", "PopupSortSettings.OnClickSort(1)",
+            "ModalMonsterList.OpenAbilitySortPopup", "PopupViewSettings.OnClickAttribute(2)", "--wait 1",
+            "UIEventTrigger.OnClick");
+        Assert.Empty(problems);
+        Assert.Equal(MonsterManager.MONSTER_SORT_BEHAVIOUR.LEVEL, MonsterManager.CurrentBehaviour);
+        // The list holds the user's monsters of the second attribute: 1003 alone, whose row opened
+        // its information.
+        ModalMonsterList list = (ModalMonsterList)UIManager.GetWindowLike("ModalMonsterList");
+        DrumRollViewMonsterList rows = list.GetComponentInChildren<DrumRollViewMonsterList>();
+        Assert.Equal(1, rows.GetMaxDataCount());
+        Assert.Equal("ModalMonsterInformation", UIManager.GetTopModal().Name);
+        MonsterIcon icon = rows.GetComponentInChildren<MonsterIcon>();
+        Assert.Equal(1003, icon.uimd.data.UserMonsterId);
+    }
+
+    [Fact]
+    public void APowerUpSpendsTheManaAndTheMonsterComesBackAtTheLevelItGained()
+    {
+        List<string> problems = Play(55.0f,
+            "UIEventTrigger[2].OnClick", "ModalMonsterInformation.OnLvUp", "--wait 2",
+            "ScreenMonsterCamp.Button_OrbAll", "Btn_Yes.OnClick", "ScreenMonsterCamp.OnBack", "--wait 2");
+        Assert.Empty(problems);
+        AssertAccessed("MONSTER_POWER_UP");
+        // 20 mana are 40 experience: levels 2 (10) and 3 (20 more); the server's answer holds the monster at level 3.
+        Assert.Equal(3, Monster(1002).Level);
+        Assert.Equal(30, Monster(1002).Exp);
+        Assert.Equal("ScreenMonsterManage", UIManager.CurrentScreen().Name);
+    }
+
+    [Fact]
+    public void AnEvolutionComesBackToTheCampWhoseBackOpensThePartiesThatSaveTheirMembersAndArtifacts()
+    {
+        List<string> problems = Play(95.0f,
+            "UIEventTrigger[3].OnClick", "ModalMonsterInformation.OnLvUp", "--wait 2",
+            "ScreenMonsterCamp.EvolutionButtonPressed", "--wait 2", "ScreenEvolve.EndEvolve", "ModalMonsterInformation.Hide", "--wait 2",
+            "TutorialOverlayManager.OnClick", "ScreenMonsterCamp.OnBack", "--wait 2",
+            "WidgetMonsterParty.OnTapParty", "--wait 2", "UIEventTrigger.OnClick", "--wait 2",
+            "WidgetMonsterParty.OnTapParty", "WindowMonsterPartyEdit.OnTapArtifactTab", "WindowMonsterPartyEdit.OnTapArtifact(601)", "--wait 2");
+        Assert.Empty(problems);
+        AssertAccessed("MONSTER_EVOLUTION");
+        AssertAccessed("MONSTER_SET_PARTY_ALL");
+        AssertAccessed("ARTIFACT_DECK_EDIT");
+        // 1001 is monster 2 now; the camp it came back to went back to the parties.
+        Assert.Equal(2, Monster(1001).MonsterId);
+        Assert.Equal("ScreenMonsterCamp", UIManager.PreviousScreen());
+        Assert.Equal("ScreenMonsterParty", UIManager.CurrentScreen().Name);
+        // Party 1 (1001 from the server) took the first monster tapped in the editor's list, and
+        // the party's artifact deck the user's artifact 601; both were saved.
+        List<UIMonsterData> party = Singleton<MonsterManager>.Instance.monsterPartyList[0].monsterData;
+        Assert.Equal(1001, party[0].data.UserMonsterId);
+        Assert.Equal(1003, party[1].data.UserMonsterId);
+        Assert.Equal(601, Singleton<ArtifactManager>.Instance.GetUserArtifactDeck(0).UserArtifactIds[0]);
+    }
+
+    [Fact]
+    public void AWeaponFromTheMonstersInformationIsEquippedOnIt()
+    {
+        List<string> problems = Play(50.0f,
+            "UIEventTrigger[3].OnClick", "ModalMonsterInformation.OnWeaponEquip", "ListPartWeapon.OnTap",
+            "ModalWeaponEquipConfirm.OnBtnDecide", "--wait 2");
+        Assert.Empty(problems);
+        AssertAccessed("WEAPON_EQUIP");
+        Assert.Equal(501, Singleton<WeaponManager>.Instance.GetEquippedWeapon(1001).UserWeaponId);
+    }
+}
