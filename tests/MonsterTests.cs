@@ -47,18 +47,27 @@ public class MonsterTests
             Console.SetError(error);
             Application.logMessageReceived -= onLog;
             server.Stop();
-            // The world map's chat connection ends with the run, as with the process.
-            ChatSystem chat = UnityEngine.Object.FindObjectOfType<ChatSystem>();
-            if (chat != null)
-            {
-                ((IDisposable)typeof(ChatSystem).GetField("mCloud", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(chat)).Dispose();
-            }
+            KeepChat();
         }
         if (undone.ToString().Contains("not done"))
         {
             problems.Add(undone.ToString());
         }
         return problems;
+    }
+
+    // The world map's chat connection (NpCloud, on the SDK's one connection a process, which an
+    // earlier run's may share) stays with the process, as with the app, rather than ending when
+    // the collector finds it.
+    static void KeepChat()
+    {
+        object manager = typeof(Singleton<ChatManager>).GetField("instance", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+        object chat = manager == null ? null : typeof(ChatManager).GetField("m_chatSystem", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(manager);
+        object cloud = chat == null ? null : typeof(ChatSystem).GetField("mCloud", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(chat);
+        if (cloud != null)
+        {
+            GC.SuppressFinalize(cloud);
+        }
     }
 
     static void AssertAccessed(string access)
