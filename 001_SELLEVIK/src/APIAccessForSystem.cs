@@ -378,8 +378,9 @@ public class APIAccessForSystem
 
 	/// <summary>
 	/// The user's data parts that came back: {"user":{the user}, "vipTicket"/"vipTicketData": the
-	/// user's VIP card (response_VIP_DATA), "monsters":[user monsters], "materials":[user
-	/// materials]}; a part that is missing stays as it was.
+	/// user's VIP card (response_VIP_DATA), "monsters":[user monsters], "parties":[{"deckId",
+	/// "userMonsterIds"}], "userWeaponList":{the user's weapons}, "materials":[user materials]}; a
+	/// part that is missing stays as it was.
 	/// </summary>
 	public static void updateOnline_COMMON_GET_USER_INFO(APIRequestResult result)
 	{
@@ -407,6 +408,22 @@ public class APIAccessForSystem
 			{
 				mdm.userMonster.addMonsterData(new response_MONSTER_DATA(monsters[i]).CreateUserMonsterData());
 			}
+		}
+		JSONObject parties = json.GetJSONObject("parties");
+		if (parties != null)
+		{
+			mdm.userMonster.clearMonsterPartyList();
+			for (int i = 0; i < parties.Count; i++)
+			{
+				userMonsterPartyData party = new userMonsterPartyData();
+				party.DeckId = parties[i].GetInt("deckId");
+				party.SetParty(parties[i].GetIntArray("userMonsterIds"));
+				mdm.userMonster.addMonsterPartyData(party);
+			}
+		}
+		if (json.HasField("userWeaponList"))
+		{
+			Singleton<WeaponManager>.Instance.SetUserWeaponDataList(UserWeaponData.CreateListByJson(json), true);
 		}
 		JSONObject materials = json.GetJSONObject("materials");
 		if (materials != null)

@@ -47,6 +47,7 @@ namespace UnityEngine
             { "WidgetGachaSelect_S", "WidgetGachaSelectButton" },
             { "ScreenGachaMachine", "ScreenGachaMachineMain" },
             { "PopupShopAgeConfirm", "PopupAgeConfirmation" },
+            { "ScreenEvolveAnimation", "ScreenEvolve" },
         };
 
         static readonly string[] s_audioExtensions = { ".wav", ".mp3", ".ogg", ".aif", ".aiff" };
