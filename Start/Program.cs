@@ -2,8 +2,8 @@
 // the game's start class (by its name, as the scene names it) and steps the engine stand-in's
 // frames in real time; the UI manager's log shows each screen, modal and overlay as it opens. The
 // player's touches are given as the buttons tapped (--tap: the handler a button calls, on the
-// component it calls it on) and the finger put on an object of the world (--touch), as the
-// scenes' buttons are not written.
+// component it calls it on), the finger put on an object of the world (--touch) and the finger
+// drawn across the screen (--drag), as the scenes' buttons are not written.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -19,7 +19,7 @@ public static class Launcher
     public const float FrameTime = 1.0f / 30.0f;
     // A player taps what they have seen for a moment, and one thing at a time.
     public const float Settle = 1.0f;
-    // The frames a touch holds the finger down.
+    // The frames a touch holds the finger down, and a drag holds it at each point.
     public const int TouchFrames = 3;
 
     public static int Main(string[] args)
@@ -41,13 +41,13 @@ public static class Launcher
             {
                 actions.Add(args[i + 1]);
             }
-            else if ((args[i] == "--touch" || args[i] == "--wait") && i + 1 < args.Length)
+            else if ((args[i] == "--touch" || args[i] == "--drag" || args[i] == "--wait") && i + 1 < args.Length)
             {
                 actions.Add(args[i] + " " + args[i + 1]);
             }
             else
             {
-                Console.Error.WriteLine("usage: Start [--data FOLDER] [--seconds N] [--tap [TARGET[N].]HANDLER[(ARG)] | --touch OBJECT | --wait SECONDS]...");
+                Console.Error.WriteLine("usage: Start [--data FOLDER] [--seconds N] [--tap [TARGET[N].]HANDLER[(ARG)] | --touch OBJECT | --drag X,Y/X,Y... | --wait SECONDS]...");
                 return 1;
             }
         }
@@ -59,7 +59,8 @@ public static class Launcher
     /// the start class is not in the build. The player's actions are done in order, one a second
     /// at most: a tap ("TARGET[N].HANDLER(ARG)", or "HANDLER" on the window on top) once its
     /// target has been live for a second, a touch ("--touch OBJECT") on the object's place on the
-    /// screen, a wait ("--wait SECONDS").
+    /// screen, a drag ("--drag X,Y/X,Y...": down at the first screen point, through the others,
+    /// lifted at the last), a wait ("--wait SECONDS").
     /// </summary>
     public static bool Run(string data, float seconds, params string[] actions)
     {
@@ -99,7 +100,10 @@ public static class Launcher
         int m_next;
         float m_readyAt;
         float m_seenAt = -1.0f;
-        int m_liftFrames;
+        // While the finger is down: the places it moves to next, one each TouchFrames frames; it
+        // is lifted TouchFrames frames after the last.
+        readonly Queue<Vector2> m_fingerPath = new Queue<Vector2>();
+        int m_fingerFrames;
 
         public Player(string[] actions)
         {
@@ -108,11 +112,13 @@ public static class Launcher
 
         public void Act(float now)
         {
-            if (m_liftFrames > 0 && --m_liftFrames == 0)
+            if (m_fingerFrames > 0 && --m_fingerFrames == 0)
             {
-                EngineHost.Finger(Input.mousePosition, false);
+                bool moves = m_fingerPath.Count > 0;
+                EngineHost.Finger(moves ? m_fingerPath.Dequeue() : (Vector2)Input.mousePosition, moves);
+                m_fingerFrames = moves ? TouchFrames : 0;
             }
-            if (m_next >= m_actions.Length || now < m_readyAt || m_liftFrames > 0)
+            if (m_next >= m_actions.Length || now < m_readyAt || m_fingerFrames > 0)
             {
                 return;
             }
@@ -121,6 +127,20 @@ public static class Launcher
             {
                 m_readyAt = now + float.Parse(action.Substring(7), CultureInfo.InvariantCulture);
                 m_next++;
+                return;
+            }
+            if (action.StartsWith("--drag ", StringComparison.Ordinal))
+            {
+                UnityEngine.Debug.Log("Start: drag " + action.Substring(7));
+                foreach (string point in action.Substring(7).Split('/'))
+                {
+                    string[] xy = point.Split(',');
+                    m_fingerPath.Enqueue(new Vector2(float.Parse(xy[0], CultureInfo.InvariantCulture), float.Parse(xy[1], CultureInfo.InvariantCulture)));
+                }
+                EngineHost.Finger(m_fingerPath.Dequeue(), true);
+                m_fingerFrames = TouchFrames;
+                m_next++;
+                m_readyAt = now + Settle;
                 return;
             }
             bool touch = action.StartsWith("--touch ", StringComparison.Ordinal);
@@ -144,7 +164,7 @@ public static class Launcher
                 Vector3 place = CameraOf((GameObject)target).WorldToScreenPoint(((GameObject)target).transform.position);
                 UnityEngine.Debug.Log("Start: touch " + ((GameObject)target).name + " at (" + (int)place.x + ", " + (int)place.y + ")");
                 EngineHost.Finger(place, true);
-                m_liftFrames = TouchFrames;
+                m_fingerFrames = TouchFrames;
             }
             else
             {

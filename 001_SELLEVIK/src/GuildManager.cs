@@ -183,7 +183,7 @@ public class GuildManager : Singleton<GuildManager>
 	/// True when guilds are on and the player's rank is enough to join one; when not and
 	/// showMessage, says why.
 	/// </summary>
-	public bool IsEnableGuild(bool showMessage = true)
+	public bool IsEnableGuild(bool showMessage = false)
 	{
 		bool enable = masterDataManager.Instance.isEnableGuild(masterDataManager.CTRL_GUILD.MAIN_UI) && masterDataManager.Instance.userDataInfo.Lv >= this.GetNeedRankGuildJoin();
 		if (!enable && showMessage)

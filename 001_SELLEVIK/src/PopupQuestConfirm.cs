@@ -357,7 +357,7 @@ public partial class PopupQuestConfirm : UIWindow
 		{
 			Dictionary<string, object> dic = new Dictionary<string, object>();
 			dic.Add("PopupQuestConfirm", this);
-			WQPC = (WidgetQuestPartyContainer)UIManager.LoadCommonWidget("WidgetQuestPartyContainer", dic);
+			WQPC = QuestManager.Instance.getQuestPartyContainer(null, dic);
 			WQPC.ChangeParent(PartyContainer.gameObject, false);
 			WQPC.EditButtonEnable(true);
 		}

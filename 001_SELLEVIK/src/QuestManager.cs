@@ -121,9 +121,10 @@ public class QuestManager : MonoBehaviour
 	// ---- party ----
 
 	/// <summary>
-	/// The party container of the quest windows: the one held, or a new one with this setting.
+	/// The party container of the quest windows: the one held, or a new one with this setting (and
+	/// the window's data, as the quest confirmation gives itself).
 	/// </summary>
-	public WidgetQuestPartyContainer getQuestPartyContainer(QuestPartySetting setting = null)
+	public WidgetQuestPartyContainer getQuestPartyContainer(QuestPartySetting setting = null, Dictionary<string, object> windowData = null)
 	{
 		if (m_holdPartyContainer && m_partyContainer != null)
 		{
@@ -133,7 +134,7 @@ public class QuestManager : MonoBehaviour
 			}
 			return m_partyContainer;
 		}
-		Dictionary<string, object> data = new Dictionary<string, object>();
+		Dictionary<string, object> data = windowData != null ? new Dictionary<string, object>(windowData) : new Dictionary<string, object>();
 		if (setting != null)
 		{
 			data.Add("Setting", setting);

@@ -122,10 +122,12 @@ public partial class battleMain : MonoBehaviour {
 	}
 
 	void Update() {
+		readTouch();
+		updateSequence();
+		// Once the battle's objects are gone (the result's window is up), only its sequence runs.
 		if( isDestroyedGameData ) {
 			return;
 		}
-		updateSequence();
 
 		puzzleManager();
 		enemyManager();
@@ -137,6 +139,27 @@ public partial class battleMain : MonoBehaviour {
 		updateSelectTime();
 	}
 	#endregion
+
+	/// <summary>
+	/// The engine's pointer as the board reads it, in the UI's world (two units over the screen's
+	/// height, centred): where the finger went down this frame (touchStart), where it is while it
+	/// is on the screen (touchDown), where it was lifted this frame (touchEnd); no touch otherwise.
+	/// </summary>
+	private void readTouch() {
+		touchStart = touchDown = touchEnd = new Vector2( NONE_TOUCH_POSITION, NONE_TOUCH_POSITION );
+		if( Input.touchCount == 0 ) {
+			return;
+		}
+		Touch touch = Input.GetTouch( 0 );
+		float scale = 2.0f / UIUtil.ScreenHeight;
+		Vector2 position = new Vector2( ( touch.position.x - UIUtil.ScreenWidth * 0.5f ) * scale, ( touch.position.y - UIUtil.ScreenHeight * 0.5f ) * scale );
+		touchDown = position;
+		if( touch.phase == TouchPhase.Began ) {
+			touchStart = position;
+		} else if( touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled ) {
+			touchEnd = position;
+		}
+	}
 
 	#region 準備
 	/// <summary>

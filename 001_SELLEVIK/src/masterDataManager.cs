@@ -764,7 +764,7 @@ public class masterDataManager
 	public string missionWebImageLocalPath = string.Empty;
 	public string shirenBannerFilePath = string.Empty;
 	public string shirenBannerAccessPath = string.Empty;
-	public string confirmWindowName = string.Empty;
+	public string confirmWindowName = "PopupQuestConfirm";
 
 	// お知らせ
 	/// <summary>Ids of the notices the world map forces open; an id is set to 0 once shown.</summary>

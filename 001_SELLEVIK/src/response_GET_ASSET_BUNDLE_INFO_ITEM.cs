@@ -54,14 +54,11 @@ public class response_GET_ASSET_BUNDLE_INFO_ITEM : responseBase
 	}
 
 	/// <summary>
-	/// The download entry of this bundle, or null when the reply named no file.
+	/// The download entry of this bundle; with no file named, an entry with no file name, which
+	/// the downloads pass over.
 	/// </summary>
 	public AssetBundleVersionInfo CreateAssetBundleVersionInfo()
 	{
-		if (string.IsNullOrEmpty(fileName))
-		{
-			return null;
-		}
 		AssetBundleVersionInfo info = new AssetBundleVersionInfo(fileName, version, saveType, accessPath);
 		info.UseHash = hash;
 		return info;

@@ -18,6 +18,7 @@ namespace UnityEngine
         static readonly Dictionary<string, string> s_prefabComponents = new Dictionary<string, string>
         {
             { "TutorialOverlay", "TutorialOverlayManager" },
+            { "PartyIndicator", "PageIndicator" },
         };
 
         internal static string FindFile(string root, string path)

@@ -12,7 +12,7 @@ namespace UnityEngine
     {
         static readonly Dictionary<Type, Dictionary<string, Type>> s_byType = new Dictionary<Type, Dictionary<string, Type>>();
 
-        // Adds the components the script of c asks of its own object (the path "") and the children it finds by path (blank, as its other placeholders), each with the component asked of it.
+        // Adds the components the script of c asks of its own object (the path "") and the children it finds by path (placeholders, as its others: they hold what it looks for in them), each with the component asked of it.
         internal static void Build(Component c)
         {
             foreach (KeyValuePair<string, Type> path in For(c.GetType()))
@@ -31,9 +31,7 @@ namespace UnityEngine
                     Transform next = t.Find(part);
                     if (next == null)
                     {
-                        GameObject child = new GameObject(part, c.gameObject.m_isAsset);
-                        child.transform.SetParent(t, false);
-                        next = child.transform;
+                        next = Placeholders.GrowChild(t, part);
                     }
                     t = next;
                 }
