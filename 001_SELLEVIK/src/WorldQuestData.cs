@@ -202,6 +202,10 @@ public class WorldQuestData
 			{
 				m_clearedStages.Add(pair.Key);
 			}
+			else
+			{
+				m_clearedStages.Remove(pair.Key);
+			}
 		}
 	}
 

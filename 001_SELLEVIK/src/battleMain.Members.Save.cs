@@ -24,10 +24,12 @@ public partial class battleMain : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// The battle is over: its autosave is removed.
+	/// The battle is over: its autosave is removed, and the kept quest start with it (nothing is
+	/// left to resume).
 	/// </summary>
 	private void clearSaveData() {
 		autoSaveController = new battleAutoSaveController();
+		LocalQuestMgr.DeleteSaveFile();
 	}
 
 	/// <summary>

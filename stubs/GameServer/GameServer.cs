@@ -19,7 +19,8 @@ namespace GameServerStandIn
     /// when empty) with {token_key, token_secret, x_user_id, x_uuid}; POST activity/ (signed with the
     /// consumer secret and the token secret handed out) whose JSON body {"reqData":{ACTIVITY:{...}}}
     /// gets {"resData":{ACTIVITY:reply}, "reqData":the request's}, each reply read from
-    /// replies/ACTIVITY.json (an empty object when there is no file); POST error/send with
+    /// replies/ACTIVITY.json (an empty object when there is no file; ACTIVITY.KEY=VALUE.json first
+    /// where the request's KEY is VALUE); POST error/send with
     /// {"result":1}; and GET of any other path with the file at that path under files/ (a folder
     /// there zipped on the fly). A request whose OAuth signature does not check gets 401.
     /// </summary>
@@ -179,6 +180,16 @@ namespace GameServerStandIn
             foreach (var activity in reqData)
             {
                 string file = Path.Combine(repliesDir, activity.Key + ".json");
+                // A reply kept for one value of the request (ACTIVITY.KEY=VALUE.json) answers that request.
+                foreach (var param in activity.Value as JsonObject ?? new JsonObject())
+                {
+                    string keyed = Path.Combine(repliesDir, activity.Key + "." + param.Key + "=" + param.Value + ".json");
+                    if (File.Exists(keyed))
+                    {
+                        file = keyed;
+                        break;
+                    }
+                }
                 resData[activity.Key] = File.Exists(file) ? JsonNode.Parse(File.ReadAllText(file)) : new JsonObject();
             }
             var reply = new JsonObject

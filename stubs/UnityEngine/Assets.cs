@@ -19,6 +19,7 @@ namespace UnityEngine
         {
             { "TutorialOverlay", "TutorialOverlayManager" },
             { "PartyIndicator", "PageIndicator" },
+            { "QuestTips", "WindowQuestTips" },
         };
 
         internal static string FindFile(string root, string path)
