@@ -17,6 +17,10 @@ public partial class battleMain : MonoBehaviour {
 	private float m_playerAttackWait;
 	private float m_playPuzzleWait;
 	private float m_gameOverWait;
+	/// <summary>
+	/// True while the skills of the party's counter play out.
+	/// </summary>
+	private bool m_playerCounterSkill;
 
 	#region パズル確定後
 	/// <summary>
@@ -322,7 +326,12 @@ public partial class battleMain : MonoBehaviour {
 			mSeqPlayerAttack = _SEQ_PLAYER_ATTACK._SEQ_PLAYER_ATTACK_POISON_INIT;
 			break;
 		case _SEQ_PLAYER_ATTACK._SEQ_PLAYER_ATTACK_POISON_INIT:
+			// 毒: the poisoned enemies take their poison after the party's attack
+			mSeqPlayerAttack = checkPoisonState() ? _SEQ_PLAYER_ATTACK._SEQ_PLAYER_ATTACK_POISON : _SEQ_PLAYER_ATTACK._SEQ_PLAYER_ATTACK_END;
+			break;
 		case _SEQ_PLAYER_ATTACK._SEQ_PLAYER_ATTACK_POISON:
+			setPoisonStateDamageHit();
+			enemyDamageHit();
 			mSeqPlayerAttack = _SEQ_PLAYER_ATTACK._SEQ_PLAYER_ATTACK_END;
 			break;
 		case _SEQ_PLAYER_ATTACK._SEQ_PLAYER_ATTACK_END:
@@ -427,8 +436,28 @@ public partial class battleMain : MonoBehaviour {
 			}
 			break;
 		case _SEQ_PUZZLE._SEQ_PUZZLE_PLAYER_COUNTER:
-			mSeqEnemyCoreEffect = _SEQ_ENEMY_CORE_EFFECT._SEQ_ENEMY_CORE_EFFECT_INIT;
-			mSeq = _SEQ_PUZZLE._SEQ_PUZZLE_ENEMY_CORE_EFFECT;
+			// 反撃: the party answers the enemy that hit it; the skills it counters with play out
+			if( !m_playerCounterSkill ) {
+				m_playerCounterSkill = playerCounter();
+			} else {
+				for( int i = 0; i < battleSkillDataList.Count; i++ ) {
+					unitSkillMain( i, false, true, false );
+				}
+				if( checkUnitSKillEnd() ) {
+					for( int i = 0; i < battleSkillDataList.Count; i++ ) {
+						gb2PlayerUnitSkillData skill = BattlePlayer.unitData[ battleSkillDataList[ i ].m_unit ].skillData;
+						skill.actionSkillSelect = skill.abilitySkillCounterBackUpSkillSelect;
+						skill.abilitySkillCounter = false;
+					}
+					clearUnitSkillDataList();
+					enemyDamageHit();
+					m_playerCounterSkill = false;
+				}
+			}
+			if( !m_playerCounterSkill ) {
+				mSeqEnemyCoreEffect = _SEQ_ENEMY_CORE_EFFECT._SEQ_ENEMY_CORE_EFFECT_INIT;
+				mSeq = _SEQ_PUZZLE._SEQ_PUZZLE_ENEMY_CORE_EFFECT;
+			}
 			break;
 		case _SEQ_PUZZLE._SEQ_PUZZLE_ENEMY_CORE_EFFECT:
 			if( enemyCoreEffectMain() ) {
@@ -436,6 +465,7 @@ public partial class battleMain : MonoBehaviour {
 			}
 			break;
 		case _SEQ_PUZZLE._SEQ_PUZZLE_PLAYER_CORE_EFFECT:
+			playerCoreBreak();
 			mSeqPlayerAbilityTurnEnd = _SEQ_PLAYER_ABILITY_TURN_END._SEQ_PLAYER_ABILITY_TURN_END_INIT;
 			mSeq = _SEQ_PUZZLE._SEQ_PUZZLE_PLAYER_ABILITY_TURN_END;
 			break;
@@ -469,6 +499,71 @@ public partial class battleMain : MonoBehaviour {
 				mSeq = _SEQ_PUZZLE._SEQ_PUZZLE_GAMEOVER_CHECK;
 			}
 			break;
+		}
+	}
+
+	/// <summary>
+	/// The party's counter abilities against the enemy that hit it this turn (unless the other side
+	/// seals them): the damage counter, the counter skills (queued; true when there are any), the
+	/// guardian's counter and the abnormal-state counter; the counter's damage lands.
+	/// </summary>
+	private bool playerCounter() {
+		int enemy = counterTargetEnemy;
+		counterTargetEnemy = -1;
+		if( enemy < 0 || enemy >= enemyList.Count || getAbilityCounterSealedUnitIndex( ref battleEnemyPlayer ) != -1 || !checkCounter( ref battlePlayer ) ) {
+			return false;
+		}
+		bool skill = false;
+		for( int i = 0; i < BattlePlayer.unitData.Length; i++ ) {
+			gb2PlayerUnit unit = BattlePlayer.unitData[ i ];
+			if( checkUnitDamageCounter( ref battlePlayer, i ) ) {
+				enemyDamageCounter( enemy, unit.reverseDamageVal > 0 ? unit.reverseDamageVal : unit.hitDamageVal );
+			}
+			if( checkUnitSkillCounter( ref battlePlayer, i ) && unit.skillData.actionSkillList.Count > 0 ) {
+				setUnitSkillCounterData( i, enemy );
+				unit.skillData.abilityUseSkillCounter = true;
+				skill = true;
+			}
+			if( checkUnitPartyCounter( ref battlePlayer, i ) ) {
+				setUnitPartyCounterData( i, enemy );
+			}
+		}
+		enemyAbnormalStateCounter( ref battlePlayer, enemy );
+		enemyDamageHit();
+		return skill;
+	}
+
+	/// <summary>
+	/// The party's core breakers wear the enemies' cores on the board down by their kind; a core
+	/// with no life left breaks.
+	/// </summary>
+	private void playerCoreBreak() {
+		bool hit = false;
+		for( int x = 0; x < FIELD_WIDTH; x++ ) {
+			for( int y = 0; y < FIELD_HEIGHT; y++ ) {
+				int piece = pzlMas[ x ][ y ].pzl;
+				if( piece == -1 || !checkEnemyCore( pzl[ piece ].type, false ) ) {
+					continue;
+				}
+				int point = getAbilityCoreBreakerPoint( pzl[ piece ].type );
+				if( point <= 0 ) {
+					continue;
+				}
+				hit = true;
+				pzl[ piece ].coreLife -= point;
+				if( pzl[ piece ].coreLife <= 0 ) {
+					coreBreakPieceCount++;
+					allCoreBreakPieceCount++;
+					addScoreBreakCoreCountPieceType( pzl[ piece ].type );
+					targetIndexPieceErase( piece, coreBreakStrongEffectParticlePrefab, 0 );
+				} else if( pzl[ piece ].coreLifeMax > 0 ) {
+					pzl[ piece ].hpGaugeBarObj.transform.localScale = new Vector3( (float)pzl[ piece ].coreLife / pzl[ piece ].coreLifeMax, 1f, 1f );
+				}
+			}
+		}
+		if( hit ) {
+			actionSkillCoreUpdate = true;
+			GameSoundManager.Instance.playSE( GameSoundManager._SOUND_SE._SOUND_SE_PUZZLE_OJAMA_BREAK, false, false, 3 );
 		}
 	}
 	#endregion
@@ -518,7 +613,10 @@ public partial class battleMain : MonoBehaviour {
 			mSeq = _SEQ_PUZZLE._SEQ_PUZZLE_CONTINUE;
 			break;
 		case _SEQ_PUZZLE._SEQ_PUZZLE_CONTINUE:
-			// 選択待ち
+			// 選択待ち (after the shop's list failed and its message is closed, the choice is asked again)
+			if( UIManager.GetTopModal() == null && !APIAgent.Instance.IsBlockUI() ) {
+				mSeq = _SEQ_PUZZLE._SEQ_PUZZLE_CONTINUE_INIT;
+			}
 			break;
 		case _SEQ_PUZZLE._SEQ_PUZZLE_CONTINUE_CONECT:
 			if( masterDataManager.Instance.userDataInfo.StarPiece < DataAgent.Instance.ConsumeCrystals ) {
@@ -536,7 +634,58 @@ public partial class battleMain : MonoBehaviour {
 			if( gameOverObject != null ) {
 				gameOverObject.SetActive( false );
 			}
-			mSeq = _SEQ_PUZZLE._SEQ_PUZZLE_SELECT_INIT;
+			mSeq = _SEQ_PUZZLE._SEQ_PUZZLE_CONTINUE_PIECE_REFRESH_INIT;
+			break;
+		case _SEQ_PUZZLE._SEQ_PUZZLE_CONTINUE_PIECE_REFRESH_INIT:
+			// 盤面を入れ替えて再開: every piece, its state cured, takes a colour that makes no match
+			actionSkillBoardRefresh( true );
+			m_gameOverWait = TIME_EFFECT_VALUE_LIFE;
+			mSeq = _SEQ_PUZZLE._SEQ_PUZZLE_CONTINUE_PIECE_REFRESH;
+			break;
+		case _SEQ_PUZZLE._SEQ_PUZZLE_CONTINUE_PIECE_REFRESH:
+			m_gameOverWait -= Time.deltaTime;
+			if( m_gameOverWait <= 0.0f ) {
+				mSeq = _SEQ_PUZZLE._SEQ_PUZZLE_SELECT_INIT;
+			}
+			break;
+		case _SEQ_PUZZLE._SEQ_PUZZLE_SHOP_INIT:
+			// クリスタル不足: the crystals for the continue are bought, then the continue is sent; a
+			// cancel asks again
+			ShopManager.OpenCrystalShop( DataAgent.Instance.ConsumeCrystals, () => { mSeq = _SEQ_PUZZLE._SEQ_PUZZLE_CONTINUE_CONECT; }, () => { mSeq = _SEQ_PUZZLE._SEQ_PUZZLE_CONTINUE_INIT; } );
+			mSeq = _SEQ_PUZZLE._SEQ_PUZZLE_SHOP;
+			break;
+		case _SEQ_PUZZLE._SEQ_PUZZLE_SHOP:
+			// 購入待ち
+			break;
+		}
+	}
+
+	/// <summary>
+	/// The battle's menu (the device's back key, or the menu button): its options, where the
+	/// player goes back to the turn or retires, which ends the battle lost.
+	/// </summary>
+	private void menuSequence() {
+		switch( mSeq ) {
+		case _SEQ_PUZZLE._SEQ_PUZZLE_MENU_INIT:
+			Dictionary<string, object> data = new Dictionary<string, object>();
+			data.Add( "mode", checkGameModePvp() ? 3 : 0 );
+			data.Add( "stageid", GameManager.instance.SelectDungeonId );
+			data.Add( "areaName", string.Empty );
+			data.Add( "stageName", string.Empty );
+			data.Add( "wave", stageNo + 1 );
+			UIManager.ShowModal( "ModalGameOption", data, ( Dictionary<string, object> result ) => {
+				if( UIUtil.GetData<int>( result, "ButtonIndex", 1 ) == 0 ) {
+					m_menuRetireFlg = true;
+					mSubSeq = _SUB_SEQ_GAME_END._RETIRE;
+					mSeq = _SEQ_PUZZLE._SEQ_PUZZLE_GAME_END;
+				} else {
+					mSeq = _SEQ_PUZZLE._SEQ_PUZZLE_MAIN;
+				}
+			} );
+			mSeq = _SEQ_PUZZLE._SEQ_PUZZLE_MENU;
+			break;
+		case _SEQ_PUZZLE._SEQ_PUZZLE_MENU:
+			// 選択待ち
 			break;
 		}
 	}

@@ -477,6 +477,8 @@ public partial class battleMain : MonoBehaviour {
 	/// </summary>
 	private void enemyAttackUnits() {
 		gb2Enemy enemy = enemyList[ actEnemy ];
+		// The party's counter answers the enemy that hit it.
+		counterTargetEnemy = actEnemy;
 		m_enemyActTargetList = setEnemyTargetUnitList( actEnemy );
 		int attack = enemy.getTurnAttack();
 		for( int i = 0; i < m_enemyActTargetList.Count; i++ ) {
