@@ -70,7 +70,8 @@ public static class LocalQuestMgr
 
 	/// <summary>
 	/// Resumes the quest whose start was kept: its start data is taken from the kept reply and the
-	/// battle opens. False when no quest was kept.
+	/// battle opens, taking the quest up again (GameManager.Resume). False when no quest was kept
+	/// (a kept reply with no party is none).
 	/// </summary>
 	public static bool ResumeAction()
 	{
@@ -79,13 +80,14 @@ public static class LocalQuestMgr
 			return false;
 		}
 		JSONObject json = new JSONObject(File.ReadAllText(WorldFilePath));
-		if (json.type == JSONObject.Type.NULL)
+		if (json.type == JSONObject.Type.NULL || !json.HasField("deck"))
 		{
 			DeleteSaveFile();
 			return false;
 		}
 		response_WORLD_START_DUNGEON response = new response_WORLD_START_DUNGEON(json);
 		masterDataManager.Instance.worldQuestData.dungeonStartData = response.CreateDungeonStartData();
+		GameManager.instance.Resume = true;
 
 		Dictionary<string, object> dict = new Dictionary<string, object>();
 		dict.Add("transitionType", UITransitionComponent.TRANSITION_TYPE.SOLO_BATTLE);

@@ -250,6 +250,11 @@ public partial class battleMain : MonoBehaviour {
 				if( stageNo >= masterDataManager.Instance.battleData.battleInfo.FloorMax ) {
 					mSubSeq = _SUB_SEQ_GAME_END._GAME_CLEAR_INIT;
 					mSeq = _SEQ_PUZZLE._SEQ_PUZZLE_GAME_END;
+				} else if( GameManager.instance.Resume ) {
+					// A quest taken up again at the start (LocalQuestMgr.ResumeAction) picks up
+					// from its save.
+					GameManager.instance.Resume = false;
+					checkLoadSequence();
 				} else {
 					m_floorMoveFirstTurn = true;
 					m_seqFieldEffect = _SEQ_FIELD_EFFECT.INIT;
