@@ -619,7 +619,7 @@ public partial class battleMain : MonoBehaviour {
 	private int m_autoNpcAiSkillPriorityIndex;
 	private bool m_autoTutorialHandChange;
 	private bool m_autoSKillTargetIconStartAnime;
-	private int m_autoSKillTargetUnitIndex = -1;
+	private int m_autoSKillTargetUnitIndex;
 	private int m_autoSKillPieceMoveNum;
 	private bool m_autoSelectUnitOffFlag;
 	private monsterMasterData.MONSTER_ATTRIBUTE m_autoTargetAttribute;
