@@ -19,8 +19,10 @@ namespace GameServerStandIn
     /// when empty) with {token_key, token_secret, x_user_id, x_uuid}; POST activity/ (signed with the
     /// consumer secret and the token secret handed out) whose JSON body {"reqData":{ACTIVITY:{...}}}
     /// gets {"resData":{ACTIVITY:reply}, "reqData":the request's}, each reply read from
-    /// replies/ACTIVITY.json (an empty object when there is no file; ACTIVITY.KEY=VALUE.json first
-    /// where the request's KEY is VALUE); POST error/send with
+    /// replies/ACTIVITY.json (an empty object when there is no file; an activity asked beside another
+    /// one, OTHER, is answered from replies/OTHER/ACTIVITY.json where that file is, as the server
+    /// answers the user's data after a draw or a buy; ACTIVITY.KEY=VALUE.json where the request's
+    /// KEY is VALUE); POST error/send with
     /// {"result":1}; and GET of any other path with the file at that path under files/ (a folder
     /// there zipped on the fly). A request whose OAuth signature does not check gets 401.
     /// </summary>
@@ -180,6 +182,14 @@ namespace GameServerStandIn
             foreach (var activity in reqData)
             {
                 string file = Path.Combine(repliesDir, activity.Key + ".json");
+                foreach (var other in reqData)
+                {
+                    string beside = Path.Combine(repliesDir, other.Key, activity.Key + ".json");
+                    if (File.Exists(beside))
+                    {
+                        file = beside;
+                    }
+                }
                 // A reply kept for one value of the request (ACTIVITY.KEY=VALUE.json) answers that request.
                 foreach (var param in activity.Value as JsonObject ?? new JsonObject())
                 {

@@ -1,6 +1,6 @@
-// Part of the engine stand-in (no Unity type): what a prefab held, read from its script's own code: the components the script asks of its own object (GetComponent<UIWidget>()), and the
+// Part of the engine stand-in (no Unity type): what a prefab held, read from its script's own code: the components the script asks of its own object (GetComponent<UIWidget>(), or its shortcut: animation), and the
 // named children: each constant path the script finds under its own object (transform.Find("wrap/Title"), or a path under a child it found so and keeps in a variable), with the
-// component it then asks of that child (.GetComponent<UILabel>()).
+// component it then asks of that child (.GetComponent<UILabel>(), at once or from the variable that keeps the child or its gameObject).
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -12,7 +12,7 @@ namespace UnityEngine
     {
         static readonly Dictionary<Type, Dictionary<string, Type>> s_byType = new Dictionary<Type, Dictionary<string, Type>>();
 
-        // Adds the components the script of c asks of its own object (the path "") and the children it finds by path (placeholders, as its others: they hold what it looks for in them), each with the component asked of it.
+        // Adds the components the script of c asks of its own object (the path "") and the children it finds by path (blank, as its other placeholders), each with the component asked of it.
         internal static void Build(Component c)
         {
             foreach (KeyValuePair<string, Type> path in For(c.GetType()))
@@ -31,13 +31,16 @@ namespace UnityEngine
                     Transform next = t.Find(part);
                     if (next == null)
                     {
-                        next = Placeholders.GrowChild(t, part);
+                        GameObject child = new GameObject(part, c.gameObject.m_isAsset);
+                        child.m_placeholder = true;
+                        child.transform.SetParent(t, false);
+                        next = child.transform;
                     }
                     t = next;
                 }
                 if (path.Value != null && t != c.transform && t.GetComponent(path.Value) == null)
                 {
-                    t.gameObject.AddComponent(path.Value);
+                    t.gameObject.AddComponent(path.Value, true);
                 }
             }
         }
@@ -83,8 +86,10 @@ namespace UnityEngine
             }
         }
 
-        // Finds "ldarg.0 (ldfld <>4__this); call get_transform; ldstr PATH; call Find" and a "call GetComponent<T>" right after, a found child kept in a local ("stloc N")
-        // and found under again ("ldloc N; ldstr PATH; call Find"), and "ldarg.0 (ldfld <>4__this) (call get_gameObject); call GetComponent<T>" (kept under "|T").
+        // Finds "ldarg.0 (ldfld <>4__this); call get_transform; ldstr PATH; call Find" (then maybe "call get_gameObject") and a "call GetComponent<T>" right after, a found
+        // child kept in a local ("stloc N"; one local may keep several, found in turn), found under again ("ldloc N; ldstr PATH; call Find": under each) or asked for a component
+        // ("ldloc N; call GetComponent<T>"), and "ldarg.0 (ldfld <>4__this) (call get_gameObject); call GetComponent<T>" or a component shortcut of Component or GameObject
+        // ("call get_animation") (kept under "|T").
         static void ScanBody(MethodBase method, byte[] il, Dictionary<string, Type> paths)
         {
             int selfEnd = -1;
@@ -92,9 +97,9 @@ namespace UnityEngine
             int transformEnd = -1;
             int pathEnd = -1;
             int foundEnd = -1;
-            string path = null;
-            string under = null;
-            Dictionary<int, string> locals = new Dictionary<int, string>();
+            List<string> path = null;
+            List<string> under = null;
+            Dictionary<int, List<string>> locals = new Dictionary<int, List<string>>();
             int pos = 0;
             while (pos < il.Length)
             {
@@ -133,6 +138,11 @@ namespace UnityEngine
                 {
                     MethodBase get = Called(method, il, operand, "GetComponent");
                     Type asked = get != null && get.IsGenericMethod ? get.GetGenericArguments()[0] : null;
+                    MethodInfo shortcut = Called(method, il, operand, null) as MethodInfo;
+                    if (asked == null && shortcut != null && shortcut.Name.StartsWith("get_", StringComparison.Ordinal) && (shortcut.DeclaringType == typeof(Component) || shortcut.DeclaringType == typeof(GameObject)))
+                    {
+                        asked = shortcut.ReturnType;
+                    }
                     if (asked != null && !asked.IsGenericParameter && typeof(Component).IsAssignableFrom(asked) && !asked.IsAbstract && asked != typeof(Transform))
                     {
                         paths["|" + asked.FullName] = asked;
@@ -140,20 +150,24 @@ namespace UnityEngine
                 }
                 else if (Local(op, il, operand) >= 0 && start == foundEnd && path != null && IsStore(op))
                 {
-                    locals[Local(op, il, operand)] = path;
+                    List<string> kept;
+                    if (!locals.TryGetValue(Local(op, il, operand), out kept))
+                    {
+                        kept = locals[Local(op, il, operand)] = new List<string>();
+                    }
+                    kept.AddRange(path);
                 }
                 else if (Local(op, il, operand) >= 0 && !IsStore(op) && locals.ContainsKey(Local(op, il, operand)))
                 {
                     transformEnd = pos;
                     under = locals[Local(op, il, operand)];
+                    foundEnd = pos;
+                    path = under;
                 }
                 else if (op == OpCodes.Ldstr && start == transformEnd)
                 {
-                    path = Resolve(method, BitConverter.ToInt32(il, operand));
-                    if (path != null && under != null)
-                    {
-                        path = under + "/" + path;
-                    }
+                    string found = Resolve(method, BitConverter.ToInt32(il, operand));
+                    path = found == null ? null : under == null ? new List<string> { found } : under.ConvertAll(u => u + "/" + found);
                     pathEnd = pos;
                 }
                 else if (call && start == pathEnd && path != null)
@@ -162,18 +176,28 @@ namespace UnityEngine
                     if (find != null && find.DeclaringType == typeof(Transform))
                     {
                         foundEnd = pos;
-                        if (!paths.ContainsKey(path))
+                        foreach (string p in path)
                         {
-                            paths[path] = null;
+                            if (!paths.ContainsKey(p))
+                            {
+                                paths[p] = null;
+                            }
                         }
                     }
+                }
+                else if (call && start == foundEnd && Called(method, il, operand, "get_gameObject") != null)
+                {
+                    foundEnd = pos;
                 }
                 else if (call && start == foundEnd)
                 {
                     MethodBase get = Called(method, il, operand, "GetComponent");
                     if (get != null && get.IsGenericMethod && typeof(Component).IsAssignableFrom(get.GetGenericArguments()[0]) && !get.GetGenericArguments()[0].IsAbstract)
                     {
-                        paths[path] = get.GetGenericArguments()[0];
+                        foreach (string p in path)
+                        {
+                            paths[p] = get.GetGenericArguments()[0];
+                        }
                     }
                 }
             }
@@ -214,7 +238,7 @@ namespace UnityEngine
             try
             {
                 MethodBase called = method.Module.ResolveMethod(BitConverter.ToInt32(il, operand), Args(method.DeclaringType), method.IsGenericMethod ? method.GetGenericArguments() : null);
-                return called != null && called.Name == name ? called : null;
+                return called != null && (name == null || called.Name == name) ? called : null;
             }
             catch (Exception)
             {
