@@ -122,10 +122,12 @@ public partial class battleMain : MonoBehaviour {
 	}
 
 	void Update() {
+		readTouch();
+		updateSequence();
+		// Once the battle's objects are gone (the result's window is up), only its sequence runs.
 		if( isDestroyedGameData ) {
 			return;
 		}
-		updateSequence();
 
 		puzzleManager();
 		enemyManager();
@@ -137,6 +139,27 @@ public partial class battleMain : MonoBehaviour {
 		updateSelectTime();
 	}
 	#endregion
+
+	/// <summary>
+	/// The engine's pointer as the board reads it, in the UI's world (two units over the screen's
+	/// height, centred): where the finger went down this frame (touchStart), where it is while it
+	/// is on the screen (touchDown), where it was lifted this frame (touchEnd); no touch otherwise.
+	/// </summary>
+	private void readTouch() {
+		touchStart = touchDown = touchEnd = new Vector2( NONE_TOUCH_POSITION, NONE_TOUCH_POSITION );
+		if( Input.touchCount == 0 ) {
+			return;
+		}
+		Touch touch = Input.GetTouch( 0 );
+		float scale = 2.0f / UIUtil.ScreenHeight;
+		Vector2 position = new Vector2( ( touch.position.x - UIUtil.ScreenWidth * 0.5f ) * scale, ( touch.position.y - UIUtil.ScreenHeight * 0.5f ) * scale );
+		touchDown = position;
+		if( touch.phase == TouchPhase.Began ) {
+			touchStart = position;
+		} else if( touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled ) {
+			touchEnd = position;
+		}
+	}
 
 	#region 準備
 	/// <summary>
@@ -227,6 +250,11 @@ public partial class battleMain : MonoBehaviour {
 				if( stageNo >= masterDataManager.Instance.battleData.battleInfo.FloorMax ) {
 					mSubSeq = _SUB_SEQ_GAME_END._GAME_CLEAR_INIT;
 					mSeq = _SEQ_PUZZLE._SEQ_PUZZLE_GAME_END;
+				} else if( GameManager.instance.Resume ) {
+					// A quest taken up again at the start (LocalQuestMgr.ResumeAction) picks up
+					// from its save.
+					GameManager.instance.Resume = false;
+					checkLoadSequence();
 				} else {
 					m_floorMoveFirstTurn = true;
 					m_seqFieldEffect = _SEQ_FIELD_EFFECT.INIT;
@@ -305,7 +333,15 @@ public partial class battleMain : MonoBehaviour {
 		case _SEQ_PUZZLE._SEQ_PUZZLE_CONTINUE_CONECT:
 		case _SEQ_PUZZLE._SEQ_PUZZLE_CONTINUE_CONECT_WAIT:
 		case _SEQ_PUZZLE._SEQ_PUZZLE_CONTINUE_END:
+		case _SEQ_PUZZLE._SEQ_PUZZLE_CONTINUE_PIECE_REFRESH_INIT:
+		case _SEQ_PUZZLE._SEQ_PUZZLE_CONTINUE_PIECE_REFRESH:
+		case _SEQ_PUZZLE._SEQ_PUZZLE_SHOP_INIT:
+		case _SEQ_PUZZLE._SEQ_PUZZLE_SHOP:
 			gameOverSequence();
+			break;
+		case _SEQ_PUZZLE._SEQ_PUZZLE_MENU_INIT:
+		case _SEQ_PUZZLE._SEQ_PUZZLE_MENU:
+			menuSequence();
 			break;
 		case _SEQ_PUZZLE._SEQ_PUZZLE_GAME_END:
 			resultMain();

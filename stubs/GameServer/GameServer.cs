@@ -21,7 +21,8 @@ namespace GameServerStandIn
     /// gets {"resData":{ACTIVITY:reply}, "reqData":the request's}, each reply read from
     /// replies/ACTIVITY.json (an empty object when there is no file; an activity asked beside another
     /// one, OTHER, is answered from replies/OTHER/ACTIVITY.json where that file is, as the server
-    /// answers the user's data after a draw or a buy); POST error/send with
+    /// answers the user's data after a draw or a buy; ACTIVITY.KEY=VALUE.json where the request's
+    /// KEY is VALUE); POST error/send with
     /// {"result":1}; and GET of any other path with the file at that path under files/ (a folder
     /// there zipped on the fly). A request whose OAuth signature does not check gets 401.
     /// </summary>
@@ -187,6 +188,16 @@ namespace GameServerStandIn
                     if (File.Exists(beside))
                     {
                         file = beside;
+                    }
+                }
+                // A reply kept for one value of the request (ACTIVITY.KEY=VALUE.json) answers that request.
+                foreach (var param in activity.Value as JsonObject ?? new JsonObject())
+                {
+                    string keyed = Path.Combine(repliesDir, activity.Key + "." + param.Key + "=" + param.Value + ".json");
+                    if (File.Exists(keyed))
+                    {
+                        file = keyed;
+                        break;
                     }
                 }
                 resData[activity.Key] = File.Exists(file) ? JsonNode.Parse(File.ReadAllText(file)) : new JsonObject();

@@ -48,6 +48,7 @@ namespace UnityEngine
             { "ScreenGachaMachine", "ScreenGachaMachineMain" },
             { "PopupShopAgeConfirm", "PopupAgeConfirmation" },
             { "ScreenEvolveAnimation", "ScreenEvolve" },
+            { "QuestTips", "WindowQuestTips" },
         };
 
         static readonly string[] s_audioExtensions = { ".wav", ".mp3", ".ogg", ".aif", ".aiff" };
