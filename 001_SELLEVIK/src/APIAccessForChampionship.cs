@@ -29,9 +29,22 @@ public class APIAccessForChampionship
 	private const string KEY_BATTLE_HISTORY = "battleHistoryList";
 	private const string KEY_BETA = "isBetaMode";
 
+	/// <summary>
+	/// The top, with the schedule (when the one kept does not cover the next day) and the match
+	/// status as their own activities, as the arena's top asks them.
+	/// </summary>
 	public static void setRequestOnline_CHAMPIONSHIP_TOP(APIRequest request, APIAccessParameter param)
 	{
 		SetRequest(request, APIAccessId.ID.CHAMPIONSHIP_TOP, param);
+		ChampionshipScheduleInfo schedule = Data.GetData<ChampionshipScheduleInfo>(ManagementKey.SCHEDULE);
+		DateTime baseTime = UIUtil.ConvertUnixTimeToDateTime((schedule == null) ? 0 : schedule.NowTime);
+		if (schedule == null || !schedule.HasSchedule(baseTime, baseTime.AddDays(1)))
+		{
+			request.AddRequestParam("getType", 1);
+			request.AddRequestParam("range", 2);
+			request.SetRequestId(APIRequest.REQUEST_ID.CHAMPIONSHIP_SCHEDULE);
+		}
+		request.SetRequestId(APIRequest.REQUEST_ID.CHAMPIONSHIP_MATCH_STATUS);
 	}
 
 	public static void setRequestOnline_CHAMPIONSHIP_MATCH_ENTRY(APIRequest request, APIAccessParameter param)
@@ -78,7 +91,8 @@ public class APIAccessForChampionship
 		}
 		Data.SetData(ManagementKey.TOP, new ChampionshipTopInfo(json));
 		PvPSystem.Instance.IsChampionshipBeta = json.GetInt(KEY_BETA, 0) == 1;
-		SetParts(json);
+		updateOnline_CHAMPIONSHIP_SCHEDULE(result);
+		updateOnline_CHAMPIONSHIP_MATCH_STATUS(result);
 	}
 
 	public static void updateOnline_CHAMPIONSHIP_MATCH_ENTRY(APIRequestResult result)

@@ -32,6 +32,7 @@ namespace GameServerStandIn
         private readonly string filesDir;
         private readonly Dictionary<string, string> tokenSecrets = new Dictionary<string, string>();
         private readonly Dictionary<string, int> userIds = new Dictionary<string, int>();
+        private readonly Dictionary<string, int> tokenUsers = new Dictionary<string, int>();
         private Task loop;
 
         /// <summary>
@@ -47,6 +48,14 @@ namespace GameServerStandIn
         }
 
         public int Port { get; private set; }
+
+        /// <summary>
+        /// The VRMP server's host:port that the replies and files hand out where they say
+        /// 127.0.0.1:7000 (the socket server URL, the chat's port lookup).
+        /// </summary>
+        public string VrmpAddress { get; set; } = DefaultVrmpAddress;
+
+        private const string DefaultVrmpAddress = "127.0.0.1:7000";
 
         /// <summary>
         /// Starts listening on 127.0.0.1 at port (0: a free port) and gives the port.
@@ -156,6 +165,7 @@ namespace GameServerStandIn
                     userId = userIds.Count + 1;
                     userIds[uuid] = userId;
                 }
+                tokenUsers[tokenKey] = userId;
             }
             var reply = new JsonObject
             {
@@ -176,10 +186,11 @@ namespace GameServerStandIn
             }
             JsonObject reqData = (JsonNode.Parse(Encoding.UTF8.GetString(body)) as JsonObject)?["reqData"] as JsonObject ?? new JsonObject();
             var resData = new JsonObject();
+            int user = UserOf(context.Request);
             foreach (var activity in reqData)
             {
                 string file = Path.Combine(repliesDir, activity.Key + ".json");
-                resData[activity.Key] = File.Exists(file) ? JsonNode.Parse(File.ReadAllText(file)) : new JsonObject();
+                resData[activity.Key] = File.Exists(file) ? AsUser(JsonNode.Parse(WithVrmp(File.ReadAllText(file))), user) : new JsonObject();
             }
             var reply = new JsonObject
             {
@@ -199,7 +210,66 @@ namespace GameServerStandIn
                 return;
             }
             response.ContentType = "application/octet-stream";
-            Answer(response, 200, File.Exists(file) ? File.ReadAllBytes(file) : Zip(file));
+            byte[] bytes = File.Exists(file) ? File.ReadAllBytes(file) : Zip(file);
+            string text = File.Exists(file) ? Encoding.UTF8.GetString(bytes) : string.Empty;
+            Answer(response, 200, text.Contains(DefaultVrmpAddress) ? Encoding.UTF8.GetBytes(WithVrmp(text)) : bytes);
+        }
+
+        private string WithVrmp(string text)
+        {
+            return text.Replace(DefaultVrmpAddress, VrmpAddress);
+        }
+
+        /// <summary>
+        /// The user the request's token was handed out to at sign-in (1 when it names none).
+        /// </summary>
+        private int UserOf(HttpListenerRequest request)
+        {
+            string header = request.Headers["Authorization"] ?? string.Empty;
+            foreach (string part in header.Split(',', ' '))
+            {
+                int eq = part.IndexOf('=');
+                int user;
+                if (eq > 0 && part.Substring(0, eq) == "oauth_token" && tokenUsers.TryGetValue(Uri.UnescapeDataString(part.Substring(eq + 1).Trim('"')), out user))
+                {
+                    return user;
+                }
+            }
+            return 1;
+        }
+
+        /// <summary>
+        /// The replies are written as user 1 sees them: to another user, every "userId" of 1 names
+        /// that user and every one of that user names user 1.
+        /// </summary>
+        private static JsonNode AsUser(JsonNode node, int user)
+        {
+            if (user == 1 || node == null)
+            {
+                return node;
+            }
+            if (node is JsonArray array)
+            {
+                foreach (JsonNode item in array)
+                {
+                    AsUser(item, user);
+                }
+            }
+            else if (node is JsonObject obj)
+            {
+                foreach (var property in obj.ToList())
+                {
+                    if (property.Key == "userId" && property.Value is JsonValue value && value.TryGetValue(out int id) && (id == 1 || id == user))
+                    {
+                        obj[property.Key] = id == 1 ? user : 1;
+                    }
+                    else
+                    {
+                        AsUser(property.Value, user);
+                    }
+                }
+            }
+            return node;
         }
 
         /// <summary>

@@ -5,21 +5,31 @@ using System.Threading;
 public static class Program
 {
     /// <summary>
-    /// Options: --port N (or GAME_SERVER_PORT). It checks the signatures with the consumer that
+    /// Options: --port N (or GAME_SERVER_PORT); --vrmp HOST:PORT (or VRMP_ADDRESS), the VRMP
+    /// server it hands out (default 127.0.0.1:7000). It checks the signatures with the consumer that
     /// NP_CONSUMER_KEY and NP_CONSUMER_SECRET name, as the game signs with them. Runs until Ctrl+C.
     /// </summary>
     public static void Main(string[] args)
     {
         string port = Environment.GetEnvironmentVariable("GAME_SERVER_PORT");
+        string vrmp = Environment.GetEnvironmentVariable("VRMP_ADDRESS");
         for (int i = 0; i + 1 < args.Length; i++)
         {
             if (args[i] == "--port")
             {
                 port = args[++i];
             }
+            else if (args[i] == "--vrmp")
+            {
+                vrmp = args[++i];
+            }
         }
 
         var server = new GameServerStandIn.GameServer(Environment.GetEnvironmentVariable("NP_CONSUMER_KEY"), Environment.GetEnvironmentVariable("NP_CONSUMER_SECRET"));
+        if (!string.IsNullOrEmpty(vrmp))
+        {
+            server.VrmpAddress = vrmp;
+        }
         int bound = server.Start(string.IsNullOrEmpty(port) ? 8080 : int.Parse(port));
         Console.WriteLine("Game API server stand-in on http://127.0.0.1:" + bound + "/ (NP_API_ROOT_URL)");
 

@@ -22,6 +22,7 @@ namespace UnityEngine
             { "LIstPartChampionshipEvent", "ListPartChampionshipEvent" },
             { "ListPartEventDaily", "ListPartDailyEvent" },
             { "WidgetMonsterIconLight", "MonsterIconLight" },
+            { "PartyIndicator", "PageIndicator" },
         };
 
         internal static string FindFile(string root, string path)

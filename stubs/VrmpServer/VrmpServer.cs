@@ -10,7 +10,9 @@ namespace VrmpStandIn
 {
     /// <summary>
     /// Listens on 127.0.0.1. Each link logs in first (the login frame's content holds projectId,
-    /// projectPass and userId); a second login of a user closes that user's older link. Then:
+    /// projectPass and userId); a user's link is theirs in its project (the game's chat and its
+    /// sockets log in to two projects at once): a second login of a user to a project closes that
+    /// user's older link there, and messages, room replies and room lists stay in the project. Then:
     /// pings get pongs; "send"/"common" requests are answered on index 0 (the chat room commands
     /// 9100 to 9106 are served, any other command gets its content back as the body);
     /// "send"/"direct" messages go, on index 6, to the users their "to" list names (ROOM_ALL: the
@@ -38,6 +40,7 @@ namespace VrmpStandIn
             internal string Name;
             internal object Type;
             internal object Owner;
+            internal string Project;
             internal List<object> Members = new List<object>();
             internal List<object> Log = new List<object>();
         }
@@ -47,6 +50,7 @@ namespace VrmpStandIn
             internal TcpClient Tcp;
             internal Stream Stream;
             internal object UserId;
+            internal string Project;
 
             internal string Key { get { return Convert.ToString(UserId); } }
 
@@ -219,12 +223,13 @@ namespace VrmpStandIn
             {
                 foreach (Client other in mClients)
                 {
-                    if (other != client && other.UserId != null && other.Key == Convert.ToString(userId))
+                    if (other != client && other.UserId != null && other.Key == Convert.ToString(userId) && other.Project == projectId)
                     {
                         other.Tcp.Close();
                     }
                 }
                 client.UserId = userId;
+                client.Project = projectId;
             }
         }
 
@@ -300,6 +305,7 @@ namespace VrmpStandIn
         private void CreateRoom(Client client, string name, Dictionary<string, object> c)
         {
             var room = new Room();
+            room.Project = client.Project;
             room.Id = "room" + (++mRoomCount);
             room.Name = Text(c, "room_name");
             room.Type = Get(c, "room_type");
@@ -330,7 +336,7 @@ namespace VrmpStandIn
             Dictionary<string, object> data = RoomData(room);
             data.Add("member_joined", user);
             data.Add("is_new_member", isNew ? 1 : 0);
-            SendTo(room.Members, Reply(INDEX_COMMAND, name, OK, "", data, null));
+            SendTo(client, room.Members, Reply(INDEX_COMMAND, name, OK, "", data, null));
         }
 
         private void LeaveRoom(Client client, string name, Dictionary<string, object> c, bool isForceLeave)
@@ -356,7 +362,7 @@ namespace VrmpStandIn
             var to = new List<object>(room.Members);
             to.Add(user);
             to.Add(client.UserId);
-            SendTo(to, Reply(INDEX_COMMAND, name, OK, "", data, null));
+            SendTo(client, to, Reply(INDEX_COMMAND, name, OK, "", data, null));
         }
 
         private void RemoveRoom(Client client, string name, Dictionary<string, object> c)
@@ -370,7 +376,7 @@ namespace VrmpStandIn
 
             var to = new List<object>(room.Members);
             to.Add(client.UserId);
-            SendTo(to, Reply(INDEX_COMMAND, name, OK, "", LeaveData(room, client.UserId, room.Members), null));
+            SendTo(client, to, Reply(INDEX_COMMAND, name, OK, "", LeaveData(room, client.UserId, room.Members), null));
         }
 
         private void RoomList(Client client, string name, Dictionary<string, object> c)
@@ -381,7 +387,7 @@ namespace VrmpStandIn
             var list = new List<object>();
             foreach (Room room in mRooms.Values)
             {
-                if (type == "0" || type == "" || type == Convert.ToString(room.Type))
+                if (room.Project == client.Project && (type == "0" || type == "" || type == Convert.ToString(room.Type)))
                 {
                     list.Add(RoomData(room));
                 }
@@ -413,7 +419,7 @@ namespace VrmpStandIn
                 var off = new List<object>();
                 foreach (object member in room.Members)
                 {
-                    (Online(member).Count > 0 ? on : off).Add(member);
+                    (Online(client.Project, member).Count > 0 ? on : off).Add(member);
                 }
                 var body = new Dictionary<string, object>();
                 body.Add("on", on);
@@ -464,7 +470,7 @@ namespace VrmpStandIn
                         to.Add(target);
                     }
                 }
-                SendTo(to, Reply(INDEX_MESSAGE, "send:" + ctrl, OK, "", text, option));
+                SendTo(client, to, Reply(INDEX_MESSAGE, "send:" + ctrl, OK, "", text, option));
 
                 if (room != null && ctrl == "9201")
                 {
@@ -539,14 +545,14 @@ namespace VrmpStandIn
         }
 
         /// <summary>
-        /// Sends frame once to each logged-in link of the users named.
+        /// Sends frame once to each logged-in link of the users named, in the sender's project.
         /// </summary>
-        private void SendTo(List<object> users, byte[] frame)
+        private void SendTo(Client sender, List<object> users, byte[] frame)
         {
             var sent = new HashSet<Client>();
             foreach (object user in users)
             {
-                foreach (Client client in Online(user))
+                foreach (Client client in Online(sender.Project, user))
                 {
                     if (sent.Add(client))
                     {
@@ -556,14 +562,14 @@ namespace VrmpStandIn
             }
         }
 
-        private List<Client> Online(object user)
+        private List<Client> Online(string project, object user)
         {
             var list = new List<Client>();
             lock (mLock)
             {
                 foreach (Client client in mClients)
                 {
-                    if (client.UserId != null && client.Key == Convert.ToString(user))
+                    if (client.UserId != null && client.Key == Convert.ToString(user) && client.Project == project)
                     {
                         list.Add(client);
                     }
