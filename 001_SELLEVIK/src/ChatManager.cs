@@ -98,19 +98,25 @@ public class ChatManager : Singleton<ChatManager>
 	}
 
 	/// <summary>
-	/// Starts the chats: connects to the chat server as the player and enters the guild's room.
+	/// Starts the chats: turns them on (the chat server's port lookup failing turns the guild and
+	/// multiplayer chats off again, ChatSystem), connects to the chat server as the player, enters
+	/// the guild's room and shows the chat overlay.
 	/// </summary>
 	public void Init()
 	{
 		if (m_chatSystem == null)
 		{
 			m_chatSystem = base.gameObject.AddComponent<ChatSystem>();
+			m_settings.WorldChatOn = true;
+			m_settings.GuildChatOn = true;
+			m_settings.MultiChatOn = true;
 		}
 		if (ChatStatus == CHAT_STATUS.NONE)
 		{
 			ChatStatus = CHAT_STATUS.CLOSE;
 		}
 		m_chatSystem.Connect(masterDataManager.Instance.userDataInfo.UserId, this.JoinGuildRoom);
+		this.ShowOverlayChat(null, null);
 	}
 
 	/// <summary>
@@ -125,6 +131,20 @@ public class ChatManager : Singleton<ChatManager>
 		}
 		m_chatSystem.SetRoomId(ChatSystem.ROOM_TYPE.GUILD, guild.GetMyGuild().RoomId);
 		m_chatSystem.RoomJoin(ChatSystem.ROOM_TYPE.GUILD, true, roomId => this.UpdateChatUI());
+	}
+
+	/// <summary>
+	/// Enters the multiplayer lobby's chat room (with its log): the room roomId, or, with none, a
+	/// new one (its id is then MultiRoomId).
+	/// </summary>
+	public void JoinMultiRoom(string roomId)
+	{
+		if (!m_settings.MultiChatOn || m_chatSystem == null)
+		{
+			return;
+		}
+		m_chatSystem.SetRoomId(ChatSystem.ROOM_TYPE.MULTI, roomId);
+		m_chatSystem.RoomJoin(ChatSystem.ROOM_TYPE.MULTI, true, id => this.UpdateChatUI());
 	}
 
 	/// <summary>

@@ -4,9 +4,10 @@ using UnityEngine;
 
 /// <summary>
 /// The lobby of a multiplayer quest (MultiplayerSystem.Lobby): the party and room settings the
-/// player chose, the room on the socket server the players meet in (made by CreateLobby), and who
-/// is in it. Players in the room greet each other with their names over the socket; the windows of
-/// the lobby's setup register how they are closed.
+/// player chose, the room on the socket server the players meet in (made by CreateLobby, listed by
+/// GetLobbyList, entered by JoinLobby), and who is in it. Players in the room greet each other with
+/// their names and the lobby's chat room (the host makes it) over the socket, and the host tells
+/// them when the game starts; the windows of the lobby's setup register how they are closed.
 /// </summary>
 public class MultiplayerLobbySystem
 {
@@ -24,8 +25,10 @@ public class MultiplayerLobbySystem
 	private const string KEY_LOBBY = "lb";
 	private const string KEY_USER = "id";
 	private const string KEY_NAME = "nm";
+	private const string KEY_CHAT_ROOM = "cr";
 	private const string HELLO = "hello";
 	private const string BYE = "bye";
+	private const string START = "start";
 	private const int ROOM_DETAIL_COUNT = 4;
 
 	private MultiplayerSystem m_system;
@@ -63,6 +66,11 @@ public class MultiplayerLobbySystem
 	/// The stage of the lobby.
 	/// </summary>
 	public int DungeonId { get; private set; }
+
+	/// <summary>
+	/// True once the host has started the game of the lobby.
+	/// </summary>
+	public bool IsGameStarted { get; private set; }
 
 	/// <summary>
 	/// The users in the lobby (the player too) and their names.
@@ -155,6 +163,7 @@ public class MultiplayerLobbySystem
 		DungeonId = dungeonId;
 		m_deckNum = deckNum;
 		m_members.Clear();
+		IsGameStarted = false;
 		m_system.State = MultiplayerSystem.MultiplayerState.LOBBY;
 		m_system.OpenSocket(opened =>
 		{
@@ -173,6 +182,7 @@ public class MultiplayerLobbySystem
 				m_lobbyId = roomId;
 				int me = MultiplayerBridgeCode.GetUserIDFromGame();
 				m_members[me] = masterDataManager.Instance.userDataInfo.Name;
+				Singleton<ChatManager>.Instance.JoinMultiRoom(null);
 				this.Send(HELLO);
 				if (success != null)
 				{
@@ -180,6 +190,82 @@ public class MultiplayerLobbySystem
 				}
 			});
 		});
+	}
+
+	/// <summary>
+	/// Lists the lobbies open to join: the socket server's rooms that CreateLobby named (of the
+	/// lobby's stage alone when GetLobbyListSameStage); callback gets each one's room data (room_id,
+	/// room_name, owner, member_list), none when the socket can't be opened.
+	/// </summary>
+	public void GetLobbyList(Action<List<Dictionary<string, object>>> callback)
+	{
+		m_system.OpenSocket(opened =>
+		{
+			if (!opened)
+			{
+				callback(new List<Dictionary<string, object>>());
+				return;
+			}
+			m_system.Socket.GetRoomList(rooms =>
+			{
+				List<Dictionary<string, object>> lobbies = new List<Dictionary<string, object>>();
+				foreach (Dictionary<string, object> room in rooms)
+				{
+					int stage = StageOf(room);
+					if (stage > 0 && (!GetLobbyListSameStage || stage == DungeonId))
+					{
+						lobbies.Add(room);
+					}
+				}
+				callback(lobbies);
+			});
+		});
+	}
+
+	/// <summary>
+	/// Enters a lobby that GetLobbyList listed, as a guest with the party deckNum: its stage is the
+	/// lobby's. success gets the lobby's id; failure a title and a message.
+	/// </summary>
+	public void JoinLobby(Dictionary<string, object> room, int deckNum, Action<string> success, Action<string, string> failure)
+	{
+		DungeonId = StageOf(room);
+		m_deckNum = deckNum;
+		m_members.Clear();
+		IsGameStarted = false;
+		m_system.State = MultiplayerSystem.MultiplayerState.LOBBY;
+		m_system.OpenSocket(opened =>
+		{
+			if (!opened)
+			{
+				this.Fail(failure);
+				return;
+			}
+			m_system.Socket.JoinRoom(Convert.ToString(room.GetValueOrDefault("room_id")), roomId =>
+			{
+				if (string.IsNullOrEmpty(roomId))
+				{
+					this.Fail(failure);
+					return;
+				}
+				m_lobbyId = roomId;
+				m_members[MultiplayerBridgeCode.GetUserIDFromGame()] = masterDataManager.Instance.userDataInfo.Name;
+				Debug.Log("MultiplayerLobbySystem: joined lobby " + roomId + " of stage " + DungeonId);
+				this.Send(HELLO);
+				if (success != null)
+				{
+					success(roomId);
+				}
+			});
+		});
+	}
+
+	/// <summary>
+	/// The host starts the lobby's game: the others are told.
+	/// </summary>
+	public void StartGame()
+	{
+		IsGameStarted = true;
+		this.Send(START);
 	}
 
 	/// <summary>
@@ -215,9 +301,11 @@ public class MultiplayerLobbySystem
 		{
 			this.Send(BYE);
 			m_system.Socket.LeaveRoom();
+			Singleton<ChatManager>.Instance.LeaveMultiRoom(null);
 		}
 		m_lobbyId = null;
 		m_members.Clear();
+		IsGameStarted = false;
 	}
 
 	/// <summary>
@@ -253,10 +341,21 @@ public class MultiplayerLobbySystem
 			m_members.Remove(userId);
 			return;
 		}
+		if (msg.GetString(KEY_LOBBY, string.Empty) == START)
+		{
+			IsGameStarted = true;
+			return;
+		}
+		string chatRoom = msg.GetString(KEY_CHAT_ROOM, string.Empty);
+		if (!string.IsNullOrEmpty(chatRoom) && string.IsNullOrEmpty(Singleton<ChatManager>.Instance.MultiRoomId))
+		{
+			Singleton<ChatManager>.Instance.JoinMultiRoom(chatRoom);
+		}
 		bool isNew = !m_members.ContainsKey(userId);
 		m_members[userId] = msg.GetString(KEY_NAME, string.Empty);
 		if (isNew)
 		{
+			Debug.Log("MultiplayerLobbySystem: user " + userId + " is in lobby " + m_lobbyId);
 			this.Send(HELLO);
 		}
 	}
@@ -268,6 +367,7 @@ public class MultiplayerLobbySystem
 		data.Add(KEY_LOBBY, what);
 		data.Add(KEY_USER, me);
 		data.Add(KEY_NAME, masterDataManager.Instance.userDataInfo.Name);
+		data.Add(KEY_CHAT_ROOM, Singleton<ChatManager>.Instance.MultiRoomId ?? string.Empty);
 		Message message = new Message(SendCategory.VIA_SERVER, KEY_LOBBY, data, me, SOCKET_INDEX_TYPE.FOR_MULTI);
 		m_system.Socket.AddMessage(message.GetString());
 	}
@@ -277,6 +377,14 @@ public class MultiplayerLobbySystem
 	{
 		ROOM_TYPE type = IsGuildRoom ? ROOM_TYPE.GUILD : (IsLINERoom ? ROOM_TYPE.SNS : (IsPrivateRoom ? ROOM_TYPE.PRIVATE : ROOM_TYPE.PUBLIC));
 		return DungeonId + ":" + (int)type + ":" + string.Join(",", Array.ConvertAll(m_roomDetail, d => d.ToString()));
+	}
+
+	// The stage a room's name tells (0: no lobby's room).
+	private static int StageOf(Dictionary<string, object> room)
+	{
+		string[] name = Convert.ToString(room.GetValueOrDefault("room_name")).Split(':');
+		int stage;
+		return (name.Length == 3 && int.TryParse(name[0], out stage)) ? stage : 0;
 	}
 
 	private void Fail(Action<string, string> failure)

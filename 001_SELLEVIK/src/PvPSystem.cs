@@ -334,6 +334,7 @@ public class PvPSystem : MonoBehaviour
 		m_info.Lobby.EnemyState = enemy;
 		if (isNew)
 		{
+			Debug.Log("PvPSystem: matched with user " + userId + " in room " + m_socket.RoomId);
 			this.Send(USER);
 		}
 		this.MatchingDone(true);

@@ -23,6 +23,8 @@ namespace UnityEngine
             { "ListPartEventDaily", "ListPartDailyEvent" },
             { "WidgetMonsterIconLight", "MonsterIconLight" },
             { "PartyIndicator", "PageIndicator" },
+            { "ListPartPartyRankingLarge", "ListPartPartyRanking" },
+            { "ListPartLeaderRankingLarge", "ListPartLeaderRanking" },
         };
 
         internal static string FindFile(string root, string path)
