@@ -193,8 +193,8 @@ public class MultiplayerLobbySystem
 	}
 
 	/// <summary>
-	/// Lists the lobbies open to join: the socket server's rooms that CreateLobby named (of the
-	/// lobby's stage alone when GetLobbyListSameStage); callback gets each one's room data (room_id,
+	/// Lists the lobbies open to join: the socket server's rooms that CreateLobby named and someone
+	/// is in (of the lobby's stage alone when GetLobbyListSameStage); callback gets each one's room data (room_id,
 	/// room_name, owner, member_list), none when the socket can't be opened.
 	/// </summary>
 	public void GetLobbyList(Action<List<Dictionary<string, object>>> callback)
@@ -212,7 +212,8 @@ public class MultiplayerLobbySystem
 				foreach (Dictionary<string, object> room in rooms)
 				{
 					int stage = StageOf(room);
-					if (stage > 0 && (!GetLobbyListSameStage || stage == DungeonId))
+					List<object> members = room.GetValueOrDefault("member_list") as List<object>;
+					if (stage > 0 && members != null && members.Count > 0 && (!GetLobbyListSameStage || stage == DungeonId))
 					{
 						lobbies.Add(room);
 					}
@@ -260,6 +261,33 @@ public class MultiplayerLobbySystem
 	}
 
 	/// <summary>
+	/// Enters the lobby's room again (its socket was reset, MultiplayerSystem.ResetGameSocket) and
+	/// greets the others; failure gets a title and a message.
+	/// </summary>
+	public void Reenter(Action<string, string> failure)
+	{
+		string lobbyId = m_lobbyId;
+		m_system.State = MultiplayerSystem.MultiplayerState.LOBBY;
+		m_system.OpenSocket(opened =>
+		{
+			if (!opened)
+			{
+				this.Fail(failure);
+				return;
+			}
+			m_system.Socket.JoinRoom(lobbyId, roomId =>
+			{
+				if (string.IsNullOrEmpty(roomId))
+				{
+					this.Fail(failure);
+					return;
+				}
+				this.Send(HELLO);
+			});
+		});
+	}
+
+	/// <summary>
 	/// The host starts the lobby's game: the others are told.
 	/// </summary>
 	public void StartGame()
@@ -301,7 +329,6 @@ public class MultiplayerLobbySystem
 		{
 			this.Send(BYE);
 			m_system.Socket.LeaveRoom();
-			Singleton<ChatManager>.Instance.LeaveMultiRoom(null);
 		}
 		m_lobbyId = null;
 		m_members.Clear();

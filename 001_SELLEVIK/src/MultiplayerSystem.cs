@@ -218,12 +218,24 @@ public class MultiplayerSystem : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Asks the device for its location; the GPS update callback runs once it answers. The engine
-	/// gives the game no location service, so the device answers that location is off.
+	/// Asks the device for its location (the engine's location service); the GPS update callback
+	/// runs once it answers.
 	/// </summary>
 	public void UpdateLocation()
 	{
-		MultiGPSState = MULTI_GPS_STATE.USER_DEVICE_DISABLE;
+		LocationService location = Input.location;
+		if (!location.isEnabledByUser)
+		{
+			MultiGPSState = MULTI_GPS_STATE.USER_DEVICE_DISABLE;
+		}
+		else
+		{
+			if (location.status != LocationServiceStatus.Running)
+			{
+				location.Start();
+			}
+			MultiGPSState = (location.status == LocationServiceStatus.Running) ? MULTI_GPS_STATE.GET_LOCATION_SUCCESS : MULTI_GPS_STATE.GET_LOCATION_FAIL;
+		}
 		m_hasLocationCache = m_hasLocationCache || MultiGPSState == MULTI_GPS_STATE.GET_LOCATION_SUCCESS;
 		if (MultiGPSMode == MULTI_GPS_MODE.MODE_FORCE)
 		{
@@ -266,11 +278,11 @@ public class MultiplayerSystem : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Closes the socket and leaves the lobby and game.
+	/// Closes the socket and leaves the game; the lobby stays (its window enters its room again,
+	/// MultiplayerLobbySystem.Reenter).
 	/// </summary>
 	public void ResetGameSocket()
 	{
-		m_lobby.Leave();
 		m_game.Reset();
 		if (m_socket != null)
 		{
@@ -284,6 +296,7 @@ public class MultiplayerSystem : MonoBehaviour
 	/// </summary>
 	public void ResetAllData()
 	{
+		m_lobby.Leave();
 		this.ResetGameSocket();
 		EnableGuestSingleMode = false;
 		NeedSomeoneGuestSingle = false;

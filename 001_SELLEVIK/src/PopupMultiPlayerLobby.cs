@@ -3,7 +3,8 @@ using UnityEngine;
 
 /// <summary>
 /// The multiplayer lobby window, of the host (data["is_host"], opened once CreateLobby made the
-/// lobby) or of a guest (opened once it joined): the players in the lobby by name; the host starts
+/// lobby) or of a guest (opened once it joined), which enters the lobby's room again when its
+/// socket was reset: the players in the lobby by name; the host starts
 /// the game for all (OnTapStart), a guest waits for the host's start; then each goes into the
 /// battle of the lobby's stage (data["dungeon_id"]) in multiplayer mode. Closing it before the
 /// start leaves the lobby.
@@ -24,6 +25,20 @@ public class PopupMultiPlayerLobby : UIWindow
 		m_dungeonId = UIUtil.GetData<int>(data, "dungeon_id", 0);
 		m_started = false;
 		UIUtil.SetActive(m_startButton, m_isHost);
+		// Closing the lobby's setup windows reset the socket: the lobby's room is entered again.
+		SocketSystem socket = MultiplayerSystem.Instance.Socket;
+		if (socket == null || !socket.IsConnected || socket.RoomId != MultiplayerSystem.Lobby.GetLobbyID())
+		{
+			MultiplayerSystem.Lobby.Reenter(this.ReenterFail);
+		}
+	}
+
+	private void ReenterFail(string title, string message)
+	{
+		Dictionary<string, object> dialog = new Dictionary<string, object>();
+		dialog.Add("Title", title);
+		dialog.Add("Message", message);
+		UIManager.ShowModal("ModalMessage", dialog, x => this.Hide());
 	}
 
 	private void Update()
@@ -60,6 +75,7 @@ public class PopupMultiPlayerLobby : UIWindow
 	{
 		if (!m_started)
 		{
+			MultiplayerSystem.Lobby.Leave();
 			MultiplayerSystem.Instance.ResetGameSocket();
 		}
 		base.Hide();

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's Input and Touch: a headless device with one finger, which the host puts down, moves and lifts (EngineHost.Finger); no keys. The finger is touch 0 and mouse button 0.
+// Stand-in for the Unity engine's Input and Touch: a headless device with one finger, which the host puts down, moves and lifts (EngineHost.Finger); no keys. The finger is touch 0 and mouse button 0. Its location service: LocationService.cs.
 namespace UnityEngine
 {
     public static class Input
@@ -40,8 +40,16 @@ namespace UnityEngine
             s_touches = new Touch[] { new Touch { fingerId = 0, position = s_position, deltaPosition = delta, deltaTime = deltaTime, tapCount = 1, phase = phase } };
         }
 
+        static LocationService s_location = new LocationService();
+
+        public static LocationService location
+        {
+            get { return s_location; }
+        }
+
         internal static void Reset()
         {
+            s_location = new LocationService();
             s_fingerDown = false;
             s_down = false;
             s_pressed = false;
