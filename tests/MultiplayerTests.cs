@@ -82,10 +82,14 @@ public class MultiplayerTests
     // process; then the servers stop.
     static void Stop(GameServerStandIn.GameServer game, VrmpStandIn.VrmpServer vrmp)
     {
-        ChatSystem chat = UnityEngine.Object.FindObjectOfType<ChatSystem>();
-        if (chat != null)
+        FieldInfo cloud = typeof(ChatSystem).GetField("mCloud", BindingFlags.Instance | BindingFlags.NonPublic);
+        foreach (ChatSystem chat in UnityEngine.Object.FindObjectsOfType<ChatSystem>())
         {
-            ((IDisposable)typeof(ChatSystem).GetField("mCloud", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(chat)).Dispose();
+            if (cloud.GetValue(chat) != null)
+            {
+                ((IDisposable)cloud.GetValue(chat)).Dispose();
+                cloud.SetValue(chat, null);
+            }
         }
         game.Stop();
         if (vrmp != null)

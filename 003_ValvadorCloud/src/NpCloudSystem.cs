@@ -52,6 +52,12 @@ namespace Valvador.Cloud
 
         internal static void DeleteInstance(bool disposing)
         {
+            // Every NpCloud deletes the one shared instance when it ends: the second to end, on
+            // the collector's thread too, finds it already gone.
+            if (instance == null)
+            {
+                return;
+            }
             instance.Dispose(true);
             instance = null;
         }
