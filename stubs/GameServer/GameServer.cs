@@ -19,7 +19,8 @@ namespace GameServerStandIn
     /// when empty) with {token_key, token_secret, x_user_id, x_uuid}; POST activity/ (signed with the
     /// consumer secret and the token secret handed out) whose JSON body {"reqData":{ACTIVITY:{...}}}
     /// gets {"resData":{ACTIVITY:reply}, "reqData":the request's}, each reply read from
-    /// replies/ACTIVITY.json (an empty object when there is no file); POST error/send with
+    /// replies/ACTIVITY.json (an empty object when there is no file) as the user the token was
+    /// handed out to sees it, with the VRMP address VrmpAddress gives; POST error/send with
     /// {"result":1}; and GET of any other path with the file at that path under files/ (a folder
     /// there zipped on the fly). A request whose OAuth signature does not check gets 401.
     /// </summary>
