@@ -49,6 +49,8 @@ namespace UnityEngine
             { "PopupShopAgeConfirm", "PopupAgeConfirmation" },
             { "ScreenEvolveAnimation", "ScreenEvolve" },
             { "QuestTips", "WindowQuestTips" },
+            { "ListPartPartyRankingLarge", "ListPartPartyRanking" },
+            { "ListPartLeaderRankingLarge", "ListPartLeaderRanking" },
         };
 
         static readonly string[] s_audioExtensions = { ".wav", ".mp3", ".ogg", ".aif", ".aiff" };
