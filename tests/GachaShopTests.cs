@@ -39,8 +39,14 @@ public class GachaShopTests
     [Fact]
     public void GachaDrawTakesTheStonesAndGivesTheMonster()
     {
-        RunFromTheWorldMap(28f, "Footer.ChangeToGachaScreen", "ScreenGachaTop.OnPressGacha(0)", "PopupGachaConfirm.OnRunGacha", "--wait 2");
-        Assert.Equal("ScreenGachaMachine", UIManager.CurrentScreen().Name);
+        // The machine's Animator plays its states to the reveal (its clips' events), the player's press ends it,
+        // the monster got window opens, and its tap goes back to the gacha top.
+        List<string> log = RunFromTheWorldMap(34f, "Footer.ChangeToGachaScreen", "ScreenGachaTop.OnPressGacha(0)", "PopupGachaConfirm.OnRunGacha",
+            "ScreenGachaMachineMain.OnTapToStart", "--wait 1", "ScreenGachaMachineMain.OnPress", "ModalMonsterGetAnimation.OnTap", "--wait 1");
+        int machine = log.FindIndex(l => l.EndsWith("UIManager: screen ScreenGachaMachine"));
+        Assert.True(machine >= 0);
+        Assert.Contains(log.GetRange(machine, log.Count - machine), l => l.EndsWith("UIManager: modal ModalMonsterGetAnimation"));
+        Assert.Equal("ScreenGachaTop", UIManager.CurrentScreen().Name);
         // The draw's result, and the user's data the server gave with it: monster 2 drawn new,
         // 5 of the 10 stones taken.
         GachaResult result = masterDataManager.Instance.gachaData.m_gachaResultList[0];

@@ -24,6 +24,7 @@ namespace UnityEngine
 
         static List<GameObject> s_objects = new List<GameObject>();
         static List<MonoBehaviour> s_scripts = new List<MonoBehaviour>();
+        static List<Animator> s_animators = new List<Animator>();
         static List<Coroutine> s_coroutines = new List<Coroutine>();
         static List<InvokeEntry> s_invokes = new List<InvokeEntry>();
         static List<PendingDestroy> s_pendingDestroy = new List<PendingDestroy>();
@@ -60,6 +61,10 @@ namespace UnityEngine
 
         internal static void ComponentAdded(Component c)
         {
+            if (c is Animator)
+            {
+                s_animators.Add((Animator)c);
+            }
             MonoBehaviour mb = c as MonoBehaviour;
             if (mb == null)
             {
@@ -268,6 +273,14 @@ namespace UnityEngine
             }
             RunInvokes();
             RunCoroutines(false);
+            // The animation update: the live Animators play their states, their clips' events sent to the scripts.
+            foreach (Animator a in s_animators.ToArray())
+            {
+                if (!a.m_destroyed && a.m_enabled && !a.gameObject.m_isAsset && a.gameObject.activeInHierarchy)
+                {
+                    a.Advance(Time.deltaTime);
+                }
+            }
             foreach (MonoBehaviour mb in scripts)
             {
                 if (mb.m_started && Alive(mb))
@@ -289,6 +302,7 @@ namespace UnityEngine
             }
             RunDestroys(false);
             s_scripts.RemoveAll(mb => mb.m_destroyed);
+            s_animators.RemoveAll(a => a.m_destroyed);
             s_objects.RemoveAll(go => go.m_destroyed);
         }
 
@@ -303,6 +317,7 @@ namespace UnityEngine
             }
             s_objects.Clear();
             s_scripts.Clear();
+            s_animators.Clear();
             s_coroutines.Clear();
             s_invokes.Clear();
             s_pendingDestroy.Clear();
