@@ -47,12 +47,30 @@ public class GachaShopTests
         Assert.True(machine >= 0);
         Assert.Contains(log.GetRange(machine, log.Count - machine), l => l.EndsWith("UIManager: modal ModalMonsterGetAnimation"));
         Assert.Equal("ScreenGachaTop", UIManager.CurrentScreen().Name);
-        // The draw's result, and the user's data the server gave with it: monster 2 drawn new,
-        // 5 of the 10 stones taken.
+        // The draw's result, and the user's data the server gave with it: monster 3, which the user
+        // did not hold, drawn new, 5 of the 10 stones taken.
         GachaResult result = masterDataManager.Instance.gachaData.m_gachaResultList[0];
-        Assert.Equal(2, result.m_hitMonsterId);
-        Assert.NotNull(masterDataManager.Instance.userMonster.getMonsterByCategory(masterDataManager.Instance.getMonsterMasterData(2).MonsterCategoryId));
+        Assert.Equal(3, result.m_hitMonsterId);
+        Assert.Equal(3, masterDataManager.Instance.userMonster.getMonsterData(1004).MonsterId);
         Assert.Equal(5, masterDataManager.Instance.userDataInfo.StarPiece);
+    }
+
+    [Fact]
+    public void ArtifactGachaDrawShowsTheArtifactGot()
+    {
+        List<string> log = RunFromTheWorldMap(30f, "Footer.ChangeToGachaScreen", "ModalGachaSelection.OnTapArtifactButton", "--wait 2",
+            "ListPartArtifactGachaItem.OnTapBuyButton", "PopupArtifactGachaConfirm.OnTapOk", "ModalArtifactGetAnimation.OnTap", "--wait 1");
+        // The draw's result (artifact 1, the user's 601, from level 1 to 2) shown by the box opening's screen,
+        // then back to the artifact gacha; the user's data after it: the stone it cost taken.
+        ArtifactGachaResultData got = Assert.Single(Singleton<ArtifactManager>.Instance.GetArtifactGachaResultDatas());
+        Assert.Equal(1, got.afterArtifactId);
+        Assert.Equal(601, got.userArtifactId);
+        Assert.Equal(2, got.afterArtifactLv);
+        int opening = log.FindIndex(l => l.EndsWith("UIManager: screen ScreenArtifactGachaAnimation"));
+        Assert.True(opening >= 0);
+        Assert.Contains(log.GetRange(opening, log.Count - opening), l => l.EndsWith("UIManager: modal ModalArtifactGetAnimation"));
+        Assert.Equal("ScreenArtifactGachaTop", UIManager.CurrentScreen().Name);
+        Assert.Equal(9, masterDataManager.Instance.userDataInfo.StarPiece);
     }
 
     [Fact]

@@ -3,8 +3,9 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// The box opening of an artifact draw: the box's animation plays, and a tap or its end goes back
-/// to the artifact gacha.
+/// The box opening of an artifact draw: the box's animation plays, and a tap or its end shows the
+/// draw's results (ArtifactManager.GetArtifactGachaResultDatas), each artifact got in turn, then
+/// goes back to the artifact gacha.
 /// </summary>
 public class ScreenArtifactGachaAnimation : UIScreen
 {
@@ -38,6 +39,19 @@ public class ScreenArtifactGachaAnimation : UIScreen
 			return;
 		}
 		m_isLeaving = true;
-		UIManager.ChangeScreen("ScreenArtifactGachaTop");
+		ShowResult(0);
+	}
+
+	private void ShowResult(int index)
+	{
+		List<ArtifactGachaResultData> results = Singleton<ArtifactManager>.Instance.GetArtifactGachaResultDatas();
+		if (index >= results.Count)
+		{
+			UIManager.ChangeScreen("ScreenArtifactGachaTop");
+			return;
+		}
+		Dictionary<string, object> param = new Dictionary<string, object>();
+		param.Add("extraRewardArtifact", results[index]);
+		UIManager.ShowModalNoBgmFade("ModalArtifactGetAnimation", param, x => ShowResult(index + 1));
 	}
 }
