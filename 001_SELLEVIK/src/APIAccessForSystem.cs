@@ -213,6 +213,16 @@ public class APIAccessForSystem
 		setRequestOnline_GET_USER_INFO_AND_ITEMS(request, param, COMMON_REQS.ALL);
 	}
 
+	/// <summary>
+	/// Receives the campaign's presents (ModalPresentCampaign: its "campaignId" when it has one).
+	/// </summary>
+	public static void setRequestOnline_PRESENT_CAMPAIGN_RECEIVE(APIRequest request, APIAccessParameter param)
+	{
+		AddParameters(request, param);
+		request.SetRequestId(APIRequest.REQUEST_ID.PRESENT_CAMPAIGN_RECEIVE);
+		setRequestOnline_GET_USER_INFO_AND_ITEMS(request, param, COMMON_REQS.ALL);
+	}
+
 	public static void setRequestOnline_RECOVER_STAMINA_ALL(APIRequest request, APIAccessParameter param)
 	{
 		AddParameters(request, param);
@@ -637,9 +647,10 @@ public class APIAccessForSystem
 	}
 
 	/// <summary>
-	/// {"informationList":[notices], and the present information list as PresentInfoList reads it}:
-	/// the notices the news windows list, the present entries the event list and world map show;
-	/// with it the community list.
+	/// {"informationList":[notices], and the present information list as PresentInfoList reads it,
+	/// "presentCampaign":{as PresentCampaign reads it}}: the notices the news windows list, the
+	/// present entries the event list and world map show, the campaign's presents a campaign entry
+	/// opens (ModalPresentCampaign); with it the community list.
 	/// </summary>
 	public static void updateOnline_GET_INFORMATION_LIST(APIRequestResult result)
 	{
@@ -650,6 +661,7 @@ public class APIAccessForSystem
 			return;
 		}
 		masterDataManager.Instance.presentInfoList = new PresentInfoList(json);
+		masterDataManager.Instance.presentCampaign = new PresentCampaign(json.GetJSONObject("presentCampaign"));
 		JSONObject list = json.GetJSONObject("informationList");
 		if (list == null)
 		{
@@ -704,6 +716,24 @@ public class APIAccessForSystem
 	{
 		JSONObject json = result.GetActivityResponse(APIRequest.REQUEST_ID.PRESENT_INFO_ITEM_RECEIVE);
 		if (json != null && masterDataManager.Instance.presentInfoList != null)
+		{
+			masterDataManager.Instance.presentInfoList.SetReceivedPresents(json);
+		}
+	}
+
+	/// <summary>
+	/// The campaign's presents left ("presentList") and what the receive got ("receivedList"), as
+	/// PresentInfoList shows it.
+	/// </summary>
+	public static void updateOnline_PRESENT_CAMPAIGN_RECEIVE(APIRequestResult result)
+	{
+		JSONObject json = result.GetActivityResponse(APIRequest.REQUEST_ID.PRESENT_CAMPAIGN_RECEIVE);
+		if (json == null)
+		{
+			return;
+		}
+		masterDataManager.Instance.presentCampaign = new PresentCampaign(json);
+		if (masterDataManager.Instance.presentInfoList != null)
 		{
 			masterDataManager.Instance.presentInfoList.SetReceivedPresents(json);
 		}
@@ -782,6 +812,34 @@ public class APIAccessForSystem
 			return;
 		}
 		Singleton<CloudDataManager>.Instance.resultUpdateLatestDevice = json.GetInt("result", 0);
+	}
+
+	/// <summary>
+	/// {"presentList":[{"assetCategoryId", "assetValue", "assetNum", "title", "assetTitle",
+	/// "message", "updateTime"}]}: the presents the player has received, which the history's gift
+	/// panel lists (HistoryDialogManager).
+	/// </summary>
+	public static void updateOnline_GET_RECORD_INFO(APIRequestResult result)
+	{
+		JSONObject json = result.GetActivityResponse(APIRequest.REQUEST_ID.GET_RECORD_INFO);
+		JSONObject list = json != null ? json.GetJSONObject("presentList") : null;
+		if (list == null)
+		{
+			return;
+		}
+		PresentListItem[] items = new PresentListItem[list.Count];
+		for (int i = 0; i < list.Count; i++)
+		{
+			items[i] = new PresentListItem();
+			items[i].AssetCategory = list[i].GetInt("assetCategoryId", 0);
+			items[i].AssetValue = list[i].GetInt("assetValue", 0);
+			items[i].AssetNum = list[i].GetInt("assetNum", 0);
+			items[i].Title = list[i].GetString("title", string.Empty);
+			items[i].AssetTitle = list[i].GetString("assetTitle", string.Empty);
+			items[i].Message = list[i].GetString("message", string.Empty);
+			items[i].UpdateTime = list[i].GetString("updateTime", string.Empty);
+		}
+		masterDataManager.Instance.userPresent.presentListItems = items;
 	}
 
 	public static void updateOnline_GET_COMPASS_SUPPORT_URL(APIRequestResult result)

@@ -41,6 +41,7 @@ public class APIAccessOnline
 		case APIAccessId.ID.SYSTEM_GET_INFORMATION_LIST:			APIAccessForSystem.setRequestOnline_GET_INFORMATION_LIST(request, param); break;
 		case APIAccessId.ID.INFORMATION_GET_PRESENT:				APIAccessForSystem.setRequestOnline_INFORMATION_GET_PRESENT(request, param); break;
 		case APIAccessId.ID.SYSTEM_PRESENT_INFO_ITEM_RECEIVE:		APIAccessForSystem.setRequestOnline_PRESENT_INFO_ITEM_RECEIVE(request, param); break;
+		case APIAccessId.ID.SYSTEM_PRESENT_CAMPAIGN_RECEIVE:		APIAccessForSystem.setRequestOnline_PRESENT_CAMPAIGN_RECEIVE(request, param); break;
 		case APIAccessId.ID.SYSTEM_RECOVER_STAMINA_ALL:				APIAccessForSystem.setRequestOnline_RECOVER_STAMINA_ALL(request, param); break;
 		case APIAccessId.ID.SYSTEM_GET_TRANSFER_CODE:				APIAccessForSystem.setRequestOnline_GET_TRANSFER_CODE(request, param); break;
 		case APIAccessId.ID.SYSTEM_SEND_TRANSFER_CODE:				APIAccessForSystem.setRequestOnline_SEND_TRANSFER_CODE(request, param); break;
@@ -259,12 +260,14 @@ public class APIAccessOnline
 			APIAccessForWorld.updateOnline_GET_EVENT_LIST(result);
 			break;
 		case APIAccessId.ID.SYSTEM_PRESENT_INFO_ITEM_RECEIVE:		APIAccessForSystem.updateOnline_PRESENT_INFO_ITEM_RECEIVE(result); break;
+		case APIAccessId.ID.SYSTEM_PRESENT_CAMPAIGN_RECEIVE:		APIAccessForSystem.updateOnline_PRESENT_CAMPAIGN_RECEIVE(result); break;
 		case APIAccessId.ID.INFORMATION_GET_PRESENT:				APIAccessForSystem.updateOnline_INFORMATION_GET_PRESENT(result); break;
 		case APIAccessId.ID.SYSTEM_GET_TRANSFER_CODE:				APIAccessForSystem.updateOnline_GET_TRANSFER_CODE(result); break;
 		case APIAccessId.ID.SYSTEM_SEND_TRANSFER_CODE:				APIAccessForSystem.updateOnline_SEND_TRANSFER_CODE(result); break;
 		case APIAccessId.ID.SAVE_USER_MAIL_ADDRESS:					APIAccessForSystem.updateOnline_SAVE_USER_MAIL_ADDRESS(result); break;
 		case APIAccessId.ID.SEND_ADDRESS_TRANSFER_CODE:				APIAccessForSystem.updateOnline_SEND_ADDRESS_TRANSFER_CODE(result); break;
 		case APIAccessId.ID.SAVE_LATEST_USER_DEVICE:				APIAccessForSystem.updateOnline_SAVE_LATEST_USER_DEVICE(result); break;
+		case APIAccessId.ID.SYSTEM_GET_RECORD_INFO:					APIAccessForSystem.updateOnline_GET_RECORD_INFO(result); break;
 		case APIAccessId.ID.SYSTEM_GET_COMPASS_SUPPORT_URL:			APIAccessForSystem.updateOnline_GET_COMPASS_SUPPORT_URL(result); break;
 		case APIAccessId.ID.SYSTEM_GET_TRANSFER_DESCRIPTION_URL:	APIAccessForSystem.updateOnline_GET_TRANSFER_DESCRIPTION_URL(result); break;
 		case APIAccessId.ID.SYSTEM_GET_SOKET_SERVER_URL:			APIAccessForSystem.updateOnline_GET_SOKET_SERVER_URL(result); break;

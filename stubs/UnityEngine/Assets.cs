@@ -48,6 +48,8 @@ namespace UnityEngine
             { "ScreenGachaMachine", "ScreenGachaMachineMain" },
             { "PopupShopAgeConfirm", "PopupAgeConfirmation" },
             { "ScreenEvolveAnimation", "ScreenEvolve" },
+            { "PopupHistory", "HistoryDialogManager" },
+            { "ListPartGachaHistory", "UICommonWidget" },
         };
 
         static readonly string[] s_audioExtensions = { ".wav", ".mp3", ".ogg", ".aif", ".aiff" };
