@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Text.Json.Nodes;
 using UnityEngine;
 using Xunit;
 
@@ -15,7 +16,12 @@ public class MissionTests
     // Runs from the start with the player's actions; returns what UIManager opened on the way.
     static List<string> Run(float seconds, params string[] actions)
     {
-        var server = StartTests.StartGameServer();
+        return RunWith(null, seconds, actions);
+    }
+
+    static List<string> RunWith(string repliesDir, float seconds, params string[] actions)
+    {
+        var server = StartTests.StartGameServer(repliesDir);
         var opened = new List<string>();
         Application.LogCallback onLog = (condition, stackTrace, type) => { if (condition.StartsWith("UIManager: ")) opened.Add(condition.Substring(11)); };
         Application.logMessageReceived += onLog;
@@ -61,5 +67,51 @@ public class MissionTests
         // Receive-all (INFORMATION_GET_PRESENT) ends in the result window.
         Assert.Contains("modal PopupNewsPresent", opened);
         Assert.Null(UnityEngine.Object.FindObjectOfType<PopupNewsList>());
+    }
+
+    [Fact]
+    public void TheEventListsCampaignEntryOpensTheCampaignsPresentsWhichAreReceived()
+    {
+        List<string> opened = Run(26.0f, "ScreenWorldMap.OpenEventListPopup", "--wait 2", "ListPartPresentInfo[2].OnClick_OpenPresent", "ModalPresentCampaign.OnReceive", "--wait 2");
+        // The notices' reply holds the campaign's presents; its entry in the event list opens them.
+        Assert.Contains("modal ModalPresentCampaign", opened);
+        // The receive (SYSTEM_PRESENT_CAMPAIGN_RECEIVE) leaves none and shows what came.
+        Assert.Equal(0, masterDataManager.Instance.presentCampaign.GetPresentCount());
+        Assert.Contains("modal ModalPrizeOverview", opened);
+        Assert.Null(UnityEngine.Object.FindObjectOfType<ModalPresentCampaign>());
+    }
+
+    [Fact]
+    public void TheHistorysGiftPanelListsThePresentsReceived()
+    {
+        List<string> opened = Run(24.0f, "Footer.ChangeToOthersScreen", "OtherScreenController.GoHistory", "--wait 1", "ListPartHistory[2].OnTap", "--wait 2");
+        Assert.Contains("modal PopupHistory", opened);
+        // The record (SYSTEM_GET_RECORD_INFO) holds the present received; its row shows it.
+        Assert.Single(masterDataManager.Instance.userPresent.presentListItems);
+        Assert.Contains(UnityEngine.Object.FindObjectsOfType<UILabel>(), l => l.text == "Gold x 300");
+    }
+
+    [Fact]
+    public void APlayerPastTheTutorialIslandIsShownTheLoginBonusAfterTheStart()
+    {
+        // The server's replies, but for a player whose path 0 is at stage 10 (off the island).
+        string replies = Path.Combine(Path.GetTempPath(), "replies-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(replies);
+        foreach (string file in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "replies"), "*", SearchOption.AllDirectories))
+        {
+            string copy = Path.Combine(replies, Path.GetRelativePath(Path.Combine(AppContext.BaseDirectory, "replies"), file));
+            Directory.CreateDirectory(Path.GetDirectoryName(copy));
+            File.Copy(file, copy);
+        }
+        string mapInfo = Path.Combine(replies, "COMMON_WORLD_MAP_ACTION_INFO.json");
+        JsonNode json = JsonNode.Parse(File.ReadAllText(mapInfo));
+        json["worldMapActionInfo"]["MapData"]["0"] = 10;
+        File.WriteAllText(mapInfo, json.ToJsonString());
+        List<string> opened = RunWith(replies, 16.0f);
+        // The start's login bonus notice opens by itself after the map, once.
+        Assert.Contains("modal PopupNewsInfo", opened);
+        // ShowLoginBonus found the notice the start named (loginBonus 1) and cleared it.
+        Assert.Equal(0, masterDataManager.Instance.loginBonus);
+        Assert.NotNull(UnityEngine.Object.FindObjectOfType<ModalNewsInfo>());
     }
 }

@@ -68,6 +68,25 @@ public class OptionsTests
     }
 
     [Fact]
+    public void APushSettingChangedInThePushOptionsIsSavedAndKept()
+    {
+        var server = StartTests.StartGameServer();
+        try
+        {
+            Assert.True(Launcher.Run(NewDataFolder(), 22.0f, "OnTapStart", "OnAgree", "--wait 2", "Footer.ChangeToOthersScreen", "OtherScreenController.GoPushOptions",
+                "PopupOptionsPush.But_LIFE", "PopupOptionsPush.But_Decide"));
+            // SYSTEM_SET_OPTION answered: the life push is on and kept, and the window closed.
+            Assert.Contains("PUSH_LIFE=1", File.ReadAllText(Path.Combine(AssetManager.SavPath(), "client_data.dat")));
+        }
+        finally
+        {
+            server.Stop();
+        }
+        Assert.True(ClientDataMgr.CheckClientFlag(ClientDataMgr.DATA_ID.PUSH_LIFE));
+        Assert.Null(UnityEngine.Object.FindObjectOfType<PopupOptionsPush>());
+    }
+
+    [Fact]
     public void TheOptionsIssueATransferCodeAndShowItWithItsExpiry()
     {
         var server = StartTests.StartGameServer();

@@ -23,9 +23,9 @@ public class StartTests
 
     // The game signs with this consumer; the stand-in checks it. As in a new process, the game
     // is not signed in from an earlier run.
-    internal static GameServerStandIn.GameServer StartGameServer()
+    internal static GameServerStandIn.GameServer StartGameServer(string repliesDir = null)
     {
-        var server = new GameServerStandIn.GameServer("game-key", "game-secret");
+        var server = new GameServerStandIn.GameServer("game-key", "game-secret", repliesDir);
         server.Start(0);
         Environment.SetEnvironmentVariable("NP_API_ROOT_URL", "http://127.0.0.1:" + server.Port + "/");
         Environment.SetEnvironmentVariable("NP_CONSUMER_KEY", "game-key");

@@ -5,21 +5,27 @@ using System.Threading;
 public static class Program
 {
     /// <summary>
-    /// Options: --port N (or GAME_SERVER_PORT). It checks the signatures with the consumer that
+    /// Options: --port N (or GAME_SERVER_PORT); --replies DIR, the folder the replies are read from
+    /// (default replies/ beside the program). It checks the signatures with the consumer that
     /// NP_CONSUMER_KEY and NP_CONSUMER_SECRET name, as the game signs with them. Runs until Ctrl+C.
     /// </summary>
     public static void Main(string[] args)
     {
         string port = Environment.GetEnvironmentVariable("GAME_SERVER_PORT");
+        string replies = null;
         for (int i = 0; i + 1 < args.Length; i++)
         {
             if (args[i] == "--port")
             {
                 port = args[++i];
             }
+            else if (args[i] == "--replies")
+            {
+                replies = args[++i];
+            }
         }
 
-        var server = new GameServerStandIn.GameServer(Environment.GetEnvironmentVariable("NP_CONSUMER_KEY"), Environment.GetEnvironmentVariable("NP_CONSUMER_SECRET"));
+        var server = new GameServerStandIn.GameServer(Environment.GetEnvironmentVariable("NP_CONSUMER_KEY"), Environment.GetEnvironmentVariable("NP_CONSUMER_SECRET"), replies);
         int bound = server.Start(string.IsNullOrEmpty(port) ? 8080 : int.Parse(port));
         Console.WriteLine("Game API server stand-in on http://127.0.0.1:" + bound + "/ (NP_API_ROOT_URL)");
 
