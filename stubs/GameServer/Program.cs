@@ -6,13 +6,15 @@ public static class Program
 {
     /// <summary>
     /// Options: --port N (or GAME_SERVER_PORT); --vrmp HOST:PORT (or VRMP_ADDRESS), the VRMP
-    /// server it hands out (default 127.0.0.1:7000). It checks the signatures with the consumer that
+    /// server it hands out (default 127.0.0.1:7000); --replies DIR, the folder the replies are read
+    /// from (default replies/ beside the program). It checks the signatures with the consumer that
     /// NP_CONSUMER_KEY and NP_CONSUMER_SECRET name, as the game signs with them. Runs until Ctrl+C.
     /// </summary>
     public static void Main(string[] args)
     {
         string port = Environment.GetEnvironmentVariable("GAME_SERVER_PORT");
         string vrmp = Environment.GetEnvironmentVariable("VRMP_ADDRESS");
+        string replies = null;
         for (int i = 0; i + 1 < args.Length; i++)
         {
             if (args[i] == "--port")
@@ -23,9 +25,13 @@ public static class Program
             {
                 vrmp = args[++i];
             }
+            else if (args[i] == "--replies")
+            {
+                replies = args[++i];
+            }
         }
 
-        var server = new GameServerStandIn.GameServer(Environment.GetEnvironmentVariable("NP_CONSUMER_KEY"), Environment.GetEnvironmentVariable("NP_CONSUMER_SECRET"));
+        var server = new GameServerStandIn.GameServer(Environment.GetEnvironmentVariable("NP_CONSUMER_KEY"), Environment.GetEnvironmentVariable("NP_CONSUMER_SECRET"), replies);
         if (!string.IsNullOrEmpty(vrmp))
         {
             server.VrmpAddress = vrmp;

@@ -51,6 +51,8 @@ namespace UnityEngine
             { "QuestTips", "WindowQuestTips" },
             { "ListPartPartyRankingLarge", "ListPartPartyRanking" },
             { "ListPartLeaderRankingLarge", "ListPartLeaderRanking" },
+            { "PopupHistory", "HistoryDialogManager" },
+            { "ListPartGachaHistory", "UICommonWidget" },
         };
 
         static readonly string[] s_audioExtensions = { ".wav", ".mp3", ".ogg", ".aif", ".aiff" };
