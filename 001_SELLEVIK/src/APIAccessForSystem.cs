@@ -543,6 +543,20 @@ public class APIAccessForSystem
 		mdm.campaignSiteUrl = json.GetString("campaignSiteUrl", mdm.campaignSiteUrl);
 		mdm.UpdateInfoId = json.GetInt("updateInfoId", mdm.UpdateInfoId);
 		mdm.UpdateInfoUrl = json.GetString("updateInfoUrl", mdm.UpdateInfoUrl);
+		// The force-open prices and times, {areaId: {subId: item}} (the soul gate's key and crystal).
+		JSONObject force = json.GetJSONObject("forceStageInfo");
+		if (force != null && force.keys != null)
+		{
+			mdm.forceStageInfo.Clear();
+			foreach (string area in force.keys)
+			{
+				JSONObject subs = force.GetJSONObject(area);
+				foreach (string sub in subs.keys)
+				{
+					mdm.forceStageInfo.Add(int.Parse(area), int.Parse(sub), subs.GetJSONObject(sub));
+				}
+			}
+		}
 	}
 
 	private static bool ReadFlag(JSONObject json, string key, bool current)

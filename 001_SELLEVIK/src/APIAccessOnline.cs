@@ -298,7 +298,12 @@ public class APIAccessOnline
 		case APIAccessId.ID.WORLD_GET_GACHA_MERCHANT_INFO:			APIAccessForWorld.updateOnline_GET_WORLD_REQUEST_SECRET_GACHA_MERCHANT(result); break;
 		case APIAccessId.ID.WORLD_GET_TOWER_MAP_INFO:				APIAccessForWorld.updateOnline_WORLD_GET_TOWER_MAP_INFO(result); break;
 		case APIAccessId.ID.WORLD_UNLOCK_GATE:						APIAccessForWorld.updateOnline_WORLD_UNLOCK_GATE(result); break;
-		case APIAccessId.ID.WORLD_GET_DAILY_EVENT_INFO:				APIAccessForWorld.updateOnline_WORLD_GET_DAILY_EVENT_INFO(result); break;
+		case APIAccessId.ID.WORLD_GET_DAILY_EVENT_INFO:
+			APIAccessForWorld.updateOnline_WORLD_GET_DAILY_EVENT_INFO(result);
+			// The schedule asked with it: the soul gate's window shows the daily dungeons to come.
+			APIAccessForWorld.updateOnline_COMMON_WORLD_GET_EVENT_SCHEDULE_INFO(result);
+			APIAccessForWorld.updateOnline_COMMON_WORLD_GET_EVENT_SCHEDULE_PUSH_INFO(result);
+			break;
 		case APIAccessId.ID.WORLD_DROP_ITEM_PRIZE_INFO:				APIAccessForWorld.updateOnline_WORLD_DROP_ITEM_PRIZE_INFO(result); break;
 		case APIAccessId.ID.WORLD_ACTIVITY_LOG:						APIAccessForWorld.updateOnline_WORLD_ACTIVITY_LOG(result); break;
 		case APIAccessId.ID.WORLD_SOLO_TOWER_INFO:					APIAccessForWorld.updateOnline_WORLD_SOLO_TOWER_INFO(result); break;

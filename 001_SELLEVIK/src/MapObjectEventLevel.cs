@@ -4,9 +4,9 @@ using UnityEngine;
 
 /// <summary>
 /// A map spot where world events appear (an ordeal boss, the tower, the solo tower, the divine
-/// palace ...): it knows the event positions it serves, finds the running event among them, shows
-/// its boss, plays the unlock effect when an event first appears, and keeps the board shown when
-/// the map is zoomed out.
+/// palace, the soul gate ...): it knows the event positions it serves, finds the running event
+/// among them, shows its boss, plays the unlock effect when an event first appears, and keeps the
+/// board shown when the map is zoomed out.
 /// </summary>
 public class MapObjectEventLevel : MapObject_Glotama_BossLevel
 {
@@ -50,6 +50,10 @@ public class MapObjectEventLevel : MapObject_Glotama_BossLevel
 	/// </summary>
 	private AdditionalWorldGateInfo m_gateInfo;
 	private int m_gatePosition;
+	/// <summary>
+	/// The daily dungeon open at the spot, when the spot is the soul gate.
+	/// </summary>
+	private WorldSeedEventInfo m_seedInfo;
 
 	public MapObjectEventLevel()
 		: base()
@@ -90,6 +94,7 @@ public class MapObjectEventLevel : MapObject_Glotama_BossLevel
 	{
 		m_eventInfo = null;
 		m_gateInfo = null;
+		m_seedInfo = null;
 		m_gatePosition = 0;
 		m_UsingStageID = -1;
 		Param.Clear();
@@ -127,6 +132,10 @@ public class MapObjectEventLevel : MapObject_Glotama_BossLevel
 				}
 			}
 		}
+		if (m_gateInfo == null && m_eventInfo == null && data != null)
+		{
+			m_seedInfo = FindSeedEvent(data.worldSeedEventInfo, true);
+		}
 		if (m_gameObject == null)
 		{
 			return;
@@ -151,10 +160,22 @@ public class MapObjectEventLevel : MapObject_Glotama_BossLevel
 				m_drawable.StartCoroutine(PlayEventLevelEffect());
 			}
 		}
+		else if (m_seedInfo != null)
+		{
+			m_UsingStageID = m_seedInfo.WorldStageId;
+			UpdateLock(-1);
+			m_gameObject.collider2D.enabled = true;
+			m_drawable.SetCurrentDrawable(MapDrawable.DrawableType.ACTIVE);
+			if (useUnlockEffect)
+			{
+				m_drawable.StartCoroutine(PlayEventLevelEffect());
+			}
+		}
 		else
 		{
 			UpdateLock(-1);
-			m_gameObject.collider2D.enabled = false;
+			// A closed soul gate is still touched, to open it.
+			m_gameObject.collider2D.enabled = IsSoulGate();
 			m_drawable.SetCurrentDrawable(MapDrawable.DrawableType.UNREVEALED);
 		}
 		UpdateZoomOutInfoBoard();
@@ -244,8 +265,40 @@ public class MapObjectEventLevel : MapObject_Glotama_BossLevel
 		}
 		else if (m_UsingStageID > 0)
 		{
-			WorldMapStaticInterface.StartLevel(m_UsingStageID, true, Param);
+			// The soul gate's open dungeon goes to the quest confirmation, which knows a daily stage.
+			WorldMapStaticInterface.StartLevel(m_UsingStageID, m_seedInfo == null, Param);
 		}
+		else if (IsSoulGate())
+		{
+			// The closed soul gate's window; a dungeon opened from it refreshes the spot.
+			UIManager.ShowModal("ModalDailyKey", new Dictionary<string, object>() { { "RefreshEvent", (System.Action<bool>)RefreshEventLocation } });
+		}
+	}
+
+	/// <summary>
+	/// The spot is the soul gate when a daily dungeon, running or scheduled, stands at one of its
+	/// positions.
+	/// </summary>
+	private bool IsSoulGate()
+	{
+		WorldQuestData data = masterDataManager.Instance.worldQuestData;
+		return data != null && (FindSeedEvent(data.worldSeedEventInfo, false) != null || FindSeedEvent(data.worldSeedScheduleEventInfo, false) != null);
+	}
+
+	private WorldSeedEventInfo FindSeedEvent(Dictionary<int, WorldSeedEventInfo> seeds, bool openOnly)
+	{
+		if (seeds == null)
+		{
+			return null;
+		}
+		foreach (WorldSeedEventInfo seed in seeds.Values)
+		{
+			if (System.Array.IndexOf(m_possibleEvents, seed.WorldPositionId) >= 0 && (!openOnly || seed.IsValid))
+			{
+				return seed;
+			}
+		}
+		return null;
 	}
 
 	/// <summary>
