@@ -51,4 +51,29 @@ public class WorldPlacesTests
         // Its info as WORLD_SOLO_TOWER_INFO answered it.
         Assert.Equal(101, masterDataManager.Instance.worldQuestData.soloTowerInfoList[0].worldStageId);
     }
+
+    [Fact]
+    public void TheSoulGateFromTheEventListsScheduleOpensItsKeyWindowAndADailyDungeon()
+    {
+        var server = StartTests.StartGameServer();
+        try
+        {
+            Assert.True(Launcher.Run(NewDataFolder(), 40.0f, "OnTapStart", "OnAgree", "--wait 4", "ScreenWorldMap.OpenEventListPopup", "--wait 2",
+                "PopupEventList.OnTapScheduleTab", "--wait 2", "ListPartDailyEvent.OnGate", "--wait 3", "ModalDailyKey.OnPopupDailySelec", "--wait 2",
+                "ListPartDailySelect.OnButton", "PopupUseTicketConfirm.OnOK", "--wait 3"));
+        }
+        finally
+        {
+            server.Stop();
+            StartTests.EndChatConnection();
+        }
+        // Today's dungeon as WORLD_GET_DAILY_EVENT_INFO answered it; the daily stages were the rows.
+        Assert.Equal(401, masterDataManager.Instance.worldQuestData.m_worldDailyEventInfo.stageId);
+        // The row's crystals opened its dungeon at the soul gate (WORLD_UNLOCK_GATE), which goes to it now.
+        WorldSeedEventInfo opened = masterDataManager.Instance.worldQuestData.worldSeedEventInfo[2];
+        Assert.Equal((int)ForceStageInfo.SoulGateSubType.Crystal, opened.SubId);
+        Assert.True(opened.IsValid);
+        WorldMap map = WorldMapDataManager.Instance.WorldMap.GetComponent<WorldMap>();
+        Assert.Equal(MapDrawable.DrawableType.ACTIVE, map.GetAdventMapObject(505).GetGameObject().GetComponent<MapDrawable>().GetCurrentDrawable());
+    }
 }
