@@ -13,12 +13,24 @@ public class MonsterTests
     // 1002 (monster 2) and 1003 (monster 101, of the second attribute).
     static readonly string[] ToTheList = { "OnTapStart", "OnAgree", "--wait 3", "Footer.ChangeToMonsterTopScreen", "--wait 2" };
 
+    // The rebirth stage (stage 3, of the map's second path, MapObjectLevel_9) started from the map
+    // and given up at once: its end opens the rebirth of the user's 1003 (monster 101, whose next
+    // form, 102, that stage makes).
+    static readonly string[] ToTheRebirth = { "OnTapStart", "OnAgree", "--touch MapObjectLevel_9", "TutorialOverlayManager.OnClick", "PopupQuestConfirm.StartSinglePlay", "--wait 8",
+        "battleMain.attackButtonEvent", "ModalGameOver.RetireButtonPressed", "WindowQuestTips.CloseButtonPressed",
+        "ModalStageClear.DialogTapped", "ModalStageClear.DialogTapped", "ModalStageClear.DialogTapped", "PopupRebirthQuestResult.Hide" };
+
     // The log of the last run.
     static List<string> s_log = new List<string>();
 
     // Runs the actions from the start against the game server stand-in; the exceptions and the
     // actions left undone come back.
     static List<string> Play(float seconds, params string[] actions)
+    {
+        return PlayFrom(ToTheList, seconds, actions);
+    }
+
+    static List<string> PlayFrom(string[] start, float seconds, params string[] actions)
     {
         var server = StartTests.StartGameServer();
         // As in a new process: the camp's evolution tutorial not half done, the lists in their first order.
@@ -40,7 +52,7 @@ public class MonsterTests
         Console.SetError(undone);
         try
         {
-            Assert.True(Launcher.Run(Path.Combine(Path.GetTempPath(), "monster-" + Guid.NewGuid().ToString("N")), seconds, ToTheList.Concat(actions).ToArray()));
+            Assert.True(Launcher.Run(Path.Combine(Path.GetTempPath(), "monster-" + Guid.NewGuid().ToString("N")), seconds, start.Concat(actions).ToArray()));
         }
         finally
         {
@@ -118,7 +130,7 @@ public class MonsterTests
     {
         List<string> problems = Play(95.0f,
             "UIEventTrigger[3].OnClick", "ModalMonsterInformation.OnLvUp", "--wait 2",
-            "ScreenMonsterCamp.EvolutionButtonPressed", "--wait 2", "ScreenEvolve.EndEvolve", "ModalMonsterInformation.Hide", "--wait 2",
+            "ScreenMonsterCamp.EvolutionButtonPressed", "ModalMonsterInformation.Hide", "--wait 2",
             "TutorialOverlayManager.OnClick", "ScreenMonsterCamp.OnBack", "--wait 2",
             "WidgetMonsterParty.OnTapParty", "--wait 2", "UIEventTrigger.OnClick", "--wait 2",
             "WidgetMonsterParty.OnTapParty", "WindowMonsterPartyEdit.OnTapArtifactTab", "WindowMonsterPartyEdit.OnTapArtifact(601)", "--wait 2");
@@ -136,6 +148,19 @@ public class MonsterTests
         Assert.Equal(1001, party[0].data.UserMonsterId);
         Assert.Equal(1003, party[1].data.UserMonsterId);
         Assert.Equal(601, Singleton<ArtifactManager>.Instance.GetUserArtifactDeck(0).UserArtifactIds[0]);
+    }
+
+    [Fact]
+    public void ARebirthStagesEndOpensTheRebirthOfTheUsersMonsterWhoseChallengeOpensTheQuest()
+    {
+        List<string> problems = PlayFrom(ToTheRebirth, 75.0f, "ModalWebWindow.Hide", "ScreenRebirthTop.OnClick_ChallengeBoss", "--wait 2");
+        Assert.Empty(problems);
+        Assert.True(s_log.IndexOf("UIManager: screen ScreenRebirthTop") > s_log.IndexOf("UIManager: screen ScreenBattle"));
+        // 1003's one requirement (monster 1, 1001, at level 1 or more) is met: its stage can be fought.
+        Assert.Equal(UserMonster.REBIRTH_STATE.CAN_BATTLE, Monster(1003).RebirthState);
+        ScreenRebirthQuestOpen open = Assert.IsType<ScreenRebirthQuestOpen>(UIManager.CurrentScreen());
+        Assert.Equal(1003, ((userMonsterData)typeof(ScreenRebirthQuestOpen).GetField("m_userMonsterData", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(open)).UserMonsterId);
+        Assert.Equal(102, ((monsterMasterData)typeof(ScreenRebirthQuestOpen).GetField("m_rebirthMonsterMstData", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(open)).MonsterId);
     }
 
     [Fact]

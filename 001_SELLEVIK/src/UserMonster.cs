@@ -18,8 +18,8 @@ public class UserMonster
 	// 転生条件の種類（MonsterRebirthRelationData.NeedType）
 	public enum REBIRTH_REQ_TYPE
 	{
-		LEVEL = 1,
-		SOUL = 2,
+		SOUL = 1,
+		LEVEL = 2,
 	}
 
 	public enum REBIRTH_STATE
@@ -220,13 +220,14 @@ public class UserMonster
 		monsterMasterData master = masterDataManager.Instance.getMonsterMasterData(data.MonsterId);
 		List<MonsterRebirthRelationTable.MonsterRebirthRelationData> relations = master != null
 			? MasterDataAssets.GetMonsterRebirthDataList(master.MonsterCategoryId) : null;
-		if (master == null || master.RebirthStageId <= 0 || relations == null || relations.Count == 0)
+		// The reborn form is the next one, the form whose rebirth stage makes it.
+		monsterMasterData reborn = master != null ? master.NextEvolveMonster : null;
+		if (reborn == null || reborn.RebirthStageId <= 0 || relations == null || relations.Count == 0)
 		{
 			data.RebirthState = REBIRTH_STATE.NONE;
 			return;
 		}
-		monsterMasterData reborn = master.NextEvolveMonster;
-		if (reborn != null && GetUserMonsterData(reborn.MonsterId) != null)
+		if (GetUserMonsterData(reborn.MonsterId) != null)
 		{
 			data.RebirthState = REBIRTH_STATE.COMPLETE;
 			return;
