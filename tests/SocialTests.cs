@@ -65,6 +65,20 @@ public class SocialTests
     }
 
     [Fact]
+    public void AJoinRequestIsSentToTheGuildOfTheTopPlayerOfAStagesRanking()
+    {
+        List<string> log = Run(NewDataFolder(), 30.0f, "OnTapStart", "OnAgree", "--wait 3", "--touch MapObjectLevel_2",
+            "TutorialOverlayManager.OnClick", "ListPartQuestRankingUserInfo.OnClick_ShowProfile(0)",
+            "PopupUserProfile.OnClick_GuildJoin", "PopupGuildRequest.OnTapYes");
+        Assert.Contains("APIAccess: API_RANKING_LIST [RANKING_LIST] success", log);
+        Assert.Equal(2, masterDataManager.Instance.otherUserDataInfo.UserId);
+        Assert.Contains("APIAccess: GUILD_JOIN_REQUEST [GUILD_JOIN_REQUEST] success", log);
+        GuildManager guild = Singleton<GuildManager>.Instance;
+        Assert.False(guild.IsInGuild());
+        Assert.Equal(1, guild.GetJoinRequestingGuild().GuildId);
+    }
+
+    [Fact]
     public void ABrotherRequestFromTheLinkTheGameWasOpenedWithIsApproved()
     {
         // The link that opened the game (a brother request from user code 100000002), kept for
