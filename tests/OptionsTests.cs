@@ -25,23 +25,32 @@ public class OptionsTests
     }
 
     [Fact]
-    public void ATappedButtonsSoundEffectAndTheTitlesMusicAtTheNextStartPlayWithTheirClips()
+    public void ATappedButtonsSoundEffectAndTheTitlesAndTheMapsMusicAtTheNextStartPlayWithTheirClips()
     {
         var server = StartTests.StartGameServer();
         string data = NewDataFolder();
+        var played = new System.Collections.Generic.List<string>();
+        Application.LogCallback onLog = (condition, stackTrace, type) => { if (condition.StartsWith("AudioSource: play ")) played.Add(condition.Substring(18)); };
         try
         {
             // The sound bundles come with the login's downloads; the title loads every effect from them.
             Assert.True(Launcher.Run(data, 15.0f, "OnTapStart", "OnAgree", "--wait 2", "Footer.ChangeToOthersScreen"));
             Assert.Equal("ModalOther", UIManager.GetTopModal().Name);
             Assert.NotNull(Playing("se_ok"));
-            Assert.True(Launcher.Run(data, 9.0f));
+            StartTests.EndChatConnection();
+            // The next start: the title's music, then the map's (the world map keeps the title's; the tower map plays the map's).
+            Application.logMessageReceived += onLog;
+            Assert.True(Launcher.Run(data, 18.0f, "OnTapStart", "--wait 3", "--touch MapObject_Glotama_TowerEvent_5"));
         }
         finally
         {
+            Application.logMessageReceived -= onLog;
             server.Stop();
+            StartTests.EndChatConnection();
         }
-        AudioSource bgm = Playing("bgm_title");
+        Assert.Equal("bgm_title (loop)", played[0]);
+        Assert.Equal("ScreenTowerMap", UIManager.CurrentScreen().Name);
+        AudioSource bgm = Playing("bgm_map");
         Assert.True(bgm.isPlaying && bgm.loop);
     }
 
