@@ -36,8 +36,6 @@ public class MonsterTests
         // As in a new process: the camp's evolution tutorial not half done, the lists in their first order.
         typeof(ScreenMonsterCamp).GetField("isEvolveTutorialStep2", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
         MonsterManager.CurrentBehaviour = MonsterManager.MONSTER_SORT_BEHAVIOUR.NEW;
-        // and the game's prefs read again from the new data folder (the party hint not yet shown).
-        ((System.Collections.IDictionary)typeof(ElestPrefs).GetField("m_saveDataBuffer", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).Clear();
         var problems = new List<string>();
         s_log.Clear();
         Application.LogCallback onLog = (condition, stackTrace, type) =>

@@ -31,6 +31,9 @@ public class StartTests
         Environment.SetEnvironmentVariable("NP_CONSUMER_KEY", "game-key");
         Environment.SetEnvironmentVariable("NP_CONSUMER_SECRET", "game-secret");
         NpOAuthController.clearInitialized();
+        // As in a new process, the game's prefs are read from the next run's data folder.
+        typeof(ElestPrefs).GetField("m_rootPath", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+        ((System.Collections.IDictionary)typeof(ElestPrefs).GetField("m_saveDataBuffer", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).Clear();
         return server;
     }
 
