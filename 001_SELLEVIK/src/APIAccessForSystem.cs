@@ -387,10 +387,10 @@ public class APIAccessForSystem
 	//--------------------------------------------------------------------------------
 
 	/// <summary>
-	/// The user's data parts that came back: {"user":{the user}, "vipTicket"/"vipTicketData": the
-	/// user's VIP card (response_VIP_DATA), "monsters":[user monsters], "parties":[{"deckId",
-	/// "userMonsterIds"}], "userWeaponList":{the user's weapons}, "materials":[user materials]}; a
-	/// part that is missing stays as it was.
+	/// The user's data parts that came back: {"user":{the user, with "addDeckNum", the decks past
+	/// the first party group}, "vipTicket"/"vipTicketData": the user's VIP card (response_VIP_DATA),
+	/// "monsters":[user monsters], "parties":[{"deckId", "userMonsterIds"}], "userWeaponList":{the
+	/// user's weapons}, "materials":[user materials]}; a part that is missing stays as it was.
 	/// </summary>
 	public static void updateOnline_COMMON_GET_USER_INFO(APIRequestResult result)
 	{
@@ -404,6 +404,7 @@ public class APIAccessForSystem
 		if (user != null && user.HasField("userId"))
 		{
 			mdm.userDataInfo = new response_USER_DATA(user).CreateUserData();
+			mdm.userDataInfo.AddDeckNum = user.GetInt("addDeckNum");
 			APIAgent.Instance.SetUserId(mdm.userDataInfo.UserId);
 		}
 		if (json.HasField("vipTicket"))

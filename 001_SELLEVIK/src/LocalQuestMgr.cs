@@ -13,6 +13,7 @@ public static class LocalQuestMgr
 {
 	private const string FolderName = "LocalQuest";
 	private const string WorldFileName = "World.json";
+	private const string GameFileName = "Game.txt";
 	private const string OtherFileName = "Other.json";
 	private const string KeyFileExtension = ".dat";
 
@@ -33,6 +34,7 @@ public static class LocalQuestMgr
 	}
 
 	private static string WorldFilePath { get { return Path.Combine(Folder, WorldFileName); } }
+	private static string GameFilePath { get { return Path.Combine(Folder, GameFileName); } }
 	private static string OtherFilePath { get { return Path.Combine(Folder, OtherFileName); } }
 
 	private static string KeyFilePath(string key)
@@ -41,7 +43,8 @@ public static class LocalQuestMgr
 	}
 
 	/// <summary>
-	/// Keeps the quest start's reply, which ResumeAction starts the quest from again.
+	/// Keeps the quest start's reply, which ResumeAction starts the quest from again, with the
+	/// game's mode and stage (GameManager's saved data).
 	/// </summary>
 	public static void Save_WORLD_START_DUNGEON(JSONObject activityResponse)
 	{
@@ -50,6 +53,7 @@ public static class LocalQuestMgr
 			return;
 		}
 		File.WriteAllText(WorldFilePath, activityResponse.ToString());
+		File.WriteAllText(GameFilePath, GameManager.instance.GetDataString());
 	}
 
 	public static bool isExistWorldFile()
@@ -65,6 +69,10 @@ public static class LocalQuestMgr
 		if (File.Exists(WorldFilePath))
 		{
 			File.Delete(WorldFilePath);
+		}
+		if (File.Exists(GameFilePath))
+		{
+			File.Delete(GameFilePath);
 		}
 	}
 
@@ -87,6 +95,10 @@ public static class LocalQuestMgr
 		}
 		response_WORLD_START_DUNGEON response = new response_WORLD_START_DUNGEON(json);
 		masterDataManager.Instance.worldQuestData.dungeonStartData = response.CreateDungeonStartData();
+		if (File.Exists(GameFilePath))
+		{
+			GameManager.instance.LoadDataString(File.ReadAllText(GameFilePath));
+		}
 		GameManager.instance.Resume = true;
 
 		Dictionary<string, object> dict = new Dictionary<string, object>();

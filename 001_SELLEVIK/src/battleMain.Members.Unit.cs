@@ -531,11 +531,22 @@ public partial class battleMain : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Poison damage to one unit: it can bring the unit down to 1 HP but not kill it.
+	/// Poison damage to one unit: it can bring the unit down to 1 HP but not kill it. A unit with
+	/// the poison protect ability (or, where an ally's reaches the party, every unit at the party's
+	/// best chance) takes none at that chance.
 	/// </summary>
 	private void setUnitPoisonDamageUnit( ref battlePlayerData _battlePlayer, int _unit, int _damage ) {
 		gb2PlayerUnit unit = _battlePlayer.unitData[ _unit ];
 		if( unit.checkDead() ) {
+			return;
+		}
+		int protect = 0;
+		if( checkAbilityPoisonProtectAdaptToAlly( ref _battlePlayer ) ) {
+			protect = getAbilityPoisonProtectPartyMostValue( ref _battlePlayer );
+		} else if( getAbilityPoisonProtect( ref _battlePlayer, _unit ) ) {
+			protect = unit.skillData.getAbilityPoisonProtectValue();
+		}
+		if( protect > 0 && random( 0, 100 ) < protect ) {
 			return;
 		}
 		int damage = _damage;
