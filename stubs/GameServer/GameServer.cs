@@ -22,7 +22,8 @@ namespace GameServerStandIn
     /// replies/ACTIVITY.json (an empty object when there is no file; an activity asked beside another
     /// one, OTHER, is answered from replies/OTHER/ACTIVITY.json where that file is, as the server
     /// answers the user's data after a draw or a buy; ACTIVITY.KEY=VALUE.json where the request's
-    /// KEY is VALUE); POST error/send with
+    /// KEY is VALUE; while NewPlayer is set, replies/new-player/ACTIVITY.json over all of them, until
+    /// the tutorial's end, TUTORIAL_END); POST error/send with
     /// {"result":1}; and GET of any other path with the file at that path under files/ (a folder
     /// there zipped on the fly). A request whose OAuth signature does not check gets 401.
     /// </summary>
@@ -50,6 +51,12 @@ namespace GameServerStandIn
         }
 
         public int Port { get; private set; }
+
+        /// <summary>
+        /// Answers as to a player who has not done the tutorial: replies/new-player/ACTIVITY.json
+        /// first, until the tutorial's end (TUTORIAL_END) is asked; from then on as before.
+        /// </summary>
+        public bool NewPlayer { get; set; }
 
         /// <summary>
         /// Starts listening on 127.0.0.1 at port (0: a free port) and gives the port.
@@ -200,7 +207,16 @@ namespace GameServerStandIn
                         break;
                     }
                 }
+                string newPlayer = Path.Combine(repliesDir, "new-player", activity.Key + ".json");
+                if (NewPlayer && File.Exists(newPlayer))
+                {
+                    file = newPlayer;
+                }
                 resData[activity.Key] = File.Exists(file) ? JsonNode.Parse(File.ReadAllText(file)) : new JsonObject();
+            }
+            if (reqData.ContainsKey("TUTORIAL_END"))
+            {
+                NewPlayer = false;
             }
             var reply = new JsonObject
             {

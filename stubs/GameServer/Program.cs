@@ -5,21 +5,28 @@ using System.Threading;
 public static class Program
 {
     /// <summary>
-    /// Options: --port N (or GAME_SERVER_PORT). It checks the signatures with the consumer that
+    /// Options: --port N (or GAME_SERVER_PORT); --new-player (or GAME_SERVER_NEW_PLAYER=1): it
+    /// answers as to a new player until the tutorial's end (GameServer.NewPlayer). It checks the signatures with the consumer that
     /// NP_CONSUMER_KEY and NP_CONSUMER_SECRET name, as the game signs with them. Runs until Ctrl+C.
     /// </summary>
     public static void Main(string[] args)
     {
         string port = Environment.GetEnvironmentVariable("GAME_SERVER_PORT");
-        for (int i = 0; i + 1 < args.Length; i++)
+        bool newPlayer = Environment.GetEnvironmentVariable("GAME_SERVER_NEW_PLAYER") == "1";
+        for (int i = 0; i < args.Length; i++)
         {
-            if (args[i] == "--port")
+            if (args[i] == "--port" && i + 1 < args.Length)
             {
                 port = args[++i];
+            }
+            else if (args[i] == "--new-player")
+            {
+                newPlayer = true;
             }
         }
 
         var server = new GameServerStandIn.GameServer(Environment.GetEnvironmentVariable("NP_CONSUMER_KEY"), Environment.GetEnvironmentVariable("NP_CONSUMER_SECRET"));
+        server.NewPlayer = newPlayer;
         int bound = server.Start(string.IsNullOrEmpty(port) ? 8080 : int.Parse(port));
         Console.WriteLine("Game API server stand-in on http://127.0.0.1:" + bound + "/ (NP_API_ROOT_URL)");
 
