@@ -31,11 +31,13 @@ public class APIAccessForGacha
 
 	/// <summary>
 	/// A draw of the gacha theme m_nGachaId (m_nGachaPlayNum times, free when m_bFree); replay
-	/// draws the last draw again, m_bResume takes up a draw that was cut off.
+	/// draws the last draw again, m_bResume takes up a draw that was cut off. The theme is the
+	/// one played (gachaPlayThemeId), which the machine's result reads.
 	/// </summary>
 	public static void setRequestOnline_PLAY(APIRequest request, APIAccessParameter param, bool replay)
 	{
 		request.AddRequestParam("themeId", param.m_nGachaId);
+		masterDataManager.Instance.gachaData.gachaPlayThemeId = param.m_nGachaId;
 		request.AddRequestParam("playNum", param.m_nGachaPlayNum);
 		request.AddRequestParam("free", param.m_bFree ? 1 : 0);
 		request.AddRequestParam("resume", param.m_bResume ? 1 : 0);

@@ -1030,7 +1030,9 @@ public class ScreenDownloadTitle : UIScreen {
 				ElestPrefs.Save();
 				Singleton<CloudDataManager>.Instance.SetAutoSignIn(true);
 			}
-			
+			if (!TutorialManager.Instance.StartTutorial()) {
+				ChangeScreen();
+			}
 		} else {
 			// Force transit状態確認
 			this.checkForceTransitCancels();

@@ -242,6 +242,21 @@ public class TutorialManager : MonoBehaviour
 	}
 
 	/// <summary>
+	/// Starts the tutorial at the title's end: its summon (the gacha screen) comes before the
+	/// first download of the game's data; false after that download, when the tutorial goes on on
+	/// the world map (the tutorial island), which the title opens.
+	/// </summary>
+	public bool StartTutorial()
+	{
+		if (ClientDataMgr.CheckClientFlag(ClientDataMgr.DATA_ID.FIRST_DOWNLOAD_COMPLETE))
+		{
+			return false;
+		}
+		UIManager.ChangeScreen("ScreenGachaTop");
+		return true;
+	}
+
+	/// <summary>
 	/// Runs the first download of the game's data after the tutorial's summon (the title screen in
 	/// its download-only mode).
 	/// </summary>

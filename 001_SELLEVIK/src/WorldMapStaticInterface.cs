@@ -42,7 +42,7 @@ public static class WorldMapStaticInterface
 
 	/// <summary>
 	/// Opens a stage: an event stage shows its event window, any other stage its quest
-	/// confirmation.
+	/// confirmation (a tutorial quest while the player is in the tutorial).
 	/// </summary>
 	public static void StartLevel(int stageId, bool isEvent, Dictionary<string, object> param, Action<Dictionary<string, object>> callback = null)
 	{
@@ -58,6 +58,12 @@ public static class WorldMapStaticInterface
 			data["Mode"] = "Normal";
 		}
 		data["DungeonID"] = stageId;
+		data["IsTutorial"] = TutorialManager.Instance.IsTutorial;
+		if (TutorialManager.Instance.IsTutorial && TutorialManager.Instance.Sequence == TutorialManager._SEQ_TUTORIAL._SEQ_SHOW_TAP_ARROW_ON_SECOND_QUEST)
+		{
+			// The map's arrow on the second quest was followed: the window's points at its single play.
+			TutorialManager.Instance.NextSequence(null, false);
+		}
 		if (WorldMapDataManager.Instance.IsWorldMapLoaded())
 		{
 			WorldMap map = WorldMapDataManager.Instance.WorldMapObj.GetComponent<WorldMap>();

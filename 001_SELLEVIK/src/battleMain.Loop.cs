@@ -4,8 +4,8 @@ using UnityEngine;
 /// <summary>
 /// battleMain's engine hooks and main loop: Start sets the battle up from the stage start data
 /// (the mode's battle data, the board, the party), Update runs the frame's managers and steps the
-/// battle's sequence (mSeq) from loading through each floor's entry, the turns (battleMain.Loop.Turn)
-/// and the game over to the battle's end.
+/// battle's sequence (mSeq) from loading through each floor's entry, the turns (battleMain.Loop.Turn,
+/// a tutorial turn's end with its explanation) and the game over to the battle's end.
 /// </summary>
 public partial class battleMain : MonoBehaviour {
 	/// <summary>
@@ -342,6 +342,20 @@ public partial class battleMain : MonoBehaviour {
 		case _SEQ_PUZZLE._SEQ_PUZZLE_MENU_INIT:
 		case _SEQ_PUZZLE._SEQ_PUZZLE_MENU:
 			menuSequence();
+			break;
+		case _SEQ_PUZZLE._SEQ_PUZZLE_TUTORIAL_TURNEND1:
+		case _SEQ_PUZZLE._SEQ_PUZZLE_TUTORIAL_TURNEND2:
+			mSeq = _SEQ_PUZZLE._SEQ_PUZZLE_NEXT_STAGE_CHECK;
+			break;
+		case _SEQ_PUZZLE._SEQ_PUZZLE_TUTORIAL_TRANS_FLOOR1_END:
+			if( tutorialTransFloor1EndMain() ) {
+				mSeq = _SEQ_PUZZLE._SEQ_PUZZLE_NEXT_STAGE_CHECK;
+			}
+			break;
+		case _SEQ_PUZZLE._SEQ_PUZZLE_TUTORIAL_TRANS_FLOOR2_END:
+			if( tutorialTransFloor2EndMain() ) {
+				mSeq = _SEQ_PUZZLE._SEQ_PUZZLE_NEXT_STAGE_CHECK;
+			}
 			break;
 		case _SEQ_PUZZLE._SEQ_PUZZLE_GAME_END:
 			resultMain();

@@ -80,7 +80,7 @@ public class gb2PlayerUnit
 	private monsterMasterData.MONSTER_TRIBE m_skillChangeTribe = monsterMasterData.MONSTER_TRIBE.TRIBE_NONE;
 	public monsterMasterData.MONSTER_GENDER gender;
 	public List<int> unitAbilitys = new List<int>();
-	public string monsterLvInfo = string.Empty;
+	public int monsterLvInfo;
 
 	// 能力値
 	public int baseHp;
@@ -212,7 +212,7 @@ public class gb2PlayerUnit
 		unitMaxHp = getHp();
 		unitHp = unitMaxHp;
 		totalAttack = getAttackPower();
-		monsterLvInfo = monsterLv.ToString();
+		monsterLvInfo = monsterLv;
 	}
 
 	private void setMasterData(int _monsterId)

@@ -360,8 +360,10 @@ public static class tutorialController
 	/*  end                                                                         */
 	/*==============================================================================*/
 	/// <summary>
-	/// At the end of a tutorial battle the tutorial goes on to its next step on the world map
-	/// (true: the scene change is done); otherwise false and the battle changes scene itself.
+	/// At the end of a tutorial battle the tutorial goes on (true: the scene change is done): after
+	/// the first to the world map's arrow on the second quest (sent), after the second to the tutorial's summon (the
+	/// battle asks the gacha list, then opens the gacha screen); otherwise false and the battle
+	/// changes scene itself.
 	/// </summary>
 	public static bool SceneLoadForTutorial(battleMain _battle)
 	{
@@ -382,7 +384,13 @@ public static class tutorialController
 		{
 			return false;
 		}
-		TutorialManager.Instance.NextSequence(null, true);
+		if (tutorial2Flag)
+		{
+			APIAgent.Instance.Access(APIAccessId.ID.GACHA_GET_LIST, _battle, "gachaSuccess", "gachaError");
+			return true;
+		}
+		TutorialManager.Instance.Sequence = TutorialManager._SEQ_TUTORIAL._SEQ_SHOW_TAP_ARROW_ON_SECOND_QUEST;
+		TutorialManager.Instance.UpdateTutorialStep((int)TutorialManager.Instance.Sequence, true);
 		UIManager.ChangeScreen("ScreenWorldMap");
 		return true;
 	}
