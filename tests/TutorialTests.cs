@@ -66,4 +66,39 @@ public class TutorialTests
             server.Stop();
         }
     }
+
+    // A new player's run cut off after the tutorial's summon and its first download: the next
+    // start takes the tutorial up on the world map (the tutorial island), not at the summon again.
+    [Fact]
+    public void ANewPlayersRunCutOffAfterTheSummonTakesTheTutorialUpOnTheWorldMap()
+    {
+        var server = StartTests.StartGameServer();
+        server.NewPlayer = true;
+        string folder = Path.Combine(Path.GetTempPath(), "tutorial-" + Guid.NewGuid().ToString("N"));
+        var log = new List<string>();
+        Application.LogCallback onLog = (condition, stackTrace, type) => log.Add(condition);
+        Application.logMessageReceived += onLog;
+        try
+        {
+            Assert.True(Launcher.Run(folder, 26.0f, "OnTapStart", "OnAgree", "--wait 3", "ScreenGachaTop.OnPressGacha(0)", "PopupGachaConfirm.OnRunGacha", "--wait 2",
+                "ScreenGachaMachineMain.EndRevealMonster"));
+            StartTests.EndChatConnection();
+            Assert.Equal("ScreenWorldMap", UIManager.CurrentScreen().Name);
+
+            log.Clear();
+            NpOAuthController.clearInitialized();
+            Assert.True(Launcher.Run(folder, 14.0f, "OnTapStart"));
+            StartTests.EndChatConnection();
+        }
+        finally
+        {
+            Application.logMessageReceived -= onLog;
+            server.Stop();
+        }
+        Assert.Equal("ScreenDownloadTitle", UIManager.PreviousScreen());
+        Assert.Equal("ScreenWorldMap", UIManager.CurrentScreen().Name);
+        Assert.DoesNotContain("UIManager: screen ScreenGachaTop", log);
+        Assert.True(masterDataManager.Instance.tutorialData.IsTutorial);
+        Assert.True(server.NewPlayer);
+    }
 }
