@@ -7,7 +7,8 @@ public static class Program
     /// <summary>
     /// Options: --port N (or GAME_SERVER_PORT); --vrmp HOST:PORT (or VRMP_ADDRESS), the VRMP
     /// server it hands out (default 127.0.0.1:7000); --replies DIR, the folder the replies are read
-    /// from (default replies/ beside the program). It checks the signatures with the consumer that
+    /// from (default replies/ beside the program); --new-player (or GAME_SERVER_NEW_PLAYER=1): it
+    /// answers as to a new player until the tutorial's end (GameServer.NewPlayer). It checks the signatures with the consumer that
     /// NP_CONSUMER_KEY and NP_CONSUMER_SECRET name, as the game signs with them. Runs until Ctrl+C.
     /// </summary>
     public static void Main(string[] args)
@@ -15,19 +16,24 @@ public static class Program
         string port = Environment.GetEnvironmentVariable("GAME_SERVER_PORT");
         string vrmp = Environment.GetEnvironmentVariable("VRMP_ADDRESS");
         string replies = null;
-        for (int i = 0; i + 1 < args.Length; i++)
+        bool newPlayer = Environment.GetEnvironmentVariable("GAME_SERVER_NEW_PLAYER") == "1";
+        for (int i = 0; i < args.Length; i++)
         {
-            if (args[i] == "--port")
+            if (args[i] == "--port" && i + 1 < args.Length)
             {
                 port = args[++i];
             }
-            else if (args[i] == "--vrmp")
+            else if (args[i] == "--vrmp" && i + 1 < args.Length)
             {
                 vrmp = args[++i];
             }
-            else if (args[i] == "--replies")
+            else if (args[i] == "--replies" && i + 1 < args.Length)
             {
                 replies = args[++i];
+            }
+            else if (args[i] == "--new-player")
+            {
+                newPlayer = true;
             }
         }
 
@@ -36,6 +42,7 @@ public static class Program
         {
             server.VrmpAddress = vrmp;
         }
+        server.NewPlayer = newPlayer;
         int bound = server.Start(string.IsNullOrEmpty(port) ? 8080 : int.Parse(port));
         Console.WriteLine("Game API server stand-in on http://127.0.0.1:" + bound + "/ (NP_API_ROOT_URL)");
 
