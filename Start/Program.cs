@@ -2,8 +2,9 @@
 // the game's start class (by its name, as the scene names it) and steps the engine stand-in's
 // frames in real time; the UI manager's log shows each screen, modal and overlay as it opens. The
 // player's touches are given as the buttons tapped (--tap: the handler a button calls, on the
-// component it calls it on), the finger put on an object of the world (--touch) and the finger
-// drawn across the screen (--drag), as the scenes' buttons are not written.
+// component it calls it on), the finger put on an object of the world (--touch), the finger
+// drawn across the screen (--drag) and two fingers pinching it (--pinch), as the scenes' buttons
+// are not written.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -41,13 +42,13 @@ public static class Launcher
             {
                 actions.Add(args[i + 1]);
             }
-            else if ((args[i] == "--touch" || args[i] == "--drag" || args[i] == "--wait") && i + 1 < args.Length)
+            else if ((args[i] == "--touch" || args[i] == "--drag" || args[i] == "--pinch" || args[i] == "--wait") && i + 1 < args.Length)
             {
                 actions.Add(args[i] + " " + args[i + 1]);
             }
             else
             {
-                Console.Error.WriteLine("usage: Start [--data FOLDER] [--seconds N] [--tap [TARGET[N].]HANDLER[(ARG)] | --touch OBJECT | --drag X,Y/X,Y... | --wait SECONDS]...");
+                Console.Error.WriteLine("usage: Start [--data FOLDER] [--seconds N] [--tap [TARGET[N].]HANDLER[(ARG)] | --touch OBJECT | --drag X,Y/X,Y... | --pinch D/D... | --wait SECONDS]...");
                 return 1;
             }
         }
@@ -60,7 +61,8 @@ public static class Launcher
     /// at most: a tap ("TARGET[N].HANDLER(ARG)", or "HANDLER" on the window on top) once its
     /// target has been live for a second, a touch ("--touch OBJECT") on the object's place on the
     /// screen, a drag ("--drag X,Y/X,Y...": down at the first screen point, through the others,
-    /// lifted at the last), a wait ("--wait SECONDS").
+    /// lifted at the last), a pinch ("--pinch D/D...": two fingers D pixels apart, side by side
+    /// about the screen's centre, then as far apart as each next D), a wait ("--wait SECONDS").
     /// </summary>
     public static bool Run(string data, float seconds, params string[] actions)
     {
@@ -103,6 +105,8 @@ public static class Launcher
         // While the finger is down: the places it moves to next, one each TouchFrames frames; it
         // is lifted TouchFrames frames after the last.
         readonly Queue<Vector2> m_fingerPath = new Queue<Vector2>();
+        // In a pinch, the second finger's places, moved with the first.
+        readonly Queue<Vector2> m_secondPath = new Queue<Vector2>();
         int m_fingerFrames;
 
         public Player(string[] actions)
@@ -116,6 +120,8 @@ public static class Launcher
             {
                 bool moves = m_fingerPath.Count > 0;
                 EngineHost.Finger(moves ? m_fingerPath.Dequeue() : (Vector2)Input.mousePosition, moves);
+                bool second = m_secondPath.Count > 0;
+                EngineHost.Finger(1, second ? m_secondPath.Dequeue() : Vector2.zero, second);
                 m_fingerFrames = moves ? TouchFrames : 0;
             }
             if (m_next >= m_actions.Length || now < m_readyAt || m_fingerFrames > 0)
@@ -138,6 +144,22 @@ public static class Launcher
                     m_fingerPath.Enqueue(new Vector2(float.Parse(xy[0], CultureInfo.InvariantCulture), float.Parse(xy[1], CultureInfo.InvariantCulture)));
                 }
                 EngineHost.Finger(m_fingerPath.Dequeue(), true);
+                m_fingerFrames = TouchFrames;
+                m_next++;
+                m_readyAt = now + Settle;
+                return;
+            }
+            if (action.StartsWith("--pinch ", StringComparison.Ordinal))
+            {
+                UnityEngine.Debug.Log("Start: pinch " + action.Substring(8));
+                foreach (string apart in action.Substring(8).Split('/'))
+                {
+                    float half = float.Parse(apart, CultureInfo.InvariantCulture) * 0.5f;
+                    m_fingerPath.Enqueue(new Vector2(Screen.width * 0.5f - half, Screen.height * 0.5f));
+                    m_secondPath.Enqueue(new Vector2(Screen.width * 0.5f + half, Screen.height * 0.5f));
+                }
+                EngineHost.Finger(m_fingerPath.Dequeue(), true);
+                EngineHost.Finger(1, m_secondPath.Dequeue(), true);
                 m_fingerFrames = TouchFrames;
                 m_next++;
                 m_readyAt = now + Settle;

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Text.Json.Nodes;
 using UnityEngine;
 using Xunit;
 
@@ -75,5 +76,38 @@ public class WorldPlacesTests
         Assert.True(opened.IsValid);
         WorldMap map = WorldMapDataManager.Instance.WorldMap.GetComponent<WorldMap>();
         Assert.Equal(MapDrawable.DrawableType.ACTIVE, map.GetAdventMapObject(505).GetGameObject().GetComponent<MapDrawable>().GetCurrentDrawable());
+    }
+
+    [Fact]
+    public void TheDivinePalaceUnlocksSavesTheMapAndOpensFromItsMapObjectPinchedIn()
+    {
+        // The server's replies, but for a player whose path 1 rests at the palace's unlock progress (0).
+        string replies = Path.Combine(Path.GetTempPath(), "replies-" + Guid.NewGuid().ToString("N"));
+        foreach (string file in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "replies"), "*", SearchOption.AllDirectories))
+        {
+            string copy = Path.Combine(replies, Path.GetRelativePath(Path.Combine(AppContext.BaseDirectory, "replies"), file));
+            Directory.CreateDirectory(Path.GetDirectoryName(copy));
+            File.Copy(file, copy);
+        }
+        string mapInfo = Path.Combine(replies, "COMMON_WORLD_MAP_ACTION_INFO.json");
+        JsonNode json = JsonNode.Parse(File.ReadAllText(mapInfo));
+        json["worldMapActionInfo"]["MapData"]["1"] = 0;
+        File.WriteAllText(mapInfo, json.ToJsonString());
+        var server = StartTests.StartGameServer(replies);
+        try
+        {
+            // The unlock's notice closed, the map moved off the palace's centre, pinched in, the palace touched.
+            Assert.True(Launcher.Run(NewDataFolder(), 34.0f, "OnTapStart", "OnAgree", "--wait 4", "PopupNoEntry.Hide", "--wait 2",
+                "--drag 400,600/400,700", "--pinch 200/300", "--touch MapObject_Glotama_DivinePalace_6", "--wait 5"));
+        }
+        finally
+        {
+            server.Stop();
+            StartTests.EndChatConnection();
+        }
+        Assert.Equal("ScreenDivinePalace", UIManager.CurrentScreen().Name);
+        // The unlock moved path 1 on, and its save (COMMON_WORLD_MAP_ACTION_INFO_SAVE) answered with the server's paths.
+        Assert.Equal(1, masterDataManager.Instance.worldQuestData.mapDataInfo[1]);
+        Assert.False(WorldMapDataManager.Instance.HasUpdatedPathData());
     }
 }

@@ -68,14 +68,15 @@ public class MapEventCheckNewEvents : MapEvent
 
 	protected override bool OnUpdate()
 	{
-		// One spot's effect at a time: the next starts once the effect flag is free again.
-		if (MapObjectEventLevel.IsEffectPlaying)
-		{
-			return false;
-		}
+		// One spot's effect at a time: the next starts once the effect flag is free again; the
+		// last one started, the event ends (a spot's effect may wait on the map's next events).
 		if (m_toPlay.Count == 0)
 		{
 			return true;
+		}
+		if (MapObjectEventLevel.IsEffectPlaying)
+		{
+			return false;
 		}
 		m_toPlay.Dequeue().RefreshEventLocation(true);
 		return false;

@@ -31,7 +31,13 @@ namespace UnityEngine
         // The player's finger, in screen pixels: put down (or moved) where down, else lifted; the next frame sees it.
         public static void Finger(Vector2 position, bool down)
         {
-            Input.SetFinger(position, down);
+            Input.SetFinger(0, position, down);
+        }
+
+        // A finger by its number (0 the first, as above; 1 the second, as in a pinch), likewise.
+        public static void Finger(int finger, Vector2 position, bool down)
+        {
+            Input.SetFinger(finger, position, down);
         }
 
         // Destroys every object and clears the loop and Time.

@@ -1,43 +1,53 @@
-// Stand-in for the Unity engine's Input and Touch: a headless device with one finger, which the host puts down, moves and lifts (EngineHost.Finger); no keys. The finger is touch 0 and mouse button 0. Its location service: LocationService.cs.
+// Stand-in for the Unity engine's Input and Touch: a headless device with two fingers, which the host puts down, moves and lifts (EngineHost.Finger); no keys. The first finger is also mouse button 0. Its location service: LocationService.cs.
 namespace UnityEngine
 {
     public static class Input
     {
-        // What the host gives (the finger now), and what the frame reads (taken at the frame's start).
-        static Vector2 s_finger;
-        static bool s_fingerDown;
+        // What the host gives (each finger now), and what the frame reads (taken at the frame's start).
+        const int Fingers = 2;
+        static Vector2[] s_finger = new Vector2[Fingers];
+        static bool[] s_fingerDown = new bool[Fingers];
         static Touch[] s_touches = new Touch[0];
-        static bool s_down;
+        static bool[] s_down = new bool[Fingers];
         static bool s_pressed;
         static bool s_released;
-        static Vector2 s_position;
+        static Vector2[] s_position = new Vector2[Fingers];
 
-        internal static void SetFinger(Vector2 position, bool down)
+        internal static void SetFinger(int finger, Vector2 position, bool down)
         {
-            s_finger = position;
-            s_fingerDown = down;
+            s_finger[finger] = position;
+            s_fingerDown[finger] = down;
         }
 
-        // A frame sees the finger as it is at its start: pressed (Began), held (Moved, Stationary) or lifted (Ended, one frame).
+        // A frame sees each finger as it is at its start: pressed (Began), held (Moved, Stationary) or lifted (Ended, one frame); the first is the mouse.
         internal static void NextFrame(float deltaTime)
         {
-            bool wasDown = s_down;
-            Vector2 last = s_position;
-            s_down = s_fingerDown;
-            s_pressed = s_down && !wasDown;
-            s_released = !s_down && wasDown;
-            if (s_down)
+            System.Collections.Generic.List<Touch> touches = new System.Collections.Generic.List<Touch>();
+            for (int i = 0; i < Fingers; i++)
             {
-                s_position = s_finger;
+                bool wasDown = s_down[i];
+                Vector2 last = s_position[i];
+                s_down[i] = s_fingerDown[i];
+                bool pressed = s_down[i] && !wasDown;
+                bool released = !s_down[i] && wasDown;
+                if (i == 0)
+                {
+                    s_pressed = pressed;
+                    s_released = released;
+                }
+                if (s_down[i])
+                {
+                    s_position[i] = s_finger[i];
+                }
+                if (!s_down[i] && !released)
+                {
+                    continue;
+                }
+                Vector2 delta = pressed ? Vector2.zero : s_position[i] - last;
+                TouchPhase phase = pressed ? TouchPhase.Began : released ? TouchPhase.Ended : delta != Vector2.zero ? TouchPhase.Moved : TouchPhase.Stationary;
+                touches.Add(new Touch { fingerId = i, position = s_position[i], deltaPosition = delta, deltaTime = deltaTime, tapCount = 1, phase = phase });
             }
-            if (!s_down && !s_released)
-            {
-                s_touches = new Touch[0];
-                return;
-            }
-            Vector2 delta = s_pressed ? Vector2.zero : s_position - last;
-            TouchPhase phase = s_pressed ? TouchPhase.Began : s_released ? TouchPhase.Ended : delta != Vector2.zero ? TouchPhase.Moved : TouchPhase.Stationary;
-            s_touches = new Touch[] { new Touch { fingerId = 0, position = s_position, deltaPosition = delta, deltaTime = deltaTime, tapCount = 1, phase = phase } };
+            s_touches = touches.ToArray();
         }
 
         static LocationService s_location = new LocationService();
@@ -50,8 +60,8 @@ namespace UnityEngine
         internal static void Reset()
         {
             s_location = new LocationService();
-            s_fingerDown = false;
-            s_down = false;
+            s_fingerDown = new bool[Fingers];
+            s_down = new bool[Fingers];
             s_pressed = false;
             s_released = false;
             s_touches = new Touch[0];
@@ -59,7 +69,7 @@ namespace UnityEngine
 
         public static Vector3 mousePosition
         {
-            get { return new Vector3(s_position.x, s_position.y, 0f); }
+            get { return new Vector3(s_position[0].x, s_position[0].y, 0f); }
         }
 
         public static int touchCount
@@ -93,7 +103,7 @@ namespace UnityEngine
             return s_touches[index];
         }
 
-        public static bool GetMouseButton(int button) { return button == 0 && s_down; }
+        public static bool GetMouseButton(int button) { return button == 0 && s_down[0]; }
         public static bool GetMouseButtonDown(int button) { return button == 0 && s_pressed; }
         public static bool GetMouseButtonUp(int button) { return button == 0 && s_released; }
         public static bool GetKey(string name) { return false; }
