@@ -312,11 +312,11 @@ public partial class MonsterManager
 	}
 
 	/// <summary>
-	/// The leader of the player's default party, or null.
+	/// The leader of the party the player last used (the one the quest start sends), or null.
 	/// </summary>
 	public static userMonsterData GetLeaderUserMonster()
 	{
-		userMonsterPartyData party = masterDataManager.Instance.userMonster.getMonsterPartyData(masterDataManager.Instance.userMonster.monsterPartyDefaultNo);
+		userMonsterPartyData party = masterDataManager.Instance.userMonster.getMonsterPartyData(DataAgent.Instance.LastUsedParty + 1);
 		return party != null ? masterDataManager.Instance.userMonster.getMonsterData(party.UserMonsterId1) : null;
 	}
 
