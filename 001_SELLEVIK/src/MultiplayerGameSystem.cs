@@ -4,10 +4,11 @@ using UnityEngine;
 
 /// <summary>
 /// The game of a multiplayer quest (MultiplayerSystem.Game), played by the players of its lobby
-/// over the socket: the host sends the board's input history and the others replay what they
-/// receive; emotions, the artifact start effect and the host's retire go to everyone; the host
-/// sends the quest's result to the API and then tells the others it is done. A player counts as
-/// connected while they are in the lobby and the socket is up.
+/// over the socket, turn by turn (NextTurn at each turn's start): the player whose turn it is sends
+/// the board's input history of the turn (the host sends it on to everyone) and the others replay
+/// the turn's history they receive; emotions, the artifact start effect and the host's retire go to
+/// everyone; each sends the quest's result to the API and then tells the others it is done. A player
+/// counts as connected while they are in the lobby and the socket is up.
 /// </summary>
 public class MultiplayerGameSystem
 {
@@ -15,6 +16,7 @@ public class MultiplayerGameSystem
 	private const string KEY_USER = "id";
 	private const string KEY_VALUE = "v";
 	private const string KEY_HISTORY = "hs";
+	private const string KEY_TURN = "tn";
 	private const string HISTORY = "history";
 	private const string EMOTION = "emotion";
 	private const string ARTIFACT = "artifact";
@@ -22,7 +24,11 @@ public class MultiplayerGameSystem
 	private const string RESULT = "result";
 
 	private MultiplayerSystem m_system;
-	private List<battleMultiData.MULTI_SELECT_HISTORY> m_history = new List<battleMultiData.MULTI_SELECT_HISTORY>();
+	private Dictionary<int, List<battleMultiData.MULTI_SELECT_HISTORY>> m_histories = new Dictionary<int, List<battleMultiData.MULTI_SELECT_HISTORY>>();
+	private int m_turn;
+	private int m_sentCount;
+	private battleMultiData.MULTI_ACTION_STATE m_sentState;
+	private float m_sentTime;
 	private HashSet<int> m_disconnected = new HashSet<int>();
 	private Dictionary<int, int> m_emotions = new Dictionary<int, int>();
 	private HashSet<int> m_artifactStarted = new HashSet<int>();
@@ -85,24 +91,42 @@ public class MultiplayerGameSystem
 	}
 
 	/// <summary>
-	/// The board input history received last.
+	/// The board input history of the turn received last (none yet: empty).
 	/// </summary>
 	public List<battleMultiData.MULTI_SELECT_HISTORY> GetHistory()
 	{
-		return m_history;
+		List<battleMultiData.MULTI_SELECT_HISTORY> history;
+		return m_histories.TryGetValue(m_turn, out history) ? history : new List<battleMultiData.MULTI_SELECT_HISTORY>();
 	}
 
 	/// <summary>
-	/// With a send type (0: the game's start, 1: a turn), sends the history to the others;
-	/// without, starts the received history from it.
+	/// A new turn starts (on every player's side at once): the histories of the turns before are
+	/// done with.
+	/// </summary>
+	public void NextTurn()
+	{
+		m_histories.Remove(m_turn);
+		m_turn++;
+		m_sentCount = 0;
+	}
+
+	/// <summary>
+	/// Sends the turn's history to the others: the host's own (0) and the one it sends on (1), a
+	/// guest's own to the host (no type). The piece dragged moves the last step only: that is sent
+	/// at most once a piece-send interval, every other step at once.
 	/// </summary>
 	public void SetHistory(List<battleMultiData.MULTI_SELECT_HISTORY> history, int sendType = -1)
 	{
-		if (sendType < 0)
+		battleMultiData.MULTI_ACTION_STATE last = (history.Count > 0) ? history[history.Count - 1].state : battleMultiData.MULTI_ACTION_STATE.MULTI_ACTION_STATE_END;
+		SocketTimeData time = masterDataManager.Instance.userTemporary.m_SocketTimeData;
+		float interval = (time != null && time.Multi != null) ? time.Multi.PieceSendSec : 0f;
+		if (history.Count == m_sentCount && last == m_sentState && Time.realtimeSinceStartup - m_sentTime < interval)
 		{
-			m_history = new List<battleMultiData.MULTI_SELECT_HISTORY>(history);
 			return;
 		}
+		m_sentCount = history.Count;
+		m_sentState = last;
+		m_sentTime = Time.realtimeSinceStartup;
 		List<object> steps = new List<object>();
 		foreach (battleMultiData.MULTI_SELECT_HISTORY step in history)
 		{
@@ -110,6 +134,7 @@ public class MultiplayerGameSystem
 		}
 		Dictionary<string, object> data = new Dictionary<string, object>();
 		data.Add(KEY_HISTORY, steps);
+		data.Add(KEY_TURN, m_turn);
 		this.Send(HISTORY, sendType, data);
 	}
 
@@ -189,7 +214,9 @@ public class MultiplayerGameSystem
 
 	internal void Reset()
 	{
-		m_history.Clear();
+		m_histories.Clear();
+		m_turn = 0;
+		m_sentCount = 0;
 		m_disconnected.Clear();
 		m_emotions.Clear();
 		m_artifactStarted.Clear();
@@ -218,11 +245,15 @@ public class MultiplayerGameSystem
 			return;
 		}
 		int userId = msg.GetInt(KEY_USER, 0);
+		if (userId == MultiplayerBridgeCode.GetUserIDFromGame())
+		{
+			return;
+		}
 		m_disconnected.Remove(userId);
 		switch (msg.GetString(KEY_GAME, string.Empty))
 		{
 		case HISTORY:
-			this.ReceiveHistory(msg[KEY_HISTORY]);
+			this.ReceiveHistory(msg.GetInt(KEY_TURN, 0), msg[KEY_HISTORY]);
 			break;
 		case EMOTION:
 			m_emotions[userId] = msg.GetInt(KEY_VALUE, 0);
@@ -239,8 +270,12 @@ public class MultiplayerGameSystem
 		}
 	}
 
-	private void ReceiveHistory(JSONObject steps)
+	private void ReceiveHistory(int turn, JSONObject steps)
 	{
+		if (turn < m_turn)
+		{
+			return;
+		}
 		List<battleMultiData.MULTI_SELECT_HISTORY> history = new List<battleMultiData.MULTI_SELECT_HISTORY>();
 		if (steps != null && steps.list != null)
 		{
@@ -259,7 +294,7 @@ public class MultiplayerGameSystem
 				history.Add(entry);
 			}
 		}
-		m_history = history;
+		m_histories[turn] = history;
 	}
 
 	private void Send(string what, int value, Dictionary<string, object> data)

@@ -29,6 +29,7 @@ public class MultiplayerLobbySystem
 	private const string HELLO = "hello";
 	private const string BYE = "bye";
 	private const string START = "start";
+	private const string KEY_START = "st";
 	private const int ROOM_DETAIL_COUNT = 4;
 
 	private MultiplayerSystem m_system;
@@ -68,9 +69,14 @@ public class MultiplayerLobbySystem
 	public int DungeonId { get; private set; }
 
 	/// <summary>
-	/// True once the host has started the game of the lobby.
+	/// True once the host has started the game of the lobby (and its start has come).
 	/// </summary>
 	public bool IsGameStarted { get; private set; }
+
+	/// <summary>
+	/// The user who made the lobby (its room's owner).
+	/// </summary>
+	public int HostUserId { get; private set; }
 
 	/// <summary>
 	/// The users in the lobby (the player too) and their names.
@@ -181,6 +187,7 @@ public class MultiplayerLobbySystem
 				}
 				m_lobbyId = roomId;
 				int me = MultiplayerBridgeCode.GetUserIDFromGame();
+				HostUserId = me;
 				m_members[me] = masterDataManager.Instance.userDataInfo.Name;
 				Singleton<ChatManager>.Instance.JoinMultiRoom(null);
 				this.Send(HELLO);
@@ -249,6 +256,7 @@ public class MultiplayerLobbySystem
 					return;
 				}
 				m_lobbyId = roomId;
+				HostUserId = Convert.ToInt32(room.GetValueOrDefault("owner"));
 				m_members[MultiplayerBridgeCode.GetUserIDFromGame()] = masterDataManager.Instance.userDataInfo.Name;
 				Debug.Log("MultiplayerLobbySystem: joined lobby " + roomId + " of stage " + DungeonId);
 				this.Send(HELLO);
@@ -288,12 +296,40 @@ public class MultiplayerLobbySystem
 	}
 
 	/// <summary>
-	/// The host starts the lobby's game: the others are told.
+	/// The host starts the lobby's game: the stage is started with the host's party
+	/// (WORLD_DUNGEON_START), and its start, with the battle's seed, is the game's start for all:
+	/// the others are told it (MultiplayerSystem's start reply, GameStartDone).
 	/// </summary>
 	public void StartGame()
 	{
+		APIAccessParameter param = new APIAccessParameter();
+		param.m_nWorldDungeonIdForStart = DungeonId;
+		param.m_nWorldDeckNoForStart = m_deckNum + 1;
+		APIAgent.Instance.Access(APIAccessId.ID.WORLD_DUNGEON_START, m_system, "OnGameStartSuccess", "OnGameStartFailure", param);
+	}
+
+	/// <summary>
+	/// The host's start reply came: the multiplayer start ({seedId, worldStartInfo}) is taken and
+	/// sent to the others.
+	/// </summary>
+	internal void GameStartDone(JSONObject reply)
+	{
+		JSONObject start = new JSONObject(JSONObject.Type.OBJECT);
+		start.AddField("seedId", reply.GetInt("seedId", 0));
+		start.AddField("worldStartInfo", reply);
+		this.TakeStart(start);
+		this.Send(START, start.ToString());
+	}
+
+	// The game's start for this player: the quest's start data, and whether a guest may go on
+	// alone.
+	private void TakeStart(JSONObject start)
+	{
+		response_WORLD_START_MULTI_DUNGEON response = new response_WORLD_START_MULTI_DUNGEON(start);
+		masterDataManager.Instance.worldQuestData.dungeonStartData = response.CreateDungeonStartData();
+		m_system.EnableGuestSingleMode = response.isEnableGuestSingle;
+		m_system.NeedSomeoneGuestSingle = response.isGuestSingleRequire;
 		IsGameStarted = true;
-		this.Send(START);
 	}
 
 	/// <summary>
@@ -370,7 +406,7 @@ public class MultiplayerLobbySystem
 		}
 		if (msg.GetString(KEY_LOBBY, string.Empty) == START)
 		{
-			IsGameStarted = true;
+			this.TakeStart(new JSONObject(msg.GetString(KEY_START, string.Empty)));
 			return;
 		}
 		string chatRoom = msg.GetString(KEY_CHAT_ROOM, string.Empty);
@@ -387,11 +423,15 @@ public class MultiplayerLobbySystem
 		}
 	}
 
-	private void Send(string what)
+	private void Send(string what, string start = null)
 	{
 		int me = MultiplayerBridgeCode.GetUserIDFromGame();
 		Dictionary<string, object> data = new Dictionary<string, object>();
 		data.Add(KEY_LOBBY, what);
+		if (start != null)
+		{
+			data.Add(KEY_START, start);
+		}
 		data.Add(KEY_USER, me);
 		data.Add(KEY_NAME, masterDataManager.Instance.userDataInfo.Name);
 		data.Add(KEY_CHAT_ROOM, Singleton<ChatManager>.Instance.MultiRoomId ?? string.Empty);

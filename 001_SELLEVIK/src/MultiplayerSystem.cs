@@ -360,6 +360,15 @@ public class MultiplayerSystem : MonoBehaviour
 		}, url, time == null || time.UseMessagePack, SOCKET_INDEX_TYPE.FOR_MULTI);
 	}
 
+	private void OnGameStartSuccess(APIAccessCallbackArgument argument)
+	{
+		m_lobby.GameStartDone(argument.m_oResult.GetActivityResponse(APIRequest.REQUEST_ID.WORLD_START_DUNGEON));
+	}
+
+	private void OnGameStartFailure()
+	{
+	}
+
 	private void OnResultSuccess()
 	{
 		m_game.ResultDone(true);

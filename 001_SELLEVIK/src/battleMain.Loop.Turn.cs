@@ -685,7 +685,8 @@ public partial class battleMain : MonoBehaviour {
 			mSeq = _SEQ_PUZZLE._SEQ_PUZZLE_MENU;
 			break;
 		case _SEQ_PUZZLE._SEQ_PUZZLE_MENU:
-			// 選択待ち
+			// 選択待ち (a multiplayer game's other player goes on meanwhile)
+			closeMultiMenu();
 			break;
 		}
 	}

@@ -108,6 +108,9 @@ public partial class battleMain : MonoBehaviour {
 		} else {
 			initPlayerDataQuest();
 		}
+		if( isMultiMode() ) {
+			initMultiPlayData();
+		}
 		setStageGimmickAttributeAttackUp();
 		setStageGimmickStartOnce();
 		createUnitAttributeInfo();
@@ -129,6 +132,10 @@ public partial class battleMain : MonoBehaviour {
 			return;
 		}
 
+		if( isMultiMode() ) {
+			checkMultiUserConnect();
+			multiPlayerOffLineMain();
+		}
 		puzzleManager();
 		enemyManager();
 		playerUnitManager();
@@ -242,7 +249,7 @@ public partial class battleMain : MonoBehaviour {
 				mSeq = _SEQ_PUZZLE._SEQ_PUZZLE_NEXT_FLOOR_MAIN;
 			} else {
 				m_floorMoveFirstTurn = false;
-				mSeq = _SEQ_PUZZLE._SEQ_PUZZLE_UNIT_AROUSAL;
+				mSeq = isMultiMode() ? _SEQ_PUZZLE._SEQ_PUZZLE_MULTI_TURN_DECISION : _SEQ_PUZZLE._SEQ_PUZZLE_UNIT_AROUSAL;
 			}
 			break;
 		case _SEQ_PUZZLE._SEQ_PUZZLE_NEXT_FLOOR_MAIN:
@@ -277,7 +284,15 @@ public partial class battleMain : MonoBehaviour {
 			mSeq = _SEQ_PUZZLE._SEQ_ENEMY_FIRST_ATTACK_CHECK;
 			break;
 		case _SEQ_PUZZLE._SEQ_ENEMY_FIRST_ATTACK_CHECK:
-			mSeq = _SEQ_PUZZLE._SEQ_PUZZLE_UNIT_AROUSAL;
+			mSeq = isMultiMode() ? _SEQ_PUZZLE._SEQ_PUZZLE_MULTI_TURN_DECISION : _SEQ_PUZZLE._SEQ_PUZZLE_UNIT_AROUSAL;
+			break;
+		case _SEQ_PUZZLE._SEQ_PUZZLE_MULTI_TURN_DECISION:
+		case _SEQ_PUZZLE._SEQ_PUZZLE_MULTI_TURN_DECISION_WAIT:
+		case _SEQ_PUZZLE._SEQ_PUZZLE_MULTI_TURN_GUEST_COST_PAYMENT:
+		case _SEQ_PUZZLE._SEQ_PUZZLE_MULTI_TURN_START_INIT:
+		case _SEQ_PUZZLE._SEQ_PUZZLE_MULTI_TURN_START:
+		case _SEQ_PUZZLE._SEQ_PUZZLE_MULTI_ROOM_OUT_END:
+			multiTurnSequence();
 			break;
 		case _SEQ_PUZZLE._SEQ_PUZZLE_UNIT_AROUSAL:
 			mSeqPlayerAbilityTurnStart = _SEQ_PLAYER_ABILITY_TURN_START._SEQ_PLAYER_ABILITY_TURN_START_INIT;
