@@ -202,6 +202,17 @@ public class APIAccessForArena
 
 
     ///<summary>
+    /// The lobby's battle start for the player: the party deckNum against the opponent userId; the
+    /// reply is the player's side of the battle (response_PVP_START).
+    /// </summary>
+    public static void setRequestOnline_ARENA_LOBBY(APIRequest request, APIAccessParameter param)
+    {
+        request.AddRequestParam("deckNum", param.m_nPvpDeckNo);
+        request.AddRequestParam("userId", param.m_nPvpUserId);
+        request.SetRequestId(APIRequest.REQUEST_ID.ARENA_LOBBY);
+    }
+
+    ///<summary>
     /// PvP BattleResult 呼び出しセット
     /// </summary>
     public static void setRequestOnline_ARENA_BATTLE_RESULT(APIRequest request, APIAccessParameter param)

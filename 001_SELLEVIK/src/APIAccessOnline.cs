@@ -173,6 +173,7 @@ public class APIAccessOnline
 		case APIAccessId.ID.ARENA_BATTLE_DETAIL_HISTORY:			APIAccessForArena.setRequestOnline_ARENA_BATTLE_DETAIL_HISTORY(request, param); break;
 		case APIAccessId.ID.API_ArenaFriendRoomInfo:				APIAccessForArena.setRequestOnline_ARENA_FRIEND_ROOM_INFO(request, param); break;
 		case APIAccessId.ID.ARENA_BATTLE_RESULT:					APIAccessForArena.setRequestOnline_ARENA_BATTLE_RESULT(request, param); break;
+		case APIAccessId.ID.ARENA_LOBBY:							APIAccessForArena.setRequestOnline_ARENA_LOBBY(request, param); break;
 		case APIAccessId.ID.API_RANKING_LIST:						APIAccessForRanking.setRequestOnline_GET_EVENT_RANKING(request, param); break;
 		case APIAccessId.ID.API_RANKING_RATE_LIST:					APIAccessForRanking.setRequestOnline_GET_EVENT_RANKING(request, param); break;
 		case APIAccessId.ID.API_RANKING_BORDER_LIST:				APIAccessForRanking.setRequestOnline_GET_EVENT_RANKING(request, param); break;

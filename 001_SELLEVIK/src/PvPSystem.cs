@@ -8,7 +8,10 @@ using UnityEngine;
 /// friend rooms), the PvP battle being set up (PvPInfo), and the matching of two players over the
 /// socket (a SocketSystem of the PvP kind, opened at the socket server URL): a random match joins a
 /// waiting player's room or opens one, a private room is opened under a pass key or joined by its
-/// friend's room, and the two players tell each other who they are.
+/// friend's room, and the two players tell each other who they are; each then gets its side of the
+/// battle (ARENA_LOBBY) and tells it to the other, and the battle's start is both sides (the seed
+/// the room's owner's, who moves first). In the battle the player whose turn it is sends the turn's
+/// moves, which the other replays (turn by turn: NextTurn).
 /// </summary>
 public class PvPSystem : MonoBehaviour
 {
@@ -17,6 +20,11 @@ public class PvPSystem : MonoBehaviour
 	private const string KEY_PVP = "pv";
 	private const string USER = "user";
 	private const string BYE = "bye";
+	private const string START = "start";
+	private const string HISTORY = "history";
+	private const string KEY_START = "st";
+	private const string KEY_HISTORY = "hs";
+	private const string KEY_TURN = "tn";
 
 	/// <summary>
 	/// One arena mission (normal or limited), as the mission list reply gives it, shown as a
@@ -62,6 +70,13 @@ public class PvPSystem : MonoBehaviour
 	private bool m_isMatching;
 	private bool m_isGettingSocketUrl;
 	private Action<bool> m_socketUrlDone;
+	private JSONObject m_myStart;
+	private JSONObject m_enemyStart;
+	private Dictionary<int, List<battleMultiData.MULTI_SELECT_HISTORY>> m_histories = new Dictionary<int, List<battleMultiData.MULTI_SELECT_HISTORY>>();
+	private int m_turn;
+	private int m_sentCount;
+	private battleMultiData.MULTI_ACTION_STATE m_sentState;
+	private float m_sentTime;
 
 	public static PvPSystem Instance
 	{
@@ -152,6 +167,11 @@ public class PvPSystem : MonoBehaviour
 		get { return m_info.Lobby.EnemyState != null; }
 	}
 
+	/// <summary>
+	/// True when the player opened the match's room (its seed is the battle's, and it moves first).
+	/// </summary>
+	public bool IsRoomOwner { get; private set; }
+
 	private void Awake()
 	{
 		instance = this;
@@ -191,6 +211,8 @@ public class PvPSystem : MonoBehaviour
 		m_matchingDone = done;
 		m_isMatching = true;
 		m_info.Lobby.EnemyState = null;
+		m_myStart = null;
+		m_enemyStart = null;
 		this.OpenSocket(opened =>
 		{
 			if (!opened)
@@ -202,6 +224,7 @@ public class PvPSystem : MonoBehaviour
 			{
 			case PvPInfomation.JOIN_TYPE.PRIVATE_CREATE_ROOM:
 				m_info.Lobby.LobbyPassKey = UnityEngine.Random.Range(1000, 10000).ToString();
+				IsRoomOwner = true;
 				m_socket.CreateRoom(PRIVATE_ROOM + m_info.Lobby.LobbyPassKey, this.RoomEntered);
 				break;
 			case PvPInfomation.JOIN_TYPE.PRIVATE_JOIN:
@@ -256,10 +279,12 @@ public class PvPSystem : MonoBehaviour
 				List<object> members = room.GetValueOrDefault("member_list") as List<object>;
 				if (Convert.ToString(room.GetValueOrDefault("room_name")) == RANDOM_ROOM && members != null && members.Count == 1 && Convert.ToString(members[0]) != me.ToString())
 				{
+					IsRoomOwner = false;
 					m_socket.JoinRoom(Convert.ToString(room.GetValueOrDefault("room_id")), this.RoomEntered);
 					return;
 				}
 			}
+			IsRoomOwner = true;
 			m_socket.CreateRoom(RANDOM_ROOM, this.RoomEntered);
 		});
 	}
@@ -282,6 +307,7 @@ public class PvPSystem : MonoBehaviour
 				if (Convert.ToString(room.GetValueOrDefault("room_name")).StartsWith(PRIVATE_ROOM) && Convert.ToString(room.GetValueOrDefault("owner")) == friend.LeaderUserID.ToString())
 				{
 					m_info.Lobby.LobbyPassKey = Convert.ToString(room.GetValueOrDefault("room_name")).Substring(PRIVATE_ROOM.Length);
+					IsRoomOwner = false;
 					m_socket.JoinRoom(Convert.ToString(room.GetValueOrDefault("room_id")), this.RoomEntered);
 					return;
 				}
@@ -301,7 +327,9 @@ public class PvPSystem : MonoBehaviour
 	}
 
 	/// <summary>
-	/// A message of the match's room: the opponent tells who they are (answered once), or leaves.
+	/// A message of the match's room: the opponent tells who they are (answered once, and the
+	/// player's side of the battle asked for), its side of the battle, the moves of its turn, or
+	/// that it leaves.
 	/// </summary>
 	private void Receive(JSONObject msg)
 	{
@@ -322,6 +350,17 @@ public class PvPSystem : MonoBehaviour
 			}
 			return;
 		}
+		if (msg.GetString(KEY_PVP, string.Empty) == START)
+		{
+			m_enemyStart = new JSONObject(msg.GetString(KEY_START, string.Empty));
+			this.TryStart();
+			return;
+		}
+		if (msg.GetString(KEY_PVP, string.Empty) == HISTORY)
+		{
+			this.ReceiveHistory(msg.GetInt(KEY_TURN, 0), msg[KEY_HISTORY]);
+			return;
+		}
 		bool isNew = m_info.Lobby.EnemyState == null;
 		PvPInfomation.UserState enemy = new PvPInfomation.UserState();
 		enemy.SetPlayerID(userId);
@@ -336,18 +375,125 @@ public class PvPSystem : MonoBehaviour
 		{
 			Debug.Log("PvPSystem: matched with user " + userId + " in room " + m_socket.RoomId);
 			this.Send(USER);
+			APIAccessParameter param = new APIAccessParameter();
+			param.m_nPvpDeckNo = DataAgent.Instance.LastUsedParty;
+			param.m_nPvpUserId = userId;
+			APIAgent.Instance.Access(APIAccessId.ID.ARENA_LOBBY, this, "StartSuccess", "StartFailure", param);
 		}
+	}
+
+	private void StartSuccess(APIAccessCallbackArgument argument)
+	{
+		m_myStart = argument.m_oResult.GetActivityResponse(APIRequest.REQUEST_ID.ARENA_LOBBY);
+		Dictionary<string, object> data = new Dictionary<string, object>();
+		data.Add(KEY_START, m_myStart.ToString());
+		this.Send(START, data);
+		this.TryStart();
+	}
+
+	private void StartFailure()
+	{
+		this.CancelMatching();
+	}
+
+	/// <summary>
+	/// Both sides of the battle are known: the battle's start is the player's side with the
+	/// opponent's, and the seed of the room's owner.
+	/// </summary>
+	private void TryStart()
+	{
+		if (m_myStart == null || m_enemyStart == null || !m_isMatching)
+		{
+			return;
+		}
+		JSONObject start = new JSONObject(m_myStart.ToString());
+		start.AddField("enemy", m_enemyStart);
+		if (!IsRoomOwner)
+		{
+			start.SetField("seedId", m_enemyStart.GetInt("seedId", 0));
+		}
+		masterDataManager.Instance.worldQuestData.dungeonStartData = new response_PVP_START(start).CreateDungeonStartData();
+		m_histories.Clear();
+		m_turn = 0;
+		m_sentCount = 0;
 		this.MatchingDone(true);
 	}
 
-	private void Send(string what)
+	/// <summary>
+	/// The turn's moves received last (none yet: empty).
+	/// </summary>
+	public List<battleMultiData.MULTI_SELECT_HISTORY> GetHistory()
+	{
+		List<battleMultiData.MULTI_SELECT_HISTORY> history;
+		return m_histories.TryGetValue(m_turn, out history) ? new List<battleMultiData.MULTI_SELECT_HISTORY>(history) : new List<battleMultiData.MULTI_SELECT_HISTORY>();
+	}
+
+	/// <summary>
+	/// A new turn starts (on both sides at once): the moves of the turns before are done with.
+	/// </summary>
+	public void NextTurn()
+	{
+		m_histories.Remove(m_turn);
+		m_turn++;
+		m_sentCount = 0;
+	}
+
+	/// <summary>
+	/// Sends the moves of the player's turn so far to the opponent: the dragged piece's place at
+	/// most once a piece-send interval, every other step at once.
+	/// </summary>
+	public void SendHistory(List<battleMultiData.MULTI_SELECT_HISTORY> history)
+	{
+		battleMultiData.MULTI_ACTION_STATE last = (history.Count > 0) ? history[history.Count - 1].state : battleMultiData.MULTI_ACTION_STATE.MULTI_ACTION_STATE_END;
+		SocketTimeData time = masterDataManager.Instance.userTemporary.m_SocketTimeData;
+		float interval = (time != null && time.PvP != null) ? time.PvP.PieceSendSec : 0f;
+		if (history.Count == m_sentCount && last == m_sentState && Time.realtimeSinceStartup - m_sentTime < interval)
+		{
+			return;
+		}
+		m_sentCount = history.Count;
+		m_sentState = last;
+		m_sentTime = Time.realtimeSinceStartup;
+		List<object> steps = new List<object>();
+		foreach (battleMultiData.MULTI_SELECT_HISTORY step in history)
+		{
+			steps.Add(new List<object> { (int)step.state, step.pieceX, step.pieceY, step.piecePositionX, step.piecePositionY });
+		}
+		Dictionary<string, object> data = new Dictionary<string, object>();
+		data.Add(KEY_HISTORY, steps);
+		data.Add(KEY_TURN, m_turn);
+		this.Send(HISTORY, data);
+	}
+
+	private void ReceiveHistory(int turn, JSONObject steps)
+	{
+		if (turn < m_turn)
+		{
+			return;
+		}
+		List<battleMultiData.MULTI_SELECT_HISTORY> history = new List<battleMultiData.MULTI_SELECT_HISTORY>();
+		for (int i = 0; steps != null && steps.list != null && i < steps.list.Count; i++)
+		{
+			JSONObject step = steps.list[i];
+			battleMultiData.MULTI_SELECT_HISTORY entry = new battleMultiData.MULTI_SELECT_HISTORY();
+			entry.state = (battleMultiData.MULTI_ACTION_STATE)(int)step[0].n;
+			entry.pieceX = (int)step[1].n;
+			entry.pieceY = (int)step[2].n;
+			entry.piecePositionX = (float)step[3].n;
+			entry.piecePositionY = (float)step[4].n;
+			history.Add(entry);
+		}
+		m_histories[turn] = history;
+	}
+
+	private void Send(string what, Dictionary<string, object> extra = null)
 	{
 		if (m_socket == null)
 		{
 			return;
 		}
 		userData user = masterDataManager.Instance.userDataInfo;
-		Dictionary<string, object> data = new Dictionary<string, object>();
+		Dictionary<string, object> data = (extra != null) ? new Dictionary<string, object>(extra) : new Dictionary<string, object>();
 		data.Add(KEY_PVP, what);
 		data.Add("userId", user.UserId);
 		data.Add("nickName", user.Name);

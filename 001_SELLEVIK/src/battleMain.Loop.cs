@@ -105,6 +105,8 @@ public partial class battleMain : MonoBehaviour {
 		if( checkGameModeRumble() ) {
 			initPlayerDataRumble();
 			initRumble();
+		} else if( checkGameModePvp() ) {
+			initPlayerDataPvP();
 		} else {
 			initPlayerDataQuest();
 		}
@@ -236,12 +238,15 @@ public partial class battleMain : MonoBehaviour {
 			mSeq = _SEQ_PUZZLE._SEQ_PUZZLE_STAGE_TITLE;
 			break;
 		case _SEQ_PUZZLE._SEQ_PUZZLE_STAGE_TITLE:
-			// The first floor (or the floor a saved stage is taken up again on) comes in.
+			// The first floor (or the floor a saved stage is taken up again on) comes in; the
+			// arena's two parties face each other at once.
 			mSeqNextFloor = _SUB_SEQ_NEXT_FLOOR._SUB_SEQ_NEXT_FLOOR_INIT;
-			mSeq = _SEQ_PUZZLE._SEQ_PUZZLE_NEXT_FLOOR_MAIN;
+			mSeq = checkGameModePvp() ? _SEQ_PUZZLE._SEQ_PUZZLE_PVP_CUTIN : _SEQ_PUZZLE._SEQ_PUZZLE_NEXT_FLOOR_MAIN;
 			break;
 		case _SEQ_PUZZLE._SEQ_PUZZLE_NEXT_STAGE_CHECK:
-			if( enemyList.Count == 0 ) {
+			if( checkGameModePvp() ) {
+				mSeq = _SEQ_PUZZLE._SEQ_PUZZLE_PVP_TURN_EVALUATION;
+			} else if( enemyList.Count == 0 ) {
 				// フロアの敵が全滅: 次のフロアへ (the last one's clear move included)
 				stageNo++;
 				clearStageAgainFirstFloor();
@@ -321,7 +326,7 @@ public partial class battleMain : MonoBehaviour {
 		case _SEQ_PUZZLE._SEQ_PUZZLE_MAIN:
 			if( playPuzzleMain() ) {
 				mSeqPlayerAttack = _SEQ_PLAYER_ATTACK._SEQ_PLAYER_ATTACK_INIT;
-				mSeq = _SEQ_PUZZLE._SEQ_PUZZLE_PLAYER_TERN;
+				mSeq = checkGameModePvp() ? _SEQ_PUZZLE._SEQ_PUZZLE_PVP_BATTLE_MAIN : _SEQ_PUZZLE._SEQ_PUZZLE_PLAYER_TERN;
 			}
 			break;
 		case _SEQ_PUZZLE._SEQ_PUZZLE_PLAYER_TERN:
@@ -359,7 +364,24 @@ public partial class battleMain : MonoBehaviour {
 			menuSequence();
 			break;
 		case _SEQ_PUZZLE._SEQ_PUZZLE_GAME_END:
-			resultMain();
+			if( checkGameModePvp() ) {
+				// リタイア: the arena's result
+				resultState = _RESULT_STATE._RESULT_STATE_RETIRE;
+				mSubSeq = _SUB_SEQ_GAME_END._GAME_RESULT_CONNECT_INIT;
+				mSeq = _SEQ_PUZZLE._SEQ_PUZZLE_PVP_RESULT;
+			} else {
+				resultMain();
+			}
+			break;
+		case _SEQ_PUZZLE._SEQ_PUZZLE_PVP_CUTIN:
+		case _SEQ_PUZZLE._SEQ_PUZZLE_PVP_TURN_EVALUATION:
+		case _SEQ_PUZZLE._SEQ_PUZZLE_PVP_TURN_PLAYER_SET:
+		case _SEQ_PUZZLE._SEQ_PUZZLE_PVP_TURN_START_CHECK:
+		case _SEQ_PUZZLE._SEQ_PUZZLE_PVP_TURN_START_INIT:
+		case _SEQ_PUZZLE._SEQ_PUZZLE_PVP_TURN_START:
+		case _SEQ_PUZZLE._SEQ_PUZZLE_PVP_BATTLE_MAIN:
+		case _SEQ_PUZZLE._SEQ_PUZZLE_PVP_RESULT:
+			pvpSequence();
 			break;
 		}
 	}

@@ -14,7 +14,6 @@ public partial class battleMain : MonoBehaviour {
 	/// <summary>
 	/// The versus opponent's moves received for its turn, and this side's moves sent.
 	/// </summary>
-	private List<battleMultiData.MULTI_SELECT_HISTORY> m_pvpReceiveHistoryList = new List<battleMultiData.MULTI_SELECT_HISTORY>();
 	private List<battleMultiData.MULTI_SELECT_HISTORY> m_pvpSendHistoryList = new List<battleMultiData.MULTI_SELECT_HISTORY>();
 	private float m_weaponStartWait;
 	private float m_tutorialStepWait;
@@ -346,20 +345,20 @@ public partial class battleMain : MonoBehaviour {
 		}
 		m_pvpSendHistoryList.Clear();
 		m_pvpSendHistoryList.AddRange( battleMultiData.multiSelectHistoryList );
+		PvPSystem.Instance.SendHistory( m_pvpSendHistoryList );
 	}
 
 	/// <summary>
 	/// The opponent's moves received for its turn.
 	/// </summary>
 	private List<battleMultiData.MULTI_SELECT_HISTORY> pvpGetReceiveHistory() {
-		return new List<battleMultiData.MULTI_SELECT_HISTORY>( m_pvpReceiveHistoryList );
+		return PvPSystem.Instance.GetHistory();
 	}
 
 	/// <summary>
 	/// The opponent's turn has been played out: its moves are done with.
 	/// </summary>
 	private void pvpHistoryReceiveEnd() {
-		m_pvpReceiveHistoryList.Clear();
 		battleMultiData.multiSelectHistoryStep = 0;
 		battleMultiData.multiSelectHistoryList.Clear();
 	}
