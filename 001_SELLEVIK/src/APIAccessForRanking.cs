@@ -2,7 +2,8 @@ using System.Collections.Generic;
 
 /// <summary>
 /// The event rankings: a page of a ranking as RankingManager's request data names it (or the
-/// caller's named parameters), read into masterDataManager.rankingInfo.
+/// caller's named parameters), read into masterDataManager.rankingInfo; the championship's overall
+/// ranking (its request's option the kind, all seasons or the month) is kept by RankingManager too.
 /// </summary>
 public class APIAccessForRanking
 {
@@ -41,5 +42,12 @@ public class APIAccessForRanking
 			return;
 		}
 		masterDataManager.Instance.rankingInfo = new RankingInfo(json);
+		RankingRequestData data = RankingManager.Instance.RequestData;
+		if (data.EventType == RankingManager.EVENT_TYPE_CHAMPIONSHIP && data.Option is RankingManager.CHAMPIONSHIP_OVERALL_RANKING_TYPE)
+		{
+			RankingManager ranking = RankingManager.Instance;
+			Dictionary<int, RankingInfo> overall = ((RankingManager.CHAMPIONSHIP_OVERALL_RANKING_TYPE)data.Option == RankingManager.CHAMPIONSHIP_OVERALL_RANKING_TYPE.ALL) ? ranking.championshipOverallRankindData_All : ranking.championshipOverallRankindData_Monthly;
+			overall[data.ViewType] = masterDataManager.Instance.rankingInfo;
+		}
 	}
 }

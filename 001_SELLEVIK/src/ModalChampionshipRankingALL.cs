@@ -3,7 +3,8 @@ using UnityEngine;
 
 /// <summary>
 /// The championship's overall ranking (over all seasons, or the month's), a row
-/// (ListPartChampionshipRankng) a ranked player, from the overall ranking the game has.
+/// (ListPartChampionshipRankng) a ranked player: the ranking's top is asked (RANKING_LIST of the
+/// championship, for the kind shown), then listed.
 /// </summary>
 public class ModalChampionshipRankingALL : UIWindow
 {
@@ -18,19 +19,27 @@ public class ModalChampionshipRankingALL : UIWindow
 	public override void Initialize(Dictionary<string, object> data, System.Action<Dictionary<string, object>> cb)
 	{
 		base.Initialize(data, cb);
-		this.BuildList();
+		this.RequestList();
 	}
 
 	public void OnTapAll()
 	{
 		m_type = RankingManager.CHAMPIONSHIP_OVERALL_RANKING_TYPE.ALL;
-		this.BuildList();
+		this.RequestList();
 	}
 
 	public void OnTapMonthly()
 	{
 		m_type = RankingManager.CHAMPIONSHIP_OVERALL_RANKING_TYPE.Monthly;
-		this.BuildList();
+		this.RequestList();
+	}
+
+	private void RequestList()
+	{
+		RankingManager.Instance.SetupRequestData(0, RankingManager.EVENT_TYPE_CHAMPIONSHIP, null, (int)RankingManager.ViewType.TOPRANK, 10, 1, 5, 5, m_type);
+		APIAccessParameter param = new APIAccessParameter();
+		param.m_RankingRequestData = RankingManager.Instance.RequestData;
+		APIAgent.Instance.Access(APIAccessId.ID.API_RANKING_LIST, this, "BuildList", "BuildList", param);
 	}
 
 	private void BuildList()
