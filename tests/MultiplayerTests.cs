@@ -98,46 +98,67 @@ public class MultiplayerTests
         }
     }
 
-    // The host's lobby, made as the stage's confirmation makes it (CreateLobby, then the lobby
-    // window as its host), on the world map.
-    static void HostLobby()
-    {
-        MultiplayerSystem.Lobby.CreateLobby(2, 0, id =>
-        {
-            Dictionary<string, object> lobby = new Dictionary<string, object>();
-            lobby["selected_party"] = 0;
-            lobby["dungeon_id"] = 2;
-            lobby["is_host"] = true;
-            UIManager.ShowModal("PopupMultiPlayerLobby", lobby);
-        }, (title, message) => { });
-    }
+    // The host's lobby, made from the stage's confirmation on the world map: the stage the player
+    // stands on, its party hint put away, its multiplayer start, a private lobby.
+    static readonly string[] s_hostLobby = { "OnTapStart", "OnAgree", "--touch MapObjectLevel_3", "TutorialOverlayManager.OnClick", "PopupQuestConfirm.StartMultiPlay", "ModalMultiSelect.BtnSelectPrivate", "ModalMultiSelectPrivate.CreateLobbyWithKey" };
 
-    [Fact]
-    public void TwoPlayersMeetInALobbyAndTheHostsStartTakesBothIntoTheBattle()
+    // The guest: the footer's multiplayer button lists the lobbies (after the host's is made) and
+    // the first is joined.
+    static readonly string[] s_guestJoin = { "OnTapStart", "OnAgree", "--wait 16", "Footer.OpenMultiplayerPopup", "--wait 2", "PopupMultiplayerJoin.OnTapRoom(1)" };
+
+    // The game's log lines while it runs.
+    static List<string> Log(Action run)
     {
-        VrmpStandIn.VrmpServer vrmp;
-        GameServerStandIn.GameServer game = StartServers(out vrmp);
-        StringBuilder guestLog = new StringBuilder();
-        Process guest = OtherPlayer(50.0f, guestLog, "OnTapStart", "OnAgree", "--wait 14", "Footer.OpenMultiplayerPopup", "--wait 2", "PopupMultiplayerJoin.OnTapRoom(1)", "--wait 12");
+        List<string> log = new List<string>();
+        Application.LogCallback onLog = (condition, stackTrace, type) => log.Add(type == LogType.Exception ? "Exception: " + condition : condition);
+        Application.logMessageReceived += onLog;
         try
         {
-            Assert.True(Launcher.Run(NewDataFolder(), 13.0f, "OnTapStart", "OnAgree"));
-            HostLobby();
-            StepUntil(40.0f, () => MultiplayerSystem.Lobby.Members.Count == 2);
-            Assert.Equal(2, MultiplayerSystem.Lobby.Members.Count);
-            UnityEngine.Object.FindObjectOfType<PopupMultiPlayerLobby>().OnTapStart();
-            StepUntil(5.0f, () => UIManager.CurrentScreen().Name == "ScreenBattle");
+            run();
         }
         finally
         {
-            Finish(guest, game, vrmp);
+            Application.logMessageReceived -= onLog;
         }
-        Assert.Equal("ScreenBattle", UIManager.CurrentScreen().Name);
-        Assert.Equal(GameManager.GAME_MODE.GAME_MODE_MULTI, GameManager.instance.GameMode);
-        string log = guestLog.ToString();
-        Assert.Contains("PopupMultiplayerJoin: 1 rooms", log);
-        Assert.Contains("MultiplayerLobbySystem: joined lobby", log);
-        Assert.Contains("UIManager: screen ScreenBattle", log);
+        return log;
+    }
+
+    // The host's start takes both into the battle of the lobby's stage; the host's move (the red
+    // piece of column 0, row 1 onto column 4, row 2, as the quest's seed lays the board) wins it on
+    // the host's board and, replayed, on the guest's; each sends its result and sees the stage
+    // clear, then the map.
+    [Fact]
+    public void TwoPlayersPlayTheLobbysBattleToItsEndTheHostsMoveReplayedOnTheGuestsBoard()
+    {
+        VrmpStandIn.VrmpServer vrmp;
+        GameServerStandIn.GameServer game = StartServers(out vrmp);
+        StringBuilder hostLog = new StringBuilder();
+        List<string> host = new List<string>(s_hostLobby) { "--wait 22", "PopupMultiPlayerLobby.OnTapStart", "--wait 8", "--drag 70,318/470,218", "ModalStageClear.DialogTapped", "ModalStageClear.DialogTapped", "ModalStageClear.DialogTapped" };
+        Process hostPlayer = OtherPlayer(90.0f, hostLog, host.ToArray());
+        List<string> log;
+        try
+        {
+            List<string> guest = new List<string>(s_guestJoin) { "ModalStageClear.DialogTapped", "ModalStageClear.DialogTapped", "ModalStageClear.DialogTapped" };
+            log = Log(() => Assert.True(Launcher.Run(NewDataFolder(), 88.0f, guest.ToArray())));
+        }
+        finally
+        {
+            Finish(hostPlayer, game, vrmp);
+        }
+        Assert.DoesNotContain(log, line => line.StartsWith("Exception: ", StringComparison.Ordinal));
+        Assert.Contains("MultiplayerLobbySystem: joined lobby room1 of stage 2", log);
+        int battle = log.IndexOf("UIManager: screen ScreenBattle");
+        Assert.True(battle > 0);
+        // The host's move, received and replayed on the guest's board.
+        Assert.Contains(log, line => line.StartsWith("MULTI_ACTION_STATE_PIECE_DROP mSelectMasBef.indexX=0 mSelectMasBef.indexY=1 historyPieceX=4 historyPieceY=2", StringComparison.Ordinal));
+        Assert.Contains(log, line => line.StartsWith("APIAccess: WORLD_DUNGEON_RESULT [MULTI_DUNGEON_RESULT", StringComparison.Ordinal) && line.EndsWith("success", StringComparison.Ordinal));
+        Assert.True(log.IndexOf("UIManager: modal ModalStageClear") > battle);
+        Assert.Equal("ScreenWorldMap", UIManager.CurrentScreen().Name);
+        Assert.True(masterDataManager.Instance.worldQuestData.dungeonResultData.FirstClearFlg);
+        string other = hostLog.ToString();
+        Assert.Contains("Start: drag 70,318/470,218", other);
+        Assert.Matches("APIAccess: WORLD_DUNGEON_RESULT \\[MULTI_DUNGEON_RESULT[^\\n]*success", other);
+        Assert.Contains("UIManager: modal ModalStageClear", other);
     }
 
     [Fact]
@@ -146,13 +167,13 @@ public class MultiplayerTests
         VrmpStandIn.VrmpServer vrmp;
         GameServerStandIn.GameServer game = StartServers(out vrmp);
         StringBuilder guestLog = new StringBuilder();
-        Process guest = OtherPlayer(45.0f, guestLog, "OnTapStart", "OnAgree", "--wait 14", "Footer.OpenMultiplayerPopup", "--wait 2", "PopupMultiplayerJoin.OnTapRoom(1)", "--wait 4", "OverlayChat.OnSubmit(hello)", "--wait 3");
+        List<string> join = new List<string>(s_guestJoin) { "--wait 4", "OverlayChat.OnSubmit(hello)", "--wait 3" };
+        Process guest = OtherPlayer(50.0f, guestLog, join.ToArray());
         Queue<ChatLogData> received = null;
         try
         {
-            Assert.True(Launcher.Run(NewDataFolder(), 13.0f, "OnTapStart", "OnAgree"));
-            HostLobby();
-            StepUntil(45.0f, () =>
+            Assert.True(Launcher.Run(NewDataFolder(), 26.0f, s_hostLobby));
+            StepUntil(40.0f, () =>
             {
                 received = Singleton<ChatManager>.Instance.System.GetChatLogList(ChatSystem.ROOM_TYPE.MULTI);
                 return received != null && received.Count > 0;
@@ -168,32 +189,45 @@ public class MultiplayerTests
         Assert.Contains("OverlayChat: : hello", guestLog.ToString());
     }
 
+    // Two players matched in the arena each get their side of the battle and meet in it; this one
+    // opened the room, so it moves first: its move (the arena's seed lays the quest's board) fells
+    // the other's party, on its board and, replayed, on the other's. Each sends its result, won and
+    // lost, sees it and is back in the arena.
     [Fact]
-    public void TwoPlayersAreMatchedInTheArenaAndGoIntoTheirBattle()
+    public void TwoPlayersAreMatchedInTheArenaAndPlayTheirBattleToItsResult()
     {
         VrmpStandIn.VrmpServer vrmp;
         GameServerStandIn.GameServer game = StartServers(out vrmp);
         StringBuilder otherLog = new StringBuilder();
         string[] toTheArena = { "OnTapStart", "OnAgree", "--wait 3", "Footer.ChangeToPvPArena", "--wait 2", "PopupArenaSelect.GoToBattleArena", "--wait 3", "ScreenArena.OnTapBattle", "--wait 3" };
         // The other player starts its match a while after this one, so that it finds this one's room.
-        List<string> other = new List<string>(toTheArena) { "--wait 6", "PopupPvPConfirm.StartRandomMatch", "--wait 6" };
-        Process otherPlayer = OtherPlayer(50.0f, otherLog, other.ToArray());
+        List<string> other = new List<string>(toTheArena) { "--wait 6", "PopupPvPConfirm.StartRandomMatch", "ModalPvPResult.OnBack" };
+        Process otherPlayer = OtherPlayer(65.0f, otherLog, other.ToArray());
+        List<string> log;
         try
         {
-            List<string> mine = new List<string>(toTheArena) { "PopupPvPConfirm.StartRandomMatch", "--wait 10" };
-            Assert.True(Launcher.Run(NewDataFolder(), 45.0f, mine.ToArray()));
+            List<string> mine = new List<string>(toTheArena) { "PopupPvPConfirm.StartRandomMatch", "--wait 13", "--drag 70,318/470,218", "ModalPvPResult.OnBack" };
+            log = Log(() => Assert.True(Launcher.Run(NewDataFolder(), 60.0f, mine.ToArray())));
         }
         finally
         {
             Finish(otherPlayer, game, vrmp);
         }
-        Assert.Equal("ScreenBattle", UIManager.CurrentScreen().Name);
-        Assert.Equal(GameManager.GAME_MODE.GAME_MODE_PVP, GameManager.instance.GameMode);
+        Assert.DoesNotContain(log, line => line.StartsWith("Exception: ", StringComparison.Ordinal));
         int me = masterDataManager.Instance.userDataInfo.UserId;
-        Assert.NotEqual(me, PvPSystem.LobbyInfo.EnemyState.PlayerID);
-        string log = otherLog.ToString();
-        Assert.Contains("PvPSystem: matched with user " + me + " ", log);
-        Assert.Contains("UIManager: screen ScreenBattle", log);
+        Assert.Contains(log, line => line.StartsWith("APIAccess: ARENA_LOBBY [ARENA_LOBBY] success", StringComparison.Ordinal));
+        int battle = log.IndexOf("UIManager: screen ScreenBattle");
+        Assert.True(battle > 0);
+        // The won result refreshes all the user's data (the lost one only its flags).
+        Assert.Contains(log, line => line.StartsWith("APIAccess: ARENA_BATTLE_RESULT [ARENA_BATTLE_RESULT,COMMON_GET_USER_INFO,COMMON_GET_USER_ARTIFACTS", StringComparison.Ordinal) && line.EndsWith("success", StringComparison.Ordinal));
+        Assert.True(log.IndexOf("UIManager: modal ModalPvPResult") > battle);
+        Assert.Equal("ScreenArena", UIManager.CurrentScreen().Name);
+        string others = otherLog.ToString();
+        Assert.Contains("PvPSystem: matched with user " + me + " ", others);
+        Assert.Contains("MULTI_ACTION_STATE_PIECE_DROP mSelectMasBef.indexX=0 mSelectMasBef.indexY=1 historyPieceX=4 historyPieceY=2", others);
+        Assert.Contains("APIAccess: ARENA_BATTLE_RESULT [ARENA_BATTLE_RESULT,COMMON_GET_USER_INFO,COMMON_WORLD_MAP_ACTION_INFO] success", others);
+        Assert.Contains("UIManager: modal ModalPvPResult", others);
+        Assert.True(others.LastIndexOf("UIManager: screen ScreenArena") > others.IndexOf("UIManager: modal ModalPvPResult"));
     }
 
     [Fact]
@@ -220,17 +254,31 @@ public class MultiplayerTests
     }
 
     [Fact]
-    public void TheChampionshipTopAsksItsScheduleAndStatusAndItsJoinReachesTheConfirmSubScreen()
+    public void TheChampionshipTopAsksItsScheduleAndStatusItsOverallRankingShowsItsRowsAndItsJoinReachesTheConfirmSubScreen()
     {
         var game = StartTests.StartGameServer();
+        // The overall ranking's rows, as its window is closed.
+        int rankingRows = -1;
+        Application.LogCallback onLog = (condition, stackTrace, type) =>
+        {
+            if (condition == "Start: tap ModalChampionshipRankingALL.Hide")
+            {
+                rankingRows = UnityEngine.Object.FindObjectsOfType<ListPartChampionshipRankng>().Length;
+            }
+        };
+        Application.logMessageReceived += onLog;
         try
         {
-            Assert.True(Launcher.Run(NewDataFolder(), 38.0f, "OnTapStart", "OnAgree", "--wait 3", "Footer.ChangeToPvPArena", "--wait 2", "PopupArenaSelect.GoToChampionship", "--wait 4", "ModalWebWindow.Hide", "--wait 2", "ScreenChampionship.OnTapJoin", "--wait 3"));
+            Assert.True(Launcher.Run(NewDataFolder(), 42.0f, "OnTapStart", "OnAgree", "--wait 3", "Footer.ChangeToPvPArena", "--wait 2", "PopupArenaSelect.GoToChampionship", "--wait 4", "ModalWebWindow.Hide", "--wait 2", "ScreenChampionship.OnTapOverallRanking", "--wait 2", "ModalChampionshipRankingALL.Hide", "ScreenChampionship.OnTapJoin", "--wait 3"));
         }
         finally
         {
+            Application.logMessageReceived -= onLog;
             Stop(game, null);
         }
+        // The overall ranking (RANKING_LIST of the championship, over all seasons): its one row.
+        Assert.Single(RankingManager.Instance.GetChampionShipOverallRankinginfo((int)RankingManager.CHAMPIONSHIP_OVERALL_RANKING_TYPE.ALL, (int)RankingManager.ViewType.TOPRANK).RankingDataList);
+        Assert.Equal(1, rankingRows);
         ScreenChampionship screen = UIManager.CurrentScreen() as ScreenChampionship;
         Assert.NotNull(screen);
         Assert.NotNull(Singleton<ChampionshipDataManager>.Instance.GetData<ChampionshipScheduleInfo>(APIAccessForChampionship.ManagementKey.SCHEDULE));
