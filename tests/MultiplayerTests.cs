@@ -231,13 +231,13 @@ public class MultiplayerTests
     }
 
     [Fact]
-    public void TheArenaTopAsksItsDataAndItsHistoryAndRankingShowTheirRows()
+    public void TheArenaTopAsksItsDataItsHistoryAndRankingShowTheirRowsAndATradeShowsTheCoinsAgain()
     {
         VrmpStandIn.VrmpServer vrmp;
         GameServerStandIn.GameServer game = StartServers(out vrmp);
         try
         {
-            Assert.True(Launcher.Run(NewDataFolder(), 38.0f, "OnTapStart", "OnAgree", "--wait 3", "Footer.ChangeToPvPArena", "--wait 2", "PopupArenaSelect.GoToBattleArena", "--wait 3", "ScreenArena.OnTapBattle", "--wait 2", "PopupPvPConfirm.OnTapBattleHistory", "--wait 2", "ScreenArena.OnTapRanking", "--wait 2"));
+            Assert.True(Launcher.Run(NewDataFolder(), 50.0f, "OnTapStart", "OnAgree", "--wait 3", "Footer.ChangeToPvPArena", "--wait 2", "PopupArenaSelect.GoToBattleArena", "--wait 3", "ScreenArena.OnTapBattle", "--wait 2", "PopupPvPConfirm.OnTapBattleHistory", "--wait 2", "ScreenArena.OnTapTrade", "--wait 2", "ListPartTrade.OnExchange", "PopupTradeConfirm.Trade", "--wait 2", "ModalStageClearItemGet.OnPress", "--wait 2", "ScreenArena.OnTapRanking", "--wait 2"));
         }
         finally
         {
@@ -251,6 +251,10 @@ public class MultiplayerTests
         Assert.Single(UnityEngine.Object.FindObjectsOfType<WidgetPvPHistory>());
         Assert.Equal("PopupRankingList", UIManager.GetTopModal().Name);
         Assert.Single(UnityEngine.Object.FindObjectsOfType<ListPartPartyRanking>());
+        // The trade done, the arena shows the coins the exchange's list holds (ARENA_USER_INFO's
+        // are 0).
+        UILabel coins = (UILabel)typeof(ScreenArena).GetField("m_coinLabel", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(UIManager.CurrentScreen());
+        Assert.Equal("10", coins.text);
     }
 
     [Fact]
