@@ -53,6 +53,7 @@ namespace UnityEngine
             { "ListPartLeaderRankingLarge", "ListPartLeaderRanking" },
             { "PopupHistory", "HistoryDialogManager" },
             { "ListPartGachaHistory", "UICommonWidget" },
+            { "ModalScore", "PopupScore" },
         };
 
         static readonly string[] s_audioExtensions = { ".wav", ".mp3", ".ogg", ".aif", ".aiff" };
