@@ -105,8 +105,13 @@ public partial class battleMain : MonoBehaviour {
 		if( checkGameModeRumble() ) {
 			initPlayerDataRumble();
 			initRumble();
+		} else if( checkGameModePvp() ) {
+			initPlayerDataPvP();
 		} else {
 			initPlayerDataQuest();
+		}
+		if( isMultiMode() ) {
+			initMultiPlayData();
 		}
 		setStageGimmickAttributeAttackUp();
 		setStageGimmickStartOnce();
@@ -129,6 +134,10 @@ public partial class battleMain : MonoBehaviour {
 			return;
 		}
 
+		if( isMultiMode() ) {
+			checkMultiUserConnect();
+			multiPlayerOffLineMain();
+		}
 		puzzleManager();
 		enemyManager();
 		playerUnitManager();
@@ -229,12 +238,15 @@ public partial class battleMain : MonoBehaviour {
 			mSeq = _SEQ_PUZZLE._SEQ_PUZZLE_STAGE_TITLE;
 			break;
 		case _SEQ_PUZZLE._SEQ_PUZZLE_STAGE_TITLE:
-			// The first floor (or the floor a saved stage is taken up again on) comes in.
+			// The first floor (or the floor a saved stage is taken up again on) comes in; the
+			// arena's two parties face each other at once.
 			mSeqNextFloor = _SUB_SEQ_NEXT_FLOOR._SUB_SEQ_NEXT_FLOOR_INIT;
-			mSeq = _SEQ_PUZZLE._SEQ_PUZZLE_NEXT_FLOOR_MAIN;
+			mSeq = checkGameModePvp() ? _SEQ_PUZZLE._SEQ_PUZZLE_PVP_CUTIN : _SEQ_PUZZLE._SEQ_PUZZLE_NEXT_FLOOR_MAIN;
 			break;
 		case _SEQ_PUZZLE._SEQ_PUZZLE_NEXT_STAGE_CHECK:
-			if( enemyList.Count == 0 ) {
+			if( checkGameModePvp() ) {
+				mSeq = _SEQ_PUZZLE._SEQ_PUZZLE_PVP_TURN_EVALUATION;
+			} else if( enemyList.Count == 0 ) {
 				// フロアの敵が全滅: 次のフロアへ (the last one's clear move included)
 				stageNo++;
 				clearStageAgainFirstFloor();
@@ -242,7 +254,7 @@ public partial class battleMain : MonoBehaviour {
 				mSeq = _SEQ_PUZZLE._SEQ_PUZZLE_NEXT_FLOOR_MAIN;
 			} else {
 				m_floorMoveFirstTurn = false;
-				mSeq = _SEQ_PUZZLE._SEQ_PUZZLE_UNIT_AROUSAL;
+				mSeq = isMultiMode() ? _SEQ_PUZZLE._SEQ_PUZZLE_MULTI_TURN_DECISION : _SEQ_PUZZLE._SEQ_PUZZLE_UNIT_AROUSAL;
 			}
 			break;
 		case _SEQ_PUZZLE._SEQ_PUZZLE_NEXT_FLOOR_MAIN:
@@ -277,7 +289,15 @@ public partial class battleMain : MonoBehaviour {
 			mSeq = _SEQ_PUZZLE._SEQ_ENEMY_FIRST_ATTACK_CHECK;
 			break;
 		case _SEQ_PUZZLE._SEQ_ENEMY_FIRST_ATTACK_CHECK:
-			mSeq = _SEQ_PUZZLE._SEQ_PUZZLE_UNIT_AROUSAL;
+			mSeq = isMultiMode() ? _SEQ_PUZZLE._SEQ_PUZZLE_MULTI_TURN_DECISION : _SEQ_PUZZLE._SEQ_PUZZLE_UNIT_AROUSAL;
+			break;
+		case _SEQ_PUZZLE._SEQ_PUZZLE_MULTI_TURN_DECISION:
+		case _SEQ_PUZZLE._SEQ_PUZZLE_MULTI_TURN_DECISION_WAIT:
+		case _SEQ_PUZZLE._SEQ_PUZZLE_MULTI_TURN_GUEST_COST_PAYMENT:
+		case _SEQ_PUZZLE._SEQ_PUZZLE_MULTI_TURN_START_INIT:
+		case _SEQ_PUZZLE._SEQ_PUZZLE_MULTI_TURN_START:
+		case _SEQ_PUZZLE._SEQ_PUZZLE_MULTI_ROOM_OUT_END:
+			multiTurnSequence();
 			break;
 		case _SEQ_PUZZLE._SEQ_PUZZLE_UNIT_AROUSAL:
 			mSeqPlayerAbilityTurnStart = _SEQ_PLAYER_ABILITY_TURN_START._SEQ_PLAYER_ABILITY_TURN_START_INIT;
@@ -306,7 +326,7 @@ public partial class battleMain : MonoBehaviour {
 		case _SEQ_PUZZLE._SEQ_PUZZLE_MAIN:
 			if( playPuzzleMain() ) {
 				mSeqPlayerAttack = _SEQ_PLAYER_ATTACK._SEQ_PLAYER_ATTACK_INIT;
-				mSeq = _SEQ_PUZZLE._SEQ_PUZZLE_PLAYER_TERN;
+				mSeq = checkGameModePvp() ? _SEQ_PUZZLE._SEQ_PUZZLE_PVP_BATTLE_MAIN : _SEQ_PUZZLE._SEQ_PUZZLE_PLAYER_TERN;
 			}
 			break;
 		case _SEQ_PUZZLE._SEQ_PUZZLE_PLAYER_TERN:
@@ -358,7 +378,24 @@ public partial class battleMain : MonoBehaviour {
 			}
 			break;
 		case _SEQ_PUZZLE._SEQ_PUZZLE_GAME_END:
-			resultMain();
+			if( checkGameModePvp() ) {
+				// リタイア: the arena's result
+				resultState = _RESULT_STATE._RESULT_STATE_RETIRE;
+				mSubSeq = _SUB_SEQ_GAME_END._GAME_RESULT_CONNECT_INIT;
+				mSeq = _SEQ_PUZZLE._SEQ_PUZZLE_PVP_RESULT;
+			} else {
+				resultMain();
+			}
+			break;
+		case _SEQ_PUZZLE._SEQ_PUZZLE_PVP_CUTIN:
+		case _SEQ_PUZZLE._SEQ_PUZZLE_PVP_TURN_EVALUATION:
+		case _SEQ_PUZZLE._SEQ_PUZZLE_PVP_TURN_PLAYER_SET:
+		case _SEQ_PUZZLE._SEQ_PUZZLE_PVP_TURN_START_CHECK:
+		case _SEQ_PUZZLE._SEQ_PUZZLE_PVP_TURN_START_INIT:
+		case _SEQ_PUZZLE._SEQ_PUZZLE_PVP_TURN_START:
+		case _SEQ_PUZZLE._SEQ_PUZZLE_PVP_BATTLE_MAIN:
+		case _SEQ_PUZZLE._SEQ_PUZZLE_PVP_RESULT:
+			pvpSequence();
 			break;
 		}
 	}
