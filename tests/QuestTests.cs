@@ -105,13 +105,22 @@ public class QuestTests : IDisposable
         StartTests.EndChatConnection();
     }
 
-    // Stage 1 needs more life (15) than the player has (10 of 10): its start opens the life refill,
+    // A player with no life left (the server's replies, but 0 of 10): a stage's start opens the life refill,
     // whose crystal refill (SYSTEM_RECOVER_STAMINA_ALL) gives the life and takes the crystals the
     // reply says, and the start then goes on.
     [Fact]
     public void AStageNeedingMoreLifeThanLeftOpensTheRefillWhoseCrystalsRefillTheLifeAndTheStartGoesOn()
     {
-        var server = StartTests.StartGameServer();
+        string replies = Path.Combine(Path.GetTempPath(), "replies-" + Guid.NewGuid().ToString("N"));
+        foreach (string file in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "replies"), "*", SearchOption.AllDirectories))
+        {
+            string copy = Path.Combine(replies, Path.GetRelativePath(Path.Combine(AppContext.BaseDirectory, "replies"), file));
+            Directory.CreateDirectory(Path.GetDirectoryName(copy));
+            File.Copy(file, copy);
+        }
+        string user = Path.Combine(replies, "COMMON_GET_USER_INFO.json");
+        File.WriteAllText(user, File.ReadAllText(user).Replace("\"stamina\": 10,", "\"stamina\": 0,"));
+        var server = StartTests.StartGameServer(replies);
         var log = new List<string>();
         int life = -1, crystals = -1;
         Application.LogCallback onLog = (condition, stackTrace, type) =>
