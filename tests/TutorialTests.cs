@@ -21,10 +21,10 @@ public class TutorialTests
         Application.logMessageReceived += onLog;
         try
         {
-            Assert.True(Launcher.Run(folder, 130.0f,
-                // The summon before the first download; the machine's animation ends (its event).
+            Assert.True(Launcher.Run(folder, 140.0f,
+                // The summon before the first download: the machine started, then pressed once it shows the monster.
                 "OnTapStart", "OnAgree", "--wait 3", "ScreenGachaTop.OnPressGacha(0)", "PopupGachaConfirm.OnRunGacha", "--wait 2",
-                "ScreenGachaMachineMain.EndRevealMonster", "--wait 6",
+                "ScreenGachaMachineMain.OnTapToStart", "--wait 4", "ScreenGachaMachineMain.OnPress", "--wait 6",
                 // The first quest: the tutorial board's move, green (1, 2) onto red (0, 2).
                 "--touch MapObjectLevel_2", "PopupQuestConfirm.StartSinglePlay", "--wait 12", "--drag 170,218/70,218", "--wait 5",
                 "ModalStageClear.DialogTapped", "ModalStageClear.DialogTapped", "ModalStageClear.DialogTapped", "--wait 5",
@@ -33,7 +33,7 @@ public class TutorialTests
                 "battleMain.unitReleaseTapEvent(0)", "--wait 3", "--drag 370,118/370,218", "--wait 5",
                 "ModalStageClear.DialogTapped", "ModalStageClear.DialogTapped", "ModalStageClear.DialogTapped",
                 // The last summon.
-                "ScreenGachaTop.OnPressGacha(0)", "PopupGachaConfirm.OnRunGacha", "--wait 2", "ScreenGachaMachineMain.EndRevealMonster"));
+                "ScreenGachaTop.OnPressGacha(0)", "PopupGachaConfirm.OnRunGacha", "--wait 2", "ScreenGachaMachineMain.OnTapToStart", "--wait 4", "ScreenGachaMachineMain.OnPress"));
             StartTests.EndChatConnection();
             Assert.DoesNotContain(log, line => line.StartsWith("Exception: ", StringComparison.Ordinal));
             // In order: the summon, the download-only title, the map, two battles, the last summon
@@ -80,8 +80,8 @@ public class TutorialTests
         Application.logMessageReceived += onLog;
         try
         {
-            Assert.True(Launcher.Run(folder, 26.0f, "OnTapStart", "OnAgree", "--wait 3", "ScreenGachaTop.OnPressGacha(0)", "PopupGachaConfirm.OnRunGacha", "--wait 2",
-                "ScreenGachaMachineMain.EndRevealMonster"));
+            Assert.True(Launcher.Run(folder, 32.0f, "OnTapStart", "OnAgree", "--wait 3", "ScreenGachaTop.OnPressGacha(0)", "PopupGachaConfirm.OnRunGacha", "--wait 2",
+                "ScreenGachaMachineMain.OnTapToStart", "--wait 4", "ScreenGachaMachineMain.OnPress"));
             StartTests.EndChatConnection();
             Assert.Equal("ScreenWorldMap", UIManager.CurrentScreen().Name);
 
