@@ -36,7 +36,8 @@ public class OptionsTests
             // The sound bundles come with the login's downloads; the title loads every effect from them.
             Assert.True(Launcher.Run(data, 15.0f, "OnTapStart", "OnAgree", "--wait 2", "Footer.ChangeToOthersScreen"));
             Assert.Equal("ModalOther", UIManager.GetTopModal().Name);
-            Assert.NotNull(Playing("se_ok"));
+            // A new install's effects play at full volume.
+            Assert.Equal(1f, Playing("se_ok").volume);
             StartTests.EndChatConnection();
             // The next start: the title's music, then the map's (the world map keeps the title's; the tower map plays the map's).
             Application.logMessageReceived += onLog;
@@ -52,6 +53,10 @@ public class OptionsTests
         Assert.Equal("ScreenTowerMap", UIManager.CurrentScreen().Name);
         AudioSource bgm = Playing("bgm_map");
         Assert.True(bgm.isPlaying && bgm.loop);
+        // The tower map shows the progress its reply gives (world 2's path 0 at 1): the player on its second stage.
+        WorldMap tower = TowerMapDataManager.Instance.TowerMap.GetComponent<WorldMap>();
+        Assert.Equal(1, tower.GetPathByNumber(0).GetProgress());
+        Assert.Equal(202, tower.GetWorldmapAvatar().GetCurrentLocation().GetID());
     }
 
     [Fact]
@@ -80,6 +85,16 @@ public class OptionsTests
     public void APushSettingChangedInThePushOptionsIsSavedAndKept()
     {
         var server = StartTests.StartGameServer();
+        // What SYSTEM_SET_OPTION sent, as the server took it (its access's result, read as it ends).
+        JSONObject sent = null;
+        Application.LogCallback onLog = (condition, stackTrace, type) =>
+        {
+            if (condition.StartsWith("APIAccess: SYSTEM_SET_OPTION "))
+            {
+                sent = Field<APIAccess[]>(APIAgent.Instance, "m_oaAccess").Select(a => Field<APIRequestResult>(a, "m_oResult").GetActivityRequest(APIRequest.REQUEST_ID.SET_OPTION)).First(r => r != null);
+            }
+        };
+        Application.logMessageReceived += onLog;
         try
         {
             Assert.True(Launcher.Run(NewDataFolder(), 22.0f, "OnTapStart", "OnAgree", "--wait 2", "Footer.ChangeToOthersScreen", "OtherScreenController.GoPushOptions",
@@ -89,8 +104,12 @@ public class OptionsTests
         }
         finally
         {
+            Application.logMessageReceived -= onLog;
             server.Stop();
         }
+        // The request carried the push flags chosen: the life's on, the mana well's off.
+        Assert.Equal(1, sent.GetInt("PUSH_LIFE", -1));
+        Assert.Equal(0, sent.GetInt("PUSH_MANA_WELL", -1));
         Assert.True(ClientDataMgr.CheckClientFlag(ClientDataMgr.DATA_ID.PUSH_LIFE));
         Assert.Null(UnityEngine.Object.FindObjectOfType<PopupOptionsPush>());
     }

@@ -59,9 +59,9 @@ public class WorldPlacesTests
         var server = StartTests.StartGameServer();
         try
         {
-            Assert.True(Launcher.Run(NewDataFolder(), 40.0f, "OnTapStart", "OnAgree", "--wait 4", "ScreenWorldMap.OpenEventListPopup", "--wait 2",
+            Assert.True(Launcher.Run(NewDataFolder(), 46.0f, "OnTapStart", "OnAgree", "--wait 4", "ScreenWorldMap.OpenEventListPopup", "--wait 2",
                 "PopupEventList.OnTapScheduleTab", "--wait 2", "ListPartDailyEvent.OnGate", "--wait 3", "ModalDailyKey.OnPopupDailySelec", "--wait 2",
-                "ListPartDailySelect.OnButton", "PopupUseTicketConfirm.OnOK", "--wait 3"));
+                "ListPartDailySelect.OnButton", "PopupUseTicketConfirm.OnOK", "--wait 3", "--touch MapObjectEventLevel_8", "--wait 2"));
         }
         finally
         {
@@ -76,6 +76,8 @@ public class WorldPlacesTests
         Assert.True(opened.IsValid);
         WorldMap map = WorldMapDataManager.Instance.WorldMap.GetComponent<WorldMap>();
         Assert.Equal(MapDrawable.DrawableType.ACTIVE, map.GetAdventMapObject(505).GetGameObject().GetComponent<MapDrawable>().GetCurrentDrawable());
+        // The opened gate, centred on the screen, goes to its quest confirmation on its first touch.
+        Assert.Equal("PopupQuestConfirm", UIManager.GetTopModal().Name);
     }
 
     [Fact]
@@ -96,9 +98,9 @@ public class WorldPlacesTests
         var server = StartTests.StartGameServer(replies);
         try
         {
-            // The unlock's notice closed, the map moved off the palace's centre, pinched in, the palace touched.
+            // The unlock's notice closed, pinched in, the palace the map centred on touched.
             Assert.True(Launcher.Run(NewDataFolder(), 34.0f, "OnTapStart", "OnAgree", "--wait 4", "PopupNoEntry.Hide", "--wait 2",
-                "--drag 400,600/400,700", "--pinch 200/300", "--touch MapObject_Glotama_DivinePalace_6", "--wait 5"));
+                "--pinch 200/300", "--touch MapObject_Glotama_DivinePalace_6", "--wait 5"));
         }
         finally
         {

@@ -143,6 +143,12 @@ public class APIAccessForSystem
 	public static void setRequestOnline_SET_OPTION(APIRequest request, APIAccessParameter param)
 	{
 		AddParameters(request, param);
+		// The option flags the options popups (PopupOptionsPush, PopupOptionsGuild) have just written, by their names.
+		ClientDataMgr.DATA_ID[] options = { ClientDataMgr.DATA_ID.PUSH_LIFE, ClientDataMgr.DATA_ID.PUSH_MANA_WELL, ClientDataMgr.DATA_ID.PUSH_BROTHER_MULTI_CALL, ClientDataMgr.DATA_ID.OTHER_GUILD_INVITE };
+		foreach (ClientDataMgr.DATA_ID option in options)
+		{
+			request.AddRequestParam(option.ToString(), ClientDataMgr.GetClientData(option, 0));
+		}
 		request.SetRequestId(APIRequest.REQUEST_ID.SET_OPTION);
 	}
 

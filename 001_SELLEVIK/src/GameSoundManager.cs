@@ -1903,12 +1903,12 @@ public class GameSoundManager : MonoBehaviour {
     }
 
     /// <summary>
-    /// Applies the player's SE option (0 to 100). The default is 0, so an unset option means silent
-    /// sound effects. A negative value mutes every channel.
+    /// Applies the player's SE option (0 to 100). The default is 100, so an unset option means full
+    /// volume, as for the BGM. A negative value mutes every channel.
     /// </summary>
     public void updateSESetting()
     {
-        float changeVolume = ClientDataMgr.GetClientData(ClientDataMgr.DATA_ID.OPTION_SE, 0) / 100f;
+        float changeVolume = ClientDataMgr.GetClientData(ClientDataMgr.DATA_ID.OPTION_SE, 100) / 100f;
 
         bool mute = changeVolume < 0f;
         for (int i = 0; i < m_Channels.Length; ++i)

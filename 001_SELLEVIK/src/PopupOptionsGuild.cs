@@ -128,8 +128,8 @@ public class PopupOptionsGuild : UIWindow
         }
         isLock = true;
 
-        // Flags are written locally before the request, presumably for it to send. SaveFail
-        // restores the backup.
+        // Flags are written locally before the request, which sends them. SaveFail restores the
+        // backup.
         SetClientFlagsByArray(m_optionValues);
         APIAgent.Instance.Access(APIAccessId.ID.SYSTEM_SET_OPTION
             , this

@@ -89,12 +89,18 @@ public class TowerMapDataManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Takes the server's tower map data (world 2's "MapData": path number to progress).
+	/// Takes the server's tower map data (world 2's "MapData": path number to progress), in its
+	/// "worldMapActionInfo" or not, as the world map's reader takes it.
 	/// </summary>
 	public void LoadMapDataFromJson(JSONObject json)
 	{
 		m_serverProgress.Clear();
-		JSONObject mapData = json.GetJSONObject("MapData");
+		JSONObject info = json.GetJSONObject("worldMapActionInfo");
+		if (info == null)
+		{
+			info = json;
+		}
+		JSONObject mapData = info.GetJSONObject("MapData");
 		if (mapData != null && mapData.keys != null)
 		{
 			foreach (string key in mapData.keys)

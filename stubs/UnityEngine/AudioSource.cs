@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's AudioSource and AudioClip: keeps what the code sets and its play state; nothing sounds (each clip played is logged), and a blank clip of no length ends as soon as it plays unless it loops.
+// Stand-in for the Unity engine's AudioSource and AudioClip: keeps what the code sets and its play state; nothing sounds (each clip played is logged, with its volume where it is not full), and a blank clip of no length ends as soon as it plays unless it loops.
 namespace UnityEngine
 {
     public class AudioSource : Behaviour
@@ -37,7 +37,7 @@ namespace UnityEngine
             m_startTime = Time.time;
             if (clip != null)
             {
-                Debug.Log("AudioSource: play " + clip.name + (loop ? " (loop)" : ""));
+                Debug.Log("AudioSource: play " + clip.name + (loop ? " (loop)" : "") + (volume < 1f ? " at volume " + volume : ""));
             }
         }
 
