@@ -114,14 +114,20 @@ public class MonsterTests
     [Fact]
     public void APowerUpSpendsTheManaAndTheMonsterComesBackAtTheLevelItGained()
     {
-        List<string> problems = Play(55.0f,
+        // The player stays on the camp: the power-up goes with the announcement's poll (every 15 s).
+        List<string> problems = Play(75.0f,
             "UIEventTrigger[2].OnClick", "ModalMonsterInformation.OnLvUp", "--wait 2",
-            "ScreenMonsterCamp.Button_OrbAll", "Btn_Yes.OnClick", "ScreenMonsterCamp.OnBack", "--wait 2");
+            "ScreenMonsterCamp.Button_OrbAll", "Btn_Yes.OnClick", "--wait 16",
+            "ScreenMonsterCamp.Button_OrbAll", "PopupEnhanceRequireMana.OnClick_No", "ScreenMonsterCamp.OnBack", "--wait 2");
         Assert.Empty(problems);
-        AssertAccessed("MONSTER_POWER_UP");
-        // 20 mana are 40 experience: levels 2 (10) and 3 (20 more); the server's answer holds the monster at level 3.
+        Assert.Contains(s_log, line => line.StartsWith("APIAccess: SYSTEM_GET_GLOBAL_ANNOUNCEMENT [MONSTER_POWER_UP,", StringComparison.Ordinal) && line.EndsWith("] success", StringComparison.Ordinal));
+        Assert.DoesNotContain("UIManager: modal ModalMessage", s_log);
+        // 20 mana are 40 experience: levels 2 (10) and 3 (20 more); the server's answer holds the monster at level 3,
+        // and the user's data after it the 5 mana left, too few for level 4 (30 more): the second spend-all warns.
         Assert.Equal(3, Monster(1002).Level);
         Assert.Equal(30, Monster(1002).Exp);
+        Assert.Equal(5, masterDataManager.Instance.userDataInfo.Gamemoney);
+        Assert.Contains("UIManager: modal PopupEnhanceRequireMana", s_log);
         Assert.Equal("ScreenMonsterManage", UIManager.CurrentScreen().Name);
     }
 
@@ -153,14 +159,20 @@ public class MonsterTests
     [Fact]
     public void ARebirthStagesEndOpensTheRebirthOfTheUsersMonsterWhoseChallengeOpensTheQuest()
     {
-        List<string> problems = PlayFrom(ToTheRebirth, 75.0f, "ModalWebWindow.Hide", "ScreenRebirthTop.OnClick_ChallengeBoss", "--wait 2");
+        List<string> problems = PlayFrom(ToTheRebirth, 85.0f, "ModalWebWindow.Hide", "ScreenRebirthTop.OnClick_ChallengeBoss", "PopupRebirthQuestConfirm.OnQuestStart", "--wait 3");
         Assert.Empty(problems);
         Assert.True(s_log.IndexOf("UIManager: screen ScreenRebirthTop") > s_log.IndexOf("UIManager: screen ScreenBattle"));
         // 1003's one requirement (monster 1, 1001, at level 1 or more) is met: its stage can be fought.
         Assert.Equal(UserMonster.REBIRTH_STATE.CAN_BATTLE, Monster(1003).RebirthState);
-        ScreenRebirthQuestOpen open = Assert.IsType<ScreenRebirthQuestOpen>(UIManager.CurrentScreen());
-        Assert.Equal(1003, ((userMonsterData)typeof(ScreenRebirthQuestOpen).GetField("m_userMonsterData", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(open)).UserMonsterId);
-        Assert.Equal(102, ((monsterMasterData)typeof(ScreenRebirthQuestOpen).GetField("m_rebirthMonsterMstData", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(open)).MonsterId);
+        // The opening's end goes back to the rebirth top, which opens the challenge's confirmation; its start
+        // is the quest of 102's rebirth stage, 3.
+        int opening = s_log.IndexOf("UIManager: screen ScreenRebirthQuestOpen");
+        Assert.True(opening > 0);
+        Assert.Equal("UIManager: screen ScreenRebirthTop", s_log.Skip(opening + 1).First(line => line.StartsWith("UIManager: ", StringComparison.Ordinal)));
+        Assert.True(s_log.IndexOf("UIManager: modal PopupRebirthQuestConfirm") > opening);
+        Assert.True(s_log.LastIndexOf("UIManager: screen ScreenBattle") > opening);
+        Assert.Equal(3, QuestManager.Instance.DungeonID);
+        Assert.Equal("ScreenBattle", UIManager.CurrentScreen().Name);
     }
 
     [Fact]
@@ -168,9 +180,13 @@ public class MonsterTests
     {
         List<string> problems = Play(50.0f,
             "UIEventTrigger[3].OnClick", "ModalMonsterInformation.OnWeaponEquip", "ListPartWeapon.OnTap",
-            "ModalWeaponEquipConfirm.OnBtnDecide", "--wait 2");
+            "ModalWeaponEquipConfirm.OnBtnDecide", "--wait 2", "TutorialOverlayManager.OnClick", "UIEventTrigger[2].OnClick", "--wait 1");
         Assert.Empty(problems);
         AssertAccessed("WEAPON_EQUIP");
         Assert.Equal(501, Singleton<WeaponManager>.Instance.GetEquippedWeapon(1001).UserWeaponId);
+        // The equip closed the information and the list: the screen shows its list again, whose second row opens 1002.
+        UIBase information = UIManager.GetTopModal();
+        Assert.Equal("ModalMonsterInformation", information.Name);
+        Assert.Equal(1002, ((userMonsterData)typeof(ModalMonsterInformation).GetField("baseUMD", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(information)).UserMonsterId);
     }
 }

@@ -39,6 +39,8 @@ public class APIAccess : APIAccessBase
 	private TimeSpan m_previousTime = TimeSpan.Zero;
 	private bool m_bIsRequestProducts;
 	private CheckDataErrorItem m_oPrecheckError;
+	// The reserved accesses this request carries: each one's reply is read by its own update.
+	private List<APIAccessId.ID> m_oReservedIds = new List<APIAccessId.ID>();
 
 	private float m_fTakeTimeForAccess = 0.0f;
 	private APIAccessCallbackChecker m_callbackChecker;
@@ -92,6 +94,7 @@ public class APIAccess : APIAccessBase
 		m_bIsRetryForError = false;
 		m_oParam = null;
 		m_oPrecheckError = null;
+		m_oReservedIds.Clear();
 
 		m_fTakeTimeForAccess = 0f;
 		ApiTimer_Stop();
@@ -181,6 +184,7 @@ public class APIAccess : APIAccessBase
 					{
                         APIAccessOnline.SetAccessRequest( m_oRequest, r.AccessId, r.AccessParam );
                         SetReserve( r.AccessId, r.client, r.successCB, r.errorCB );
+                        m_oReservedIds.Add( r.AccessId );
 					}
 				}
                 APIAccessOnline.SetAccessRequest( m_oRequest, m_nId, m_oParam );
@@ -371,6 +375,10 @@ public class APIAccess : APIAccessBase
 						}
 
 						APIAccessOnline.UpdateResult( m_nId, m_oResult );
+						foreach (APIAccessId.ID reserved in m_oReservedIds)
+						{
+							APIAccessOnline.UpdateResult( reserved, m_oResult );
+						}
 
 						ApiTimer_DisplayTime(TimerState.PROCCESS_RESULT_UPDATE);
 

@@ -46,7 +46,8 @@ public class ScreenMonsterManage : UIScreen
 	}
 
 	/// <summary>
-	/// A weapon was put on or taken off: the monster list shows the monsters again.
+	/// A weapon was put on or taken off: the monster list shows the monsters again (opened again,
+	/// as the screen opens it, where the equip's confirmation closed it).
 	/// </summary>
 	public void NoticeEquipWeaponChange()
 	{
@@ -54,7 +55,9 @@ public class ScreenMonsterManage : UIScreen
 		if (list != null)
 		{
 			list.UpdateMonsterDataList();
+			return;
 		}
+		UIManager.ShowModal("ModalMonsterList", null, null, false);
 	}
 
 	/// <summary>

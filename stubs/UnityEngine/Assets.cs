@@ -48,6 +48,7 @@ namespace UnityEngine
             { "ScreenGachaMachine", "ScreenGachaMachineMain" },
             { "PopupShopAgeConfirm", "PopupAgeConfirmation" },
             { "ScreenEvolveAnimation", "ScreenEvolve" },
+            { "PopupEvolveInfo", "ModalEvolveInfo" },
             { "QuestTips", "WindowQuestTips" },
             { "ListPartPartyRankingLarge", "ListPartPartyRanking" },
             { "ListPartLeaderRankingLarge", "ListPartLeaderRanking" },
