@@ -21,7 +21,8 @@ namespace GameServerStandIn
     /// gets {"resData":{ACTIVITY:reply}, "reqData":the request's}, each reply read from
     /// replies/ACTIVITY.json (an empty object when there is no file; an activity asked beside another
     /// one, OTHER, is answered from replies/OTHER/ACTIVITY.json where that file is, as the server
-    /// answers the user's data after a draw or a buy; ACTIVITY.KEY=VALUE.json where the request's
+    /// answers the user's data after a draw or a buy, or from replies/OTHER.KEY=VALUE/ACTIVITY.json where
+    /// OTHER's KEY is VALUE; ACTIVITY.KEY=VALUE.json where the request's
     /// KEY is VALUE; while NewPlayer is set, replies/new-player/ACTIVITY.json over all of them, until
     /// the tutorial's end, TUTORIAL_END) as the user the token was handed out to sees it, with the
     /// VRMP address VrmpAddress gives; POST error/send with
@@ -207,6 +208,15 @@ namespace GameServerStandIn
                     if (File.Exists(beside))
                     {
                         file = beside;
+                    }
+                    // Beside one value of the other's request: OTHER.KEY=VALUE/ACTIVITY.json.
+                    foreach (var param in other.Value as JsonObject ?? new JsonObject())
+                    {
+                        string keyedBeside = Path.Combine(repliesDir, other.Key + "." + param.Key + "=" + param.Value, activity.Key + ".json");
+                        if (File.Exists(keyedBeside))
+                        {
+                            file = keyedBeside;
+                        }
                     }
                 }
                 // A reply kept for one value of the request (ACTIVITY.KEY=VALUE.json) answers that request.
