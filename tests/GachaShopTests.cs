@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
+using System.Text.Json.Nodes;
 using UnityEngine;
 using Xunit;
 
@@ -11,7 +12,12 @@ public class GachaShopTests
     // A new user on the world map (about 11 s in), then the player's actions; the log's lines kept.
     static List<string> RunFromTheWorldMap(float seconds, params string[] actions)
     {
-        var server = StartTests.StartGameServer();
+        return RunFromTheWorldMap(null, seconds, actions);
+    }
+
+    static List<string> RunFromTheWorldMap(string repliesDir, float seconds, params string[] actions)
+    {
+        var server = StartTests.StartGameServer(repliesDir);
         var log = new List<string>();
         Application.LogCallback onLog = (condition, stackTrace, type) => log.Add(type + ": " + condition);
         Application.logMessageReceived += onLog;
@@ -53,6 +59,48 @@ public class GachaShopTests
         Assert.Equal(3, result.m_hitMonsterId);
         Assert.Equal(3, masterDataManager.Instance.userMonster.getMonsterData(1004).MonsterId);
         Assert.Equal(5, masterDataManager.Instance.userDataInfo.StarPiece);
+    }
+
+    [Fact]
+    public void ManaSummonShowsTheStarsOfItsRarityAndTheItemListTheItems()
+    {
+        // The server's replies, but for a player who holds a stone and a seed too (the world map shows their helps).
+        string replies = Path.Combine(Path.GetTempPath(), "replies-" + Guid.NewGuid().ToString("N"));
+        foreach (string file in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "replies"), "*", SearchOption.AllDirectories))
+        {
+            string copy = Path.Combine(replies, Path.GetRelativePath(Path.Combine(AppContext.BaseDirectory, "replies"), file));
+            Directory.CreateDirectory(Path.GetDirectoryName(copy));
+            File.Copy(file, copy);
+        }
+        string userInfo = Path.Combine(replies, "COMMON_GET_USER_INFO.json");
+        JsonNode json = JsonNode.Parse(File.ReadAllText(userInfo));
+        json["stones"] = JsonNode.Parse("[{\"stoneId\": 1, \"stoneNum\": 1}]");
+        json["seeds"] = JsonNode.Parse("[{\"seedId\": 1, \"seedNum\": 1}]");
+        File.WriteAllText(userInfo, json.ToJsonString());
+        // Mana bought, the mana summon (theme 1) drawn through the machine, then the footer's item list and its tabs.
+        List<string> log = RunFromTheWorldMap(replies, 58f, "ScreenWorldMap.OpenBuyCrystalPopup", "ListPartShop[4].AccessShop", "PopupShopExchange.Confirm", "--wait 2",
+            "Footer.ChangeToGachaScreen", "ModalGachaSelection.OnSelect(1)", "--wait 2", "ScreenGachaTop.OnPressGacha(0)", "PopupGachaConfirm.OnRunGacha",
+            "ScreenGachaMachineMain.OnTapToStart", "--wait 1", "ScreenGachaMachineMain.OnPress", "ModalMonsterGetAnimation.OnTap",
+            "Footer.OpenItemListPopup", "--wait 2", "ModalItemList.OnChunkList", "ModalItemList.OnSeedList", "ModalItemList.OnStoneList", "--wait 1");
+        // Monster 2, of rarity 2, revealed with its two stars raised, and got: the user's 1005, the mana spent.
+        int machine = log.FindIndex(l => l.EndsWith("UIManager: screen ScreenGachaMachine"));
+        int got = log.FindIndex(l => l.EndsWith("UIManager: modal ModalMonsterGetAnimation"));
+        Assert.True(machine >= 0 && got > machine);
+        Assert.Equal(2, log.GetRange(machine, got - machine).FindAll(l => l.EndsWith("play se_gacha_star_fly")).Count);
+        Assert.Equal(2, masterDataManager.Instance.gachaData.m_gachaResultList[0].m_hitMonsterId);
+        Assert.Equal(2, masterDataManager.Instance.userMonster.getMonsterData(1005).MonsterId);
+        Assert.Equal(7000, masterDataManager.Instance.userDataInfo.Gamemoney);
+        // Each tab's icons, with what they show: material 1, monster 1's one piece of one, a berry and a seed, a stone.
+        UIBase items = UIManager.GetWindow("ModalItemList");
+        Assert.Equal(new[] { "Material", "1" }, Labels(Assert.Single(items.GetComponentsInChildren<MaterialIcon>(true))));
+        Assert.Contains("1/1", Labels(Assert.Single(items.GetComponentsInChildren<WidgetItemChunkIcon>(true))));
+        Assert.Equal(2, items.GetComponentsInChildren<SeedIcon>(true).Length);
+        Assert.Contains("1", Labels(Assert.Single(items.GetComponentsInChildren<StoneIcon>(true))));
+    }
+
+    static List<string> Labels(Component icon)
+    {
+        return new List<UILabel>(icon.GetComponentsInChildren<UILabel>(true)).ConvertAll(l => l.text).FindAll(t => t != "");
     }
 
     [Fact]

@@ -390,7 +390,9 @@ public class APIAccessForSystem
 	/// The user's data parts that came back: {"user":{the user, with "addDeckNum", the decks past
 	/// the first party group}, "vipTicket"/"vipTicketData": the user's VIP card (response_VIP_DATA),
 	/// "monsters":[user monsters], "parties":[{"deckId", "userMonsterIds"}], "userWeaponList":{the
-	/// user's weapons}, "materials":[user materials]}; a part that is missing stays as it was.
+	/// user's weapons}, "materials":[user materials], "stones":[{"stoneId", "stoneNum"}], "seeds":[{"seedId",
+	/// "seedNum"}], "berries":[{"berryId", "berryNum"}], "chunks":[{"monsterChunkId", "monsterId", "sortId",
+	/// "chunkNum"}]}; a part that is missing stays as it was.
 	/// </summary>
 	public static void updateOnline_COMMON_GET_USER_INFO(APIRequestResult result)
 	{
@@ -443,6 +445,51 @@ public class APIAccessForSystem
 			for (int i = 0; i < materials.Count; i++)
 			{
 				mdm.userMonster.materialDataList.Add(new response_MATERIAL_DATA(materials[i]).CreateUserMaterialData());
+			}
+		}
+		JSONObject stones = json.GetJSONObject("stones");
+		if (stones != null)
+		{
+			mdm.userMonster.stoneDataList.Clear();
+			for (int i = 0; i < stones.Count; i++)
+			{
+				mdm.userMonster.stoneDataList.Add(new userStoneData(stones[i].GetInt("stoneId"), stones[i].GetInt("stoneNum")));
+			}
+		}
+		JSONObject seeds = json.GetJSONObject("seeds");
+		if (seeds != null)
+		{
+			mdm.userMonster.seedDataList.Clear();
+			for (int i = 0; i < seeds.Count; i++)
+			{
+				mdm.userMonster.seedDataList.Add(new userSeedData(seeds[i].GetInt("seedId"), seeds[i].GetInt("seedNum")));
+			}
+		}
+		JSONObject berries = json.GetJSONObject("berries");
+		if (berries != null)
+		{
+			mdm.userMonster.berryDataList.Clear();
+			for (int i = 0; i < berries.Count; i++)
+			{
+				mdm.userMonster.berryDataList.Add(new userBerryData(berries[i].GetInt("berryId"), berries[i].GetInt("berryNum")));
+			}
+		}
+		JSONObject chunks = json.GetJSONObject("chunks");
+		if (chunks != null)
+		{
+			mdm.userMonster.monsterChunkDataList.Clear();
+			for (int i = 0; i < chunks.Count; i++)
+			{
+				UserMonster.ChunkData chunk = new UserMonster.ChunkData();
+				chunk.chunkId = chunks[i].GetInt("monsterChunkId");
+				chunk.monsterId = chunks[i].GetInt("monsterId");
+				chunk.sortId = chunks[i].GetInt("sortId");
+				chunk.num = chunks[i].GetInt("chunkNum");
+				if (!mdm.userMonster.monsterChunkDataList.ContainsKey(chunk.monsterId))
+				{
+					mdm.userMonster.monsterChunkDataList.Add(chunk.monsterId, new List<UserMonster.ChunkData>());
+				}
+				mdm.userMonster.monsterChunkDataList[chunk.monsterId].Add(chunk);
 			}
 		}
 	}

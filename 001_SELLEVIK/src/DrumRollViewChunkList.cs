@@ -15,6 +15,8 @@ public class DrumRollViewChunkList : DrumRollView
 	public void Setup()
 	{
 		PassingParameter = new Dictionary<string, object>();
+		// The rows hand their icons the window the list is in.
+		PassingParameter.Add("ParentWindow", GetComponentInParent<UIWindow>());
 		LoadData = LoadChunkData;
 
 		base.Start();
@@ -32,13 +34,15 @@ public class DrumRollViewChunkList : DrumRollView
 
 	void LoadChunkData()
 	{
-		foreach (var chunks in masterDataManager.Instance.userMonster.monsterChunkDataList.Values)
+		// One entry a monster, its id (the icon counts its pieces), where any of its pieces is held.
+		foreach (var chunks in masterDataManager.Instance.userMonster.monsterChunkDataList)
 		{
-			foreach (var chunk in chunks)
+			foreach (var chunk in chunks.Value)
 			{
 				if (chunk.num > 0)
 				{
-					Data.Add(chunk);
+					Data.Add(chunks.Key);
+					break;
 				}
 			}
 		}

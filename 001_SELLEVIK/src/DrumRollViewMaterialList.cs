@@ -14,6 +14,8 @@ public class DrumRollViewMaterialList : DrumRollView
 	public void Setup()
 	{
 		PassingParameter = new Dictionary<string, object>();
+		// The rows hand their icons the window the list is in.
+		PassingParameter.Add("ParentWindow", GetComponentInParent<UIWindow>());
 		LoadData = LoadMaterialData;
 
 		base.Start();
