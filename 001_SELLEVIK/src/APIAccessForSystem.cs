@@ -553,6 +553,8 @@ public class APIAccessForSystem
 		mdm.icloudDescSiteUrl = json.GetString("icloudDescSiteUrl", mdm.icloudDescSiteUrl);
 		mdm.campaignSiteUrl = json.GetString("campaignSiteUrl", mdm.campaignSiteUrl);
 		mdm.UpdateInfoId = json.GetInt("updateInfoId", mdm.UpdateInfoId);
+		// An update notice other than the one the player has seen (kept when its banner is tapped or closed) is new.
+		mdm.UpdateInfoIsNew = mdm.HasUpdateInfo && mdm.UpdateInfoId != ElestPrefs.GetInt(ElestPrefs.GKEY_UPDATE_INFO_ID);
 		mdm.UpdateInfoUrl = json.GetString("updateInfoUrl", mdm.UpdateInfoUrl);
 		// The force-open prices and times, {areaId: {subId: item}} (the soul gate's key and crystal).
 		JSONObject force = json.GetJSONObject("forceStageInfo");
@@ -719,8 +721,39 @@ public class APIAccessForSystem
 		etc.campaignDataGetTime = DateTime.Now;
 	}
 
+	/// <summary>
+	/// {"informationDetailList":[{"assetCategoryId", "assetValue", "assetNum", "assetAction",
+	/// "message", "updateTime", "itemId", "itemName"}], "prizeMonster":[{"informationId",
+	/// "unlockAbility", and the monsters as a draw's reply has them}], and the artifacts' and weapons'
+	/// extras}: what the receive got, which PopupNewsPresent shows (a reply without the list, as to
+	/// a notice only opened, keeps the last); then the notices again.
+	/// </summary>
 	public static void updateOnline_INFORMATION_GET_PRESENT(APIRequestResult result)
 	{
+		JSONObject json = result.GetActivityResponse(APIRequest.REQUEST_ID.INFORMATION_GET_PRESENT);
+		JSONObject list = json != null ? json.GetJSONObject("informationDetailList") : null;
+		if (list != null)
+		{
+			UserEtcData etc = masterDataManager.Instance.userEtcData;
+			etc.informationDetailListItems.Clear();
+			for (int i = 0; i < list.Count; i++)
+			{
+				JSONObject item = list[i];
+				etc.informationDetailListItems.Add(new informationDetailItem(item.GetInt("assetCategoryId", 0), item.GetInt("assetNum", 0), item.GetInt("assetValue", 0),
+					item.GetString("assetAction", string.Empty), item.GetString("message", string.Empty), item.GetString("updateTime", string.Empty),
+					item.GetInt("itemId", 0), item.GetString("itemName", string.Empty)));
+			}
+			etc.prizeMonster.Clear();
+			JSONObject monsters = json.GetJSONObject("prizeMonster");
+			for (int i = 0; monsters != null && i < monsters.Count; i++)
+			{
+				response_GACHA_PLAY drop = new response_GACHA_PLAY(monsters[i]);
+				etc.prizeMonster.Add(new PrizeMonster(monsters[i].GetIntArray("unlockAbility"), monsters[i].GetInt("informationId", 0), drop.CreateGachaResultData(),
+					drop.CreateGachaLimiteBreakData(), new GachaMonster[0], new GachaLimiteBreakData[0], new List<DungeonDropChunkData>()));
+			}
+			ExtraRewardOverall extra = ExtraRewardOverall.CreateExtraRewardsByJson(json);
+			etc.infoPrizeExtraOverallList = extra != null ? new List<ExtraRewardOverall> { extra } : null;
+		}
 		updateOnline_GET_INFORMATION_LIST(result);
 	}
 
@@ -830,14 +863,23 @@ public class APIAccessForSystem
 	}
 
 	/// <summary>
-	/// {"presentList":[{"assetCategoryId", "assetValue", "assetNum", "title", "assetTitle",
-	/// "message", "updateTime"}]}: the presents the player has received, which the history's gift
-	/// panel lists (HistoryDialogManager).
+	/// {"gachaHistoryList":[as GACHA_GET_HISTORY_LIST], "artifactGachaHistoryList":[as
+	/// AFGACHA_GET_HISTORY_LIST], "presentList":[{"assetCategoryId", "assetValue", "assetNum",
+	/// "title", "assetTitle", "message", "updateTime"}], "cry", "cryFree", "mana", "manaFree"}: the
+	/// summons, the ability card summons, the presents received and the crystals and mana held, paid
+	/// and free, which the history's panels list (HistoryDialogManager).
 	/// </summary>
 	public static void updateOnline_GET_RECORD_INFO(APIRequestResult result)
 	{
 		JSONObject json = result.GetActivityResponse(APIRequest.REQUEST_ID.GET_RECORD_INFO);
-		JSONObject list = json != null ? json.GetJSONObject("presentList") : null;
+		if (json == null)
+		{
+			return;
+		}
+		masterDataManager.Instance.gachaData.gachaHistoryListItemsForRare = new response_GACHA_GET_HISTORY_LIST(json.GetJSONObject("gachaHistoryList")).CreateGachaHistoryListItemForRare();
+		Singleton<ArtifactManager>.Instance.SetAfGachaHistoryByJson(json.GetJSONObject("artifactGachaHistoryList"));
+		masterDataManager.Instance.userEtcData.PurchaseAssetInfo = new PurchaseAssetInfo(json);
+		JSONObject list = json.GetJSONObject("presentList");
 		if (list == null)
 		{
 			return;

@@ -1,13 +1,17 @@
 using System;
 using System.Collections.Generic;
+using UnityEngine;
 
 /// <summary>
 /// A campaign's daily presents (masterDataManager.presentCampaign), opened from the event list's
-/// campaign entry (with its "campaignId") or after the campaign's mission: its receive asks
-/// SYSTEM_PRESENT_CAMPAIGN_RECEIVE and shows what came.
+/// campaign entry (with its "campaignId") or after the campaign's mission, listed one prize
+/// overview part each: its receive asks SYSTEM_PRESENT_CAMPAIGN_RECEIVE and shows what came.
 /// </summary>
 public class ModalPresentCampaign : UIWindow
 {
+	[SerializeField]
+	private ScrollViewSystem m_viewSystem;
+
 	private int m_campaignId;
 
 	/// <summary>
@@ -19,6 +23,15 @@ public class ModalPresentCampaign : UIWindow
 	{
 		base.Initialize(data, cb);
 		m_campaignId = UIUtil.GetData<int>(data, "campaignId", 0);
+		m_viewSystem.Init();
+		List<Dictionary<string, object>> list = new List<Dictionary<string, object>>();
+		foreach (AssetData present in masterDataManager.Instance.presentCampaign.GetPresentList())
+		{
+			Dictionary<string, object> param = new Dictionary<string, object>();
+			param.Add("AssetData", present);
+			list.Add(param);
+		}
+		m_viewSystem.SetData("ListPartPrizeOverview", list, null, true);
 	}
 
 	public override void Hide()

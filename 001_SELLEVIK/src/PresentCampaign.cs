@@ -22,4 +22,9 @@ public class PresentCampaign
 	{
 		return m_presents.Count;
 	}
+
+	public List<AssetData> GetPresentList()
+	{
+		return m_presents;
+	}
 }

@@ -5322,6 +5322,8 @@ public class ScreenWorldMap : UIScreen
 
     private void NoticeOpenUpdateInfo(bool isOpen)
     {
+        ElestPrefs.SetInt(ElestPrefs.GKEY_UPDATE_INFO_ID, masterDataManager.Instance.UpdateInfoId);
+        ElestPrefs.Save();
         informationListItem info = UpdateInfo;
         if (info == null)
         {

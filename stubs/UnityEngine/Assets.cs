@@ -39,6 +39,7 @@ namespace UnityEngine
             { "PopupNewsPresent", "ModalNewsPresent" },
             { "ListPartNews", "WidgetNews" },
             { "ListPartNewsPresent", "WidgetNewsPresent" },
+            { "ModalMonsterPiece", "ModalMonsterFragment" },
             { "WindowMissionClearListAnimation", "WindowMissionClearAnimation" },
             { "PartyIndicator", "PageIndicator" },
             { "WidgetGachaSelect_XL", "WidgetGachaSelectButton" },
