@@ -3,7 +3,8 @@ using System.Collections.Generic;
 
 /// <summary>
 /// The guild activities: each is named as its access (GUILD_INFO, GUILD_LEAVE ...) and carries the
-/// caller's named parameters; the reply goes to GuildManager.
+/// caller's named parameters; the reply goes to GuildManager (a member list asked with isJoinReq
+/// as the join requests).
 /// </summary>
 public class APIAccessForGuild
 {
@@ -29,11 +30,13 @@ public class APIAccessForGuild
 
 	public static void updateOnline_GUILD(APIRequestResult result, APIAccessId.ID id)
 	{
-		JSONObject json = result.GetActivityResponse((APIRequest.REQUEST_ID)Enum.Parse(typeof(APIRequest.REQUEST_ID), id.ToString()));
+		APIRequest.REQUEST_ID requestId = (APIRequest.REQUEST_ID)Enum.Parse(typeof(APIRequest.REQUEST_ID), id.ToString());
+		JSONObject json = result.GetActivityResponse(requestId);
 		if (json == null)
 		{
 			return;
 		}
-		Singleton<GuildManager>.Instance.SetResponse(id, json);
+		JSONObject request = result.GetActivityRequest(requestId);
+		Singleton<GuildManager>.Instance.SetResponse(id, json, request != null && request.GetInt("isJoinReq", 0) != 0);
 	}
 }

@@ -4,8 +4,9 @@ using UnityEngine;
 
 /// <summary>
 /// The player's guild: what the guild replies tell (SetResponse: the player's guild and its
-/// members, the users the member search found, the guilds that invite the player, the guild the
-/// player asked to join, the counts of requests and invites), the members chosen for a call, the
+/// members, the users the member search found, the users asking to join the guild, the guilds
+/// that invite the player, the guild the player asked to join, the counts of requests and
+/// invites), the members chosen for a call, the
 /// caller of a guild call, which guild data wants fetching again (dirty) and how often the guild
 /// top may fetch, and the guild windows (top, toast, notices). Replies: {gdInfo: guild, mList: [member], gdList: [guild], reqGd: guild,
 /// reqCnt, invCnt, newInvCnt}, each part only when the activity carries it; the guild made, or
@@ -46,6 +47,7 @@ public class GuildManager : Singleton<GuildManager>
 	private GuildData m_myGuild = new GuildData();
 	private List<GuildMemberData> m_members = new List<GuildMemberData>();
 	private List<GuildMemberData> m_searchMembers = new List<GuildMemberData>();
+	private List<GuildMemberData> m_joinReqMembers = new List<GuildMemberData>();
 	private List<GuildData> m_inviteMeGuilds = new List<GuildData>();
 	private GuildData m_joinRequestingGuild;
 	private GuildData m_editGuild;
@@ -94,6 +96,7 @@ public class GuildManager : Singleton<GuildManager>
 		m_myGuild = new GuildData();
 		m_members.Clear();
 		m_searchMembers.Clear();
+		m_joinReqMembers.Clear();
 		m_inviteMeGuilds.Clear();
 		m_joinRequestingGuild = null;
 		m_reqUserIdList.Clear();
@@ -106,9 +109,9 @@ public class GuildManager : Singleton<GuildManager>
 	}
 
 	/// <summary>
-	/// Takes a guild reply.
+	/// Takes a guild reply (isJoinReq: a member list of the users asking to join the guild).
 	/// </summary>
-	public void SetResponse(APIAccessId.ID id, JSONObject json)
+	public void SetResponse(APIAccessId.ID id, JSONObject json, bool isJoinReq = false)
 	{
 		if (id == APIAccessId.ID.GUILD_LEAVE || id == APIAccessId.ID.GUILD_BREAK_UP)
 		{
@@ -128,7 +131,7 @@ public class GuildManager : Singleton<GuildManager>
 		JSONObject members = json.GetJSONObject(KEY_MEMBER_LIST);
 		if (members != null && !members.IsNull)
 		{
-			List<GuildMemberData> list = (id == APIAccessId.ID.GUILD_SEARCH_MEMBER_CANDIDATE) ? m_searchMembers : m_members;
+			List<GuildMemberData> list = (id == APIAccessId.ID.GUILD_SEARCH_MEMBER_CANDIDATE) ? m_searchMembers : isJoinReq ? m_joinReqMembers : m_members;
 			list.Clear();
 			for (int i = 0; i < members.Count; i++)
 			{
@@ -249,6 +252,14 @@ public class GuildManager : Singleton<GuildManager>
 	public List<GuildMemberData> GetSearchMemberList()
 	{
 		return m_searchMembers;
+	}
+
+	/// <summary>
+	/// The users asking to join the player's guild.
+	/// </summary>
+	public List<GuildMemberData> GetJoinReqMembers()
+	{
+		return new List<GuildMemberData>(m_joinReqMembers);
 	}
 
 	public GuildMemberData.ROLE GetSelfRole()

@@ -58,7 +58,7 @@ public class PopupGuildMemberList : UIWindow
 		}
 		m_rows.Clear();
 		GuildManager guild = Singleton<GuildManager>.Instance;
-		List<GuildMemberData> members = guild.GetMyGuildMembers(true);
+		List<GuildMemberData> members = (m_dispType == DISP_TYPE.JOIN_REQ) ? guild.GetJoinReqMembers() : guild.GetMyGuildMembers(true);
 		members.Sort(GuildManager.CompareTopOrder);
 		bool canOperate = GuildMemberData.IsPermission(guild.GetSelfRole(), GuildMemberData.PERMISSION.RECRUIT_ACT);
 		UIUtil.SetActive(m_noMemberObj, members.Count == 0);
