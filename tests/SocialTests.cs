@@ -34,31 +34,44 @@ public class SocialTests
     }
 
     [Fact]
-    public void AGuildMadeFromTheGuildHintOpensTheGuildTopWithItsMembers()
+    public void AGuildMadeFromTheGuildHintShowsItsLeadersHelpAndItsMenuListsTheJoinRequestsApartFromTheMembers()
     {
-        List<string> log = Run(NewDataFolder(), 42.0f, "OnTapStart", "OnAgree", "--wait 3",
+        List<string> log = Run(NewDataFolder(), 54.0f, "OnTapStart", "OnAgree", "--wait 3",
             "Footer.ChangeToGuildTop", "PopupSlideHelp.OnBack", "PopupSlideHelp.OnBack", "PopupSlideHelp.OnBack",
             "PopupBrotherHint.OnTapGuildCreate", "m_nameInput.set_value(MyGuild)",
             "WidgetGuildEditStep.OnTapNext", "WidgetGuildEditStep[2].OnTapNext", "WidgetGuildEditStep[2].OnTapNext",
-            "TutorialOverlayManager.OnClick", "ModalGuildTop.OnTapMembers");
+            "TutorialOverlayManager.OnClick", "PopupSlideHelp.OnBack", "ModalGuildTop.OnTapMenu", "ListPartGuildMenu.OnTapList",
+            "ListPartGuildMember.OnTapReply", "PopupGuildMemberConfirm.OnTapYes", "--wait 2");
         Assert.Contains("APIAccess: GUILD_CREATE [GUILD_CREATE] success", log);
         Assert.Contains("APIAccess: GUILD_INFO [GUILD_INFO] success", log);
         GuildManager guild = Singleton<GuildManager>.Instance;
-        Assert.True(guild.IsInGuild());
-        Assert.Equal("Guild", guild.GetMyGuild().GuildName);
-        Assert.Equal(new[] { 2, 1 }, guild.GetMyGuildMembers(true).ConvertAll(m => m.UserId));
-        Assert.NotNull(UIManager.GetWindowLike("ModalGuildTop"));
+        Assert.Equal("MyGuild", guild.GetMyGuild().GuildName);
+        // The new guild's top shows the leader's help, once, and not the new member's.
+        List<string> top = log.GetRange(log.IndexOf("UIManager: modal ModalGuildTop"), log.Count - log.IndexOf("UIManager: modal ModalGuildTop"));
+        Assert.Single(top, line => line == "UIManager: modal PopupSlideHelp");
+        Assert.Contains("<color=lime>fileName:Guild_Tuto_First_Create_001</color>", top);
+        Assert.DoesNotContain("<color=lime>fileName:Guild_Tuto_First_Join_001</color>", top);
+        // The join requests list the requester, the guild's members stay, and the accept is sent.
+        Assert.Equal(new[] { 1 }, guild.GetMyGuildMembers(true).ConvertAll(m => m.UserId));
+        Assert.Equal(GuildMemberData.ROLE.LEADER, guild.GetSelfRole());
         Assert.Equal("PopupGuildMemberList", UIManager.GetTopModal().Name);
+        Assert.Contains(UnityEngine.Object.FindObjectsOfType<UILabel>(), l => l.text == "Player");
+        Assert.True(log.IndexOf("APIAccess: GUILD_JOIN_REPLY [GUILD_JOIN_REPLY] success") > log.IndexOf("UIManager: modal PopupGuildMemberConfirm"));
     }
 
     [Fact]
-    public void AGuildInviteAnsweredFromTheBrotherButtonJoinsItAndItsMenuLeavesIt()
+    public void TheSecondGuildInviteFromTheBrotherButtonJoinsItsGuildWithItsHelpAndItsMenuLeavesIt()
     {
-        List<string> log = Run(NewDataFolder(), 36.0f, "OnTapStart", "OnAgree", "--wait 3",
-            "ScreenWorldMap.OnTapOpenBrotherTop", "ListPartGuild.OnTapJoin", "ModalGuildTop.OnTapMenu",
-            "ListPartGuildMenu[2].OnTapList", "--wait 2", "PopupGuildLeaveConfirm.BtnAllow", "TutorialOverlayManager.OnClick");
+        List<string> log = Run(NewDataFolder(), 44.0f, "OnTapStart", "OnAgree", "--wait 3",
+            "ScreenWorldMap.OnTapOpenBrotherTop", "ListPartGuild[2].OnTapJoin", "PopupSlideHelp.OnBack", "PopupSlideHelp.OnBack",
+            "ModalGuildTop.OnTapMenu", "ListPartGuildMenu[2].OnTapList", "--wait 2", "PopupGuildLeaveConfirm.BtnAllow", "TutorialOverlayManager.OnClick");
+        // Two invites, two rows: the second row's guild (guild 1) is the one joined.
+        Assert.Contains("Start: tap ListPartGuild[2].OnTapJoin", log);
         Assert.Contains("APIAccess: GUILD_INVITE_REPLY [GUILD_INVITE_REPLY] success", log);
         Assert.Contains("UIManager: modal ModalGuildTop", log);
+        // The joined guild's top shows the new member's help.
+        Assert.Contains("<color=lime>fileName:Guild_Tuto_First_Join_001</color>", log);
+        Assert.DoesNotContain("<color=lime>fileName:Guild_Tuto_First_Create_001</color>", log);
         Assert.Contains("APIAccess: GUILD_LEAVE [GUILD_LEAVE] success", log);
         Assert.False(Singleton<GuildManager>.Instance.IsInGuild());
         Assert.Equal("PopupGuildHint", UIManager.GetTopModal().Name);

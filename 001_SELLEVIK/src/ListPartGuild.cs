@@ -73,6 +73,8 @@ public class ListPartGuild : UICommonWidget
 	private void JoinSuccess()
 	{
 		m_isLock = false;
+		ElestPrefs.SetInt("GUILD_NEED_JOINER_TUTO", 1);
+		ElestPrefs.Save();
 		this.Callback(CB_TYPE.GUILDCHG);
 	}
 

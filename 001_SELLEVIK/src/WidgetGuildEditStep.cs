@@ -252,11 +252,14 @@ public class WidgetGuildEditStep : UICommonWidget
 	}
 
 	/// <summary>
-	/// The reply's guild is now the player's (GuildManager.SetResponse); past the last step the
-	/// wizard closes.
+	/// The reply's guild is now the player's (GuildManager.SetResponse), whose top shows the
+	/// leader's help first (and so not the new member's); past the last step the wizard closes.
 	/// </summary>
 	private void cbCreateSuccess()
 	{
+		ElestPrefs.SetInt("GUILD_NEED_SEARCH_MEMBER_TUTO", 1);
+		ElestPrefs.SetInt("GUILD_NEED_JOINER_TUTO", 1);
+		ElestPrefs.Save();
 		GuildManager.ShowToast(UIManager.LocalizeKey("GUILD_CREATE_DONE"), () =>
 		{
 			m_isLock = false;
