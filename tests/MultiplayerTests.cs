@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Text;
 using System.Threading;
@@ -17,11 +18,11 @@ public class MultiplayerTests
     }
 
     // The game server handing out the VRMP stand-in's address, as both players' socket server.
-    static GameServerStandIn.GameServer StartServers(out VrmpStandIn.VrmpServer vrmp)
+    static GameServerStandIn.GameServer StartServers(out VrmpStandIn.VrmpServer vrmp, string repliesDir = null)
     {
         vrmp = new VrmpStandIn.VrmpServer();
         vrmp.Start(0);
-        GameServerStandIn.GameServer game = StartTests.StartGameServer();
+        GameServerStandIn.GameServer game = StartTests.StartGameServer(repliesDir);
         game.VrmpAddress = "127.0.0.1:" + vrmp.Port;
         // As in a new process, no socket server is known from an earlier run.
         masterDataManager.Instance.userTemporary.m_sSocketUrl = null;
@@ -110,7 +111,7 @@ public class MultiplayerTests
     static List<string> Log(Action run)
     {
         List<string> log = new List<string>();
-        Application.LogCallback onLog = (condition, stackTrace, type) => log.Add(type == LogType.Exception ? "Exception: " + condition : condition);
+        Application.LogCallback onLog = (condition, stackTrace, type) => log.Add(type == LogType.Exception ? "Exception: " + condition : type == LogType.Error ? "Error: " + condition : condition);
         Application.logMessageReceived += onLog;
         try
         {
@@ -153,6 +154,10 @@ public class MultiplayerTests
         Assert.Contains(log, line => line.StartsWith("MULTI_ACTION_STATE_PIECE_DROP mSelectMasBef.indexX=0 mSelectMasBef.indexY=1 historyPieceX=4 historyPieceY=2", StringComparison.Ordinal));
         Assert.Contains(log, line => line.StartsWith("APIAccess: WORLD_DUNGEON_RESULT [MULTI_DUNGEON_RESULT", StringComparison.Ordinal) && line.EndsWith("success", StringComparison.Ordinal));
         Assert.True(log.IndexOf("UIManager: modal ModalStageClear") > battle);
+        // The battle's end closes the chat with its menus: the world chat stays folded (its rooms
+        // not asked); the guest's entry into the lobby's chat room read the room's log with no error.
+        Assert.DoesNotContain(log, line => line.StartsWith("APIAccess: CHAT_ROOM_LIST ", StringComparison.Ordinal));
+        Assert.DoesNotContain(log, line => line.StartsWith("Error: ", StringComparison.Ordinal));
         Assert.Equal("ScreenWorldMap", UIManager.CurrentScreen().Name);
         Assert.True(masterDataManager.Instance.worldQuestData.dungeonResultData.FirstClearFlg);
         string other = hostLog.ToString();
@@ -161,32 +166,63 @@ public class MultiplayerTests
         Assert.Contains("UIManager: modal ModalStageClear", other);
     }
 
+    // The guest's message reaches the host in the lobby's chat room; then the host's start is
+    // refused (a copy of the replies answering WORLD_DUNGEON_START with an error): the host, told
+    // the server's error, leaves the lobby (as when it can't be entered), and the guest is told.
     [Fact]
-    public void AChatMessageOfOnePlayerReachesTheOtherInTheLobbysRoom()
+    public void AChatMessageOfOnePlayerReachesTheOtherInTheLobbysRoomAndARefusedStartEndsTheLobby()
     {
+        string replies = Path.Combine(Path.GetTempPath(), "replies-" + Guid.NewGuid().ToString("N"));
+        foreach (string file in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "replies"), "*", SearchOption.AllDirectories))
+        {
+            string copy = Path.Combine(replies, Path.GetRelativePath(Path.Combine(AppContext.BaseDirectory, "replies"), file));
+            Directory.CreateDirectory(Path.GetDirectoryName(copy));
+            File.Copy(file, copy);
+        }
+        File.WriteAllText(Path.Combine(replies, "WORLD_START_DUNGEON.json"), "{\"error\": {\"code\": \"E-WD01\", \"title\": \"Quest\", \"message\": \"The quest can't be started.\"}}");
         VrmpStandIn.VrmpServer vrmp;
-        GameServerStandIn.GameServer game = StartServers(out vrmp);
+        GameServerStandIn.GameServer game = StartServers(out vrmp, replies);
         StringBuilder guestLog = new StringBuilder();
-        List<string> join = new List<string>(s_guestJoin) { "--wait 4", "OverlayChat.OnSubmit(hello)", "--wait 3" };
-        Process guest = OtherPlayer(50.0f, guestLog, join.ToArray());
-        Queue<ChatLogData> received = null;
+        List<string> join = new List<string>(s_guestJoin) { "--wait 4", "OverlayChat.OnSubmit(hello)", "ModalMessage.NextButton", "--wait 2" };
+        Process guest = OtherPlayer(65.0f, guestLog, join.ToArray());
+        // The lobby's chat room's log as the host starts.
+        List<ChatLogData> received = null;
+        Application.LogCallback onLog = (condition, stackTrace, type) =>
+        {
+            if (condition == "Start: tap PopupMultiPlayerLobby.OnTapStart")
+            {
+                received = new List<ChatLogData>(Singleton<ChatManager>.Instance.System.GetChatLogList(ChatSystem.ROOM_TYPE.MULTI) ?? new Queue<ChatLogData>());
+            }
+        };
+        Application.logMessageReceived += onLog;
+        List<string> log;
         try
         {
-            Assert.True(Launcher.Run(NewDataFolder(), 26.0f, s_hostLobby));
-            StepUntil(40.0f, () =>
-            {
-                received = Singleton<ChatManager>.Instance.System.GetChatLogList(ChatSystem.ROOM_TYPE.MULTI);
-                return received != null && received.Count > 0;
-            });
+            List<string> host = new List<string>(s_hostLobby) { "--wait 24", "PopupMultiPlayerLobby.OnTapStart", "ModalMessage.NextButton", "ModalMessage.NextButton", "--wait 2" };
+            log = Log(() => Assert.True(Launcher.Run(NewDataFolder(), 60.0f, host.ToArray())));
         }
         finally
         {
+            Application.logMessageReceived -= onLog;
             Finish(guest, game, vrmp);
         }
         ChatLogData message = Assert.Single(received);
         Assert.Equal("hello", message.Msg);
         Assert.NotEqual(masterDataManager.Instance.userDataInfo.UserId, message.UserId);
-        Assert.Contains("OverlayChat: : hello", guestLog.ToString());
+        string others = guestLog.ToString();
+        Assert.Contains("OverlayChat: : hello", others);
+        // The server's error, then the lobby's end, and the lobby is left.
+        int start = log.FindIndex(line => line.StartsWith("APIAccess: WORLD_DUNGEON_START [", StringComparison.Ordinal) && line.EndsWith("] error E-WD01", StringComparison.Ordinal));
+        Assert.True(start > 0);
+        Assert.Equal(2, log.Skip(start).Count(line => line == "UIManager: modal ModalMessage"));
+        Assert.True(log.FindIndex(line => line.StartsWith("MultiplayerLobbySystem: left lobby ", StringComparison.Ordinal)) > start);
+        Assert.Equal(MultiplayerSystem.MultiplayerState.NOT_IN_USE, MultiplayerSystem.Instance.State);
+        Assert.DoesNotContain(log, line => line == "UIManager: screen ScreenBattle");
+        // The guest, its host gone, is told so and leaves too.
+        int hostLeft = others.IndexOf("MultiplayerLobbySystem: user " + masterDataManager.Instance.userDataInfo.UserId + " left lobby ", StringComparison.Ordinal);
+        Assert.True(hostLeft > 0);
+        Assert.True(others.IndexOf("UIManager: modal ModalMessage", hostLeft, StringComparison.Ordinal) > hostLeft);
+        Assert.True(others.IndexOf("MultiplayerLobbySystem: left lobby ", hostLeft, StringComparison.Ordinal) > hostLeft);
     }
 
     // Two players matched in the arena each get their side of the battle and meet in it; this one
@@ -203,6 +239,21 @@ public class MultiplayerTests
         // The other player starts its match a while after this one, so that it finds this one's room.
         List<string> other = new List<string>(toTheArena) { "--wait 6", "PopupPvPConfirm.StartRandomMatch", "ModalPvPResult.OnBack" };
         Process otherPlayer = OtherPlayer(65.0f, otherLog, other.ToArray());
+        // The room the result names, as sent (the request the access's answer gives back).
+        int sentRoom = -1;
+        Application.LogCallback onResult = (condition, stackTrace, type) =>
+        {
+            if (condition.StartsWith("APIAccess: ARENA_BATTLE_RESULT ", StringComparison.Ordinal))
+            {
+                foreach (APIAccess access in (APIAccess[])typeof(APIAgent).GetField("m_oaAccess", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(APIAgent.Instance))
+                {
+                    APIRequestResult result = (APIRequestResult)typeof(APIAccess).GetField("m_oResult", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(access);
+                    JSONObject sent = (result != null) ? result.GetActivityRequest(APIRequest.REQUEST_ID.ARENA_BATTLE_RESULT) : null;
+                    sentRoom = (sent != null) ? sent.GetInt("roomId", -1) : sentRoom;
+                }
+            }
+        };
+        Application.logMessageReceived += onResult;
         List<string> log;
         try
         {
@@ -211,6 +262,7 @@ public class MultiplayerTests
         }
         finally
         {
+            Application.logMessageReceived -= onResult;
             Finish(otherPlayer, game, vrmp);
         }
         Assert.DoesNotContain(log, line => line.StartsWith("Exception: ", StringComparison.Ordinal));
@@ -221,6 +273,9 @@ public class MultiplayerTests
         // The won result refreshes all the user's data (the lost one only its flags).
         Assert.Contains(log, line => line.StartsWith("APIAccess: ARENA_BATTLE_RESULT [ARENA_BATTLE_RESULT,COMMON_GET_USER_INFO,COMMON_GET_USER_ARTIFACTS", StringComparison.Ordinal) && line.EndsWith("success", StringComparison.Ordinal));
         Assert.True(log.IndexOf("UIManager: modal ModalPvPResult") > battle);
+        // The result names the room the two were matched in (its number).
+        string matched = log.First(line => line.StartsWith("PvPSystem: matched with user ", StringComparison.Ordinal));
+        Assert.Equal(matched.Substring(matched.LastIndexOf(' ') + 1), "room" + sentRoom);
         Assert.Equal("ScreenArena", UIManager.CurrentScreen().Name);
         string others = otherLog.ToString();
         Assert.Contains("PvPSystem: matched with user " + me + " ", others);
@@ -235,15 +290,30 @@ public class MultiplayerTests
     {
         VrmpStandIn.VrmpServer vrmp;
         GameServerStandIn.GameServer game = StartServers(out vrmp);
+        // The arena's coins as it shows them once its top came, when its battle button is tapped.
+        FieldInfo coinLabel = typeof(ScreenArena).GetField("m_coinLabel", BindingFlags.Instance | BindingFlags.NonPublic);
+        string coinsOnEntry = null;
+        Application.LogCallback onLog = (condition, stackTrace, type) =>
+        {
+            if (condition == "Start: tap ScreenArena.OnTapBattle")
+            {
+                coinsOnEntry = ((UILabel)coinLabel.GetValue(UIManager.CurrentScreen())).text;
+            }
+        };
+        Application.logMessageReceived += onLog;
         try
         {
             Assert.True(Launcher.Run(NewDataFolder(), 50.0f, "OnTapStart", "OnAgree", "--wait 3", "Footer.ChangeToPvPArena", "--wait 2", "PopupArenaSelect.GoToBattleArena", "--wait 3", "ScreenArena.OnTapBattle", "--wait 2", "PopupPvPConfirm.OnTapBattleHistory", "--wait 2", "ScreenArena.OnTapTrade", "--wait 2", "ListPartTrade.OnExchange", "PopupTradeConfirm.Trade", "--wait 2", "ModalStageClearItemGet.OnPress", "--wait 2", "ScreenArena.OnTapRanking", "--wait 2"));
         }
         finally
         {
+            Application.logMessageReceived -= onLog;
             Stop(game, vrmp);
         }
         Assert.Equal("ScreenArena", UIManager.CurrentScreen().Name);
+        // The arena's top shows the user's coins (ARENA_TOP's itemNum, as the user's data holds: 10 of
+        // item 3).
+        Assert.Equal("10", coinsOnEntry);
         // ARENA_TOP's stage: the stamina a match costs.
         Assert.Equal(5, PvPSystem.Instance.PvPStageDataObject.NeedStamina);
         // The history's one battle (ARENA_USER_BATTLE_HISTORY), under the ranking's window with
@@ -251,8 +321,8 @@ public class MultiplayerTests
         Assert.Single(UnityEngine.Object.FindObjectsOfType<WidgetPvPHistory>());
         Assert.Equal("PopupRankingList", UIManager.GetTopModal().Name);
         Assert.Single(UnityEngine.Object.FindObjectsOfType<ListPartPartyRanking>());
-        // The trade done, the arena shows the coins the exchange's list holds (ARENA_USER_INFO's
-        // are 0).
+        // The trade done, the arena shows the coins the exchange's list, asked again, holds
+        // (EXCHANGE_TOP's: 10).
         UILabel coins = (UILabel)typeof(ScreenArena).GetField("m_coinLabel", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(UIManager.CurrentScreen());
         Assert.Equal("10", coins.text);
     }
@@ -261,28 +331,39 @@ public class MultiplayerTests
     public void TheChampionshipTopAsksItsScheduleAndStatusItsOverallRankingShowsItsRowsAndItsJoinReachesTheConfirmSubScreen()
     {
         var game = StartTests.StartGameServer();
-        // The overall ranking's rows, as its window is closed.
-        int rankingRows = -1;
+        // The overall ranking's rows (the players' names they show) as its monthly tab is tapped,
+        // and as its window is closed.
+        FieldInfo name = typeof(ListPartChampionshipRankng).GetField("NickNameLabel", BindingFlags.Instance | BindingFlags.NonPublic);
+        Func<string[]> rows = () => Array.ConvertAll(UnityEngine.Object.FindObjectsOfType<ListPartChampionshipRankng>(), row => ((UILabel)name.GetValue(row)).text);
+        string[] allRows = null;
+        string[] monthlyRows = null;
         Application.LogCallback onLog = (condition, stackTrace, type) =>
         {
+            if (condition == "Start: tap ModalChampionshipRankingALL.OnTapMonthly")
+            {
+                allRows = rows();
+            }
             if (condition == "Start: tap ModalChampionshipRankingALL.Hide")
             {
-                rankingRows = UnityEngine.Object.FindObjectsOfType<ListPartChampionshipRankng>().Length;
+                monthlyRows = rows();
             }
         };
         Application.logMessageReceived += onLog;
         try
         {
-            Assert.True(Launcher.Run(NewDataFolder(), 42.0f, "OnTapStart", "OnAgree", "--wait 3", "Footer.ChangeToPvPArena", "--wait 2", "PopupArenaSelect.GoToChampionship", "--wait 4", "ModalWebWindow.Hide", "--wait 2", "ScreenChampionship.OnTapOverallRanking", "--wait 2", "ModalChampionshipRankingALL.Hide", "ScreenChampionship.OnTapJoin", "--wait 3"));
+            Assert.True(Launcher.Run(NewDataFolder(), 42.0f, "OnTapStart", "OnAgree", "--wait 3", "Footer.ChangeToPvPArena", "--wait 2", "PopupArenaSelect.GoToChampionship", "--wait 4", "ModalWebWindow.Hide", "--wait 2", "ScreenChampionship.OnTapOverallRanking", "--wait 2", "ModalChampionshipRankingALL.OnTapMonthly", "--wait 2", "ModalChampionshipRankingALL.Hide", "ScreenChampionship.OnTapJoin", "--wait 3"));
         }
         finally
         {
             Application.logMessageReceived -= onLog;
             Stop(game, null);
         }
-        // The overall ranking (RANKING_LIST of the championship, over all seasons): its one row.
-        Assert.Single(RankingManager.Instance.GetChampionShipOverallRankinginfo((int)RankingManager.CHAMPIONSHIP_OVERALL_RANKING_TYPE.ALL, (int)RankingManager.ViewType.TOPRANK).RankingDataList);
-        Assert.Equal(1, rankingRows);
+        // The overall ranking (RANKING_LIST of the championship, over all seasons, dataType 0): its one
+        // row, the player; its monthly tab asks the month's (dataType 1): user 2, "Leader".
+        Assert.Equal(1, Assert.Single(RankingManager.Instance.GetChampionShipOverallRankinginfo((int)RankingManager.CHAMPIONSHIP_OVERALL_RANKING_TYPE.ALL, (int)RankingManager.ViewType.TOPRANK).RankingDataList).userId);
+        Assert.Equal(2, Assert.Single(RankingManager.Instance.GetChampionShipOverallRankinginfo((int)RankingManager.CHAMPIONSHIP_OVERALL_RANKING_TYPE.Monthly, (int)RankingManager.ViewType.TOPRANK).RankingDataList).userId);
+        Assert.Equal(new[] { "" }, allRows);
+        Assert.Equal(new[] { "Leader" }, monthlyRows);
         ScreenChampionship screen = UIManager.CurrentScreen() as ScreenChampionship;
         Assert.NotNull(screen);
         Assert.NotNull(Singleton<ChampionshipDataManager>.Instance.GetData<ChampionshipScheduleInfo>(APIAccessForChampionship.ManagementKey.SCHEDULE));

@@ -278,9 +278,11 @@ public class SdkCloudTests
                 Assert.Equal(("hi", 1L, room, "a"), (message.Body, message.Sender, message.Option["roomId"], message.Option["nm"]));
                 Assert.Equal(("hi", 1u, "a"), (listener.Messages[1].Msg, listener.Messages[1].UserId, listener.Messages[1].Option["nm"]));
 
+                // The room's log: the create's greeting, then the message.
                 chat.GetRoomMsgLog(room, 10);
-                SdkTests.Pump(() => listener.Messages.Count == 3, step);
-                Assert.Equal(("hi", 1u, "a", true), (listener.Messages[2].Msg, listener.Messages[2].UserId, listener.Messages[2].Option["nm"], listener.Messages[2].IsMsgLog));
+                SdkTests.Pump(() => listener.Messages.Count == 4, step);
+                Assert.Equal(("hello", room, true), (listener.Messages[2].Msg, listener.Messages[2].RoomId, listener.Messages[2].IsMsgLog));
+                Assert.Equal(("hi", 1u, "a", true), (listener.Messages[3].Msg, listener.Messages[3].UserId, listener.Messages[3].Option["nm"], listener.Messages[3].IsMsgLog));
                 chat.GetRoomList(new NpChatGetRoomListData { RoomType = 2, page = 1, limit = 5 });
                 cloud.FindUser(room);
                 SdkTests.Pump(() => listener.RoomLists.Count == 1 && listener.Found.Count == 1, step);

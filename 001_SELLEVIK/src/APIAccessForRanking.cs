@@ -3,7 +3,8 @@ using System.Collections.Generic;
 /// <summary>
 /// The event rankings: a page of a ranking as RankingManager's request data names it (or the
 /// caller's named parameters), read into masterDataManager.rankingInfo; the championship's overall
-/// ranking (its request's option the kind, all seasons or the month) is kept by RankingManager too.
+/// ranking (its request's option the kind, all seasons or the month, sent as dataType) is kept by
+/// RankingManager too.
 /// </summary>
 public class APIAccessForRanking
 {
@@ -23,6 +24,10 @@ public class APIAccessForRanking
 			request.AddRequestParam("offset", data.Offset);
 			request.AddRequestParam("upper", data.Upper);
 			request.AddRequestParam("lower", data.Lower);
+			if (data.Option is RankingManager.CHAMPIONSHIP_OVERALL_RANKING_TYPE)
+			{
+				request.AddRequestParam("dataType", (int)(RankingManager.CHAMPIONSHIP_OVERALL_RANKING_TYPE)data.Option);
+			}
 		}
 		else if (param.m_parameterDictionary != null)
 		{

@@ -37,6 +37,7 @@ public class MultiplayerLobbySystem
 	private int[] m_roomDetail = new int[ROOM_DETAIL_COUNT];
 	private List<Action> m_closeCallbacks = new List<Action>();
 	private Action m_refillStaminaClose;
+	private Action<string, string> m_failure;
 	private string m_lobbyId;
 	private Dictionary<int, string> m_members = new Dictionary<int, string>();
 
@@ -131,6 +132,15 @@ public class MultiplayerLobbySystem
 	public void RegisterRefillStaminaClose(Action close)
 	{
 		m_refillStaminaClose = close;
+	}
+
+	/// <summary>
+	/// Registers how the lobby's window is told that the lobby ended before its game (the host's
+	/// start failed, or the host left): a title and a message.
+	/// </summary>
+	public void RegisterFailure(Action<string, string> failure)
+	{
+		m_failure = failure;
 	}
 
 	/// <summary>
@@ -309,6 +319,14 @@ public class MultiplayerLobbySystem
 	}
 
 	/// <summary>
+	/// The host's start failed: the lobby ends, as it does when it can't be entered.
+	/// </summary>
+	internal void GameStartFailed()
+	{
+		this.Fail(m_failure);
+	}
+
+	/// <summary>
 	/// The host's start reply came: the multiplayer start ({seedId, worldStartInfo}) is taken and
 	/// sent to the others.
 	/// </summary>
@@ -365,8 +383,10 @@ public class MultiplayerLobbySystem
 		{
 			this.Send(BYE);
 			m_system.Socket.LeaveRoom();
+			Debug.Log("MultiplayerLobbySystem: left lobby " + m_lobbyId);
 		}
 		m_lobbyId = null;
+		m_failure = null;
 		m_members.Clear();
 		IsGameStarted = false;
 	}
@@ -386,7 +406,8 @@ public class MultiplayerLobbySystem
 	}
 
 	/// <summary>
-	/// A lobby message from the socket: someone came in (greeted back) or left.
+	/// A lobby message from the socket: someone came in (greeted back) or left (the host before the
+	/// game's start: the lobby ends).
 	/// </summary>
 	internal void Receive(JSONObject msg)
 	{
@@ -402,6 +423,11 @@ public class MultiplayerLobbySystem
 		if (msg.GetString(KEY_LOBBY, string.Empty) == BYE)
 		{
 			m_members.Remove(userId);
+			Debug.Log("MultiplayerLobbySystem: user " + userId + " left lobby " + m_lobbyId);
+			if (userId == HostUserId && !IsGameStarted)
+			{
+				this.Fail(m_failure);
+			}
 			return;
 		}
 		if (msg.GetString(KEY_LOBBY, string.Empty) == START)

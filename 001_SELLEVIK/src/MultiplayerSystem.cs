@@ -367,6 +367,7 @@ public class MultiplayerSystem : MonoBehaviour
 
 	private void OnGameStartFailure()
 	{
+		m_lobby.GameStartFailed();
 	}
 
 	private void OnResultSuccess()

@@ -24,9 +24,13 @@ public class OverlayChat : MonoBehaviour
 		UIUtil.SetActive(m_chatWindow, false);
 	}
 
+	/// <summary>
+	/// The chat button: opens the folded window, folds the open one. In a battle it only folds it:
+	/// the battle taps it to close the chat with its menus (battleMain.closeChatWindow).
+	/// </summary>
 	public void TapChatBtn()
 	{
-		if (m_chatWindow == null)
+		if (m_chatWindow == null || (!m_chatWindow.activeSelf && UIManager.CurrentScreen() is ScreenBattle))
 		{
 			return;
 		}

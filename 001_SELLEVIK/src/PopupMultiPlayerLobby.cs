@@ -7,7 +7,8 @@ using UnityEngine;
 /// socket was reset: the players in the lobby by name; the host starts
 /// the game for all (OnTapStart), a guest waits for the host's start; then each goes into the
 /// battle of the lobby's stage (data["dungeon_id"]) in multiplayer mode. Closing it before the
-/// start leaves the lobby.
+/// start leaves the lobby; a lobby that ends (not entered again, the host's start failed, the host
+/// left) shows why, then closes it.
 /// </summary>
 public class PopupMultiPlayerLobby : UIWindow
 {
@@ -25,15 +26,16 @@ public class PopupMultiPlayerLobby : UIWindow
 		m_dungeonId = UIUtil.GetData<int>(data, "dungeon_id", 0);
 		m_started = false;
 		UIUtil.SetActive(m_startButton, m_isHost);
+		MultiplayerSystem.Lobby.RegisterFailure(this.LobbyFail);
 		// Closing the lobby's setup windows reset the socket: the lobby's room is entered again.
 		SocketSystem socket = MultiplayerSystem.Instance.Socket;
 		if (socket == null || !socket.IsConnected || socket.RoomId != MultiplayerSystem.Lobby.GetLobbyID())
 		{
-			MultiplayerSystem.Lobby.Reenter(this.ReenterFail);
+			MultiplayerSystem.Lobby.Reenter(this.LobbyFail);
 		}
 	}
 
-	private void ReenterFail(string title, string message)
+	private void LobbyFail(string title, string message)
 	{
 		Dictionary<string, object> dialog = new Dictionary<string, object>();
 		dialog.Add("Title", title);

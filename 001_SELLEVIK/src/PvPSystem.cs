@@ -172,6 +172,20 @@ public class PvPSystem : MonoBehaviour
 	/// </summary>
 	public bool IsRoomOwner { get; private set; }
 
+	/// <summary>
+	/// The number of the match's room (the number in its id; 0 out of a room), as the arena's
+	/// result names the room it was played in.
+	/// </summary>
+	public int RoomNumber
+	{
+		get
+		{
+			string id = (m_socket != null && m_socket.RoomId != null) ? m_socket.RoomId : string.Empty;
+			int number;
+			return int.TryParse(new string(Array.FindAll(id.ToCharArray(), char.IsDigit)), out number) ? number : 0;
+		}
+	}
+
 	private void Awake()
 	{
 		instance = this;

@@ -179,10 +179,17 @@ public class SocketSystem : MonoBehaviour, INpVrmpPeer
 		m_vrmp.Request(ROOM_LIST_COMMAND, content);
 	}
 
+	/// <summary>
+	/// Leaves the room; what is queued for it (a goodbye) goes first.
+	/// </summary>
 	public void LeaveRoom()
 	{
 		if (this.IsConnected && !string.IsNullOrEmpty(this.RoomId))
 		{
+			while (m_sendQueue.Count > 0)
+			{
+				this.Send(m_sendQueue.Dequeue());
+			}
 			Dictionary<string, object> content = new Dictionary<string, object>();
 			content.Add("room_id", this.RoomId);
 			content.Add("user_id", (uint)playerID);
@@ -192,7 +199,8 @@ public class SocketSystem : MonoBehaviour, INpVrmpPeer
 	}
 
 	/// <summary>
-	/// Closes the link and forgets everything queued; the callbacks stay registered.
+	/// Closes the link (the requests made go out first) and forgets everything queued; the callbacks
+	/// stay registered.
 	/// </summary>
 	public void ResetSocket()
 	{
@@ -206,6 +214,7 @@ public class SocketSystem : MonoBehaviour, INpVrmpPeer
 			m_vrmp = null;
 			if (vrmp.Active)
 			{
+				vrmp.Update();
 				vrmp.Disconnect();
 			}
 			vrmp.Dispose();

@@ -202,6 +202,7 @@ public partial class battleMain : MonoBehaviour {
 			setMultiTimeGauge( false );
 			APIAccessParameter param = new APIAccessParameter();
 			param.m_nPvpBattleId = masterDataManager.Instance.battleData.battleInfo.arenaBattleId;
+			param.m_nPvpRoomId = PvPSystem.PvPLobby.RoomNumber;
 			param.m_nPvpBattleResult = ( resultState == _RESULT_STATE._RESULT_STATE_WIN ) ? 1 : 0;
 			param.m_nPvpBattleClearTurn = turnCount;
 			param.m_nPvpBattleMaxDamage = maxDamage;

@@ -24,7 +24,8 @@ namespace GameServerStandIn
     /// answers the user's data after a draw or a buy; ACTIVITY.KEY=VALUE.json where the request's
     /// KEY is VALUE; while NewPlayer is set, replies/new-player/ACTIVITY.json over all of them, until
     /// the tutorial's end, TUTORIAL_END) as the user the token was handed out to sees it, with the
-    /// VRMP address VrmpAddress gives; POST error/send with
+    /// VRMP address VrmpAddress gives (a reply {"error": {...}} refuses its activity: the answer's
+    /// "error"); POST error/send with
     /// {"result":1}; and GET of any other path with the file at that path under files/ (a folder
     /// there zipped on the fly). A request whose OAuth signature does not check gets 401.
     /// </summary>
@@ -197,6 +198,7 @@ namespace GameServerStandIn
             }
             JsonObject reqData = (JsonNode.Parse(Encoding.UTF8.GetString(body)) as JsonObject)?["reqData"] as JsonObject ?? new JsonObject();
             var resData = new JsonObject();
+            JsonNode error = null;
             int user = UserOf(context.Request);
             foreach (var activity in reqData)
             {
@@ -225,6 +227,9 @@ namespace GameServerStandIn
                     file = newPlayer;
                 }
                 resData[activity.Key] = File.Exists(file) ? AsUser(JsonNode.Parse(WithVrmp(File.ReadAllText(file))), user) : new JsonObject();
+                // A reply that is an error ({"error": {code, title, message}}) refuses the activity:
+                // the answer carries it.
+                error = error ?? (resData[activity.Key] as JsonObject)?["error"]?.DeepClone();
             }
             if (reqData.ContainsKey("TUTORIAL_END"))
             {
@@ -235,6 +240,10 @@ namespace GameServerStandIn
                 ["resData"] = resData,
                 ["reqData"] = reqData.DeepClone(),
             };
+            if (error != null)
+            {
+                reply["error"] = error;
+            }
             AnswerJson(context.Response, 200, reply.ToJsonString());
         }
 

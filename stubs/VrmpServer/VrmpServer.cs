@@ -430,8 +430,9 @@ namespace VrmpStandIn
 
         /// <summary>
         /// A "send"/"direct" message: its first msg goes to the users its "to" list names, with
-        /// option {roomId, userId: the sender} and the message's own option. Chat messages (9201)
-        /// go into the room's log.
+        /// option {roomId, userId: the sender} and the message's own option. A message sent in a
+        /// room goes into its log: a chat message (9201), and the greeting the SDK sends on each
+        /// create, join and leave (9300 to 9302; its msg null when the game gave none).
         /// </summary>
         private void Deliver(Client client, string ctrl, Dictionary<string, object> c)
         {
@@ -472,7 +473,7 @@ namespace VrmpStandIn
                 }
                 SendTo(client, to, Reply(INDEX_MESSAGE, "send:" + ctrl, OK, "", text, option));
 
-                if (room != null && ctrl == "9201")
+                if (room != null && msg != null && msg.Count > 0)
                 {
                     var originmap = new Dictionary<string, object>();
                     originmap.Add("type", "send");
