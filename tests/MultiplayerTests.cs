@@ -147,7 +147,7 @@ public class MultiplayerTests
             Finish(hostPlayer, game, vrmp);
         }
         Assert.DoesNotContain(log, line => line.StartsWith("Exception: ", StringComparison.Ordinal));
-        Assert.Contains("MultiplayerLobbySystem: joined lobby room1 of stage 2", log);
+        Assert.Contains("MultiplayerLobbySystem: joined lobby 1 of stage 2", log);
         int battle = log.IndexOf("UIManager: screen ScreenBattle");
         Assert.True(battle > 0);
         // The host's move, received and replayed on the guest's board.
@@ -275,7 +275,7 @@ public class MultiplayerTests
         Assert.True(log.IndexOf("UIManager: modal ModalPvPResult") > battle);
         // The result names the room the two were matched in (its number).
         string matched = log.First(line => line.StartsWith("PvPSystem: matched with user ", StringComparison.Ordinal));
-        Assert.Equal(matched.Substring(matched.LastIndexOf(' ') + 1), "room" + sentRoom);
+        Assert.Equal(matched.Substring(matched.LastIndexOf(' ') + 1), sentRoom.ToString());
         Assert.Equal("ScreenArena", UIManager.CurrentScreen().Name);
         string others = otherLog.ToString();
         Assert.Contains("PvPSystem: matched with user " + me + " ", others);

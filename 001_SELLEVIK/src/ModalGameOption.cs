@@ -123,8 +123,8 @@ public class ModalGameOption : UIWindow
 		}
 		// Volumes are stored as integer percentages 0..100 and the sliders use 0..1, e.g. a stored
 		// 75 shows as 0.75.
-		comBGMSlider.value = ClientDataMgr.GetClientData(ClientDataMgr.DATA_ID.OPTION_BGM, 0) * 0.01f;
-		comSESlider.value  = ClientDataMgr.GetClientData(ClientDataMgr.DATA_ID.OPTION_SE, 0) * 0.01f;
+		comBGMSlider.value = ClientDataMgr.GetClientData(ClientDataMgr.DATA_ID.OPTION_BGM, 100) * 0.01f;
+		comSESlider.value  = ClientDataMgr.GetClientData(ClientDataMgr.DATA_ID.OPTION_SE, 100) * 0.01f;
     }
 
 	public void RetireButtonPressed(){

@@ -173,16 +173,14 @@ public class PvPSystem : MonoBehaviour
 	public bool IsRoomOwner { get; private set; }
 
 	/// <summary>
-	/// The number of the match's room (the number in its id; 0 out of a room), as the arena's
-	/// result names the room it was played in.
+	/// The match's room as the arena's result names it, a number (0 out of a room).
 	/// </summary>
 	public int RoomNumber
 	{
 		get
 		{
-			string id = (m_socket != null && m_socket.RoomId != null) ? m_socket.RoomId : string.Empty;
 			int number;
-			return int.TryParse(new string(Array.FindAll(id.ToCharArray(), char.IsDigit)), out number) ? number : 0;
+			return (m_socket != null && int.TryParse(m_socket.RoomId, out number)) ? number : 0;
 		}
 	}
 

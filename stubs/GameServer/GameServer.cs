@@ -25,7 +25,7 @@ namespace GameServerStandIn
     /// OTHER's KEY is VALUE; ACTIVITY.KEY=VALUE.json where the request's
     /// KEY is VALUE; while NewPlayer is set, replies/new-player/ACTIVITY.json over all of them, until
     /// the tutorial's end, TUTORIAL_END) as the user the token was handed out to sees it, with the
-    /// VRMP address VrmpAddress gives (a reply {"error": {...}} refuses its activity: the answer's
+    /// VRMP address VrmpAddress gives and its own where a reply says 127.0.0.1:8080 (a reply {"error": {...}} refuses its activity: the answer's
     /// "error"); POST error/send with
     /// {"result":1}; and GET of any other path with the file at that path under files/ (a folder
     /// there zipped on the fly). A request whose OAuth signature does not check gets 401.
@@ -236,7 +236,7 @@ namespace GameServerStandIn
                 {
                     file = newPlayer;
                 }
-                resData[activity.Key] = File.Exists(file) ? AsUser(JsonNode.Parse(WithVrmp(File.ReadAllText(file))), user) : new JsonObject();
+                resData[activity.Key] = File.Exists(file) ? AsUser(JsonNode.Parse(WithVrmp(File.ReadAllText(file)).Replace("127.0.0.1:8080", "127.0.0.1:" + Port)), user) : new JsonObject();
                 // A reply that is an error ({"error": {code, title, message}}) refuses the activity:
                 // the answer carries it.
                 error = error ?? (resData[activity.Key] as JsonObject)?["error"]?.DeepClone();

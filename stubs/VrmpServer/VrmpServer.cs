@@ -306,7 +306,7 @@ namespace VrmpStandIn
         {
             var room = new Room();
             room.Project = client.Project;
-            room.Id = "room" + (++mRoomCount);
+            room.Id = (++mRoomCount).ToString();
             room.Name = Text(c, "room_name");
             room.Type = Get(c, "room_type");
             room.Owner = c["user_id"];
