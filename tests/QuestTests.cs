@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
+using System.Text.Json.Nodes;
 using UnityEngine;
 using Xunit;
 
@@ -77,11 +78,14 @@ public class QuestTests : IDisposable
     }
 
     // The confirmation's party group change (the player has a second group, addDeckNum): the
-    // second group turned to, its first party is the one the start sends (deck 6, counted from 1).
+    // second group turned to, its first party is the one the start sends (deck 6, counted from 1),
+    // with the stage's own life cost (no override) and no tutorial step.
     [Fact]
     public void ThePartyGroupTurnedToOnTheConfirmationIsThePartySentWithTheStart()
     {
         var server = StartTests.StartGameServer();
+        var sent = new List<JsonObject>();
+        server.Received = request => { lock (sent) sent.Add(request); };
         var log = new List<string>();
         Application.LogCallback onLog = (condition, stackTrace, type) => log.Add(type == LogType.Exception ? "Exception: " + condition : condition);
         Application.logMessageReceived += onLog;
@@ -102,14 +106,20 @@ public class QuestTests : IDisposable
         Assert.True(log.FindIndex(line => line.StartsWith("APIAccess: WORLD_DUNGEON_START [", StringComparison.Ordinal) && line.EndsWith("success", StringComparison.Ordinal)) > group);
         Assert.Equal(6, masterDataManager.Instance.userTemporary.m_nMonsterPartyDefaultNo);
         Assert.Equal(5, DataAgent.Instance.LastUsedParty);
+        JsonObject start = (JsonObject)sent.Find(request => request.ContainsKey("WORLD_START_DUNGEON"))["WORLD_START_DUNGEON"];
+        Assert.Equal(5, (int)start["deckNum"]);
+        Assert.False(start.ContainsKey("overwriteStamina"));
+        Assert.Equal(0, (int)start["tutorialFlg"]);
         StartTests.EndChatConnection();
     }
 
     // A player with no life left (the server's replies, but 0 of 10): a stage's start opens the life refill,
     // whose crystal refill (SYSTEM_RECOVER_STAMINA_ALL) gives the life and takes the crystals the
-    // reply says, and the start then goes on.
+    // reply says, and the start then goes on. Its win's result holds a best score of two rows
+    // (rankingScore): the score window counts them up and, closed, the stage's ranking is asked
+    // (RankingManager.RequestStageRanking) and listed.
     [Fact]
-    public void AStageNeedingMoreLifeThanLeftOpensTheRefillWhoseCrystalsRefillTheLifeAndTheStartGoesOn()
+    public void AStageNeedingMoreLifeThanLeftOpensTheRefillWhoseCrystalsRefillTheLifeAndTheStartGoesOnToAScoredWinAndTheStagesRanking()
     {
         string replies = Path.Combine(Path.GetTempPath(), "replies-" + Guid.NewGuid().ToString("N"));
         foreach (string file in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "replies"), "*", SearchOption.AllDirectories))
@@ -120,9 +130,15 @@ public class QuestTests : IDisposable
         }
         string user = Path.Combine(replies, "COMMON_GET_USER_INFO.json");
         File.WriteAllText(user, File.ReadAllText(user).Replace("\"stamina\": 10,", "\"stamina\": 0,"));
+        string result = Path.Combine(replies, "WORLD_END_DUNGEON.clear=1.json");
+        File.WriteAllText(result, File.ReadAllText(result).Replace("\"rankingFlg\": 0,", "\"rankingFlg\": 1,").Replace("\"rankingScore\": {},",
+            "\"rankingScore\": {\"stageId\": 1, \"scoreName1\": \"Combo\", \"scoreCount1\": \"3\", \"result1\": \"300\", \"scoreName2\": \"Turns\", \"scoreCount2\": \"1\", \"result2\": \"500\", \"score\": 800, \"bestScore\": 1},"));
         var server = StartTests.StartGameServer(replies);
+        var sent = new List<JsonObject>();
+        server.Received = request => { lock (sent) sent.Add(request); };
         var log = new List<string>();
         int life = -1, crystals = -1;
+        var scoreRows = new List<string>();
         Application.LogCallback onLog = (condition, stackTrace, type) =>
         {
             log.Add(type == LogType.Exception ? "Exception: " + condition : condition);
@@ -131,13 +147,29 @@ public class QuestTests : IDisposable
                 life = masterDataManager.Instance.userDataInfo.Stamina;
                 crystals = masterDataManager.Instance.userDataInfo.StarPiece;
             }
+            if (condition == "Start: tap PopupScore.Hide")
+            {
+                // Each score row shown: its name and points.
+                PopupScore score = UnityEngine.Object.FindObjectOfType<PopupScore>();
+                GameObject[] rows = (GameObject[])typeof(PopupScore).GetField("m_scoreList", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(score);
+                UILabel[] names = (UILabel[])typeof(PopupScore).GetField("m_scoreName", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(score);
+                UILabel[] points = (UILabel[])typeof(PopupScore).GetField("m_scorePoint", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(score);
+                for (int i = 0; i < rows.Length; i++)
+                {
+                    if (rows[i].activeSelf)
+                    {
+                        scoreRows.Add(names[i].text + " " + points[i].text);
+                    }
+                }
+            }
         };
         Application.logMessageReceived += onLog;
         try
         {
-            Assert.True(Launcher.Run(Path.Combine(Path.GetTempPath(), "quest-" + Guid.NewGuid().ToString("N")), 32.0f,
+            Assert.True(Launcher.Run(Path.Combine(Path.GetTempPath(), "quest-" + Guid.NewGuid().ToString("N")), 90.0f,
                 "OnTapStart", "OnAgree", "--touch MapObjectLevel_2", "TutorialOverlayManager.OnClick", "PopupQuestConfirm.StartSinglePlay",
-                "PopupRefillStamina.RefillStamina", "PopupRefillStamina.GoToQuest", "--wait 2"));
+                "PopupRefillStamina.RefillStamina", "PopupRefillStamina.GoToQuest", "--wait 8", "--drag 70,318/470,218",
+                "ModalStageClear.DialogTapped", "ModalStageClear.DialogTapped", "ModalStageClear.DialogTapped", "--wait 5", "PopupScore.Hide", "--wait 3"));
         }
         finally
         {
@@ -152,29 +184,47 @@ public class QuestTests : IDisposable
         Assert.Equal(20, life);
         Assert.Equal(5, crystals);
         Assert.True(log.FindIndex(line => line.StartsWith("APIAccess: WORLD_DUNGEON_START [", StringComparison.Ordinal) && line.EndsWith("success", StringComparison.Ordinal)) > recovered);
+        // The score window's two rows; then the stage's ranking, asked and listed: its two rows.
+        Assert.Equal(new[] { "Combo 300", "Turns 500" }, scoreRows);
+        JsonObject ranking = (JsonObject)sent.FindLast(request => request.ContainsKey("RANKING_LIST"))["RANKING_LIST"];
+        Assert.Equal(1, (int)ranking["eventId"]);
+        Assert.Equal("PopupRankingList", UIManager.GetTopModal().Name);
+        var rankingRows = new List<string>();
+        foreach (ListPartLeaderRanking row in UnityEngine.Object.FindObjectsOfType<ListPartLeaderRanking>())
+        {
+            rankingRows.Add(((UILabel)typeof(ListPartRankingBase).GetField("m_scoreLabel", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(row)).text);
+        }
+        Assert.Equal(new[] { "900", "800" }, rankingRows);
         StartTests.EndChatConnection();
     }
 
-    // A run cut off in the battle: the next start on the same folder takes the quest up again
-    // (a new process knows no stage chosen), and its win is the stage's, which the map shows.
+    // A run cut off in the battle after a continue: the next start on the same folder takes the
+    // quest up again where it stood (a new process knows no stage chosen), and its win is the
+    // stage's, with the continue and the resume counted in the result and the map saved with it.
     [Fact]
     public void AQuestCutOffInTheBattleResumesAtTheNextStartAndItsWinClearsItsStage()
     {
         var server = StartTests.StartGameServer();
+        var sent = new List<JsonObject>();
+        server.Received = request => { lock (sent) sent.Add(request); };
         string folder = Path.Combine(Path.GetTempPath(), "quest-" + Guid.NewGuid().ToString("N"));
         var log = new List<string>();
         Application.LogCallback onLog = (condition, stackTrace, type) => log.Add(type == LogType.Exception ? "Exception: " + condition : condition);
         Application.logMessageReceived += onLog;
         try
         {
-            Assert.True(Launcher.Run(folder, 25.0f,
-                "OnTapStart", "OnAgree", "--touch MapObjectLevel_3", "TutorialOverlayManager.OnClick", "PopupQuestConfirm.StartSinglePlay"));
+            // The enemy's attack fells the party at once; a crystal revives it on a new board.
+            Assert.True(Launcher.Run(folder, 50.0f,
+                "OnTapStart", "OnAgree", "--touch MapObjectLevel_3", "TutorialOverlayManager.OnClick", "PopupQuestConfirm.StartSinglePlay", "--wait 8",
+                "battleMain.attackButtonEvent", "ModalGameOver.ContinueButtonPressed", "--wait 5"));
             StartTests.EndChatConnection();
             Assert.True(LocalQuestMgr.isExistWorldFile());
             GameManager.instance.SelectDungeonId = 0;
             log.Clear();
-            Assert.True(Launcher.Run(folder, 50.0f,
-                "OnTapStart", "--wait 8", "--drag 70,318/470,218",
+            // The board after the continue has no red three to make: the purple at column 3, row 1
+            // onto row 2 makes a purple one, then the red at column 3, row 3 onto row 2 a red one.
+            Assert.True(Launcher.Run(folder, 80.0f,
+                "OnTapStart", "--wait 8", "--drag 370,318/370,218", "--wait 15", "--drag 370,118/370,218",
                 "ModalStageClear.DialogTapped", "ModalStageClear.DialogTapped", "ModalStageClear.DialogTapped", "--wait 3"));
         }
         finally
@@ -190,6 +240,12 @@ public class QuestTests : IDisposable
         MapObject stage = WorldMapDataManager.Instance.WorldMap.GetComponent<WorldMap>().GetMapObjectFromStageId(2);
         Assert.True(stage.GetPathObject().GetProgress() > stage.GetUnlockProgress());
         Assert.False(LocalQuestMgr.isExistWorldFile());
+        JsonObject won = sent.FindLast(request => request.ContainsKey("WORLD_END_DUNGEON"));
+        Assert.Equal(1, (int)won["WORLD_END_DUNGEON"]["clear"]);
+        Assert.Equal(0, (int)won["WORLD_END_DUNGEON"]["noContinueFlg"]);
+        Assert.Equal(1, (int)won["WORLD_END_DUNGEON"]["continueList"]["1"]);
+        Assert.Equal(1, (int)won["WORLD_END_DUNGEON"]["resumeCnt"]);
+        Assert.Equal(stage.GetUnlockProgress() + 1, (int)won["COMMON_WORLD_MAP_ACTION_INFO_SAVE"]["MapData"]["0"]);
         StartTests.EndChatConnection();
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Text.Json.Nodes;
 using UnityEngine;
 using Xunit;
 
@@ -9,12 +10,15 @@ public class TutorialTests
 {
     // A new player (the server stand-in's new-player replies) from the title through the
     // tutorial's summon, its first download, its two quests and its last summon to the world map
-    // in normal play; a second start on the same data folder goes straight to the world map.
+    // in normal play (each quest started at its tutorial step); a second start on the same data
+    // folder goes straight to the world map.
     [Fact]
     public void ANewPlayersTutorialRunsFromTheTitleToTheWorldMapAndASecondStartGoesStraightThere()
     {
         var server = StartTests.StartGameServer();
         server.NewPlayer = true;
+        var starts = new List<int>();
+        server.Received = request => { if (request.ContainsKey("WORLD_START_DUNGEON")) lock (starts) starts.Add((int)request["WORLD_START_DUNGEON"]["tutorialFlg"]); };
         string folder = Path.Combine(Path.GetTempPath(), "tutorial-" + Guid.NewGuid().ToString("N"));
         var log = new List<string>();
         Application.LogCallback onLog = (condition, stackTrace, type) => log.Add(type == LogType.Exception ? "Exception: " + condition : condition);
@@ -48,6 +52,8 @@ public class TutorialTests
                 Assert.True(at > 0, step);
             }
             Assert.Contains(log, line => line.StartsWith("APIAccess: SYSTEM_GET_INFORMATION_LIST [TUTORIAL_END,", StringComparison.Ordinal) && line.EndsWith("success", StringComparison.Ordinal));
+            // The first quest from the arrow on it (step 7), the second from the arrow on it (step 17).
+            Assert.Equal(new[] { (int)TutorialManager._SEQ_TUTORIAL._SEQ_SHOW_TAP_ARROW_ON_FIRST_QUEST, (int)TutorialManager._SEQ_TUTORIAL._SEQ_SHOW_TAP_ARROW_ON_SECOND_SINGLE_QUEST }, starts);
             Assert.False(masterDataManager.Instance.tutorialData.IsTutorial);
             Assert.False(server.NewPlayer);
             Assert.Equal("ScreenWorldMap", UIManager.CurrentScreen().Name);

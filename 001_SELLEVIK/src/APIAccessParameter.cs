@@ -143,7 +143,7 @@ public partial class APIAccessParameter
 	public Dictionary<int, int> m_nWorldDungeonUnlockSecretAbilityStepLog;
 	public int m_nWorldEventId;
 	public int m_nWorldId;
-	public int m_nWorldOverrideNeedLife;
+	public int m_nWorldOverrideNeedLife = -1;	// negative: no override of the stage's life cost
 	public int m_nWorldRewardStarNum;
 	public Dictionary<string, int> m_nWorldScoreData;
 	public List<int> m_nWorldUseItemList = new List<int>();

@@ -5,15 +5,17 @@ using UnityEngine;
 
 /// <summary>
 /// What the game keeps on the device to take up what was cut off (the app closed mid-way): the
-/// reply of the quest start (the world file), so that a quest can be resumed at the next start,
-/// and other data by key (the other data file), such as the gacha draw in progress; a value can
-/// also be kept in a file of its own, named by its key.
+/// reply of the quest start (the world file) and the battle's autosave beside it, so that a quest
+/// can be resumed at the next start where it stood, and other data by key (the other data file),
+/// such as the gacha draw in progress; a value can also be kept in a file of its own, named by its
+/// key.
 /// </summary>
 public static class LocalQuestMgr
 {
 	private const string FolderName = "LocalQuest";
 	private const string WorldFileName = "World.json";
 	private const string GameFileName = "Game.txt";
+	private const string BattleFileName = "Battle.json";
 	private const string OtherFileName = "Other.json";
 	private const string KeyFileExtension = ".dat";
 
@@ -35,6 +37,7 @@ public static class LocalQuestMgr
 
 	private static string WorldFilePath { get { return Path.Combine(Folder, WorldFileName); } }
 	private static string GameFilePath { get { return Path.Combine(Folder, GameFileName); } }
+	private static string BattleFilePath { get { return Path.Combine(Folder, BattleFileName); } }
 	private static string OtherFilePath { get { return Path.Combine(Folder, OtherFileName); } }
 
 	private static string KeyFilePath(string key)
@@ -54,6 +57,23 @@ public static class LocalQuestMgr
 		}
 		File.WriteAllText(WorldFilePath, activityResponse.ToString());
 		File.WriteAllText(GameFilePath, GameManager.instance.GetDataString());
+		File.Delete(BattleFilePath);
+	}
+
+	/// <summary>
+	/// Keeps the battle's autosave (battleMain.setSaveData) beside the quest start.
+	/// </summary>
+	public static void Save_BattleAutoSave(battleAutoSaveController save)
+	{
+		File.WriteAllText(BattleFilePath, JsonWriter.Serialize(save));
+	}
+
+	/// <summary>
+	/// The battle's autosave kept, or null.
+	/// </summary>
+	public static battleAutoSaveController Load_BattleAutoSave()
+	{
+		return File.Exists(BattleFilePath) ? JsonReader.Deserialize<battleAutoSaveController>(File.ReadAllText(BattleFilePath)) : null;
 	}
 
 	public static bool isExistWorldFile()
@@ -74,6 +94,7 @@ public static class LocalQuestMgr
 		{
 			File.Delete(GameFilePath);
 		}
+		File.Delete(BattleFilePath);
 	}
 
 	/// <summary>

@@ -259,9 +259,18 @@ public class PopupScore : UIWindow
 				};
 
 				// The request data must be set before the list opens; ResultCallBack runs only
-				// when the ranking list closes.
+				// when the ranking list closes. A stage's list shows the ranking the game has, so
+				// the stage's ranking is asked first.
 				RankingManager.Instance.SetupRequestData(eventId, eventType);
-				RankingManager.OpenRankingList((EventData.EVENT_TYPE)eventType, eventName, isStageName, cb, false);
+				System.Action open = () => RankingManager.OpenRankingList((EventData.EVENT_TYPE)eventType, eventName, isStageName, cb, false);
+				if(isStageName)
+				{
+					RankingManager.Instance.RequestStageRanking(eventId, RankingManager.ViewType.SELFRANK, null, open, open);
+				}
+				else
+				{
+					open();
+				}
 			}
 			else
 			{

@@ -185,6 +185,8 @@ public class QuestManager : MonoBehaviour
 		int partyIndex = m_partyContainer != null ? m_partyContainer.GetCurrentPartyIdxTotal() : DataAgent.Instance.LastUsedParty;
 		param.m_nWorldDungeonIdForStart = DungeonID;
 		param.m_nWorldDeckNoForStart = partyIndex + 1;
+		// The tutorial's quests are started with the tutorial's step.
+		param.m_nTutorialStep = TutorialManager.IsTutorialExists() ? (int)TutorialManager.Instance.Sequence : 0;
 		if (IsUseTowerItem)
 		{
 			WorldTowerEventInfo tower = masterDataManager.Instance.worldQuestData.towerEventInfo;

@@ -512,10 +512,19 @@ public class WorldMapDataManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// A cleared stage moves its path on when the path stands on it.
+	/// A cleared stage moves its path on when the path stands on it; with no map loaded (a quest
+	/// resumed at the start) the map's paths are read, at the user's progress, and moved on alone.
 	/// </summary>
 	public void AdvancePathForStageID(int stageId)
 	{
+		if (m_paths == null)
+		{
+			m_paths = ParseMapData(LoadMapText("MapData"), null, out m_uniqueObjectCounter);
+			foreach (MapPath each in m_paths.Values)
+			{
+				each.SetProgress(GetUserProgress(each));
+			}
+		}
 		MapObject stage = FindObject(o => o.GetType() == MapObject.MapObjectType.LEVEL && o.GetID() == stageId);
 		if (stage == null)
 		{
@@ -525,6 +534,10 @@ public class WorldMapDataManager : MonoBehaviour
 		if (path.GetProgress() == stage.GetUnlockProgress() && stage.GetWorld() != null)
 		{
 			stage.GetWorld().AdvancePathProgress(path.GetPathNumber(), true, true);
+		}
+		else if (path.GetProgress() == stage.GetUnlockProgress())
+		{
+			path.SetProgress(path.GetProgress() + 1);
 		}
 	}
 

@@ -16,6 +16,7 @@ public class battleAutoSaveController
 	public enum AUTO_SAVE_POINT
 	{
 		SELECT_END = 0,		// ピース操作終了時
+		CONTINUE_END = 1,	// コンティニューで盤面を入れ替えた後
 	};
 
 	/// <summary>

@@ -645,6 +645,8 @@ public partial class battleMain : MonoBehaviour {
 		case _SEQ_PUZZLE._SEQ_PUZZLE_CONTINUE_PIECE_REFRESH:
 			m_gameOverWait -= Time.deltaTime;
 			if( m_gameOverWait <= 0.0f ) {
+				// the continue bought is kept with the revived party and the new board
+				setSaveData( battleAutoSaveController.AUTO_SAVE_POINT.CONTINUE_END );
 				mSeq = _SEQ_PUZZLE._SEQ_PUZZLE_SELECT_INIT;
 			}
 			break;

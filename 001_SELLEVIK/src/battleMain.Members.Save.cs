@@ -21,6 +21,7 @@ public partial class battleMain : MonoBehaviour {
 		setSaveEnemyData();
 		autoSaveController.loadCount = loadCount;
 		autoSaveController.multiGuestCostPayment = battleMultiData.multiGuestCostPayment;
+		LocalQuestMgr.Save_BattleAutoSave( autoSaveController );
 	}
 
 	/// <summary>
@@ -33,10 +34,22 @@ public partial class battleMain : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Picks the battle up from its autosave (after the guest went on alone): the state is read
-	/// back and the turn starts again, or the game is over when the party had fallen.
+	/// Picks the battle up from its autosave (a quest resumed at the start, or after the guest went
+	/// on alone): the kept save is read back, counted as a resume, and the turn starts again, or the
+	/// game is over when the party had fallen.
 	/// </summary>
 	private void checkLoadSequence() {
+		battleAutoSaveController kept = LocalQuestMgr.Load_BattleAutoSave();
+		if( kept != null ) {
+			autoSaveController = kept;
+			autoSaveController.interruptionLoad = true;
+			autoSaveController.loadCount++;
+			// the saved enemies take the place of the floor's own (setStageEnemy's)
+			for( int i = 0; i < enemyList.Count; i++ ) {
+				enemyDelete( i );
+			}
+			enemyList.Clear();
+		}
 		setLoadSaveData();
 		autoSaveController.interruptionLoad = false;
 		if( checkPlayerUnitDead( ref battlePlayer ) ) {

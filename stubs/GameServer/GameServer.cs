@@ -69,6 +69,11 @@ namespace GameServerStandIn
         public bool NewPlayer { get; set; }
 
         /// <summary>
+        /// Called with each activity request as received ({ACTIVITY:{...}}, as the reqData it answers).
+        /// </summary>
+        public Action<JsonObject> Received { get; set; }
+
+        /// <summary>
         /// Starts listening on 127.0.0.1 at port (0: a free port) and gives the port.
         /// </summary>
         public int Start(int port)
@@ -196,6 +201,7 @@ namespace GameServerStandIn
                 return;
             }
             JsonObject reqData = (JsonNode.Parse(Encoding.UTF8.GetString(body)) as JsonObject)?["reqData"] as JsonObject ?? new JsonObject();
+            Received?.Invoke(reqData);
             var resData = new JsonObject();
             int user = UserOf(context.Request);
             foreach (var activity in reqData)

@@ -9,7 +9,8 @@ public static class Program
     /// server it hands out (default 127.0.0.1:7000); --replies DIR, the folder the replies are read
     /// from (default replies/ beside the program); --new-player (or GAME_SERVER_NEW_PLAYER=1): it
     /// answers as to a new player until the tutorial's end (GameServer.NewPlayer). It checks the signatures with the consumer that
-    /// NP_CONSUMER_KEY and NP_CONSUMER_SECRET name, as the game signs with them. Runs until Ctrl+C.
+    /// NP_CONSUMER_KEY and NP_CONSUMER_SECRET name, as the game signs with them. Prints each activity
+    /// request it received (GameServer.Received). Runs until Ctrl+C.
     /// </summary>
     public static void Main(string[] args)
     {
@@ -43,6 +44,7 @@ public static class Program
             server.VrmpAddress = vrmp;
         }
         server.NewPlayer = newPlayer;
+        server.Received = reqData => Console.WriteLine("GameServer: " + reqData.ToJsonString());
         int bound = server.Start(string.IsNullOrEmpty(port) ? 8080 : int.Parse(port));
         Console.WriteLine("Game API server stand-in on http://127.0.0.1:" + bound + "/ (NP_API_ROOT_URL)");
 
