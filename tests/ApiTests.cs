@@ -20,7 +20,8 @@ public class ApiTests
             result.SetData(request.GetResponseText());
             Assert.True(result.IsSuccess());
             Assert.Equal(1008, result.GetActivityRequest(APIRequest.REQUEST_ID.LOGIN).GetInt("appVersion", 0));
-            string login = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "replies", "LOGIN.json"));
+            // The server names its own address where the reply names the default one (the update page).
+            string login = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "replies", "LOGIN.json")).Replace("127.0.0.1:8080", "127.0.0.1:" + server.Port);
             Assert.Equal(new JSONObject(login).ToString(), result.GetActivityResponse(APIRequest.REQUEST_ID.LOGIN).ToString());
             Assert.True(result.GetActivityResponse(APIRequest.REQUEST_ID.WORLD_STAGE_HINT).IsEmpty);
 
