@@ -444,42 +444,10 @@ public class APIAccessForSystem
 		{
 			Singleton<WeaponManager>.Instance.SetUserWeaponDataList(UserWeaponData.CreateListByJson(json), true);
 		}
-		JSONObject materials = json.GetJSONObject("materials");
-		if (materials != null)
-		{
-			mdm.userMonster.materialDataList.Clear();
-			for (int i = 0; i < materials.Count; i++)
-			{
-				mdm.userMonster.materialDataList.Add(new response_MATERIAL_DATA(materials[i]).CreateUserMaterialData());
-			}
-		}
-		JSONObject stones = json.GetJSONObject("stones");
-		if (stones != null)
-		{
-			mdm.userMonster.stoneDataList.Clear();
-			for (int i = 0; i < stones.Count; i++)
-			{
-				mdm.userMonster.stoneDataList.Add(new userStoneData(stones[i].GetInt("stoneId"), stones[i].GetInt("stoneNum")));
-			}
-		}
-		JSONObject seeds = json.GetJSONObject("seeds");
-		if (seeds != null)
-		{
-			mdm.userMonster.seedDataList.Clear();
-			for (int i = 0; i < seeds.Count; i++)
-			{
-				mdm.userMonster.seedDataList.Add(new userSeedData(seeds[i].GetInt("seedId"), seeds[i].GetInt("seedNum")));
-			}
-		}
-		JSONObject berries = json.GetJSONObject("berries");
-		if (berries != null)
-		{
-			mdm.userMonster.berryDataList.Clear();
-			for (int i = 0; i < berries.Count; i++)
-			{
-				mdm.userMonster.berryDataList.Add(new userBerryData(berries[i].GetInt("berryId"), berries[i].GetInt("berryNum")));
-			}
-		}
+		ReadList(json, "materials", mdm.userMonster.materialDataList, item => new response_MATERIAL_DATA(item).CreateUserMaterialData());
+		ReadList(json, "stones", mdm.userMonster.stoneDataList, item => new userStoneData(item.GetInt("stoneId"), item.GetInt("stoneNum")));
+		ReadList(json, "seeds", mdm.userMonster.seedDataList, item => new userSeedData(item.GetInt("seedId"), item.GetInt("seedNum")));
+		ReadList(json, "berries", mdm.userMonster.berryDataList, item => new userBerryData(item.GetInt("berryId"), item.GetInt("berryNum")));
 		JSONObject chunks = json.GetJSONObject("chunks");
 		if (chunks != null)
 		{
@@ -497,6 +465,23 @@ public class APIAccessForSystem
 				}
 				mdm.userMonster.monsterChunkDataList[chunk.monsterId].Add(chunk);
 			}
+		}
+	}
+
+	/// <summary>
+	/// The user's list under key, where the reply has it: read anew, an entry each.
+	/// </summary>
+	private static void ReadList<T>(JSONObject json, string key, List<T> list, Func<JSONObject, T> read)
+	{
+		JSONObject items = json.GetJSONObject(key);
+		if (items == null)
+		{
+			return;
+		}
+		list.Clear();
+		for (int i = 0; i < items.Count; i++)
+		{
+			list.Add(read(items[i]));
 		}
 	}
 

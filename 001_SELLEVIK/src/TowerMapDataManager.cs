@@ -95,12 +95,7 @@ public class TowerMapDataManager : MonoBehaviour
 	public void LoadMapDataFromJson(JSONObject json)
 	{
 		m_serverProgress.Clear();
-		JSONObject info = json.GetJSONObject("worldMapActionInfo");
-		if (info == null)
-		{
-			info = json;
-		}
-		JSONObject mapData = info.GetJSONObject("MapData");
+		JSONObject mapData = (json.GetJSONObject("worldMapActionInfo") ?? json).GetJSONObject("MapData");
 		if (mapData != null && mapData.keys != null)
 		{
 			foreach (string key in mapData.keys)

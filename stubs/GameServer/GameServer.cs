@@ -218,25 +218,10 @@ namespace GameServerStandIn
                         file = beside;
                     }
                     // Beside one value of the other's request: OTHER.KEY=VALUE/ACTIVITY.json.
-                    foreach (var param in other.Value as JsonObject ?? new JsonObject())
-                    {
-                        string keyedBeside = Path.Combine(repliesDir, other.Key + "." + param.Key + "=" + param.Value, activity.Key + ".json");
-                        if (File.Exists(keyedBeside))
-                        {
-                            file = keyedBeside;
-                        }
-                    }
+                    file = Keyed(other.Key, other.Value, Path.DirectorySeparatorChar + activity.Key + ".json") ?? file;
                 }
                 // A reply kept for one value of the request (ACTIVITY.KEY=VALUE.json) answers that request.
-                foreach (var param in activity.Value as JsonObject ?? new JsonObject())
-                {
-                    string keyed = Path.Combine(repliesDir, activity.Key + "." + param.Key + "=" + param.Value + ".json");
-                    if (File.Exists(keyed))
-                    {
-                        file = keyed;
-                        break;
-                    }
-                }
+                file = Keyed(activity.Key, activity.Value, ".json") ?? file;
                 string newPlayer = Path.Combine(repliesDir, "new-player", activity.Key + ".json");
                 if (NewPlayer && File.Exists(newPlayer))
                 {
@@ -276,6 +261,23 @@ namespace GameServerStandIn
             byte[] bytes = File.Exists(file) ? File.ReadAllBytes(file) : Zip(file);
             string text = File.Exists(file) ? Encoding.UTF8.GetString(bytes) : string.Empty;
             Answer(response, 200, text.Contains(DefaultVrmpAddress) ? Encoding.UTF8.GetBytes(WithVrmp(text)) : bytes);
+        }
+
+        /// <summary>
+        /// The reply kept for a value of the request to activity, replies/ACTIVITY.KEY=VALUE + rest,
+        /// for the first of its values that has one; else null.
+        /// </summary>
+        private string Keyed(string activity, JsonNode request, string rest)
+        {
+            foreach (var param in request as JsonObject ?? new JsonObject())
+            {
+                string keyed = Path.Combine(repliesDir, activity + "." + param.Key + "=" + param.Value + rest);
+                if (File.Exists(keyed))
+                {
+                    return keyed;
+                }
+            }
+            return null;
         }
 
         private string WithVrmp(string text)
