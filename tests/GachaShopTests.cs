@@ -65,13 +65,7 @@ public class GachaShopTests
     public void ManaSummonShowsTheStarsOfItsRarityAndTheItemListTheItems()
     {
         // The server's replies, but for a player who holds a stone and a seed too (the world map shows their helps).
-        string replies = Path.Combine(Path.GetTempPath(), "replies-" + Guid.NewGuid().ToString("N"));
-        foreach (string file in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "replies"), "*", SearchOption.AllDirectories))
-        {
-            string copy = Path.Combine(replies, Path.GetRelativePath(Path.Combine(AppContext.BaseDirectory, "replies"), file));
-            Directory.CreateDirectory(Path.GetDirectoryName(copy));
-            File.Copy(file, copy);
-        }
+        string replies = StartTests.CopyReplies();
         string userInfo = Path.Combine(replies, "COMMON_GET_USER_INFO.json");
         JsonNode json = JsonNode.Parse(File.ReadAllText(userInfo));
         json["stones"] = JsonNode.Parse("[{\"stoneId\": 1, \"stoneNum\": 1}]");

@@ -40,11 +40,6 @@ public class MissionTests
         return opened;
     }
 
-    static T Field<T>(object owner, string name)
-    {
-        return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
-    }
-
     // Calls check with each line logged while the run goes on (a tap is logged before its handler
     // runs, as the player sees the screen then).
     static List<string> RunSeeing(Application.LogCallback check, float seconds, params string[] actions)
@@ -86,15 +81,15 @@ public class MissionTests
         {
             if (condition == "Start: tap ScreenWorldMap.OnTapMyMonsterMissionBtn")
             {
-                missionButton = Field<GameObject>(UIManager.CurrentScreen(), "MyMonsterMissionBtn").activeSelf;
+                missionButton = OptionsTests.Field<GameObject>(UIManager.CurrentScreen(), "MyMonsterMissionBtn").activeSelf;
             }
             else if (condition == "Start: tap PopupMissionChallenge.Hide")
             {
-                challenge = Field<UILabel>(UnityEngine.Object.FindObjectOfType<PopupMissionChallenge>(), "description").text;
+                challenge = OptionsTests.Field<UILabel>(UnityEngine.Object.FindObjectOfType<PopupMissionChallenge>(), "description").text;
             }
             else if (condition == "Start: tap ScreenWorldMap.OnTapUpdateBanner")
             {
-                updateBanner = Field<GameObject>(UIManager.CurrentScreen(), "UpdateBannerObj").activeSelf;
+                updateBanner = OptionsTests.Field<GameObject>(UIManager.CurrentScreen(), "UpdateBannerObj").activeSelf;
             }
             else if (condition.StartsWith("Application.OpenURL: "))
             {
@@ -133,7 +128,7 @@ public class MissionTests
             {
                 foreach (ListPartPrizeOverview row in UnityEngine.Object.FindObjectsOfType<ListPartPrizeOverview>())
                 {
-                    listed.Add(Field<UILabel>(row, "m_title").text);
+                    listed.Add(OptionsTests.Field<UILabel>(row, "m_title").text);
                 }
             }
         }, 26.0f, "ScreenWorldMap.OpenEventListPopup", "--wait 2", "ListPartPresentInfo[2].OnClick_OpenPresent", "ModalPresentCampaign.OnReceive", "--wait 2");
@@ -161,7 +156,7 @@ public class MissionTests
             "OtherScreenController.GoHistory", "--wait 1", "ListPartHistory[2].OnTap", "--wait 2");
         // The others menu keeps its achievements button (the login's useAchievementFlg), whose list
         // is the game service's (its stand-in has none to show).
-        Assert.NotNull(Field<GameObject>(UnityEngine.Object.FindObjectOfType<OtherScreenController>(), "AchievementBtn"));
+        Assert.NotNull(OptionsTests.Field<GameObject>(UnityEngine.Object.FindObjectOfType<OtherScreenController>(), "AchievementBtn"));
         Assert.Contains("modal PopupAchievementAndroid", opened);
         Assert.Equal("NpGameService: no game service, no achievement list to show", achievements);
         Assert.Contains("modal PopupHistory", opened);
@@ -183,14 +178,7 @@ public class MissionTests
     public void APlayerPastTheTutorialIslandIsShownTheLoginBonusAfterTheStart()
     {
         // The server's replies, but for a player whose path 0 is at stage 10 (off the island).
-        string replies = Path.Combine(Path.GetTempPath(), "replies-" + Guid.NewGuid().ToString("N"));
-        Directory.CreateDirectory(replies);
-        foreach (string file in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "replies"), "*", SearchOption.AllDirectories))
-        {
-            string copy = Path.Combine(replies, Path.GetRelativePath(Path.Combine(AppContext.BaseDirectory, "replies"), file));
-            Directory.CreateDirectory(Path.GetDirectoryName(copy));
-            File.Copy(file, copy);
-        }
+        string replies = StartTests.CopyReplies();
         string mapInfo = Path.Combine(replies, "COMMON_WORLD_MAP_ACTION_INFO.json");
         JsonNode json = JsonNode.Parse(File.ReadAllText(mapInfo));
         json["worldMapActionInfo"]["MapData"]["0"] = 10;

@@ -172,13 +172,7 @@ public class MultiplayerTests
     [Fact]
     public void AChatMessageOfOnePlayerReachesTheOtherInTheLobbysRoomAndARefusedStartEndsTheLobby()
     {
-        string replies = Path.Combine(Path.GetTempPath(), "replies-" + Guid.NewGuid().ToString("N"));
-        foreach (string file in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "replies"), "*", SearchOption.AllDirectories))
-        {
-            string copy = Path.Combine(replies, Path.GetRelativePath(Path.Combine(AppContext.BaseDirectory, "replies"), file));
-            Directory.CreateDirectory(Path.GetDirectoryName(copy));
-            File.Copy(file, copy);
-        }
+        string replies = StartTests.CopyReplies();
         File.WriteAllText(Path.Combine(replies, "WORLD_START_DUNGEON.json"), "{\"error\": {\"code\": \"E-WD01\", \"title\": \"Quest\", \"message\": \"The quest can't be started.\"}}");
         VrmpStandIn.VrmpServer vrmp;
         GameServerStandIn.GameServer game = StartServers(out vrmp, replies);
@@ -239,21 +233,9 @@ public class MultiplayerTests
         // The other player starts its match a while after this one, so that it finds this one's room.
         List<string> other = new List<string>(toTheArena) { "--wait 6", "PopupPvPConfirm.StartRandomMatch", "ModalPvPResult.OnBack" };
         Process otherPlayer = OtherPlayer(65.0f, otherLog, other.ToArray());
-        // The room the result names, as sent (the request the access's answer gives back).
-        int sentRoom = -1;
-        Application.LogCallback onResult = (condition, stackTrace, type) =>
-        {
-            if (condition.StartsWith("APIAccess: ARENA_BATTLE_RESULT ", StringComparison.Ordinal))
-            {
-                foreach (APIAccess access in (APIAccess[])typeof(APIAgent).GetField("m_oaAccess", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(APIAgent.Instance))
-                {
-                    APIRequestResult result = (APIRequestResult)typeof(APIAccess).GetField("m_oResult", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(access);
-                    JSONObject sent = (result != null) ? result.GetActivityRequest(APIRequest.REQUEST_ID.ARENA_BATTLE_RESULT) : null;
-                    sentRoom = (sent != null) ? sent.GetInt("roomId", -1) : sentRoom;
-                }
-            }
-        };
-        Application.logMessageReceived += onResult;
+        // The rooms the results name, as the server received them (the two played in one room).
+        List<int> sentRooms = new List<int>();
+        game.Received = request => { if (request.ContainsKey("ARENA_BATTLE_RESULT")) lock (sentRooms) sentRooms.Add((int)request["ARENA_BATTLE_RESULT"]["roomId"]); };
         List<string> log;
         try
         {
@@ -262,7 +244,6 @@ public class MultiplayerTests
         }
         finally
         {
-            Application.logMessageReceived -= onResult;
             Finish(otherPlayer, game, vrmp);
         }
         Assert.DoesNotContain(log, line => line.StartsWith("Exception: ", StringComparison.Ordinal));
@@ -275,7 +256,8 @@ public class MultiplayerTests
         Assert.True(log.IndexOf("UIManager: modal ModalPvPResult") > battle);
         // The result names the room the two were matched in (its number).
         string matched = log.First(line => line.StartsWith("PvPSystem: matched with user ", StringComparison.Ordinal));
-        Assert.Equal(matched.Substring(matched.LastIndexOf(' ') + 1), sentRoom.ToString());
+        Assert.NotEmpty(sentRooms);
+        Assert.All(sentRooms, room => Assert.Equal(matched.Substring(matched.LastIndexOf(' ') + 1), room.ToString()));
         Assert.Equal("ScreenArena", UIManager.CurrentScreen().Name);
         string others = otherLog.ToString();
         Assert.Contains("PvPSystem: matched with user " + me + " ", others);

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Text.Json.Nodes;
 using UnityEngine;
 using Xunit;
 
@@ -19,7 +20,7 @@ public class OptionsTests
         return UnityEngine.Object.FindObjectsOfType<AudioSource>().FirstOrDefault(s => s.clip != null && s.clip.name == clip);
     }
 
-    static T Field<T>(object owner, string name)
+    internal static T Field<T>(object owner, string name)
     {
         return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
     }
@@ -85,16 +86,9 @@ public class OptionsTests
     public void APushSettingChangedInThePushOptionsIsSavedAndKept()
     {
         var server = StartTests.StartGameServer();
-        // What SYSTEM_SET_OPTION sent, as the server took it (its access's result, read as it ends).
-        JSONObject sent = null;
-        Application.LogCallback onLog = (condition, stackTrace, type) =>
-        {
-            if (condition.StartsWith("APIAccess: SYSTEM_SET_OPTION "))
-            {
-                sent = Field<APIAccess[]>(APIAgent.Instance, "m_oaAccess").Select(a => Field<APIRequestResult>(a, "m_oResult").GetActivityRequest(APIRequest.REQUEST_ID.SET_OPTION)).First(r => r != null);
-            }
-        };
-        Application.logMessageReceived += onLog;
+        // What SYSTEM_SET_OPTION sent, as the server received it.
+        JsonNode sent = null;
+        server.Received = request => { if (request.ContainsKey("SET_OPTION")) sent = request["SET_OPTION"]; };
         try
         {
             Assert.True(Launcher.Run(NewDataFolder(), 22.0f, "OnTapStart", "OnAgree", "--wait 2", "Footer.ChangeToOthersScreen", "OtherScreenController.GoPushOptions",
@@ -104,12 +98,11 @@ public class OptionsTests
         }
         finally
         {
-            Application.logMessageReceived -= onLog;
             server.Stop();
         }
         // The request carried the push flags chosen: the life's on, the mana well's off.
-        Assert.Equal(1, sent.GetInt("PUSH_LIFE", -1));
-        Assert.Equal(0, sent.GetInt("PUSH_MANA_WELL", -1));
+        Assert.Equal(1, (int)sent["PUSH_LIFE"]);
+        Assert.Equal(0, (int)sent["PUSH_MANA_WELL"]);
         Assert.True(ClientDataMgr.CheckClientFlag(ClientDataMgr.DATA_ID.PUSH_LIFE));
         Assert.Null(UnityEngine.Object.FindObjectOfType<PopupOptionsPush>());
     }

@@ -121,13 +121,7 @@ public class QuestTests : IDisposable
     [Fact]
     public void AStageNeedingMoreLifeThanLeftOpensTheRefillWhoseCrystalsRefillTheLifeAndTheStartGoesOnToAScoredWinAndTheStagesRanking()
     {
-        string replies = Path.Combine(Path.GetTempPath(), "replies-" + Guid.NewGuid().ToString("N"));
-        foreach (string file in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "replies"), "*", SearchOption.AllDirectories))
-        {
-            string copy = Path.Combine(replies, Path.GetRelativePath(Path.Combine(AppContext.BaseDirectory, "replies"), file));
-            Directory.CreateDirectory(Path.GetDirectoryName(copy));
-            File.Copy(file, copy);
-        }
+        string replies = StartTests.CopyReplies();
         string user = Path.Combine(replies, "COMMON_GET_USER_INFO.json");
         File.WriteAllText(user, File.ReadAllText(user).Replace("\"stamina\": 10,", "\"stamina\": 0,"));
         string result = Path.Combine(replies, "WORLD_END_DUNGEON.clear=1.json");

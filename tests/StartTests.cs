@@ -37,6 +37,19 @@ public class StartTests
         return server;
     }
 
+    // A copy of the server's replies in a new folder, for a test's player to differ by a record.
+    internal static string CopyReplies()
+    {
+        string replies = Path.Combine(Path.GetTempPath(), "replies-" + Guid.NewGuid().ToString("N"));
+        foreach (string file in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "replies"), "*", SearchOption.AllDirectories))
+        {
+            string copy = Path.Combine(replies, Path.GetRelativePath(Path.Combine(AppContext.BaseDirectory, "replies"), file));
+            Directory.CreateDirectory(Path.GetDirectoryName(copy));
+            File.Copy(file, copy);
+        }
+        return replies;
+    }
+
     [Fact]
     public void TitleLogsInDownloadsAndLoadsTheMasterDataAndOpensTheWorldMap()
     {

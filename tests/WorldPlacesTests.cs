@@ -84,13 +84,7 @@ public class WorldPlacesTests
     public void TheDivinePalaceUnlocksSavesTheMapAndOpensFromItsMapObjectPinchedIn()
     {
         // The server's replies, but for a player whose path 1 rests at the palace's unlock progress (0).
-        string replies = Path.Combine(Path.GetTempPath(), "replies-" + Guid.NewGuid().ToString("N"));
-        foreach (string file in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "replies"), "*", SearchOption.AllDirectories))
-        {
-            string copy = Path.Combine(replies, Path.GetRelativePath(Path.Combine(AppContext.BaseDirectory, "replies"), file));
-            Directory.CreateDirectory(Path.GetDirectoryName(copy));
-            File.Copy(file, copy);
-        }
+        string replies = StartTests.CopyReplies();
         string mapInfo = Path.Combine(replies, "COMMON_WORLD_MAP_ACTION_INFO.json");
         JsonNode json = JsonNode.Parse(File.ReadAllText(mapInfo));
         json["worldMapActionInfo"]["MapData"]["1"] = 0;
