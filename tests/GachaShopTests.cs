@@ -72,10 +72,10 @@ public class GachaShopTests
         json["seeds"] = JsonNode.Parse("[{\"seedId\": 1, \"seedNum\": 1}]");
         File.WriteAllText(userInfo, json.ToJsonString());
         // Mana bought, the mana summon (theme 1) drawn through the machine, then the footer's item list and its tabs.
-        List<string> log = RunFromTheWorldMap(replies, 58f, "ScreenWorldMap.OpenBuyCrystalPopup", "ListPartShop[4].AccessShop", "PopupShopExchange.Confirm", "--wait 2",
+        List<string> log = RunFromTheWorldMap(replies, 62f, "ScreenWorldMap.OpenBuyCrystalPopup", "ListPartShop[4].AccessShop", "PopupShopExchange.Confirm", "--wait 2",
             "Footer.ChangeToGachaScreen", "ModalGachaSelection.OnSelect(1)", "--wait 2", "ScreenGachaTop.OnPressGacha(0)", "PopupGachaConfirm.OnRunGacha",
             "ScreenGachaMachineMain.OnTapToStart", "--wait 1", "ScreenGachaMachineMain.OnPress", "ModalMonsterGetAnimation.OnTap",
-            "Footer.OpenItemListPopup", "--wait 2", "ModalItemList.OnChunkList", "ModalItemList.OnSeedList", "ModalItemList.OnStoneList", "--wait 1");
+            "Footer.OpenItemListPopup", "--wait 2", "ModalItemList.OnChunkList", "WidgetItemChunkIcon.OnTap", "ModalItemList.OnSeedList", "ModalItemList.OnStoneList", "--wait 1");
         // Monster 2, of rarity 2, revealed with its two stars raised, and got: the user's 1005, the mana spent.
         int machine = log.FindIndex(l => l.EndsWith("UIManager: screen ScreenGachaMachine"));
         int got = log.FindIndex(l => l.EndsWith("UIManager: modal ModalMonsterGetAnimation"));
@@ -90,6 +90,10 @@ public class GachaShopTests
         Assert.Contains("1/1", Labels(Assert.Single(items.GetComponentsInChildren<WidgetItemChunkIcon>(true))));
         Assert.Equal(2, items.GetComponentsInChildren<SeedIcon>(true).Length);
         Assert.Contains("1", Labels(Assert.Single(items.GetComponentsInChildren<StoneIcon>(true))));
+        // The piece's icon opens its monster's window: monster 1's name and its skill's.
+        UIBase drop = UIManager.GetWindow("WindowDropItem");
+        Assert.Equal("Monster 1", OptionsTests.Field<UILabel>(drop, "MonsterName").text);
+        Assert.Equal("Slash", OptionsTests.Field<UILabel>(drop, "SkillName").text);
     }
 
     static List<string> Labels(Component icon)

@@ -275,11 +275,18 @@ public class MultiplayerTests
         // The arena's coins as it shows them once its top came, when its battle button is tapped.
         FieldInfo coinLabel = typeof(ScreenArena).GetField("m_coinLabel", BindingFlags.Instance | BindingFlags.NonPublic);
         string coinsOnEntry = null;
+        // The trade list's second reward's name (EXCHANGE_TOP's material 1), as its exchange is tapped.
+        string secondRewardName = null;
         Application.LogCallback onLog = (condition, stackTrace, type) =>
         {
             if (condition == "Start: tap ScreenArena.OnTapBattle")
             {
                 coinsOnEntry = ((UILabel)coinLabel.GetValue(UIManager.CurrentScreen())).text;
+            }
+            if (condition == "Start: tap ListPartTrade.OnExchange")
+            {
+                GameObject material = OptionsTests.Field<GameObject>(UnityEngine.Object.FindObjectsOfType<ListPartTrade>()[1], "GO_Material");
+                secondRewardName = material.transform.FindChild("Title").GetComponent<UILabel>().text;
             }
         };
         Application.logMessageReceived += onLog;
@@ -296,6 +303,7 @@ public class MultiplayerTests
         // The arena's top shows the user's coins (ARENA_TOP's itemNum, as the user's data holds: 10 of
         // item 3).
         Assert.Equal("10", coinsOnEntry);
+        Assert.Equal("Material", secondRewardName);
         // ARENA_TOP's stage: the stamina a match costs.
         Assert.Equal(5, PvPSystem.Instance.PvPStageDataObject.NeedStamina);
         // The history's one battle (ARENA_USER_BATTLE_HISTORY), under the ranking's window with

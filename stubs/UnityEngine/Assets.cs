@@ -60,6 +60,12 @@ namespace UnityEngine
             { "PopupHistory", "HistoryDialogManager" },
             { "ListPartGachaHistory", "UICommonWidget" },
             { "ModalScore", "PopupScore" },
+            { "WidgetMonsterPieceR1", "WidgetMonsterPieceR" },
+            { "WidgetMonsterPieceR2", "WidgetMonsterPieceR" },
+            { "WidgetMonsterPieceR3", "WidgetMonsterPieceR" },
+            { "WidgetMonsterPieceR4", "WidgetMonsterPieceR" },
+            { "WidgetMonsterPieceR5", "WidgetMonsterPieceR" },
+            { "WidgetMonsterPieceR6", "WidgetMonsterPieceR" },
         };
 
         static readonly string[] s_audioExtensions = { ".wav", ".mp3", ".ogg", ".aif", ".aiff" };
