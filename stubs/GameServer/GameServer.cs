@@ -120,7 +120,14 @@ namespace GameServerStandIn
                 }
                 catch (Exception e)
                 {
-                    Answer(context.Response, 500, Encoding.UTF8.GetBytes("{\"error\":{\"code\":\"500\",\"message\":\"" + e.GetType().Name + "\"}}"));
+                    try
+                    {
+                        Answer(context.Response, 500, Encoding.UTF8.GetBytes("{\"error\":{\"code\":\"500\",\"message\":\"" + e.GetType().Name + "\"}}"));
+                    }
+                    catch (Exception)
+                    {
+                        // The answer was already under way when its client hung up (a run ended): nothing more to answer.
+                    }
                 }
             }
         }
