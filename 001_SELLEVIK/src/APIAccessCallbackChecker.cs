@@ -45,7 +45,9 @@ public class APIAccessCallbackChecker : MonoBehaviour
 		// At most one callback runs per frame, so a burst of responses is spread over several
 		// frames.
 		if(m_stack!=null && m_stack.Count>0){
-			CallbackHolder cb = m_stack.Pop();
+			CallbackHolder cb;
+			lock(m_stack){ cb = m_stack.Count>0 ? m_stack.Pop() : null; }
+			if (cb == null) return;
 			if (cb.callback != null || cb.stateCallback != null || cb.MultiCallback!=null || cb.ErrorCodeCallback!=null ){
 				if (cb.callback != null ){
 					cb.callback(cb.response);
@@ -69,7 +71,7 @@ public class APIAccessCallbackChecker : MonoBehaviour
 			CallbackHolder holder = new CallbackHolder();
 			holder.callback = cb;
 			holder.response = response;
-			m_stack.Push(holder);
+			lock(m_stack){ m_stack.Push(holder); }
 		}
 	}
 
@@ -81,7 +83,7 @@ public class APIAccessCallbackChecker : MonoBehaviour
 			CallbackHolder holder = new CallbackHolder();
 			holder.stateCallback = cb;
 			holder.state = state;
-			m_stack.Push(holder);
+			lock(m_stack){ m_stack.Push(holder); }
 		}
 	}
 
@@ -94,7 +96,7 @@ public class APIAccessCallbackChecker : MonoBehaviour
 			holder.MultiCallback = cb;
 			holder.state = state;
 			holder.response = response;
-			m_stack.Push(holder);
+			lock(m_stack){ m_stack.Push(holder); }
 		}
 	}
 	
@@ -108,7 +110,7 @@ public class APIAccessCallbackChecker : MonoBehaviour
 			holder.state = state;
 			holder.response = response;
 			holder.errorCode = errorCode;
-			m_stack.Push(holder);
+			lock(m_stack){ m_stack.Push(holder); }
 		}
 	}
 }
