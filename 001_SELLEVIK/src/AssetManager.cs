@@ -382,7 +382,7 @@ using SELLEVIK.Chopin.Script;
 			{
 				if(APIAgent.Instance == null || forceLocal || !APIAgent.Instance.IsUseAssetBundle || !File.Exists(SavPath() + "/" + fname))
 				{
-					return Resources.Load(fname);
+					return Resources.Load(string.IsNullOrEmpty(oname) ? fname : fname.Substring(0, fname.LastIndexOf("/")+1) + oname, type);
 				}
 			}
 
