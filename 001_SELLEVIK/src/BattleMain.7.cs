@@ -571,8 +571,10 @@ public partial class battleMain : MonoBehaviour {
 
 					/////////仕様によるおまけ処理/////////
 					//選択したピースの位置を記録
-					this.battleMultiData.selectPiecePositionX = pzl[selectBefIndex].getWorldPos().x;
-					this.battleMultiData.selectPiecePositionY = pzl[selectBefIndex].getWorldPos().y;
+					if(selectBefIndex != -1){
+						this.battleMultiData.selectPiecePositionX = pzl[selectBefIndex].getWorldPos().x;
+						this.battleMultiData.selectPiecePositionY = pzl[selectBefIndex].getWorldPos().y;
+					}
 				}
 				GameSoundManager.Instance.playSE(GameSoundManager._SOUND_SE._SOUND_SE_PUZZLE_MOVE,false,false,3);
 
