@@ -78,7 +78,7 @@ public class BrotherCtrlData
 		}
 
 		// クールタイム
-		bool isCoolDown = true;
+		bool isCoolDown = false;
 		if ( 0 < m_lastCalledUnixTime )
 		{
 			int passed = UIUtil.GetNowTime() - m_lastCalledUnixTime;
