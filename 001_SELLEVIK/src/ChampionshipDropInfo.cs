@@ -115,7 +115,7 @@ public class ChampionshipDropInfo
 		// with rank 4 give the list for 10; rank 11 gives an empty list.
 		List<DropItem> retList = new List<DropItem>();
 		int maxRank = int.MaxValue;
-		if(m_DropDict.ContainsKey(_roundType))
+		if(m_DropDict != null && m_DropDict.ContainsKey(_roundType))
 		{
 			foreach(int rank in m_DropDict[_roundType].Keys)
 			{
