@@ -347,9 +347,12 @@ public class ChatSystem : MonoBehaviour, INpCloud, INpDebugLog, INpChat
     /// </summary>
     public void OnDisconnect(NpException exception)
     {
-        // The status is only demoted when it was CONNECT or later. A disconnect during the port
+        // A disconnect asked for by Disconnect goes off line, with no reconnect. Otherwise the
+        // status is only demoted when it was CONNECT or later. A disconnect during the port
         // lookup or the initial connect leaves the state machine where it is.
-        if( Status >= STATUS.CONNECT ){
+        if( Status == STATUS.DIS_CONNECT_WAIT ){
+            Status = STATUS.OFF_LINE;
+        } else if( Status >= STATUS.CONNECT ){
             Status = STATUS.DIS_CONNECT;
         }
 
@@ -893,6 +896,9 @@ public class ChatSystem : MonoBehaviour, INpCloud, INpDebugLog, INpChat
         // ステータスを元に戻してエラーにする
         m_roomType = ROOM_TYPE.UNDEFIND;
         if (Status == STATUS.ROOMJOIN_WAIT) {
+            Status = STATUS.ONLINE;
+        } else if (Status == STATUS.ROOM_CREATE_WAIT) {
+            CreateRoomCb = null;
             Status = STATUS.ONLINE;
         }
     }
