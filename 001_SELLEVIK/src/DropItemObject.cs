@@ -869,9 +869,9 @@ public class DropItemObject : UICommonWidget
 			parameters.Add( "WeaponId", DataSource.IconID );
 			parameters.Add( "ShopDetail", true );
 
-			// No close callback is passed here, so the PopupQuestConfirm wait flag set above is
-			// not cleared when this popup closes.
-			UIManager.ShowModal( "ModalWeaponInformation", parameters, null, false );
+			// The close callback clears the PopupQuestConfirm wait flag set above when this
+			// popup closes.
+			UIManager.ShowModal( "ModalWeaponInformation", parameters, OnEndShowDropItemDetail, false );
 		}
 		else if( DataSource.Type == DropItem.DROPTYPE.TREASURE )
 		{
