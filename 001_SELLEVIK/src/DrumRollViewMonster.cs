@@ -323,9 +323,9 @@ public class DrumRollViewMonster : DrumRollView
 
             int FindId = Item != null ? Item.data.UserMonsterId : -1;
 
-            // Requires the saved party to have at least as many members as the selection has
-            // slots.
-            if (FindId != MonsterPartyUserMonsterIdList[i])
+            // Slots beyond the saved party, or with no saved party at all, count as empty.
+            int SavedId = i < MonsterPartyUserMonsterIdList.Count ? MonsterPartyUserMonsterIdList[i] : -1;
+            if (FindId != SavedId)
             {
                 DirtyFlags[i] = true;
                 IsPartyDataDirty = true;
