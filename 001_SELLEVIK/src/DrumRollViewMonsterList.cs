@@ -187,7 +187,8 @@ public class DrumRollViewMonsterList : DrumRollView
                 if (EditMode == MultipleEditMode)
                 {
                     SelectedData[Index] = null;
-                    ParentWindow.UpdateSelectedIcons(false);
+                    if (ParentWindow != null)
+                        ParentWindow.UpdateSelectedIcons(false);
                 }
             }
         }
@@ -199,10 +200,11 @@ public class DrumRollViewMonsterList : DrumRollView
                 if (SelectedData[k] == null)
                 {
                     SelectedData[k] = ListItem;
-                    ParentWindow.UpdateSelectedIcons(false);
+                    if (ParentWindow != null)
+                        ParentWindow.UpdateSelectedIcons(false);
                     InsertedIndex = k;  // Remember This To Update Party
 
-                    if (EditMode != MultipleEditMode)
+                    if (EditMode != MultipleEditMode && ParentWindow != null)
                     {
                         // Use This To Perform Pre-Check In Parent Object
                         ParentWindow.UpdateParty(PartyNumber, InsertedIndex);
@@ -267,8 +269,9 @@ public class DrumRollViewMonsterList : DrumRollView
 
             int FindId = Item != null ? Item.data.UserMonsterId : -1;
 
-            // The saved party must have at least as many members as the selection has slots.
-            if (FindId != MonsterPartyUserMonsterIdList[i])
+            // Slots beyond the saved party's members count as empty.
+            int SavedId = i < MonsterPartyUserMonsterIdList.Count ? MonsterPartyUserMonsterIdList[i] : -1;
+            if (FindId != SavedId)
             {
                 IsPartyDataDirty = true;
             }
