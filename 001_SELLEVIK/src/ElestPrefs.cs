@@ -897,7 +897,7 @@ public static class ElestPrefs
 						
 						// Only the first element is checked for null; an array whose first element
 						// is null is read as empty.
-						if(json[member[i].Name][0].ToString() == "null"){
+						if(json[member[i].Name].Count == 0 || json[member[i].Name][0].ToString() == "null"){
 							field.SetValue(obj, new int[0]);
 						}else
 						{
@@ -905,7 +905,7 @@ public static class ElestPrefs
 						}
 						
 					}else if(elementType == typeof(float)){
-						if(json[member[i].Name][0].ToString() == "null"){
+						if(json[member[i].Name].Count == 0 || json[member[i].Name][0].ToString() == "null"){
 							field.SetValue(obj, new float[0]);
 						}else
 						{
@@ -919,7 +919,7 @@ public static class ElestPrefs
 						}
 						
 					}else if(elementType == typeof(bool)){
-						if(json[member[i].Name][0].ToString() == "null"){
+						if(json[member[i].Name].Count == 0 || json[member[i].Name][0].ToString() == "null"){
 							field.SetValue(obj, new bool[0]);
 						}else{
 							bool[] bools = new bool[json[member[i].Name].Count];
