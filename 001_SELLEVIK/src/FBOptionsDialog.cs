@@ -43,8 +43,8 @@ public class FBOptionsDialog : UIWindow
 				string text = masterDataManager.Instance.socialData.friendInviteData.inviteMessage;
 				// The "&id=1" suffix assumes inviteUrl already has a query string.
 				string msgUrl = masterDataManager.Instance.socialData.friendInviteData.inviteUrl + "&id=1";
-				// The URL is escaped so it stays one piece when added to the message text.
-				string message = text + " " + WWW.EscapeURL(msgUrl, Encoding.UTF8);
+				// The URL is appended as is to the message text.
+				string message = text + " " + msgUrl;
 				string inviteTitle = masterDataManager.Instance.socialData.friendInviteData.inviteTitle;
 				FacebookAPIController.RequestJoinGame(message, inviteTitle);
 			}
