@@ -470,9 +470,9 @@ public class Footer : UIWindow
 		{
 			int defaultIndex = masterDataManager.Instance.gachaData.GetDefaultIndex(GachaData.GachaCategory.AnniversaryFree, true);
 			string text = string.Empty;
-			// The default index is checked against Count before it is used as a key, and an empty
+			// The default index is checked as a key before it is used, and an empty
 			// campaign text falls back to the localized free-draw text.
-			if (defaultIndex >= 0 && defaultIndex < m_GachaData.gachaLists.Count) {
+			if (defaultIndex >= 0 && m_GachaData.gachaLists.ContainsKey(defaultIndex)) {
 				text = m_GachaData.gachaLists[defaultIndex].campaignTextMap;
 			}
 			if (string.IsNullOrEmpty(text)) {
