@@ -381,7 +381,12 @@ public class GachaData
                         // 図鑑閲覧数の重み付け
                         int priority = index + Singleton<MonsterManager>.Instance.GetMonsterWatchCount( mMData.MonsterCategoryId ) * MONSTER_SORT_WATCH_WEIGHT;
                         // Keys must be unique. Owned and unowned slots come from the same falling
-                        // index, but the watch bonus can land on a key already in use.
+                        // index, but the watch bonus can land on a key already in use, so such a
+                        // key is moved up to the next free one.
+                        while( tmpList.ContainsKey( priority ) )
+                        {
+                            priority++;
+                        }
                         tmpList.Add( priority, target );
                         index -= MONSTER_SORT_BASE_WEIGHT;
                     }
