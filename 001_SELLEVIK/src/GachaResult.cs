@@ -132,21 +132,21 @@ public class GachaResult
 
 			// ハッシュやバージョン情報取得
 			string strHash = null ;
-			if( dataHitMonster.HasField("hash") )
+			if( dataStandMonster.HasField("hash") )
 			{
 				Debug.LogError( "monster asset for GachaResult using OLD hash.  Use hashAndroid and hashIos" );
-				Debug.LogError( dataHitMonster.ToString() );
+				Debug.LogError( dataStandMonster.ToString() );
 
-				strHash = dataHitMonster.GetString( "hash" , string.Empty );
+				strHash = dataStandMonster.GetString( "hash" , string.Empty );
 			}
-			if( dataHitMonster.HasField("hashAndroid") )
+			if( dataStandMonster.HasField("hashAndroid") )
 			{
-				strHash = dataHitMonster.GetString( "hashAndroid" , string.Empty );
+				strHash = dataStandMonster.GetString( "hashAndroid" , string.Empty );
 			}
-			int nVersion = dataHitMonster.GetInt( "ver" , 0 );
+			int nVersion = dataStandMonster.GetInt( "ver" , 0 );
 
 			// モンスターなら？
-			if( m_hitAssetCategory == AssetData.CATEGORY.MONSTER )
+			if( m_standAssetCategory == AssetData.CATEGORY.MONSTER )
 			{
 				// ここでダウンロードアセット情報に追加.
 				response_GET_ASSET_BUNDLE_INFO_ITEM_MINI.ArgData arg = new response_GET_ASSET_BUNDLE_INFO_ITEM_MINI.ArgData();
@@ -160,10 +160,10 @@ public class GachaResult
 
 			}
 			// ウェポンなら？
-			else if( m_hitAssetCategory == AssetData.CATEGORY.WEAPON )
+			else if( m_standAssetCategory == AssetData.CATEGORY.WEAPON )
 			{
 				// ここでダウンロードアセット情報に追加.
-				AddWeaponDownloadAssetData( strHash , nVersion , m_hitMonsterId );
+				AddWeaponDownloadAssetData( strHash , nVersion , m_standMonsterId );
 			}
 		}
 
