@@ -1207,9 +1207,8 @@ public class GameSoundManager : MonoBehaviour {
         StopCoroutine("BGMFadeOutToChange");
 
         m_useCrossFade = useCrossFade;
-        bool bLoad = loadBGM(_bgm, track, loopPoint, startPoint, asyncFlag);
-
 		_workbgm = _bgm;
+        bool bLoad = loadBGM(_bgm, track, loopPoint, startPoint, asyncFlag);
 
 		// false means no asynchronous callback will follow (the clip was already loaded, or it is
 		// local), so playback starts here.
@@ -1263,6 +1262,9 @@ public class GameSoundManager : MonoBehaviour {
         if (null == m_bgmSettings.bgmMainClip)
         {
             Debug.LogWarning("bgmMainClip non error");
+            m_bgmSettings.loadBgmClip = _SOUND_BGM._SOUND_BGM_NONE;
+            m_bgmSettings.playingBgm = _SOUND_BGM._SOUND_BGM_NONE;
+            _workbgm = _SOUND_BGM._SOUND_BGM_NONE;
             return;
         }
 
