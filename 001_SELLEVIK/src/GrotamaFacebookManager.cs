@@ -23,7 +23,7 @@ public class GrotamaFB : FacebookManager<GrotamaFriendInfo> {
 	}
 
 	public void Login(System.Action<Dictionary<string, object>> callback = null) {
-		RequestLogin(callback_login);
+		RequestLogin(d => { callback_login(d); if (callback != null) { callback(d); } });
 	}
 
 	void callback_login(Dictionary<string, object> d) {
@@ -203,6 +203,7 @@ public class GrotamaFB : FacebookManager<GrotamaFriendInfo> {
 
 			bool ret = false;
 			if (response.TryGetValue("result", out val) && System.Convert.ToBoolean(val)) {
+				ret = true;
 			}
 			if (cb_shareLetsPlay_ != null) { cb_shareLetsPlay_(ret); }
 		}
