@@ -36,9 +36,8 @@ public class LIstPartNewsPickup : UICommonWidget {
 
 		bool isTwitterType = false;
 
-		// Reads the list with m_data["index"] without a bounds check; only an empty list is
-		// guarded against.
-		if (masterDataManager.Instance.userEtcData.informationListItems.Length > 0)
+		// Reads the list with m_data["index"] only when the index lies within the list.
+		if (masterDataManager.Instance.userEtcData.informationListItems.Length > (int)m_data["index"])
 		{
 			informationListItem item = masterDataManager.Instance.userEtcData.informationListItems[(int)m_data["index"]];
 			// Category 6 opens the Twitter-style popup; every other category, and a null entry,
