@@ -468,8 +468,9 @@ public class ListPartDailyEvent : ListPartEventBase
 		{
 			map.MoveCameraToObject(m_EventStageObject, map.DefaultZoomToPercent(), () =>
 			{
-				// Touches the stage when a current event exists even if entry is not allowed.
-				if (m_dailyInfo != null || m_Allow)
+				// Touches the stage when a current event exists even if entry is not allowed, as long
+				// as a map object stands for it.
+				if (m_EventStageObject != null && (m_dailyInfo != null || m_Allow))
 				{
 					m_EventStageObject.ForceTouch();
 				}
