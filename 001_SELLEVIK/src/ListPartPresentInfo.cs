@@ -279,8 +279,10 @@ public class ListPartPresentInfo : ListPartEventBase {
         }
 
         // For entries linked to the feed, the information click is sent back through the present
-        // action. For a received one this comes back here, so the flag has to match the type.
-        if ((m_presentInfo.Flags & PresentInfoItem.PresentInfoItemFlags.BANNER_LINKAGE_FEED_INFO) > 0) {
+        // action. A received one goes there only for browser entries; others open their information here.
+        if ((m_presentInfo.Flags & PresentInfoItem.PresentInfoItemFlags.BANNER_LINKAGE_FEED_INFO) > 0 &&
+            ((m_presentInfo.Flags & PresentInfoItem.PresentInfoItemFlags.NOT_RECEIVED) > 0 ||
+             m_presentInfo.Type == PresentInfoItem.PresentInfoType.BROWSER)) {
             OnClick_OpenPresent();
         } else {
             for (int i = 0; i < masterDataManager.Instance.userEtcData.informationListItems.Length; i++) {
