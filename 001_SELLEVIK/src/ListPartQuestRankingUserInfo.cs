@@ -140,7 +140,7 @@ public class ListPartQuestRankingUserInfo : UICommonWidget
 	{
 		// With fewer than two entries nothing is redrawn, and the holders keep whatever state they
 		// had before.
-		if (m_rankingData.Count <= 1)
+		if (m_rankingData == null || m_rankingData.Count <= 1)
 			return;
 
 		foreach (RankingData data in m_rankingData)
