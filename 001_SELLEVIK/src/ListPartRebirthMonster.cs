@@ -377,6 +377,7 @@ public class ListPartRebirthMonster : UICommonWidget
 		UIUtil.SetActive(m_questButton, false);
 		UIUtil.SetActive(m_levelUpButton, false);
 		UIUtil.SetActive(m_dropPositionObject, false);
+		m_stageMasterData = null;
 
 		// The drop bits are always read from the step-1 form of the needed category, whatever step
 		// the requirement names.
