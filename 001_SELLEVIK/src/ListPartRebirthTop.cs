@@ -198,6 +198,9 @@ public class ListPartRebirthTop : UICommonWidget{
 	public bool SetRequirement( MonsterRebirthRelationTable.MonsterRebirthRelationData req)
 	{
 		m_userMonster = null;
+		m_stageMasterData = null;
+		m_worldPositionId = -1;
+		m_forceTouchQuest = false;
 		
 		if(req == null) { return false; }
 		this.m_requirement = req;
@@ -460,7 +463,7 @@ public class ListPartRebirthTop : UICommonWidget{
 			// get the monster masterdata in order to get the drop quest masterdata
 			m_reqMonsterList.Sort((a, b) => b.EvolutionStep - a.EvolutionStep); // start with the highest monster first
 			foreach (MonsterTable.MonsterData monster in m_reqMonsterList){
-				// m_stageMasterData is never cleared on reuse. The loop overwrites it, and a final
+				// m_stageMasterData is cleared in SetRequirement. The loop overwrites it, and a final
 				// miss leaves it null.
 				m_stageMasterData = masterDataManager.Instance.getWorldStageMasterDataFromBossId(monster.MonsterId, 2, 2);
 				if(m_stageMasterData != null) { break; }
