@@ -333,6 +333,10 @@ public class ListPartRewardMonsterPiece : MonoBehaviour
 		materialTexture.gameObject.SetActive(false);
 		artifactTexture.gameObject.SetActive(false);
 		crystalIcon.gameObject.SetActive(false);
+		if (m_SeedIconObj != null) m_SeedIconObj.SetActive(false);
+		if (m_StoneIconObj != null) m_StoneIconObj.SetActive(false);
+		if (m_ManaObj != null) m_ManaObj.SetActive(false);
+		if (m_SoulBerryAddSouls != null) m_SoulBerryAddSouls.gameObject.SetActive(false);
 		// Hidden here and then shown again below only when the soul code decodes to a known
 		// monster.
 		m_SoulBounusObj.SetActive(false);
@@ -564,6 +568,7 @@ public class ListPartRewardMonsterPiece : MonoBehaviour
 		materialTexture.gameObject.SetActive(false);
 		artifactTexture.gameObject.SetActive(false);
 		crystalIcon.SetActive(false);
+		m_SetAvtiveItemTexture = null;
 		
 		RewardMessageDetail = item.DisplayName;
 		
@@ -603,8 +608,8 @@ public class ListPartRewardMonsterPiece : MonoBehaviour
 				MonsterChunkTable.MonsterChunkData chunkData = MasterDataAssets.GetMonsterChunkRecord( item.AssetId );
 				int monsterId = chunkData.MonsterId;
 				MonsterManager.SetMonsterChunkPartTexture( monsterId, chunkData.SortId, pieceTexture.GetComponent<UITexture>() ); 
-				// Lambdas capture _active and the fields. Even so, these deferred actions run
-				// straight away at the end of this method, not at ShowItemName.
+				// Lambdas capture _active and the fields. These deferred actions run at ShowItemName,
+				// or at EndCallback when the name was never shown.
 				m_SetAvtiveItemTexture = () => 
 				{
 					if (pieceTexture != null)
@@ -723,13 +728,6 @@ public class ListPartRewardMonsterPiece : MonoBehaviour
 		
 		
 		
-		// Running here empties m_SetAvtiveItemTexture, so a later ShowItemName or EndCallback only
-		// updates the label.
-		if(m_SetAvtiveItemTexture != null)
-		{
-			m_SetAvtiveItemTexture();
-			m_SetAvtiveItemTexture = null;
-		}
 	}
 	
 	public void ShowTreasureSmashFailEnd()
