@@ -187,6 +187,7 @@ public class ListPartSeasonalList : UICommonWidget
 	private class MonsterLayout : AbstractSeasonalLayout
 	{
 		private List<IMonsterIcon> MonsterIconList = new List<IMonsterIcon>();
+		private Dictionary<int, IMonsterIcon> SlotIconDic = new Dictionary<int, IMonsterIcon>();
 
 		private List<SeasonalMonsterCategory> MonsterList
 		{
@@ -249,6 +250,7 @@ public class ListPartSeasonalList : UICommonWidget
 				// 持っていない
 				MonsterIconList.Add(new NotHasMonsterIcon(m_Part.MonsterIconList[i], MonsterList[i].MonsterCategoryId));
 			}
+			SlotIconDic[i] = MonsterIconList[MonsterIconList.Count - 1];
 		}
 
 		public override void PlayLevelUp(System.Action callback)
@@ -279,14 +281,14 @@ public class ListPartSeasonalList : UICommonWidget
 
 		public override void OnTap(int index)
 		{
-			// Indexes count only the icons that were created. A null MonsterList entry is skipped,
-			// so later taps can map to a different slot than the tapped GameObject.
-			if (index >= MonsterIconList.Count)
+			// Indexes are icon slot indexes. A slot whose MonsterList entry is null has no icon.
+			IMonsterIcon icon;
+			if (!SlotIconDic.TryGetValue(index, out icon))
 			{
 				return;
 			}
 
-			MonsterIconList[index].OnTap();
+			icon.OnTap();
 		}
 	}
 
