@@ -93,14 +93,14 @@ public class LocalMonsterData : LocalBaseData
     }
 
     /// <summary>
-    /// m_nMasterId is not updated here, so saved data keeps the old master id while the user data
-    /// reports the new one.
+    /// m_nMasterId is updated here as well, so saved data and the user data report the same master id.
     /// </summary>
     private void ClassChange(int monsterId)
     {
         monsterMasterData nextMaster = masterDataManager.Instance.getMonsterMasterData(monsterId);
 
         m_oMaster = nextMaster;
+        m_nMasterId = monsterId;
 
         // レベル、エクスペリエンスはリセット
         m_nLevel = 1;
