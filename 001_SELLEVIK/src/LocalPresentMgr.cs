@@ -171,11 +171,11 @@ public class LocalPresentMgr
 		
 		for(int i=0; i<ids.Length; ++i)
 		{
-			// Any id that is not in the list gives null here, and the status check then fails.
+			// Any id that is not in the list gives null here, and is skipped.
 			LocalPresentData present = SearchPresent(ids[i]);
 			// Gifts already received or not yet enabled are skipped, so claiming the same id twice
 			// grants it once.
-			if(present.m_nStatus != PresentListItem.RECIEVE_STATUS.ENABLE)	{ continue; }
+			if(present == null || present.m_nStatus != PresentListItem.RECIEVE_STATUS.ENABLE)	{ continue; }
 
 			// The asset is applied before the gift is marked received. If applying throws, the
 			// gift stays claimable.
