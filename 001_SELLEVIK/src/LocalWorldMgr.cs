@@ -69,20 +69,16 @@ public class LocalWorldMgr
 		return true;
 	}
 	/// <summary>
-	/// Returns false when any key is absent, when a stored count does not match the split length,
-	/// or when an entry fails to parse. On a failure after the clear, the lists are left holding
-	/// whatever was loaded up to that point.
+	/// Returns false when an area or stage key is absent (world and dungeon entries are not kept),
+	/// when a stored count does not match the split length, or when an entry fails to parse. On a
+	/// failure after the clear, the lists are left holding whatever was loaded up to that point.
 	/// </summary>
 	public bool LoadData()
 	{
-		if( !PlayerPrefs.HasKey( KEY_WORLD_DATA_ARRAY ) ) return false;
-		if( !PlayerPrefs.HasKey( KEY_WORLD_DATA_SIZE ) ) return false;
 		if( !PlayerPrefs.HasKey( KEY_AREA_DATA_ARRAY ) ) return false;
 		if( !PlayerPrefs.HasKey( KEY_AREA_DATA_SIZE ) ) return false;
 		if( !PlayerPrefs.HasKey( KEY_STAGE_DATA_ARRAY ) ) return false;
 		if( !PlayerPrefs.HasKey( KEY_STAGE_DATA_SIZE ) ) return false;
-		if( !PlayerPrefs.HasKey( KEY_DUNGEON_DATA_ARRAY ) ) return false;
-		if( !PlayerPrefs.HasKey( KEY_DUNGEON_DATA_SIZE ) ) return false;
 
 		// Clears before parsing, so a load replaces the lists rather than appending to them.
 		m_oListAreaStatus.Clear();
