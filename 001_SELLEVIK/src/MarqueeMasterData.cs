@@ -70,7 +70,7 @@ public class MarqueeMasterData
 			instance.marquee_id = json.GetInt("marquee_id");
 			instance.message = json.GetString("message");
 			instance.conditions_flg = json.GetInt("conditions_flg");
-			instance.position_category = json.GetInt("positionCategory");
+			instance.position_category = json.GetInt("position_category");
 		}
 		
 		return instance;
