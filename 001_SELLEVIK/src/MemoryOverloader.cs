@@ -62,7 +62,7 @@ public sealed class MemoryOverloader : MonoBehaviour
 		                        250,
 		                        60), "Heap Memory +5 MB"))
 		{
-			IncreaseTextureMemoryRGB();
+			IncreaseHeapMemory();
 		}
 
 		if (GUI.Button(new Rect(UIUtil.ScreenWidth * 0.05f,
