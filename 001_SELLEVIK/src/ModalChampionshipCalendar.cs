@@ -445,9 +445,9 @@ public class ModalChampionshipCalendar : UIWindow {
             UIUtil.SetActive(m_stampObjs[i],!_allGet && m_viewType == VIEW_TYPE.SHOW_NORMAL_CALENDAR);
         }
 
-        // The dictionary is keyed by "all collected", so !_allGet picks the texture for the
-        // not-yet-complete state.
-        AssetManager.PvP.SetTexture(m_StampBG,m_BnrNameDic[!_allGet]);
+        // The dictionary is keyed by "all collected", so _allGet picks the texture for the
+        // matching state.
+        AssetManager.PvP.SetTexture(m_StampBG,m_BnrNameDic[_allGet]);
         AssetManager.PvP.SetTexture(m_StampRibbonTex,"PVP_stamp_ribbon");
 
     }
