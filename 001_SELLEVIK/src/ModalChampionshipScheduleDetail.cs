@@ -264,7 +264,7 @@ public class ModalChampionshipScheduleDetail : UIWindow {
 
         // Results are enabled only when the first match of the day has ended by the current time;
         // with no match info the result button stays disabled.
-        if (TargetSchedule.MatchInfoList != null && TargetSchedule.MatchInfoList.Count > 0 && TargetSchedule.MatchInfoList[0] != null) {
+        if (TargetSchedule != null && TargetSchedule.MatchInfoList != null && TargetSchedule.MatchInfoList.Count > 0 && TargetSchedule.MatchInfoList[0] != null) {
             if (TargetSchedule.MatchInfoList[0].EndTime < CurrentTime) {
                 UIUtil.SetDisableButtonWithLabel(ResultButton, false);
             } else {
@@ -350,6 +350,13 @@ public class ModalChampionshipScheduleDetail : UIWindow {
         if (WorldIconObj == null) {
             return;
         }
+
+        if (TargetSchedule == null) {
+            UIUtil.SetActive(MonsterIconObj, false);
+            UIUtil.SetActive(AttributeIconObj, false);
+            UIUtil.SetActive(WorldIconObj, false);
+            return;
+        }
         
         // Each round type shows exactly one icon: a monster for qualifying, an attribute for
         // semifinals, the world icon for the final, and none for any other value.
@@ -411,17 +418,19 @@ public class ModalChampionshipScheduleDetail : UIWindow {
         // Match numbers shown to the user start at 1.
         var index = 1;
 
-        foreach (var info in TargetSchedule.MatchInfoList) {
-            var setData = new Dictionary<string, object>() {
-                {"MatchInfo", info},
-                {"Index", index},
-                {"Entry", new Action(Entry)},
-                {"targetDate", TargetDate},
-                {"ModalChampionshipScheduleDetail", this}
-            };
+        if (TargetSchedule.MatchInfoList != null) {
+            foreach (var info in TargetSchedule.MatchInfoList) {
+                var setData = new Dictionary<string, object>() {
+                    {"MatchInfo", info},
+                    {"Index", index},
+                    {"Entry", new Action(Entry)},
+                    {"targetDate", TargetDate},
+                    {"ModalChampionshipScheduleDetail", this}
+                };
 
-            list.Add(setData);
-            ++index;
+                list.Add(setData);
+                ++index;
+            }
         }
         
         ViewSystem.SetData("ListPartChampionshipScheduleDetail", list);
@@ -469,6 +478,10 @@ public class ModalChampionshipScheduleDetail : UIWindow {
     /// キャプチャーボタン
     /// </summary>
     public void OnTapCapture() {
+        if (TargetSchedule == null) {
+            return;
+        }
+
         // The capture popup receives the day's Unix time as a string.
         var item = new Dictionary<string, object>() {
             {"targetUxTime", TargetSchedule.Date.ToString()},
