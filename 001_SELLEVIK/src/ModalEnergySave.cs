@@ -15,9 +15,8 @@ public class ModalEnergySave : UIWindow
 	{
 		base.Initialize(data, cb);
 
-		m_powerMode = ClientDataMgr.GetClientData(ClientDataMgr.DATA_ID.PUSH_UPDATE, 0);
-		// The slider starts from the PUSH_UPDATE value, while the icons in Start use
-		// OPTION_PERFORMANCE, so the two may disagree at first.
+		m_powerMode = ClientDataMgr.GetClientData(ClientDataMgr.DATA_ID.OPTION_PERFORMANCE, 4);
+		// The slider starts from the OPTION_PERFORMANCE value, the same one the icons in Start use.
 		m_Slider.value = m_powerMode >= 3 ? 0.0f : 1.0f;
 		Initialized = true;
 	}
