@@ -309,9 +309,9 @@ public class ModalGuildTop : UIWindow
 		{
 			return;
 		}
-		// FindChild returns null when there is no "Collider" child, and .gameObject then throws
-		// before the null check below runs.
-		GameObject ColliderObj = parentObj.FindChild("Collider").gameObject;
+		// FindChild returns null when there is no "Collider" child.
+		Transform colliderTrans = parentObj.FindChild("Collider");
+		GameObject ColliderObj = colliderTrans != null ? colliderTrans.gameObject : null;
 		if(ColliderObj == null)
 		{
 			return;
