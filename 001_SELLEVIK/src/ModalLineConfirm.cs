@@ -33,6 +33,7 @@ public class ModalLineConfirm : UIWindow
 
         m_lineInvite = false;
         m_lineConnect = false;
+        m_lineBrother = false;
         ClickedFlag = false;
         // The response stays "cancel" unless the post button is pressed.
         AddToReturnData("Response", "cancel");
