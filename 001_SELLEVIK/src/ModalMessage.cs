@@ -124,6 +124,15 @@ public class ModalMessage : UIWindow
                     btnNo.SetActive(true);
                     btnYes.SetActive(true);
 
+                    Transform cancelTex = transform.Find("wrap/Btn_No/CancelBtnTex");
+                    if (cancelTex != null) { cancelTex.gameObject.SetActive(true); }
+                    Transform doneTex = transform.Find("wrap/Btn_Yes/DoneBtnTex");
+                    if (doneTex != null) { doneTex.gameObject.SetActive(true); }
+                    if (m_noLabel != null) { m_noLabel.gameObject.SetActive(false); }
+                    if (m_yesLabel != null) { m_yesLabel.gameObject.SetActive(false); }
+                    Transform back = transform.Find("wrap/BackBtn");
+                    if (back != null) { back.gameObject.SetActive(true); }
+
                     transform.Find("wrap/Btn_Yes_Single").gameObject.SetActive(false);
 
                     if (disabled)
@@ -139,6 +148,8 @@ public class ModalMessage : UIWindow
                     transform.Find("wrap/Btn_Yes").gameObject.SetActive(true);
                     transform.Find("wrap/Btn_No/CancelBtnTex").gameObject.SetActive(false);
                     transform.Find("wrap/Btn_Yes/DoneBtnTex").gameObject.SetActive(false);
+                    Transform back = transform.Find("wrap/BackBtn");
+                    if (back != null) { back.gameObject.SetActive(true); }
                     transform.Find("wrap/Btn_Yes_Single").gameObject.SetActive(false);
 
                     m_noLabel.gameObject.SetActive(true);
