@@ -79,6 +79,7 @@ public class ModalMirageReleaseAnimation : UIWindow {
 
 		monsterMasterData data2 = masterDataManager.Instance.getMonsterMasterData( m_monsterId );
 		UIUtil.SetActive( m_MirageTitleImage, data2 != null );
+		m_downloaded = data2 == null;
 
 		if (data2 != null) {
 			//　モンスター画像・名前
