@@ -221,7 +221,10 @@ public class ModalMissionClearGradeGet : UIWindow
 			}
 		}
 		// 飾り(横)
-		m_frameSideObjects[useSideIndex].SetActive(true);
+		if(useSideIndex >= 0)
+		{
+			m_frameSideObjects[useSideIndex].SetActive(true);
+		}
 	}
 
 	/// <summary>
