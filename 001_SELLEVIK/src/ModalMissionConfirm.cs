@@ -53,8 +53,8 @@ public class ModalMissionConfirm : UIWindow
 
 	public void OnGetReward()
 	{
-		// Blocks repeat taps while a claim request is in flight; only the error callback clears
-		// it, so after success the window must close.
+		// Blocks repeat taps while a claim request is in flight; the error callback and Initialize
+		// clear it, so after success the window must close.
 		if (isLock)
 		{
 			return;
@@ -101,6 +101,7 @@ public class ModalMissionConfirm : UIWindow
 		eventRewardIconObject.SetActive(false);
 		isManaLevelUp = false;
 		isMonsterGet = false;
+		isLock = false;
 		recallListOnHide = true;
 		if (missionListData.prizeCategory == 2)
 		{
