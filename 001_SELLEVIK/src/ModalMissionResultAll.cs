@@ -343,7 +343,7 @@ public class ModalMissionResultAll : UIWindow
 			bool hasSoulOverItems = false;
 			bool hasMonster = false;
 			var rewardMonsterList = masterDataManager.Instance.missionData.RewardMonsterList;
-			if( rewardMonsterList != null && rewardMonsterList.Count > 0 )
+			if( rewardMonsterList != null && m_monsterCount < rewardMonsterList.Count )
 			{
 				// m_monsterCount is the cursor into RewardMonsterList and must advance once per
 				// MONSTER prize in list order, so the server's RewardMonsterList is assumed to
