@@ -44,6 +44,10 @@ public class ModalMonsterInfoDefault : UIWindow
 
 	private MonsterAuraCombo FX_MonsterAura;
 
+	private Vector3 auraBaseScale;
+
+	private float[] auraBaseValues;
+
 	private ParticleSystemSetRenderQueue comAuraFront;
 
 	private ParticleSystemSetRenderQueue comAuraMiddle;
@@ -129,6 +133,7 @@ public class ModalMonsterInfoDefault : UIWindow
 		else
 		{
 			InitializeDictionary(data);
+			pMasterEvo = null;
 			SetBaseMonsterInfo(monster.MonsterId);
 			// Both flags are cleared so Update sets up the aura again after this opening.
 			auraDisplayed = false;
@@ -246,8 +251,7 @@ public class ModalMonsterInfoDefault : UIWindow
 		}
 		else if (pMasterEvo == null)
 		{
-			// Cached per window instance; pMasterEvo is never cleared here, so later monsters
-			// reuse the first one's result.
+			// Cached per window instance; Initialize clears pMasterEvo for each new monster.
 			int lastEvolutionMonsterId = MonsterManager.GetLastEvolutionMonsterId(monster.MonsterId, 3);
 			pMasterEvo = masterDataManager.Instance.getMonsterMasterData(lastEvolutionMonsterId);
 		}
@@ -284,18 +288,33 @@ public class ModalMonsterInfoDefault : UIWindow
 		// Parenting to the texture first and then scaling by the parent's x scale keeps effect and
 		// particles in proportion, e.g. parent 0.5 halves size, speed and gravity.
 		FX_MonsterAura.transform.parent = comMonsterTexture.transform;
-		Vector3 localScale = FX_MonsterAura.transform.localScale;
+		if (auraBaseValues == null)
+		{
+			auraBaseScale = FX_MonsterAura.transform.localScale;
+		}
+		Vector3 localScale = auraBaseScale;
 		FX_MonsterAura.transform.localScale = Vector3.one;
 		FX_MonsterAura.transform.localPosition = Vector3.zero;
 		float x = comMonsterParent.localScale.x;
 		FX_MonsterAura.transform.localScale = localScale * x;
 		ParticleSystem[] componentsInChildren = FX_MonsterAura.GetComponentsInChildren<ParticleSystem>();
 		ParticleSystem[] array = componentsInChildren;
+		if (auraBaseValues == null)
+		{
+			auraBaseValues = new float[array.Length * 3];
+			for (int i = 0; i < array.Length; i++)
+			{
+				auraBaseValues[i * 3] = array[i].startSize;
+				auraBaseValues[i * 3 + 1] = array[i].startSpeed;
+				auraBaseValues[i * 3 + 2] = array[i].gravityModifier;
+			}
+		}
+		int baseIndex = 0;
 		foreach (ParticleSystem particleSystem in array)
 		{
-			particleSystem.startSize *= x;
-			particleSystem.startSpeed *= x;
-			particleSystem.gravityModifier *= x;
+			particleSystem.startSize = auraBaseValues[baseIndex++] * x;
+			particleSystem.startSpeed = auraBaseValues[baseIndex++] * x;
+			particleSystem.gravityModifier = auraBaseValues[baseIndex++] * x;
 		}
 		UIUtil.RecursiveLayerChange(FX_MonsterAura.transform, LayerMask.NameToLayer("2DNoBlur"));
 		monsterMasterData monsterMasterData = masterDataManager.Instance.getMonsterMasterData(monster.MonsterId);
