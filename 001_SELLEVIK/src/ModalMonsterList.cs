@@ -308,7 +308,7 @@ public class ModalMonsterList : UIWindow {
   }
   
   /// <summary>
-  /// The label is only changed when the list is empty.
+  /// The label is hidden when the list has monsters.
   /// </summary>
   private void CheckNoMonster() {
     bool isNoMonster = DRVMonster.GetMaxDataCount() <= 0;
@@ -319,6 +319,8 @@ public class ModalMonsterList : UIWindow {
       } else {
         m_noMonsterLabel.gameObject.SetActive(false);
       }
+    } else {
+      m_noMonsterLabel.gameObject.SetActive(false);
     }
 
     // The path follows the clone name NGUITools gives the view instantiated in AbilityGrepList.
