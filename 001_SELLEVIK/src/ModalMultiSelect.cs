@@ -263,6 +263,7 @@ public class ModalMultiSelect : UIWindow
 			if(callFriends_callBack != null){
 				callFriends_callBack(null);	//cahangeGuildEvent　を呼ぶ
             }
+			ClickedFlag = false;
 		});
 	}
 
@@ -280,7 +281,12 @@ public class ModalMultiSelect : UIWindow
 				{"IsMulti", true},
 				{"HIDE", true},	//次に呼ぶmodalでチャットルームが見えてしまうので見えなくする
 			};
-			UIManager.ShowModal("PopupRefillStamina", modalData);
+			UIManager.ShowModal("PopupRefillStamina", modalData,
+				(result) =>
+				{
+					ClickedFlag = false;
+				}
+			);
 		}
 		else if(useLife > masterDataManager.Instance.userDataInfo.Stamina)
 		{
