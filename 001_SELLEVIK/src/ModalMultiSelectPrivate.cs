@@ -130,8 +130,8 @@ public class ModalMultiSelectPrivate : UIWindow
 	void StaminaReFill(System.Action _success_CallBack)
 	{
 		int useLife = GetConsumeLife(StageID);
-		// Unlike the parent modal, this passes MoveToMulti and a close callback, so ClickedFlag is
-		// cleared whenever the refill popup closes.
+		// Unlike the parent modal, this passes MoveToMulti; as there, the close callback clears
+		// ClickedFlag whenever the refill popup closes.
 		if(IsLifeRequire(StageID) && masterDataManager.Instance.userDataInfo.Stamina < masterDataManager.Instance.userDataInfo.StaminaMax)
 		{
 			var modalData = new Dictionary<string, object>() {
@@ -195,7 +195,8 @@ public class ModalMultiSelectPrivate : UIWindow
 	{
 		// Lobby popups close before the quest confirm hides, and then the join list opens.
 		MultiplayerSystem.Lobby.CloseLobbyPopUps();
-		QuestConfirmHide_callBack();
+		if(QuestConfirmHide_callBack != null)
+			QuestConfirmHide_callBack();
 		UIManager.ShowModal("PopupMultiplayerJoin", null);
 	}
 	
