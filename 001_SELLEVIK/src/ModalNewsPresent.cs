@@ -399,9 +399,8 @@ public class ModalNewsPresent : UIWindow {
 	{
 		m_dropWeaponIndex++;
 		m_dropItemIndex -= 1;
-		// The weapon chain also stops once the extra weapon rewards run out, even if other drop
-		// items remain.
-		if(m_exRewardWeapons.Count <= m_dropWeaponIndex || m_dropItemIndex <= 0) {
+		// The weapon chain stops once no drop items remain.
+		if(m_dropItemIndex <= 0) {
 			_act();
 		} else {
 			StartCoroutine(ItemGetAnimation(_act));
