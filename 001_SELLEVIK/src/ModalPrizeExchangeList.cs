@@ -159,6 +159,9 @@ public class ModalPrizeExchangeList : UIWindow {
 			SetViewSystem(list, isFirst);
 			isFirst = false;
 		}
+		if(isFirst) {
+			m_viewSystem.SetData("ListPartPrizeExchange", new List<Dictionary<string, object>>());
+		}
 
 		//自動スクロールの計算を行う
 		CalcAutoScrollPos(paramList);
