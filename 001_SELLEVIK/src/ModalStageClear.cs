@@ -1983,8 +1983,13 @@ public class ModalStageClear : UIWindow
             StartCoroutine(delayPlaySE(2.5f, (int)GameSoundManager._SOUND_SE._SOUND_SE_ABILITY_FINISH));
             StartCoroutine(delayPlaySE(2.7f, (int)GameSoundManager._SOUND_SE._SOUND_SE_ABILITY_BREAK));
             #endregion
-            // Waits until IsPlaying becomes true. It does not wait for the animation to end.
+            // Waits until IsPlaying becomes true, then until the animation ends. IsPlaying stays
+            // true once set, so the end is read from the object's Animation.
             while( !animManager.IsPlaying ) {
+                yield return new WaitForEndOfFrame();
+            }
+            Animation arousalAnim = go.GetComponent<Animation>();
+            while( arousalAnim != null && arousalAnim.isPlaying ) {
                 yield return new WaitForEndOfFrame();
             }
         }
@@ -2499,7 +2504,7 @@ public class ModalStageClear : UIWindow
         try
         {
             // For example, "12.5%" becomes 12.5.
-            m_beforeAwakenBonus = float.Parse(monsterData.SecretAbilityPercent.Replace("%", string.Empty));
+            m_beforeAwakenBonus = float.Parse(monsterData.SecretAbilityPercent.Replace("%", string.Empty), System.Globalization.CultureInfo.InvariantCulture);
         }
         catch (System.Exception ee)
         {
