@@ -237,9 +237,12 @@ public class ModalStageClearItemGet : UIWindow {
 					ItemTable.ItemData itemData = MasterDataAssets.GetItemData(IconID);
           if (itemData.Type == (int)ItemTable.ITEM_TYPE.EVOLVE_PAPER)/*【テスト】進化書の画像サイズ変更対応*/
           {
-            // Evolve books are drawn at double scale. The scale is never set back, so later items
-            // shown in this window stay at that scale.
+            // Evolve books are drawn at double scale. Other items set the scale back to normal.
             transform.FindChild(m_itemPath).GetComponent<UITexture>().transform.localScale = new Vector3(2f, 2f, 1f);
+          }
+          else
+          {
+            transform.FindChild(m_itemPath).GetComponent<UITexture>().transform.localScale = Vector3.one;
           }
 					name = itemData.Name;
 					where = GetWhereToForItem(IconID);
