@@ -89,9 +89,9 @@ public class ModalStageClearRewardList : UIWindow
 		if ( m_MaxItemRowNum < m_itemsList.Count ) {
 			m_MaxItemRowNum = m_itemsList.Count;
 		}
-		// Number of rows the panel shows, from width / cellHeight, e.g. 600 / 150 = 4. Scrolling
+		// Number of rows the panel shows, from height / cellHeight, e.g. 600 / 150 = 4. Scrolling
 		// starts once more than m_itemListNum + 1 chests exist.
-		m_itemListNum = (int)(m_UIPanel.width / m_UIGrid.cellHeight);
+		m_itemListNum = (int)(m_UIPanel.height / m_UIGrid.cellHeight);
 		m_ScrollPositionTarget = m_UIScrollView.transform.localPosition;
 
 		// First and last positions both start at the scroll view's resting spot. The line-up and
@@ -354,7 +354,7 @@ public class ModalStageClearRewardList : UIWindow
 			// 「→」から「ボーナス情報」表示に関連
 			//--------------------------------
 			DungeonResultData dungeonResultData = masterDataManager.Instance.worldQuestData.dungeonResultData;
-			UIUtil.SetActive(this.SeasonalInfoButton, dungeonResultData.BonusInfoFlg);
+			UIUtil.SetActive(this.SeasonalInfoButton, dungeonResultData != null && dungeonResultData.BonusInfoFlg);
 
 			m_rewardState = ITEM_REWARD_STATE.NONE;
 			break;
