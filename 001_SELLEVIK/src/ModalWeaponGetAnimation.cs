@@ -168,7 +168,14 @@ public class ModalWeaponGetAnimation : UIWindow
                 // then closes.
                 if (m_soulUpCnt == 0 && !m_isNEW)
                 {
-                    ShowSoulOverItemsPopup();
+                    if (m_overSoulAssetList != null && m_overSoulAssetList.Count > 0)
+                    {
+                        ShowSoulOverItemsPopup();
+                    }
+                    else
+                    {
+                        Hide();
+                    }
                     return;
                 }
             }
