@@ -293,6 +293,7 @@ public class ModalWeaponInformation : UIWindow
                 break;
             case ModalWeaponInformation.FROM_WHERE.MONSTER_ALBUM:
                 ShowMonsterAura(false);
+                SwitchWeaponData(false);
                 break;
             case ModalWeaponInformation.FROM_WHERE.NONE:
             case ModalWeaponInformation.FROM_WHERE.MONSTER_CAMP:
