@@ -345,6 +345,7 @@ public class MonsterInfoMonsterAnim : MonoBehaviour
 
 	void FloatTextEnd()
 	{
+		displayedMainText = false;
 		_floatTextEndAnimTrigger();
 		ClearFloatText();
 		_setFloatTextEndTrigger();
@@ -357,13 +358,18 @@ public class MonsterInfoMonsterAnim : MonoBehaviour
 
     public void Abort()
     {
+        skipFloatText = true;
+        displayedMainText = false;
         ClearFloatText();
     }
 
 	IEnumerator FloatTextEndDelay()
 	{
 		yield return new WaitForSeconds( 1f );
-		FloatTextEnd();
+		if( displayedMainText )
+		{
+			FloatTextEnd();
+		}
 	}
 
     IEnumerator DelayEndCallback(float _timeSecond)
