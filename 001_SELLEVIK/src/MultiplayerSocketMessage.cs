@@ -468,9 +468,8 @@ public class MultiplayerSocketMessage
 		}
 		foreach (int num in dicData.Keys)
 		{
-			// The existing entry is looked up by int index, not by the key's text, so a repeated
-			// key may not be found by name.
-			JSONObject jsonobject5 = jsonobject4[num];
+			// The existing entry is looked up by the key's text, so a repeated key is found by name.
+			JSONObject jsonobject5 = jsonobject4[num.ToString()];
 			if (jsonobject5 == null)
 			{
 				jsonobject4.SetField(num.ToString(), new JSONObject
