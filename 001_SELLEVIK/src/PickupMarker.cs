@@ -157,6 +157,12 @@ public class PickupMarker : MonoBehaviour
 		}
 	}
 	
+	private void OnDisable()
+	{
+		// Coroutines stop when the object is deactivated, so the wait flag is cleared here.
+		m_runningCoroutine = false;
+	}
+	
 	public void NextPop()
 	{
 		if (popList.Count == 0)
