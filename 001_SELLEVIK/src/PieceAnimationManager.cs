@@ -158,7 +158,7 @@ public class PieceAnimationManager : MonoBehaviour
 
         playingAnimationState.time = pausedTime;
 
-        animation.Play();
+        animation.Play(playingAnimationState.name);
 
         pausedTime = 0.0f;
     }
