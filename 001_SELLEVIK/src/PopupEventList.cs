@@ -1454,6 +1454,7 @@ public class PopupEventList : UIWindow
 
 	private void ScheduleFail()
 	{
+		UIManager.CloseOverlay( "Spinner" );
 		m_tablock = false;
 	}
 
@@ -1812,9 +1813,8 @@ public class PopupEventList : UIWindow
                     }
                 }
                 
-                // If no theme-1 event exists, eventInfo is null and the call throws on
-                // info.WorldEventThemeId.
-                GameObject obj = LoadDesentEventItem(eventInfo);
+                // If no theme-1 event exists, eventInfo is null and no widget is created.
+                GameObject obj = eventInfo != null ? LoadDesentEventItem(eventInfo) : null;
                 if (obj != null)
                 {
                     preloadObjects.Add(obj);
@@ -2068,9 +2068,19 @@ public class PopupEventList : UIWindow
             wrap.ClearGroups ();
 
             GameObject listtrade = Resources.Load<GameObject>("UIWidgets/LIstPartEvent");
-            wrap.RegisterGroup("LIstPartEvent", EVENT_BOX_SIZE_M, m_RecommendEventList.Count > 5 ? 5 : m_RecommendEventList.Count, m_RecommendEventList.Count, listtrade, null, UpdateEvent);
+            wrap.RegisterGroup("LIstPartEvent", EVENT_BOX_SIZE_M, m_RecommendEventList.Count > 5 ? 5 : m_RecommendEventList.Count, m_RecommendEventList.Count, listtrade, null, UpdateRecommendEvent);
         }
         m_RecommendListBuiltComplete = true;
+    }
+
+    private void UpdateRecommendEvent(GameObject gobj, int index, int realIndex)
+    {
+        realIndex = realIndex < 0 ? -realIndex : realIndex;
+        Dictionary<string, object> d = new Dictionary<string, object>();
+        ListPartEvent part = gobj.GetComponent<ListPartEvent>();
+        d.Add("WorldEventInfo", m_RecommendEventList[realIndex]);
+        d.Add("tabType", m_currentTab);
+        part.Initialize(d);
     }
 
     /// <summary>
