@@ -90,12 +90,13 @@ public class PopupItemListDetail : UIWindow {
             DungeonID = QuestManager.Instance.DungeonID;
         }
 
-        // The shared detail widget is created once and reused across Initialize calls.
-        if (WILD == null)
+        // The detail widget is rebuilt on each Initialize call so that it holds the current item's data.
+        if (WILD != null)
         {
-            WILD = UIManager.LoadCommonWidget("WidgetItemListDetail", data).gameObject;
-            NGUITools.AddChildWithoutInstantiate(m_widgetItemListDetail, WILD.gameObject);
+            UnityEngine.Object.Destroy(WILD);
         }
+        WILD = UIManager.LoadCommonWidget("WidgetItemListDetail", data).gameObject;
+        NGUITools.AddChildWithoutInstantiate(m_widgetItemListDetail, WILD.gameObject);
         DataSource = UIUtil.GetData<DropItem>(data,"DropItem");
         // Runs after DataSource is set and after DungeonID is known, because it may send the prize
         // request.
