@@ -177,6 +177,18 @@ public class PopupMissionChallenge : UIWindow, IAlviVoTweenListener {
         needCountDown = false;
         recallListOnHide = false;
         m_twitterClearSend = false;
+        foreach (GameObject prizeObject in m_prizeObjectList)
+        {
+            if (prizeObject != null)
+            {
+                Destroy(prizeObject);
+            }
+        }
+        m_prizeObjectList.Clear();
+        PartyMax = 0;
+        CurrentIndex = 0;
+        PartyIndex = 0;
+        TweenCount = 0;
         // initUI runs before the data check, so even a window that hides at once is left in its
         // default visible state.
         initUI();
