@@ -507,7 +507,8 @@ public class PopupPvPConfirm : UIWindow
 		if (WQPC != null) {
 			try {
 
-				GameObject.Destroy (WQPC);
+				GameObject.Destroy (WQPC.gameObject);
+				WQPC = null;
 			} catch (Exception e) {
 				Debug.LogError ("破棄に失敗しました！ " + e.Message);
 			}
