@@ -451,13 +451,15 @@ public class PopupQuestPublicity : UIWindow
             }
 
             // 報酬リストの表示
-            Dictionary<string, object> wdata = new Dictionary<string, object>();
-            // m_stageData is read without a null check, although the branch above allows it to be
-            // null.
-            wdata.Add("stageType", m_stageData.Type);
-            WidgetItemGet widgetCamp = UIManager.LoadCommonWidget("WidgetItemGet", wdata, m_itemGetContainer.transform, true) as WidgetItemGet;
-            widgetCamp.SetDepthByUIWindow(this);
-            widgetCamp.LoadDropData(DungeonID, 0, true);
+            // m_stageData can be null here, so the reward list is shown only when it exists.
+            if (m_stageData != null)
+            {
+                Dictionary<string, object> wdata = new Dictionary<string, object>();
+                wdata.Add("stageType", m_stageData.Type);
+                WidgetItemGet widgetCamp = UIManager.LoadCommonWidget("WidgetItemGet", wdata, m_itemGetContainer.transform, true) as WidgetItemGet;
+                widgetCamp.SetDepthByUIWindow(this);
+                widgetCamp.LoadDropData(DungeonID, 0, true);
+            }
         }
 
 
