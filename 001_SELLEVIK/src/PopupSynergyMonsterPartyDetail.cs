@@ -295,6 +295,9 @@ public class PopupSynergyMonsterPartyDetail : UIWindow
 	{
 		base.gameObject.SetActive(true);
 		base.Initialize(data, this.m_callback);
+		this._UserMonsterData = null;
+		this._MonsterMasterData = null;
+		this._Magnification = null;
 		GameSoundManager.Instance.playSE(GameSoundManager._SOUND_SE._SOUND_SE_DIALOG_OPEN, false, false, 3);
 		for (int i = 0; i < 3; i++)
 		{
