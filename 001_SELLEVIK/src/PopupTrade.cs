@@ -618,6 +618,7 @@ public class PopupTrade : UIWindow
 	void FetchFail()
 	{
 		this.IsWaiting = false;
+		m_isTutorial = false;
 		Hide();
 	}
 
