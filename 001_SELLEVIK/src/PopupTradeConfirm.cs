@@ -289,6 +289,8 @@ public class PopupTradeConfirm : UIWindow {
 					return ;
 				});
 			}
+			else
+				isLock = false;
 		}
 		else if(m_exchangeData.assetCategoryId == 12)
 		{
@@ -308,6 +310,8 @@ public class PopupTradeConfirm : UIWindow {
 				return;
 			});
 		}
+		else
+			isLock = false;
 	}
 	
 	public void Trade()
@@ -555,25 +559,29 @@ public class PopupTradeConfirm : UIWindow {
 			}
 			else if(asset.AssetCategoryId == AssetData.CATEGORY.WEAPON)
 			{
-				// A weapon reward sets isEnd to false and restarts this coroutine from the modal
-				// callback, while this run keeps looping; the popup is then hidden only by a run
-				// that meets no weapon, which relies on NextWeapon eventually returning null.
+				// Each weapon of the extra rewards is shown in turn until NextWeapon returns null:
+				// isEnd is false while a weapon's modal is open, and the modal callback sets it back
+				// and clears isAnim so the next weapon, then the next reward, follows.
 				ExtraRewardWeapon extRewardWp = exchangeExtraRewardOverall.NextWeapon();
-				if( extRewardWp != null )
+				while( extRewardWp != null )
 				{
 					isEnd					=	false;
+					isAnim = true;
 					
 					Dictionary<string, object> wpAnimParam 	= new Dictionary<string, object>();
 					wpAnimParam.Add("extraRewardWeapon",	extRewardWp );
 					wpAnimParam.Add("getType", ModalWeaponGetAnimation.GET_TYPE.EXCHANGE );
 					UIManager.ShowModalNoBgmFade("ModalWeaponGetAnimation", wpAnimParam, delegate(System.Collections.Generic.Dictionary<string, object> y) {
-						StartCoroutine(ItemGetAnimation());
+						isEnd = true;
+						isAnim = false;
 					});
+					while(isAnim)
+					{
+						yield return new WaitForEndOfFrame();
+					}
+					extRewardWp = exchangeExtraRewardOverall.NextWeapon();
 				}
-				else
-				{
-					isAnim = false;
-				}
+				isAnim = false;
 			}
 			else
 			{
