@@ -36,8 +36,8 @@ public class PvPUserClassInfo
 	
 	public PvPUserClassInfo(JSONObject json)
 	{
-		// This log call runs before the null check, so a null json throws here.
-		Debug.Log("<color=green>"+json.ToString()+"</color>");
+		// This log call runs before the null check; a null json is logged as empty text.
+		Debug.Log("<color=green>"+json+"</color>");
 		if(json != null && !json.IsNull)
 		{
 			pvpClass = json.GetInt("arenaClassId", 0);
