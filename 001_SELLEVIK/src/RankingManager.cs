@@ -175,7 +175,7 @@ public class RankingManager : MonoBehaviour {
 			}
 			
 			// offset + limit で次データがまだあるかチェックしてフラグを返す
-			if (selfpageOffset + RequestData.Limit < total) {
+			if (selfpageOffset + RequestData.Limit <= total) {
 				hasNext =  true;
 			}
 
