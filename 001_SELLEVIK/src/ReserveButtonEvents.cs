@@ -458,6 +458,11 @@ public class ReserveButtonEvents : MonoBehaviour
 			{
 				APIAgent.Instance.CancelLocalPushForEventSchedule( this.m_dailyScheduleInfo[i].PushId );
 			}
+			this.SetPushButton( false );
+			if(this.CallbackReserveApiFinish != null)
+			{
+				this.CallbackReserveApiFinish();
+			}
 		}
 
 		private bool IsPastAllSeedEvent()
