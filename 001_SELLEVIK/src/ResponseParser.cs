@@ -78,9 +78,9 @@ public class response_WORLD_START_MULTI_DUNGEON_FLOOR_MONSTER_AI_SKILL : respons
         target_type = json.GetInt("targetType");
         target_attribute = json.GetInt("targetAttribute");
         target_detail = json.GetInt("targetDetail");
-        result_type = json.GetInt("result_type");
+        result_type = json.GetInt("resultType");
         result_attribute = json.GetInt("resultAttribute");
-        result_detail = json.GetInt("result_detail");
+        result_detail = json.GetInt("resultDetail");
         turn = json.GetInt("turn");
         point = json.GetInt("point");
         hp = json.GetInt("hp");
