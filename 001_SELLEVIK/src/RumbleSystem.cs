@@ -217,13 +217,13 @@ public class RumbleSystem : MonoBehaviour
 	/// </summary>
 	IEnumerator _RetryConnection()
 	{
-		// Waits one second before reconnecting. The retry uses the FOR_MULTI index, while the
-		// first connect uses FOR_RUMBLE.
+		// Waits one second before reconnecting. The retry uses the FOR_RUMBLE index, like the
+		// first connect.
 		yield return new WaitForSeconds(1);
 		
 		Debug.Log("Start SetSocketIOConnection!!!!!!!!!!!!!!!");
 		
-		m_socketSystem.SetSocketIOConnection(gameObject, _connectionRetry_Success, _connectionRetry_Failure, m_BaseSystem.socketConnectURL, m_BaseSystem.useMessagePack, SOCKET_INDEX_TYPE.FOR_MULTI);
+		m_socketSystem.SetSocketIOConnection(gameObject, _connectionRetry_Success, _connectionRetry_Failure, m_BaseSystem.socketConnectURL, m_BaseSystem.useMessagePack, SOCKET_INDEX_TYPE.FOR_RUMBLE);
 		
 	}
 	
