@@ -382,11 +382,10 @@ namespace SELLEVIK.Chopin.Script
 
 			Matrix4x4 mat = transform_.worldToLocalMatrix;
 
-			// The axis is turned into local space, yet the result is assigned to the world
-			// rotation.
-			axis = mat.MultiplyVector(new Vector3(x,y,z));
+			// The axis is taken as given and the result is assigned to the local rotation.
+			axis = new Vector3(x,y,z).normalized;
 
-			transform_.rotation = Quaternion.AngleAxis(angle, axis);
+			transform_.localRotation = Quaternion.AngleAxis(angle, axis);
 		}
 
 		[CpLuaMultiReturn]
@@ -475,10 +474,10 @@ namespace SELLEVIK.Chopin.Script
 			if(transform_ == null)
 				return;
 
-			var now_scale = transform_.localScale;
+			var now_scale = transform_.parent != null ? transform_.parent.lossyScale : Vector3.one;
 			var reset_scale = Vector3.one;
-			// Each axis is replaced by its reciprocal: localScale (2,4,1) becomes (0.5,0.25,1). A
-			// zero component gives infinity.
+			// Each axis is the reciprocal of the parent's world scale, so the world scale becomes
+			// one. A zero component gives infinity.
 			reset_scale.x = 1.0f/now_scale.x;
 			reset_scale.y = 1.0f/now_scale.y;
 			reset_scale.z = 1.0f/now_scale.z;
