@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UniLua;
@@ -10,14 +11,39 @@ namespace SELLEVIK.Chopin.Script
     bool is_yield_ = false; // For CallResume
     string sandbox_name_ = string.Empty; // The name of sandbox
     string last_error_message_ = string.Empty;
+    bool is_deleted_ = false; // Set once the sandbox has been deleted
+
+    // Sandboxes released by the finalizer, deleted later on the thread that uses Lua
+    static readonly List<KeyValuePair<CpLua, string>> pending_deletes_ = new List<KeyValuePair<CpLua, string>>();
+    static readonly object pending_lock_ = new object();
 
     // Ctor & Dtor
     CpLuaSandbox() { }
     /// <summary>
-    /// The finalizer deletes the sandbox through owner_lua_, so an instance built without an owner
-    /// throws here on the finalizer thread.
+    /// The finalizer queues the sandbox for deletion through owner_lua_; the queue is processed on
+    /// the next Create or DeleteSandbox call. An instance built without an owner is not queued.
     /// </summary>
-    ~CpLuaSandbox() { DeleteSandbox(); }
+    ~CpLuaSandbox()
+    {
+      if (is_deleted_ || owner_lua_ == null)
+        return;
+      lock (pending_lock_)
+        pending_deletes_.Add(new KeyValuePair<CpLua, string>(owner_lua_, sandbox_name_));
+    }
+
+    static void ProcessPendingDeletes()
+    {
+      List<KeyValuePair<CpLua, string>> pending;
+      lock (pending_lock_)
+      {
+        if (pending_deletes_.Count == 0)
+          return;
+        pending = new List<KeyValuePair<CpLua, string>>(pending_deletes_);
+        pending_deletes_.Clear();
+      }
+      foreach (KeyValuePair<CpLua, string> entry in pending)
+        CpLuaSandboxManager.DeleteSandbox(entry.Key.LuaState, entry.Value);
+    }
 
     //------------------------------------------------
     // Properties
@@ -49,6 +75,7 @@ namespace SELLEVIK.Chopin.Script
     {
       // The result is not checked: the wrapper is returned even if the manager failed to create
       // the sandbox, and later calls then report "Sandbox not found".
+      ProcessPendingDeletes();
       bool result = CpLuaSandboxManager.CreateSandbox(owner.LuaState, name);
 
       return new CpLuaSandbox()
@@ -63,7 +90,10 @@ namespace SELLEVIK.Chopin.Script
     //------------------------------------------------
     public void DeleteSandbox()
     {
+      ProcessPendingDeletes();
       CpLuaSandboxManager.DeleteSandbox(owner_lua_.LuaState, sandbox_name_);
+      is_deleted_ = true;
+      GC.SuppressFinalize(this);
     }
 
     public bool DoFile(string file_path, object[] rets)
