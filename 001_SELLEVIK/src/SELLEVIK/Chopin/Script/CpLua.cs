@@ -16,6 +16,9 @@ namespace SELLEVIK.Chopin.Script
 
         private string              last_error_message_ = string.Empty;
 
+        private static readonly System.Collections.Generic.Queue<System.Collections.Generic.KeyValuePair<UniLua.ILuaState, string>> pending_deletes_ =
+            new System.Collections.Generic.Queue<System.Collections.Generic.KeyValuePair<UniLua.ILuaState, string>>();
+
         private CpLua()
         {
         }
@@ -62,8 +65,8 @@ namespace SELLEVIK.Chopin.Script
         }
 
         /// <summary>
-        /// The finalizer runs on the GC thread, so removing the thread entry there touches the
-        /// parent state outside the main thread.
+        /// The finalizer runs on the GC thread, so the thread entry is only queued there and is
+        /// removed from the parent state on the main thread by the next CreateThread.
         /// </summary>
         ~CpLua()
         {
@@ -86,6 +89,8 @@ namespace SELLEVIK.Chopin.Script
 
         public CpLua CreateThread(string name)
         {
+            FlushDeletedThreads();
+
             // Returns null when the name is empty; the wrapper is built anyway with a null state.
             var sub_thread = CpLuaThreadManager.CreateThread(lua_state_, name);
 
@@ -104,7 +109,22 @@ namespace SELLEVIK.Chopin.Script
                 return;
             }
 
-            CpLuaThreadManager.DeleteThread(parent_state_, thread_name_);
+            lock (pending_deletes_)
+            {
+                pending_deletes_.Enqueue(new System.Collections.Generic.KeyValuePair<UniLua.ILuaState, string>(parent_state_, thread_name_));
+            }
+        }
+
+        private static void FlushDeletedThreads()
+        {
+            lock (pending_deletes_)
+            {
+                while (pending_deletes_.Count > 0)
+                {
+                    var entry = pending_deletes_.Dequeue();
+                    CpLuaThreadManager.DeleteThread(entry.Key, entry.Value);
+                }
+            }
         }
 
         public bool DoFile(string file_path, object[] rets)
