@@ -57,8 +57,8 @@ namespace SELLEVIK.Chopin.Script
             }
             else if (value is long || value is ulong)
             {
-                // long is converted to ulong, so a negative long throws an OverflowException.
-                lua_state.PushUInt64(Convert.ToUInt64(value));
+                // long is reinterpreted as ulong, so a negative long keeps its bit pattern.
+                lua_state.PushUInt64(value is long ? unchecked((ulong)(long)value) : (ulong)value);
             }
             else if (value is byte || value is ushort || value is uint)
             {
@@ -211,7 +211,9 @@ namespace SELLEVIK.Chopin.Script
             lua_state.PushNil();
             while (lua_state.Next(index) == true)
             {
-                var key_name = lua_state.ToString(-2);
+                lua_state.PushValue(-2);
+                var key_name = lua_state.ToString(-1);
+                lua_state.Pop(1);
                 // Skips the back-links that sandbox and global tables hold, which would cause
                 // endless nesting.
                 if (key_name != "_G" && key_name != "package" && key_name != "__index")
@@ -343,7 +345,7 @@ namespace SELLEVIK.Chopin.Script
                 lua_state.RawGetI(index, i + 1);
 
                 // Nil values inside the sequence stay null here.
-                result[i] = Convert.ChangeType(ToValue(lua_state, -1, false), typeof(object));
+                result[i] = ToValue(lua_state, -1, false);
 
                 lua_state.Pop(1);
             }
