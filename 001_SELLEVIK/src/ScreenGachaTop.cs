@@ -780,8 +780,11 @@ public class ScreenGachaTop : UIScreen
 		{
 			m_hideButtonType = HIDE_BUTTON_TYPE.ONLY_MULTIPLE_LOCK;
 			gachaIndex = m_gachaData.GetDefaultIndexFree(GachaData.GachaCategory.Rare);
-			m_gachaList = m_gachaData.gachaLists[gachaIndex];
-			gachaType = m_gachaList.GachaType;
+			if (m_gachaData.gachaLists.ContainsKey(gachaIndex))
+			{
+				m_gachaList = m_gachaData.gachaLists[gachaIndex];
+				gachaType = m_gachaList.GachaType;
+			}
 			if (gachaIndex < 0 || gachaType != GachaData.GachaCategory.Rare)
 			{
 				Debug.LogError("CM Gacha is not found!");
@@ -2317,7 +2320,7 @@ public class ScreenGachaTop : UIScreen
 	
 	// ガチャボックスのアニメーション再生
 	private IEnumerator PlayScrollAnimation (bool needClose, bool needOpen) {
-		int rarity = m_nowGachaTopMonster.GetRarity();
+		int rarity = m_nowGachaTopMonster != null ? m_nowGachaTopMonster.GetRarity() : 0;
 		
 		// Waits for any screen transition so the scroll animation isn't cut off by it.
 		while (UIManager.Internal.TransitionManager.GetTransitionState () != UITransitionComponent.TRANSITION_STATE.READY) {
@@ -3843,7 +3846,7 @@ public class ScreenGachaTop : UIScreen
 			colorType = 2;
 		}
 
-		int rarity = m_nowGachaTopMonster.GetRarity();
+		int rarity = m_nowGachaTopMonster != null ? m_nowGachaTopMonster.GetRarity() : 0;
 		if(!isActive || rarity >= RARITY_RARE_RAINBOW)
 		{
 			foreach(var discoLight in m_discoLights)
@@ -3877,7 +3880,7 @@ public class ScreenGachaTop : UIScreen
 	// ハローエフェクトを表示
 	private void ShowHaloEffect()
 	{
-		int rarity = m_nowGachaTopMonster.GetRarity();
+		int rarity = m_nowGachaTopMonster != null ? m_nowGachaTopMonster.GetRarity() : 0;
 		if(rarity >= RARITY_RARE_RAINBOW){
 			UIUtil.SetActive(m_gachaEffectRareRainbow, true);
 			ActiveParticle(m_gachaEffectRareRainbow, true);	// パーティクルの再生を制御
@@ -4462,7 +4465,7 @@ public class ScreenGachaTop : UIScreen
 	// レアリティレインボーモンスターアニメを初期状態に
 	public void PlayDisableRareRainbowMonsterAnim()
 	{
-		int rarity = m_nowGachaTopMonster.GetRarity();
+		int rarity = m_nowGachaTopMonster != null ? m_nowGachaTopMonster.GetRarity() : 0;
 		if(rarity >= RARITY_RARE_RAINBOW)
 		{
 			picupMonsterList[CurrentIndex[gachaIndex]].Image.alpha = 0;
