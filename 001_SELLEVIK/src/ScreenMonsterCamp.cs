@@ -540,9 +540,6 @@ public class ScreenMonsterCamp : UIScreen, MonsterAuraEffectUser {
 	/// </summary>
 	public void Button_OrbAll() {
         GameSoundManager.Instance.stopLoopSe();
-		// The button stays disabled until the dialog closes. Every early return below leaves it
-		// disabled.
-		comButtonEnh.enabled = false;
         if (CalcMonster.IsLevelMax (monsterConfirmation.MonsterId, CACHE_LevelNow)) {
             return;
         }
@@ -585,6 +582,8 @@ public class ScreenMonsterCamp : UIScreen, MonsterAuraEffectUser {
 		go_ExpBar.SetActive(true);
 		m_ExpBar.gameObject.SetActive(true);
 
+		// The button stays disabled until the dialog closes.
+		comButtonEnh.enabled = false;
 		// Closing the dialog, by either answer, re-enables the button and restores the header
 		// blur.
 		confirmationDialog = UIManager.ShowModal("ModalFullEnhanceConfirm", null, (Dictionary<string, object> param) => { 
@@ -955,6 +954,7 @@ public class ScreenMonsterCamp : UIScreen, MonsterAuraEffectUser {
 		// Cancels any refund animation from the previous release. The refund's callbacks also
 		// check isEnhanceButtonPressed and do nothing once it is set.
 		iTween.StopByName(gameObject, "Reverse");
+		isReversing = false;
 		isEnhanceButtonPressed = true;
 		isEnhanceButtonPressing = true;
 		// Baseline for the status panel gains and for the result dialog.
@@ -1033,6 +1033,7 @@ public class ScreenMonsterCamp : UIScreen, MonsterAuraEffectUser {
 
     int reverseCurrentMana;
     int reverseCurrentExpCache;
+    bool isReversing;
     float reverseTime = 0.3f;
     private bool renderQueueChanged;
 
@@ -1054,6 +1055,7 @@ public class ScreenMonsterCamp : UIScreen, MonsterAuraEffectUser {
 
         reverseCurrentMana = masterDataManager.Instance.userDataInfo.Gamemoney;
         reverseCurrentExpCache = (int)CACHE_ExpNow;
+        isReversing = true;
 
         // cannot use reverseCurrentExpCache for calculating the manaLeftOver as it will cause inaccurately left over
         int manaLeftOver = (int)(CACHE_ExpNow - initialExp) / EXP_MANA_MULTIPLIER;
@@ -1084,6 +1086,7 @@ public class ScreenMonsterCamp : UIScreen, MonsterAuraEffectUser {
                 if (isEnhanceButtonPressed) // deactivate previous hash
                     return;
                 // set exp to initial exp after reversion
+                isReversing = false;
                 CACHE_ExpNow = reverseCurrentExpCache - manaLeftOver * EXP_MANA_MULTIPLIER;
                 masterDataManager.Instance.userDataInfo.Gamemoney = reverseCurrentMana + manaLeftOver;
                 StopManaFlow();
@@ -1106,8 +1109,11 @@ public class ScreenMonsterCamp : UIScreen, MonsterAuraEffectUser {
         iTween.StopByName(this.gameObject, "Reverse");
         // With no starting experience, only the remainder smaller than one mana is kept. Otherwise
         // the level's starting experience is restored.
-        CACHE_ExpNow = (initialExp == 0) ? (reverseCurrentExpCache % EXP_MANA_MULTIPLIER) : initialExp;
-        masterDataManager.Instance.userDataInfo.Gamemoney = reverseCurrentMana + (reverseCurrentExpCache - initialExp) / EXP_MANA_MULTIPLIER;
+        if (isReversing) {
+            CACHE_ExpNow = (initialExp == 0) ? (reverseCurrentExpCache % EXP_MANA_MULTIPLIER) : initialExp;
+            masterDataManager.Instance.userDataInfo.Gamemoney = reverseCurrentMana + (reverseCurrentExpCache - initialExp) / EXP_MANA_MULTIPLIER;
+            isReversing = false;
+        }
         float expNext = CalcMonster.CalcExp(monsterConfirmation.MonsterId, (CACHE_LevelNow + 1)) -
 				CalcMonster.CalcExp(monsterConfirmation.MonsterId, (CACHE_LevelNow));
 		m_ExpBar.value = CACHE_ExpNow/expNext;
