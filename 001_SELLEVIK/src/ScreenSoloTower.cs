@@ -156,7 +156,7 @@ public class ScreenSoloTower : UIScreen {
 		List<RankingRewardData> speedClearRewards = m_soloTowerInfo.GetSpeedReward();
 		// The bounds check covers an index carried over from a list that has since shrunk or is
 		// now empty.
-		if( speedClearRewards.Count > m_currentDataIndex && speedClearRewards[m_currentDataIndex].IsGet ) {
+		if( speedClearRewards.Count > m_pageScroll.DataIndex && speedClearRewards[m_pageScroll.DataIndex].IsGet ) {
 			GO_GET_BADGE.SetActive(true);
 		}
 		// Syncing the index here is what stops Update from calling this method again on every
