@@ -15,6 +15,7 @@ public class SplatMap : MonoBehaviour
     public float TimeToRender = 2f;                                                                         // time to render
 
 	private bool init;                                                                                      // class initialized flag  
+	private bool m_ownsRT;                                                                                  // render texture created here
 
     private int state;                                                                                      // current stamp material state
     private bool m_drawing;                                                                                 // drawing flag
@@ -39,6 +40,11 @@ public class SplatMap : MonoBehaviour
     {
         if(mat != null)
             mat.SetTexture("_VisibilityMap", null);
+        if(m_ownsRT && rt != null)
+        {
+            rt.Release();
+            Destroy(rt);
+        }
         rt = null;
         mat = null;
         m_Stamp = null;
@@ -81,6 +87,7 @@ public class SplatMap : MonoBehaviour
 			if(rt != null)
 			{
 				rt.Create();
+				m_ownsRT = true;
 			}
 		}
 		
