@@ -270,6 +270,7 @@ namespace Tortador
 			else if (this.m_eFlow == TortadorAnimationVis.eFLOW.STOP && this.IsLoop)
 			{
 				this.m_eFlow = TortadorAnimationVis.eFLOW.WAIT;
+				this.m_fWaitCounter = 0f;
 				base.transform.localPosition = this.m_vInitPos;
 				base.transform.localScale = this.m_vScalePos;
 			}
