@@ -90,7 +90,7 @@ public class UserTitle
                 case TitleType.MONSTER: // モンスター
                     sub.gameObject.SetActive(true);
                     MonsterManager.SetMonsterIconTexture(data.Value, sub);
-                    sub.color = CopperColor;
+                    sub.color = Color.white;
                     break;
                 case TitleType.PARTICULAR_COPPER: // 指定銅
                 case TitleType.PARTICULAR_SILVER: // 指定銀
