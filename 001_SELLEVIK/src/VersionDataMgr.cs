@@ -99,10 +99,10 @@ public class VersionDataMgr
 				dataNum = 0;
 				Debug.LogWarning( "% [ASSET BUNDLE VERSION] s_strAssetFileForNum parse fail : " + e.Message );
 			}
-			// The count file and data file are written apart, so dataNum can exceed the parts and
-			// make arrSaveData[i] throw.
+			// The count file and data file are written apart, so dataNum can exceed the parts;
+			// the loop stops at the last part.
 			string[] arrSaveData = strSaveDataData.Split( SaveDataMgr.s_cSepObj.ToCharArray() );
-			for( int i=0; i<dataNum; i++ ){
+			for( int i=0; i<dataNum && i<arrSaveData.Length; i++ ){
 				AssetBundleVersionInfo abv = new AssetBundleVersionInfo();
 				abv.LoadDataString( arrSaveData[i] );
 				// A repeated file name in the saved data makes Add throw.
@@ -131,7 +131,7 @@ public class VersionDataMgr
 		if( (strSaveDataNum != null) && (strSaveDataData != null) ){
 			int dataNum = int.Parse( strSaveDataNum );
 			string[] arrSaveData = strSaveDataData.Split( SaveDataMgr.s_cSepObj.ToCharArray() );
-			for( int i=0; i<dataNum; i++ ){
+			for( int i=0; i<dataNum && i<arrSaveData.Length; i++ ){
 				AssetBundleVersionInfo abv = new AssetBundleVersionInfo();
 				abv.LoadDataString( arrSaveData[i] );
 				s_oDictAssetBundleInfo.Add( abv.FileName, abv );
