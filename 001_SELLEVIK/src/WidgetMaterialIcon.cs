@@ -75,16 +75,21 @@ public class WidgetMaterialIcon : UIWindow
 		}
 		
 		materialType.gameObject.SetActive(false);
+		numText.gameObject.SetActive(true);
 		// Assumes master data exists for the material code; a null emmd throws here.
 		nameText.text = emmd.Name;
 		numText.text = umd.MaterialNum.ToString();
 		
 		MonsterManager.SetEvolutionMaterialIconTexture(emmd.MaterialId, materialIcon);
 		
-		// A count of zero greys out the icon, and nothing here turns it back to white.
+		// A count of zero greys out the icon; any other count shows it in white.
 		if(umd.MaterialNum == 0)
 		{
 			materialIcon.color = Color.grey;
+		}
+		else
+		{
+			materialIcon.color = Color.white;
 		}
 		
 	}
