@@ -175,16 +175,17 @@ public class WidgetMissionChallengeCollect : UICommonWidget , IAlviVoTweenListen
         m_isRefreshing = true;
 
         m_missionData = (MissionListData)data["missionListData"];
-        m_missionId = m_missionData.missionId;
-        m_eventType = m_missionData.eventType;
 
-        // This check runs only after the casted data has already been dereferenced above.
+        // The cast data is checked before it is dereferenced below.
         if (m_missionData == null)
         {
             Debug.LogError("ミッション情報が見つからない。ミッションリストにありますか？ missionid:" + m_missionId + " EventType:" + m_eventType);
             this.Hide();
             return;
         }
+
+        m_missionId = m_missionData.missionId;
+        m_eventType = m_missionData.eventType;
 
         initUI();
 
@@ -614,6 +615,7 @@ public class WidgetMissionChallengeCollect : UICommonWidget , IAlviVoTweenListen
 			{
 				m_arrowObject.SetActive(false);
 				m_indicatorPoint.SetActive(false);
+				this.PartyMax = m_missionData.missionPrizeList.Count;
 
 				Dictionary<string, object> data = new Dictionary<string, object>();
 
@@ -653,7 +655,7 @@ public class WidgetMissionChallengeCollect : UICommonWidget , IAlviVoTweenListen
             // -1, giving slot 0 and prize 0.
             for (int num = -1; num < this.m_prizeObjectList.Count - 1; num++)
             {
-                nextValue = System.Math.Abs((CurrentIndex + VisibleItem + num) % VisibleItem);
+                nextValue = System.Math.Abs((CurrentIndex + this.m_prizeObjectList.Count + num) % this.m_prizeObjectList.Count);
                 partyValue = System.Math.Abs(((PartyIndex + PartyMax + num) % PartyMax));
                 UpdatePrize(partyValue, m_prizeObjectList[nextValue]);
             }
@@ -664,7 +666,7 @@ public class WidgetMissionChallengeCollect : UICommonWidget , IAlviVoTweenListen
     }
 
     //関連イベント情報を取得する
-    //情報がない場合は0を返し、呼び出し先で0以外が返却されたかのチェックを行っている
+    //情報がない場合は-1を返し、呼び出し先で0以上が返却されたかのチェックを行っている
     private int GetEventInfo()
     {
         int searchEventId = m_missionData.eventId;  //FB＝ミッションに紐づくイベントID
@@ -701,7 +703,7 @@ public class WidgetMissionChallengeCollect : UICommonWidget , IAlviVoTweenListen
                 }
             }
         }
-        return 0;
+        return -1;
     }
 
 	//目的地がお知らせを指しているので、そのお知らせ情報を表示する
@@ -729,11 +731,11 @@ public class WidgetMissionChallengeCollect : UICommonWidget , IAlviVoTweenListen
 	//目的地がイベントを指しているので、そのお知らせ情報を表示する
 	private void OpenEventInfo()
 	{
-		// Only positive indices open the news popup, because 0 is the "not found" value of
+		// Only non-negative indices open the news popup, because -1 is the "not found" value of
 		// GetEventInfo.
 		int outputInformationId = GetEventInfo();
 
-		if (outputInformationId > 0)
+		if (outputInformationId >= 0)
 		{
 			/*ModalWidgetの立ち上げ*/
 			Dictionary<string, object> data = new Dictionary<string, object>();
