@@ -54,6 +54,7 @@ public class WidgetMissionDetailChallenge : UICommonWidget
 		m_evolveIconObject.SetActive(false);
 		m_otherObject.SetActive(false);
 		m_evolveIconSelectionObject.SetActive(false);
+		m_abilityObject.SetActive(false);
 		
 		//その他
 		if (md.prizeCategory == ( int )omukaebiDropTable.DropType.SOULGEM) {	//DropType.SOULGEM	ネオストーン
