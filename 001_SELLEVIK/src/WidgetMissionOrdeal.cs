@@ -55,9 +55,11 @@ public class WidgetMissionOrdeal : DRVColumn
 		m_clearRibbonObject.SetActive(m_decentData.clearFlg);
 
 		// Reset before the search so a reused row does not stay open from its previous data.
-		// eventInfo and m_difficultyInfo are not cleared, and the hint falls back to the old
-		// difficulty only when it is null.
+		// eventInfo and m_difficultyInfo are cleared too, and the hint builds a difficulty from
+		// the stage master data only when it is null.
 		isOpen = false;
+		eventInfo = null;
+		m_difficultyInfo = null;
 		Dictionary<int, WorldEventInfo> events = masterDataManager.Instance.worldQuestData.worldEventInfo;
 		// The first event difficulty whose stage matches wins; both loops break as soon as it is
 		// found.
