@@ -259,6 +259,8 @@ public class WidgetMonsterStatus : UICommonWidget
 	public void UpdateMonsterMaster(monsterMasterData _mmd)
 	{
 		m_addLeve = 0;
+		m_addHp = 0;
+		m_addAtk = 0;
 		m_monsterMaster = _mmd;
 		InitCommonStatus(m_monsterMaster);
 		InitMonsterMaster(m_monsterMaster);
@@ -270,12 +272,14 @@ public class WidgetMonsterStatus : UICommonWidget
 
 	/// <summary>
 	/// Looks up the master record before either init call because both read m_monsterMaster.
-	/// m_addHp and m_addAtk are not reset here, so a previous preview still shifts the shown HP and
+	/// m_addHp and m_addAtk are reset here, so a previous preview does not shift the shown HP and
 	/// ATK.
 	/// </summary>
 	public void UpdateUserMonster(userMonsterData _umd)
 	{
 		m_addLeve = 0;
+		m_addHp = 0;
+		m_addAtk = 0;
 		m_userMonsterData = _umd;
 		m_monsterMaster = masterDataManager.Instance.getMonsterMasterData(m_userMonsterData.MonsterId);
 		InitCommonStatus(m_monsterMaster);
