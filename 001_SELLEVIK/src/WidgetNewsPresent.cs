@@ -68,6 +68,10 @@ public class WidgetNewsPresent : UICommonWidget {
 		iconStone.SetActive( false );
 		iconSeed.SetActive( false );
 		iconManawell.SetActive( false );
+		labelBerryText.gameObject.SetActive( false );
+		if ( m_CrownObject != null ) {
+			m_CrownObject.SetActive( false );
+		}
 
         // longReason is only filled for quest/dungeon prizes, so it must be cleared here or an old
         // prize message would stay on a reused row.
