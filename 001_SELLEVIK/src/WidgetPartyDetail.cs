@@ -175,8 +175,8 @@ public class WidgetPartyDetail : UICommonWidget
             // several cells downloading at once.
             DownloadMonsterIdList.Add(MonsterId);
             UIManager.ShowOverlay("SpinnerBottomLeft");
-            // Both success and failure call SetupTexture again, which either shows the art or
-            // starts another download.
+            // Success calls SetupTexture again to show the art; failure drops the pending id and
+            // keeps the art hidden.
             Download();
             UIUtil.SetActive(MonsterTexture, false);
         }
@@ -272,9 +272,18 @@ public class WidgetPartyDetail : UICommonWidget
             // 成功時
             "SetupTexture",
             // 失敗時
-            "SetupTexture",
+            "OnDownloadFailed",
             parameter,
             false          // 完了ダイアログ表示
         );
+    }
+
+    private void OnDownloadFailed()
+    {
+        DownloadMonsterIdList.Remove(MonsterId);
+        if(DownloadMonsterIdList.Count == 0)
+        {
+            UIManager.CloseOverlay("SpinnerBottomLeft");
+        }
     }
 }
