@@ -328,6 +328,10 @@ public class WidgetQuestPartyContainerLight : UICommonWidget, IAlviVoTweenListen
         {
             return;
         }
+        if (_totalPartyIdx >= m_partyData.Count)
+        {
+            _totalPartyIdx = 0;
+        }
         WidgetQuestPartyLight widgetQuestParty = go.GetComponent<WidgetQuestPartyLight>();
         widgetQuestParty.SetMonsters(m_partyData[_totalPartyIdx]);
     }
