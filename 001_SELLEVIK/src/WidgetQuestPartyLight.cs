@@ -79,13 +79,19 @@ public class WidgetQuestPartyLight : UICommonWidget {
     }
 
     /// <summary>
-    /// MonsterIconLightList is indexed by slot, so it only lines up with MonsterIconList when no
-    /// slot was null at load time.
+    /// MonsterIconLightList holds one icon per non-null slot, so a slot's icon is found by counting
+    /// the non-null slots before it.
     /// </summary>
     private void SetIconToObject(userMonsterData _monsterData, int _index, bool _isNullMonster)
     {
         if (MonsterIconList != null && MonsterIconList.Count > _index && !!MonsterIconList[_index]) {
-            MonsterIconLight monsterIconLight = MonsterIconLightList[_index];
+            int iconIndex = 0;
+            for (int j = 0; j < _index; j++) {
+                if (!!MonsterIconList[j]) {
+                    iconIndex++;
+                }
+            }
+            MonsterIconLight monsterIconLight = MonsterIconLightList[iconIndex];
             if (_isNullMonster) {
                 monsterIconLight.SetupDefaultIcon(true, false);
             }
