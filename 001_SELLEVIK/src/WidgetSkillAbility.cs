@@ -137,10 +137,13 @@ public class WidgetSkillAbility : UICommonWidget
 		// Resets to step 1 so each monster starts unflipped; the call advances currentRotation to
 		// 2.
 		currentRotation = 1;
-		RotateSkillPattern();
-		DisplaySkillPattern();
-		
-		StartAnimation();
+		if(skill != null)
+		{
+			RotateSkillPattern();
+			DisplaySkillPattern();
+			
+			StartAnimation();
+		}
 
 		Resources.UnloadUnusedAssets ();
 	}
