@@ -104,11 +104,18 @@ public class WidgetSkillAbilityCom : UICommonWidget
 			goSkillIcons[1].GetComponent<UITexture>().color = Color.white;
 			goSkillIcons[2].SetActive(false);
 		}
+		else
+		{
+			goSkillRoot.SetActive(false);
+			goAbilityRoot.SetActive(false);
+			goSkillIcon.SetActive(false);
+			return ;
+		}
 		
 		
 		changeicon();
 		
-		// mmd is used here without a null check, so an unknown monster id throws.
+		// mmd is non-null here; an unknown monster id hides the panel above.
 		int abilityId = mmd.AbilityId;
 		
 		abilityMasterData amd = masterDataManager.Instance.getAbilityMasterData(abilityId);
@@ -123,10 +130,12 @@ public class WidgetSkillAbilityCom : UICommonWidget
 		{
 			// Without an ability, the lock shows only when the evolved form has one.
 			int evolveId = mmd.EvolutionAfterID;
+			goAbility[0].SetActive(false);
+			goAbilityLock[0].SetActive(false);
 			if(evolveId != 0)
 			{
 				monsterMasterData afterMsd = masterDataManager.Instance.getMonsterMasterData(evolveId);			
-				if(afterMsd.AbilityId != 0)
+				if(afterMsd != null && afterMsd.AbilityId != 0)
 				{
 					goAbility[0].SetActive(false);
 					goAbilityLock[0].SetActive(true);
@@ -242,6 +251,13 @@ public class WidgetSkillAbilityCom : UICommonWidget
 				}
 			}
 		}
+		else
+		{
+			goSkillRoot.SetActive(false);
+			goAbilityRoot.SetActive(false);
+			goSkillIcon.SetActive(false);
+			return ;
+		}
 		
 		
 		changeicon();
@@ -259,10 +275,12 @@ public class WidgetSkillAbilityCom : UICommonWidget
 		else
 		{
 			int evolveId = monster.EvolutionAfterID;
+			goAbility[0].SetActive(false);
+			goAbilityLock[0].SetActive(false);
 			if(evolveId != 0)
 			{
 				monsterMasterData afterMsd = masterDataManager.Instance.getMonsterMasterData(evolveId);			
-				if(afterMsd.AbilityId != 0)
+				if(afterMsd != null && afterMsd.AbilityId != 0)
 				{
 					goAbility[0].SetActive(false);
 					goAbilityLock[0].SetActive(true);
