@@ -54,6 +54,7 @@ public class WindowAbilitySoulLevel : UIWindow
 			m_monsterData = (userMonsterData)data["userMonsterData"];
 			m_soulNum = m_monsterData.Souls;
 			m_abilityGroupId = m_monsterData.SoulAbilityGroupId;
+			m_soulButton.SetActive(true);
 			
 			//魂最大限界突破数だったら魂ボタン非表示
 			if(m_soulNum >= masterDataManager.Instance.getSoulLimit(m_monsterData.MonsterId)){
@@ -179,6 +180,11 @@ public class WindowAbilitySoulLevel : UIWindow
 			if(widget != null){
 				widget.color = new Color(1f,1f,1f,0.5f);
 			}
+		}else{
+			UIWidget widget = abilityList[pos].GetComponent<UIWidget>();
+			if(widget != null){
+				widget.color = Color.white;
+			}
 		}
 		
 		if(data.AbilityId == m_nowAbilityId){
@@ -211,6 +217,7 @@ public class WindowAbilitySoulLevel : UIWindow
 		}
 		
 		m_soulReferenceBalloon.SetActive(false);
+		isNowAbility = false;
 		
 	}
 	
