@@ -397,6 +397,7 @@ public class WindowStoryAnimation : UIWindow
     void CompleteMessage()
     {
         IsMessageComplete = true;
+        CallBackOnTouch = null;
         MessageArrow.gameObject.SetActive(true);
     }
 
