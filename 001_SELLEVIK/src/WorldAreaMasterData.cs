@@ -28,7 +28,7 @@ public class WorldAreaMasterData
 	
 	public static WorldAreaMasterData makeInstance(JSONObject json)
 	{
-        // Priority is only set by this JSON overload; the other two factory methods leave it at
+        // Priority is set by both JSON overloads; the table-row factory method leaves it at
         // zero.
         return new WorldAreaMasterData()
         {
@@ -56,9 +56,9 @@ public class WorldAreaMasterData
 		if(json.TryGetValue("name", out tmp)){
 			data.name = Convert.ToString(tmp);
 		}
-		// "type" is read twice and "priority" is never read, so priority stays zero here.
-		if(json.TryGetValue("type", out tmp)){
-			data.type = Convert.ToInt32(tmp);
+		// "priority" is read last and stays zero when absent.
+		if(json.TryGetValue("priority", out tmp)){
+			data.priority = Convert.ToInt32(tmp);
 		}
 		
 		
