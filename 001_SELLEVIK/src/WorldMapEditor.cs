@@ -217,7 +217,7 @@ public class WorldMapEditor : MonoBehaviour
 		// source path before obj is appended to the target.
 		foreach( MapObject reorder in GetPath(obj.GetPath()).GetObjectList() )
 		{
-			if( reorder.GetUnlockProgress() > obj.GetUnlockProgress() )
+			if( obj.GetUnlockProgress() >= 0 && reorder.GetUnlockProgress() > obj.GetUnlockProgress() )
 			{
 				reorder.SetUnlockProgress( reorder.GetUnlockProgress() - 1 );
 				MapEditInfo ei = reorder.GetGameObject().GetComponent<MapEditInfo>();
