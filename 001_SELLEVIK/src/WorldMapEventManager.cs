@@ -10,7 +10,7 @@ public class WorldMapEventManager : MonoBehaviour
 	/// <summary>
 	/// While true, every event loads regardless of start and end conditions.
 	/// </summary>
-	private const bool DEBUG_LOAD_ALL = true;
+	private const bool DEBUG_LOAD_ALL = false;
 
 	private WorldMap m_world;
 	public List<GameObject> m_loadedEvents;
@@ -90,9 +90,10 @@ public class WorldMapEventManager : MonoBehaviour
 				MapPath path = m_world.GetPathByNumber( progressConditions.Key );
 				if( path.GetProgress() >= progressConditions.Value || DEBUG_LOAD_ALL)
 				{
-					// Throws if an event has no end-condition lines, because the dictionary
-					// indexer requires the key.
-					Dictionary<int, int> endCondition = eventLoadedCount[eventCondition.Key];
+					// An event with no end-condition lines gets an empty set of end conditions.
+					Dictionary<int, int> endCondition;
+					if(!eventLoadedCount.TryGetValue(eventCondition.Key, out endCondition))
+						endCondition = new Dictionary<int, int>();
 					bool notLoadEvent = false;
 					foreach (KeyValuePair<int,int> eCName in endCondition)
 					{
