@@ -791,7 +791,7 @@ public partial class battleMain : MonoBehaviour
             }
 
             // 指定属性以外
-            if (pzl[pzl_no].type != typeAfter)
+            if (pzl[pzl_no].type != typeBefore)
             {
               continue;
             }
@@ -814,7 +814,7 @@ public partial class battleMain : MonoBehaviour
               continue;
             }
 
-            skillChangePuzzle(pzl_no, typeBefore, true);
+            skillChangePuzzle(pzl_no, typeAfter, true);
 
             soundChange = true;
           }
