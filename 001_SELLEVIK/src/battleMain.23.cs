@@ -525,8 +525,8 @@ public partial class battleMain : MonoBehaviour{
 		}
 
 		int work;
-		// The heal amount is based on the caster's current unitHp, not its max HP.
-		int recoverHp = getSkillParam(BattlePlayer.unitData[_unit].unitHp,_point);
+		// The heal amount is based on the caster's max HP, not its current unitHp.
+		int recoverHp = getSkillParam(BattlePlayer.unitData[_unit].unitMaxHp,_point);
 
 		// 回復量の補正
 		float boostRate = getAbilityRecoverBoost(ref turnBattlePlayer,_unit);
