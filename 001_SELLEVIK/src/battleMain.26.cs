@@ -901,6 +901,9 @@ public partial class battleMain : MonoBehaviour
                                 masIndex.indexX = x;
                                 masIndex.indexY = y;
 
+                                if (masPieceIndex == -1) {
+                                        continue;
+                                }
 
                                 if (checkUnmovable(masIndex)) {
                                         continue;
