@@ -54,9 +54,8 @@ public partial class battleMain : MonoBehaviour
 		switch (this.m_seqPlayerPieceFreezeTrans)
 		{
 		case battleMain._SEQ_PLAYER_PIECE_FREEZE_TRANS.INIT:
-			// Because of short-circuit ||, the whirlwind pass runs only when no frozen piece
-			// turned back on this call.
-			if (this.transFreezeCondition(_battlePlayer.playerUserId) || this.transWhirlWindCondition(_battlePlayer.playerUserId))
+			// Both the freeze pass and the whirlwind pass always run on this call.
+			if (this.transFreezeCondition(_battlePlayer.playerUserId) | this.transWhirlWindCondition(_battlePlayer.playerUserId))
 			{
 				this.m_playerPieceFreezeTransWait = 1f;
 				this.m_seqPlayerPieceFreezeTrans = battleMain._SEQ_PLAYER_PIECE_FREEZE_TRANS.TRANS;
