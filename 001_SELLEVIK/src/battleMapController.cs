@@ -49,7 +49,7 @@ public class battleMapController {
 		obj.transform.localPosition = new Vector3(0.0f, 0.0f, 100.0f);
 		obj.transform.localScale = new Vector3(2.0f, 2.0f, 1.0f);
 		// Captured after parenting and placement, so the shake has a fixed base to return to.
-		defaultPosition = obj.transform.position;
+		defaultPosition = obj.transform.localPosition;
 	}
 	//==============================================================================
 	//アニメ開始
