@@ -546,11 +546,10 @@ public class monsterMasterData
 			}
 
 			// When the last form has a rebirth target, it is the reborn form, so the form before
-			// it counts as last. With one entry and a rebirth target the index becomes -1 and the
-			// lookup throws.
+			// it counts as last. With one entry that entry is returned even with a rebirth target.
 			int lastEvolveIdx = m_evolveList.Count - 1;
 			var lastMonster = m_evolveList[lastEvolveIdx];
-			if (lastMonster.RebirthStageId > 0)
+			if (lastMonster.RebirthStageId > 0 && lastEvolveIdx > 0)
 			{
 				--lastEvolveIdx;
 			}
