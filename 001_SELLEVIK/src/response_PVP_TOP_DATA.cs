@@ -26,7 +26,7 @@ public class response_PVP_TOP_DATA : responseBase
 
 	public response_PVP_TOP_DATA( JSONObject json )
 	{
-		Debug.Log( "<color=red>"+json.ToString()+"</color>" );
+		Debug.Log( "<color=red>"+( json != null ? json.ToString() : "null" )+"</color>" );
 
 		// On a null or JSON-null payload every field keeps its default, and stageData, eventData
 		// and classIds stay null.
