@@ -32,10 +32,9 @@ public class response_SOCIAL_FRIEND_INVITE_TOP : responseBase
             accessPath = assetbundleObject.GetString("accessPath", string.Empty);
         }
 
-        // No null check is made here, so a reply without "friendInviteList" fails when Count is
-        // read.
+        // A reply without "friendInviteList" leaves the invite list empty.
         JSONObject bobj = json.GetJSONObject("friendInviteList");
-        for (int i = 0; i < bobj.Count; ++i)
+        for (int i = 0; bobj != null && i < bobj.Count; ++i)
         {
             inviteList.Add(new response_SOCIAL_FRIEND_INVITE_TOP_LIST(bobj[i]));
         }
