@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 
 /// <summary>
 /// 所持モンスターデータ
@@ -475,10 +476,10 @@ public class userMonsterData : MonsterBaseForSort
 			}
 			
 			float calc;
-			if(!string.IsNullOrEmpty(SecretAbilityPercent) && float.TryParse(SecretAbilityPercent.Replace("%",string.Empty),out calc))
+			if(!string.IsNullOrEmpty(SecretAbilityPercent) && float.TryParse(SecretAbilityPercent.Replace("%",string.Empty),NumberStyles.Float,CultureInfo.InvariantCulture,out calc))
 			{
 				// A "%" sign is removed and one decimal is kept by scaling by ten: "12.5%" gives
-				// 125. Parsing uses the current culture.
+				// 125. Parsing uses the invariant culture.
 				m_iSecAbiPercent = (int)(calc * 10 );
 			}
 			else
