@@ -158,13 +158,13 @@ public class AlviVoTween : MonoBehaviour
         // 開始時間は、経過させたい時間を引き、遅延時間を足したもの
         start_time_ = Time.time - offset_time + delay_time_;
 
-        // enabled must be set before the Status check below, so from here Status reads Running and
+        // enabled is set before the check below, so from here Status reads Running and
         // is_paused_ must be checked directly.
         enabled = true;
 
-        // Because enabled was just set true, Status is Running here and this branch always runs,
-        // so resuming from pause also calls StartTween and fires start.
-        if (Status != CpTweenStatus.Pausing)
+        // Status is Running here, so is_paused_ decides whether this is a fresh start or a resume;
+        // only a fresh start calls StartTween and fires start.
+        if (!is_paused_)
         {
             tween_object_.StartTween(this);
             DispatchStartEvent();
