@@ -117,13 +117,19 @@ public class NpAesController
 			array2 = Encoding.UTF8.GetBytes(iStrIV);
 			ICryptoTransform transform = rijndaelManaged.CreateDecryptor(array, array2);
 			byte[] array3 = new byte[decryptMe.Length];
+			int total = 0;
 			using (MemoryStream stream = new MemoryStream(decryptMe))
 			{
 				using (CryptoStream cryptoStream = new CryptoStream(stream, transform, CryptoStreamMode.Read))
 				{
-					cryptoStream.Read(array3, 0, array3.Length);
+					int read;
+					while ((read = cryptoStream.Read(array3, total, array3.Length - total)) > 0)
+					{
+						total += read;
+					}
 				}
 			}
+			Array.Resize(ref array3, total);
 			return array3;
 		}
 		catch (Exception ex)
