@@ -110,6 +110,7 @@ public class NpAndroidSQLite
 
         if (!result)
         {
+            rollback();
             throw new SQLiteException("Could not execute SQL statement. sql=" + query);
         }
 
