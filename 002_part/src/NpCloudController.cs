@@ -20,11 +20,12 @@ public class NpCloudController
 	private static finishGetCloudData finish = null;
 
 	/// <summary>
-	/// The method argument is never stored, so callback stays null and updateNotification throws
-	/// until something assigns it.
+	/// The method argument is stored as the callback that updateNotification invokes; if it is null,
+	/// updateNotification throws.
 	/// </summary>
 	public static void CloudInit(updateCloudDataDelegate method = null)
 	{
+		callback = method;
 		//javaインスタンスを取得
 		player = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
 		//currentActivityのjavaインスタンスを取得
