@@ -74,15 +74,15 @@ public class NpLocalDbController
      */
     public static string createKey()
     {
-        // The key is allUserKey followed by the stored per-device value. For example, "valvador_"
-        // plus 8 random characters gives 16 characters.
+        // The key is allUserKey followed by the key set by setPerUserKey, or else the stored
+        // per-device value. For example, "valvador_" plus 8 random characters gives 16 characters.
         String key = NpLocalDbController.allUserKey;
 
         /*
          * ユーザー毎に異なるデータを保存したい場合は
          * その固有の値を使用する
          */
-        key += generatePerUserKey();
+        key += NpLocalDbController.perUserKey ?? generatePerUserKey();
 
         return key;
     }
@@ -396,13 +396,13 @@ public class NpLocalDbController
         }
 
         var primaryKeyName = getPrimaryKeyName(tableName);
-        if (orderby == ORDER_BY_ASC)
+        if (orderby == ORDER_BY_ASC && primaryKeyName != null)
         {
             sb.Append(" ORDER BY ");
             sb.Append(primaryKeyName);
             sb.Append(" ASC ");
         }
-        else if (orderby == ORDER_BY_DESC)
+        else if (orderby == ORDER_BY_DESC && primaryKeyName != null)
         {
             sb.Append(" ORDER BY ");
             sb.Append(primaryKeyName);
