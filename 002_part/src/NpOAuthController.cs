@@ -329,7 +329,7 @@ public class NpOAuthController
 		WWWForm wWWForm = new WWWForm();
 		foreach (KeyValuePair<string, object> postDatum in postData)
 		{
-			wWWForm.AddField(postDatum.Key, (string)postDatum.Value);
+			wWWForm.AddField(postDatum.Key, Convert.ToString(postDatum.Value));
 		}
 		bytes = wWWForm.data;
 		return new WWW(url, bytes, genereateOAuthRequestHeader("POST", url, postData));
@@ -378,7 +378,7 @@ public class NpOAuthController
 		{
 			throw new Exception("OAuth with empty post data is unsupported.");
 		}
-		using (HMACSHA1 hMACSHA = new HMACSHA1())
+		using (SHA1 hMACSHA = SHA1.Create())
 		{
 			string s = Convert.ToBase64String(hMACSHA.ComputeHash(bytes));
 			Dictionary<string, object> dictionary = new Dictionary<string, object>();
