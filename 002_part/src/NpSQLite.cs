@@ -2,6 +2,7 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
+using System.Globalization;
 
 /// <summary>
 /// Wraps one native SQLite connection. Every statement is prepared, stepped and finalized within a
@@ -80,17 +81,25 @@ public class NpSQLite {
 
             if (NpSQLController.SQLite3Step(stm) != SQLITE_DONE)
             {
-                // When the connection reports no error code, the message carries the SQL text
-                // instead.
-                if (NpSQLController.SQLite3ErrCode(_db) != SQLITE_OK)
+                try
                 {
-                    throw new SQLiteException("Could not execute SQL statement. errcode=" +
-                                              NpSQLController.SQLite3ErrCode(_db) + " ex-errcode=" +
-                                              NpSQLController.SQLite3ExtendedErrCode(_db) +
-                                              " errmsg=" + Marshal.PtrToStringAnsi(NpSQLController.SQLite3ErrMsg(_db)));
-                }
+                    // When the connection reports no error code, the message carries the SQL text
+                    // instead.
+                    if (NpSQLController.SQLite3ErrCode(_db) != SQLITE_OK)
+                    {
+                        throw new SQLiteException("Could not execute SQL statement. errcode=" +
+                                                  NpSQLController.SQLite3ErrCode(_db) + " ex-errcode=" +
+                                                  NpSQLController.SQLite3ExtendedErrCode(_db) +
+                                                  " errmsg=" + Marshal.PtrToStringAnsi(NpSQLController.SQLite3ErrMsg(_db)));
+                    }
 
-                throw new SQLiteException("Could not execute SQL statement. sql=" + query);
+                    throw new SQLiteException("Could not execute SQL statement. sql=" + query);
+                }
+                finally
+                {
+                    NpSQLController.SQLite3Finalize(stm);
+                    NpBackgroundTaskController.callNative_endBackgroundTask();
+                }
             }
 
             if (bindParams != null)
@@ -285,7 +294,7 @@ public class NpSQLite {
 	public IntPtr Prepare(String query) {
         IntPtr stm;
 		
-		if(NpSQLController.SQLite3PrepareV2(this._db, query, query.Length, out stm, IntPtr.Zero) != SQLITE_OK) {
+		if(NpSQLController.SQLite3PrepareV2(this._db, query, -1, out stm, IntPtr.Zero) != SQLITE_OK) {
             throw new SQLiteException(Marshal.PtrToStringAnsi(NpSQLController.SQLite3ErrMsg(this._db)));
 		}
 		
@@ -317,8 +326,10 @@ public class NpSQLite {
                 NpSQLController.SQLite3BindNull(stm, i + 1);
 			} else if(Values[i].GetType().ToString() == "System.DateTime") {
                 DateTime d = (DateTime)Values[i];
-				String s = d.ToString("yyyy-MM-dd HH:mm:ss");
-                NpSQLController.SQLite3BindText(stm, i + 1, Marshal.StringToHGlobalAnsi(s), -1, IntPtr.Zero);
+				String s = d.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
+                IntPtr textPtr = Marshal.StringToHGlobalAnsi(s);
+                NpSQLController.SQLite3BindText(stm, i + 1, textPtr, -1, new IntPtr(-1));
+                Marshal.FreeHGlobal(textPtr);
 			} else if(Values[i].GetType().ToString() == "System.Int32") {
 				int intVal = (Int32)Values[i];
                 NpSQLController.SQLite3BindInt(stm, i + 1, intVal);
@@ -335,7 +346,9 @@ public class NpSQLite {
 				// Any type not matched above must be a string; a boxed long or bool, for example,
 				// fails this cast with InvalidCastException.
 				String s = (String)Values[i];
-                NpSQLController.SQLite3BindText(stm, i + 1, Marshal.StringToHGlobalAnsi(s), -1, IntPtr.Zero);
+                IntPtr textPtr = Marshal.StringToHGlobalAnsi(s);
+                NpSQLController.SQLite3BindText(stm, i + 1, textPtr, -1, new IntPtr(-1));
+                Marshal.FreeHGlobal(textPtr);
             }
 		}
 	}
