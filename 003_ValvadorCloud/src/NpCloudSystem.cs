@@ -53,13 +53,14 @@ namespace Valvador.Cloud
         internal static void DeleteInstance(bool disposing)
         {
             // Every NpCloud deletes the one shared instance when it ends: the second to end, on
-            // the collector's thread too, finds it already gone.
-            if (instance == null)
+            // the collector's thread too, finds it already gone. The instance is taken and cleared
+            // in one step, so two ends at once cannot both dispose it or read it after it cleared.
+            NpCloudSystem cloud = System.Threading.Interlocked.Exchange(ref instance, null);
+            if (cloud == null)
             {
                 return;
             }
-            instance.Dispose(true);
-            instance = null;
+            cloud.Dispose(true);
         }
 
         ~NpCloudSystem()
