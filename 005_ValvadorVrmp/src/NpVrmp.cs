@@ -195,6 +195,8 @@ namespace Valvador.Vrmp
         /// </summary>
         private void Dispose(bool disposing)
         {
+            if (mIsDispose) return;
+
             //　リソースの開放を行う。
             Peer.Dispose(disposing);
             mIsDispose = true;
