@@ -112,9 +112,8 @@ namespace Valvador.Vrmp {
 			NpMessagePack messagepack = new NpMessagePack();
 			messagepack.Pack(request, stream);
 
-			// GetBuffer returns the whole internal array, which can be longer than the packed
-			// data, so trailing zero bytes may be framed and sent with it.
-			buffer = AddHeaderBuffer( stream.GetBuffer() );
+			// ToArray returns only the packed data, which is then framed and sent.
+			buffer = AddHeaderBuffer( stream.ToArray() );
 
 			// ストリーム閉じる
 			stream.Close();
@@ -145,9 +144,8 @@ namespace Valvador.Vrmp {
 
 			mMessagepack.Pack(request, stream);
 
-			// GetBuffer can include unused trailing bytes, which are then framed along with the
-			// packed request.
-			buffer = AddHeaderBuffer( stream.GetBuffer() );
+			// ToArray returns only the packed request, which is then framed.
+			buffer = AddHeaderBuffer( stream.ToArray() );
 
 			// ストリーム閉じる
 			stream.Close();
@@ -190,9 +188,8 @@ namespace Valvador.Vrmp {
 			// MessagePackを生成し、パック
 			mMessagepack.Pack(request, stream);
 
-			// GetBuffer can include unused trailing bytes, which are then framed along with the
-			// packed request.
-			buffer = AddHeaderBuffer( stream.GetBuffer() );
+			// ToArray returns only the packed request, which is then framed.
+			buffer = AddHeaderBuffer( stream.ToArray() );
 
 			// ストリーム閉じる
 			stream.Close();
