@@ -1196,14 +1196,14 @@ public class PopupMissionChallenge : UIWindow, IAlviVoTweenListener {
 	}
 
 	/// <summary>
-	/// The Go button is shown only if the event has an information entry at index above 0. See
-	/// GetEventInfo, which also returns 0 when nothing is found.
+	/// The Go button is shown only if the event has an information entry. See GetEventInfo, which
+	/// returns -1 when nothing is found.
 	/// </summary>
 	void SetButtonEventCheck()
 	{
 		if (m_missionData.eventId != 0) {
 			int infoIndex = GetEventInfo();
-			if (infoIndex > 0) {
+			if (infoIndex >= 0) {
 				SetButtonEvent();
 			} else {
 				SetButtonClose();
@@ -1465,9 +1465,8 @@ public class PopupMissionChallenge : UIWindow, IAlviVoTweenListener {
 	}
 
 	/// <summary>
-	/// This returns the index into informationListItems for this mission's event. It returns 0 when
-	/// there is no event list, no matching event, or no matching information. Callers treat only
-	/// values above 0 as found, so an item at index 0 cannot be opened from here.
+	/// This returns the index into informationListItems for this mission's event. It returns -1 when
+	/// there is no event list, no matching event, or no matching information.
 	/// </summary>
 	private int GetEventInfo() {
 		int eventId = m_missionData.eventId;
@@ -1489,7 +1488,7 @@ public class PopupMissionChallenge : UIWindow, IAlviVoTweenListener {
 				}
 			}
 		}
-		return 0;
+		return -1;
 	}
 	
 	/// <summary>
@@ -1512,7 +1511,7 @@ public class PopupMissionChallenge : UIWindow, IAlviVoTweenListener {
 	
 	void OpenEventInfo() {
 		int infoIndex = GetEventInfo ();
-		if (infoIndex > 0) {
+		if (infoIndex >= 0) {
 			Dictionary<string, object> data = new Dictionary<string, object>();
 			data.Add ("index", infoIndex);
 			UIManager.ShowModal ("PopupNewsInfo", data);
