@@ -473,9 +473,11 @@ public class PopupUserProfile : UIWindow
 				m_frameCornerSprites[i].gameObject.SetActive(true);
 			}
 		}
-		// m_frameSideObjects needs at least three entries, and m_frameCornerSprites too, or an
-		// out-of-range FrameId category throws.
-		m_frameSideObjects[category].SetActive(true);
+		// m_frameSideObjects needs at least three entries, and m_frameCornerSprites too; a FrameId
+		// of 0 gives category -1, which shows no side object.
+		if( category >= 0 ) {
+			m_frameSideObjects[category].SetActive(true);
+		}
 		foreach(var obj in m_frameColoring ) {
 			obj.color	= UserFrame.GetFrameEffectColor(m_userData.FrameId);
 		}
