@@ -53,6 +53,8 @@ public class GachaShopTests
         Assert.True(machine >= 0);
         Assert.Contains(log.GetRange(machine, log.Count - machine), l => l.EndsWith("UIManager: modal ModalMonsterGetAnimation"));
         Assert.Equal("ScreenGachaTop", UIManager.CurrentScreen().Name);
+        // The top's background is its gacha's own image (Gacha_NN), not the bundle's name.
+        Assert.StartsWith("Gacha_", OptionsTests.Field<UITexture>(UIManager.CurrentScreen(), "gachaBg").mainTexture.name);
         // The draw's result, and the user's data the server gave with it: monster 3, which the user
         // did not hold, drawn new, 5 of the 10 stones taken.
         GachaResult result = masterDataManager.Instance.gachaData.m_gachaResultList[0];

@@ -129,6 +129,18 @@ public class PartTests
     }
 
     [Fact]
+    public void OAuthBodyHashIsTheSha1OfTheBodySent()
+    {
+        using (var api = StartApi())
+        {
+            byte[] body = Encoding.UTF8.GetBytes("{\"activityList\":{\"040001\":0}}");
+            Send(NpOAuthController.WWWPlusThroughOAuth("http://127.0.0.1:" + api.Port + "/api", body));
+            string hash = Convert.ToBase64String(System.Security.Cryptography.SHA1.HashData(body));
+            Assert.Contains("oauth_body_hash=\"" + hash + "\"", api.Authorization);
+        }
+    }
+
+    [Fact]
     public void RefusedErrorReportKeepsTheErrorsAndAnAcceptedOneClearsThem()
     {
         using (var api = StartApi())
@@ -202,6 +214,7 @@ public class PartTests
         private readonly List<string> hits = new List<string>();
         public readonly Dictionary<string, string> Answers = new Dictionary<string, string>();
         public readonly int Port;
+        public string Authorization;
 
         public FakeApi(int port)
         {
@@ -218,6 +231,7 @@ public class PartTests
                     lock (hits)
                     {
                         hits.Add(c.Request.Url.AbsolutePath);
+                        Authorization = c.Request.Headers["Authorization"];
                         answer = Answers.TryGetValue(c.Request.Url.AbsolutePath, out answer) ? answer : "404 {}";
                     }
                     byte[] body = Encoding.UTF8.GetBytes(answer.Substring(4));
