@@ -135,7 +135,8 @@ public class GachaShopTests
     [Fact]
     public void TradeGivesTheRewardForTheItems()
     {
-        RunFromTheWorldMap(28f, "Footer.ChangeToOthersScreen", "OtherScreenController.OnTrade", "ListPartPrizeExchange.OnGoToTrade", "ListPartTrade.OnExchange", "PopupTradeConfirm.Trade", "--wait 2");
+        // The mana reward has no detail window: its detail tap leaves the trade button working.
+        RunFromTheWorldMap(30f, "Footer.ChangeToOthersScreen", "OtherScreenController.OnTrade", "ListPartPrizeExchange.OnGoToTrade", "ListPartTrade.OnExchange", "PopupTradeConfirm.ShowDetail", "PopupTradeConfirm.Trade", "--wait 2");
         // The exchange's reply (5,000 mana) and the user's data with it: the 10 coins (item 3) spent.
         AssetData got = Assert.Single(masterDataManager.Instance.exchangeData.exchangeAssetList);
         Assert.Equal(AssetData.CATEGORY.MANA, got.AssetCategoryId);
