@@ -3,7 +3,7 @@ public sealed partial class LuaBind_APIAccessParameter : SELLEVIK.Chopin.Script.
         // A call with a dot instead of a colon leaves no table at argument 1, so the call is
         // rejected here before any instance lookup is tried.
         if (!lua.IsTable(1)) {
-            return ((UniLua.ILuaAuxLib)lua).L_Error("Get_m_nProfileFavoriteSetType is function not static.", new object[0]);
+            return lua.L_Error("Get_m_nProfileFavoriteSetType is function not static.", new object[0]);
         }
         // The "as" cast yields null when the table wraps some other type, and the field access
         // after it then throws instead of raising a Lua error.
@@ -13,7 +13,7 @@ public sealed partial class LuaBind_APIAccessParameter : SELLEVIK.Chopin.Script.
     }
     private static int Set_m_nProfileFavoriteSetType(UniLua.ILuaState lua) {
         if (!lua.IsTable(1)) {
-            return ((UniLua.ILuaAuxLib)lua).L_Error("Set_m_nProfileFavoriteSetType is function not static.", new object[0]);
+            return lua.L_Error("Set_m_nProfileFavoriteSetType is function not static.", new object[0]);
         }
         APIAccessParameter param = SELLEVIK.Chopin.Script.CpLuaStackControl.ToInstance(lua, 1) as APIAccessParameter;
         // The setter reads argument 2 without checking its type, so nothing here rejects a
@@ -23,7 +23,7 @@ public sealed partial class LuaBind_APIAccessParameter : SELLEVIK.Chopin.Script.
     }
     private static int Get_m_nProfileFavoriteSetUpdateType(UniLua.ILuaState lua) {
         if (!lua.IsTable(1)) {
-            return ((UniLua.ILuaAuxLib)lua).L_Error("Get_m_nProfileFavoriteSetUpdateType is function not static.", new object[0]);
+            return lua.L_Error("Get_m_nProfileFavoriteSetUpdateType is function not static.", new object[0]);
         }
         APIAccessParameter param = SELLEVIK.Chopin.Script.CpLuaStackControl.ToInstance(lua, 1) as APIAccessParameter;
         lua.PushInteger(param.m_nProfileFavoriteSetUpdateType);
@@ -31,7 +31,7 @@ public sealed partial class LuaBind_APIAccessParameter : SELLEVIK.Chopin.Script.
     }
     private static int Set_m_nProfileFavoriteSetUpdateType(UniLua.ILuaState lua) {
         if (!lua.IsTable(1)) {
-            return ((UniLua.ILuaAuxLib)lua).L_Error("Set_m_nProfileFavoriteSetUpdateType is function not static.", new object[0]);
+            return lua.L_Error("Set_m_nProfileFavoriteSetUpdateType is function not static.", new object[0]);
         }
         APIAccessParameter param = SELLEVIK.Chopin.Script.CpLuaStackControl.ToInstance(lua, 1) as APIAccessParameter;
         param.m_nProfileFavoriteSetUpdateType = lua.ToInteger(2);
@@ -39,7 +39,7 @@ public sealed partial class LuaBind_APIAccessParameter : SELLEVIK.Chopin.Script.
     }
     private static int Get_m_nProfileCommentId(UniLua.ILuaState lua) {
         if (!lua.IsTable(1)) {
-            return ((UniLua.ILuaAuxLib)lua).L_Error("Get_m_nProfileCommentId is function not static.", new object[0]);
+            return lua.L_Error("Get_m_nProfileCommentId is function not static.", new object[0]);
         }
         APIAccessParameter param = SELLEVIK.Chopin.Script.CpLuaStackControl.ToInstance(lua, 1) as APIAccessParameter;
         lua.PushInteger(param.m_nProfileCommentId);
@@ -47,7 +47,7 @@ public sealed partial class LuaBind_APIAccessParameter : SELLEVIK.Chopin.Script.
     }
     private static int Set_m_nProfileCommentId(UniLua.ILuaState lua) {
         if (!lua.IsTable(1)) {
-            return ((UniLua.ILuaAuxLib)lua).L_Error("Set_m_nProfileCommentId is function not static.", new object[0]);
+            return lua.L_Error("Set_m_nProfileCommentId is function not static.", new object[0]);
         }
         APIAccessParameter param = SELLEVIK.Chopin.Script.CpLuaStackControl.ToInstance(lua, 1) as APIAccessParameter;
         param.m_nProfileCommentId = lua.ToInteger(2);
@@ -55,7 +55,7 @@ public sealed partial class LuaBind_APIAccessParameter : SELLEVIK.Chopin.Script.
     }
     private static int Get_m_nActivityLogCategory(UniLua.ILuaState lua) {
         if (!lua.IsTable(1)) {
-            return ((UniLua.ILuaAuxLib)lua).L_Error("Get_m_nActivityLogCategory is function not static.", new object[0]);
+            return lua.L_Error("Get_m_nActivityLogCategory is function not static.", new object[0]);
         }
         APIAccessParameter param = SELLEVIK.Chopin.Script.CpLuaStackControl.ToInstance(lua, 1) as APIAccessParameter;
         lua.PushInteger(param.m_nActivityLogCategory);
@@ -63,7 +63,7 @@ public sealed partial class LuaBind_APIAccessParameter : SELLEVIK.Chopin.Script.
     }
     private static int Set_m_nActivityLogCategory(UniLua.ILuaState lua) {
         if (!lua.IsTable(1)) {
-            return ((UniLua.ILuaAuxLib)lua).L_Error("Set_m_nActivityLogCategory is function not static.", new object[0]);
+            return lua.L_Error("Set_m_nActivityLogCategory is function not static.", new object[0]);
         }
         APIAccessParameter param = SELLEVIK.Chopin.Script.CpLuaStackControl.ToInstance(lua, 1) as APIAccessParameter;
         param.m_nActivityLogCategory = lua.ToInteger(2);
@@ -71,7 +71,7 @@ public sealed partial class LuaBind_APIAccessParameter : SELLEVIK.Chopin.Script.
     }
     private static int Get_m_nActivityLogType(UniLua.ILuaState lua) {
         if (!lua.IsTable(1)) {
-            return ((UniLua.ILuaAuxLib)lua).L_Error("Get_m_nActivityLogType is function not static.", new object[0]);
+            return lua.L_Error("Get_m_nActivityLogType is function not static.", new object[0]);
         }
         APIAccessParameter param = SELLEVIK.Chopin.Script.CpLuaStackControl.ToInstance(lua, 1) as APIAccessParameter;
         lua.PushInteger(param.m_nActivityLogType);
@@ -79,7 +79,7 @@ public sealed partial class LuaBind_APIAccessParameter : SELLEVIK.Chopin.Script.
     }
     private static int Set_m_nActivityLogType(UniLua.ILuaState lua) {
         if (!lua.IsTable(1)) {
-            return ((UniLua.ILuaAuxLib)lua).L_Error("Set_m_nActivityLogType is function not static.", new object[0]);
+            return lua.L_Error("Set_m_nActivityLogType is function not static.", new object[0]);
         }
         APIAccessParameter param = SELLEVIK.Chopin.Script.CpLuaStackControl.ToInstance(lua, 1) as APIAccessParameter;
         param.m_nActivityLogType = lua.ToInteger(2);
@@ -91,7 +91,7 @@ public sealed partial class LuaBind_APIAccessParameter : SELLEVIK.Chopin.Script.
     /// </summary>
     private static int Get_m_nTutorialStep(UniLua.ILuaState lua) {
         if (!lua.IsTable(1)) {
-            return ((UniLua.ILuaAuxLib)lua).L_Error("Get_m_nTutorialStep is function not static.", new object[0]);
+            return lua.L_Error("Get_m_nTutorialStep is function not static.", new object[0]);
         }
         APIAccessParameter param = SELLEVIK.Chopin.Script.CpLuaStackControl.ToInstance(lua, 1) as APIAccessParameter;
         lua.PushInteger(param.m_nTutorialStep);
@@ -99,7 +99,7 @@ public sealed partial class LuaBind_APIAccessParameter : SELLEVIK.Chopin.Script.
     }
     private static int Set_m_nTutorialStep(UniLua.ILuaState lua) {
         if (!lua.IsTable(1)) {
-            return ((UniLua.ILuaAuxLib)lua).L_Error("Set_m_nTutorialStep is function not static.", new object[0]);
+            return lua.L_Error("Set_m_nTutorialStep is function not static.", new object[0]);
         }
         APIAccessParameter param = SELLEVIK.Chopin.Script.CpLuaStackControl.ToInstance(lua, 1) as APIAccessParameter;
         param.m_nTutorialStep = lua.ToInteger(2);
@@ -107,7 +107,7 @@ public sealed partial class LuaBind_APIAccessParameter : SELLEVIK.Chopin.Script.
     }
     private static int Get_m_nAdditionalTutorialStep(UniLua.ILuaState lua) {
         if (!lua.IsTable(1)) {
-            return ((UniLua.ILuaAuxLib)lua).L_Error("Get_m_nAdditionalTutorialStep is function not static.", new object[0]);
+            return lua.L_Error("Get_m_nAdditionalTutorialStep is function not static.", new object[0]);
         }
         APIAccessParameter param = SELLEVIK.Chopin.Script.CpLuaStackControl.ToInstance(lua, 1) as APIAccessParameter;
         // This field is moved with PushUInt64 and ToUInt64 rather than PushInteger and ToInteger,
@@ -117,7 +117,7 @@ public sealed partial class LuaBind_APIAccessParameter : SELLEVIK.Chopin.Script.
     }
     private static int Set_m_nAdditionalTutorialStep(UniLua.ILuaState lua) {
         if (!lua.IsTable(1)) {
-            return ((UniLua.ILuaAuxLib)lua).L_Error("Set_m_nAdditionalTutorialStep is function not static.", new object[0]);
+            return lua.L_Error("Set_m_nAdditionalTutorialStep is function not static.", new object[0]);
         }
         APIAccessParameter param = SELLEVIK.Chopin.Script.CpLuaStackControl.ToInstance(lua, 1) as APIAccessParameter;
         // The value reaches C# through ToUInt64, and what it does with a negative or fractional
@@ -131,7 +131,7 @@ public sealed partial class LuaBind_APIAccessParameter : SELLEVIK.Chopin.Script.
     /// </summary>
     private static int Get_m_nGuerrilaDungeonId(UniLua.ILuaState lua) {
         if (!lua.IsTable(1)) {
-            return ((UniLua.ILuaAuxLib)lua).L_Error("Get_m_nGuerrilaDungeonId is function not static.", new object[0]);
+            return lua.L_Error("Get_m_nGuerrilaDungeonId is function not static.", new object[0]);
         }
         APIAccessParameter param = SELLEVIK.Chopin.Script.CpLuaStackControl.ToInstance(lua, 1) as APIAccessParameter;
         lua.PushInteger(param.m_nGuerrilaDungeonId);
@@ -139,7 +139,7 @@ public sealed partial class LuaBind_APIAccessParameter : SELLEVIK.Chopin.Script.
     }
     private static int Set_m_nGuerrilaDungeonId(UniLua.ILuaState lua) {
         if (!lua.IsTable(1)) {
-            return ((UniLua.ILuaAuxLib)lua).L_Error("Set_m_nGuerrilaDungeonId is function not static.", new object[0]);
+            return lua.L_Error("Set_m_nGuerrilaDungeonId is function not static.", new object[0]);
         }
         APIAccessParameter param = SELLEVIK.Chopin.Script.CpLuaStackControl.ToInstance(lua, 1) as APIAccessParameter;
         param.m_nGuerrilaDungeonId = lua.ToInteger(2);
@@ -147,7 +147,7 @@ public sealed partial class LuaBind_APIAccessParameter : SELLEVIK.Chopin.Script.
     }
     private static int Get_m_version(UniLua.ILuaState lua) {
         if (!lua.IsTable(1)) {
-            return ((UniLua.ILuaAuxLib)lua).L_Error("Get_m_version is function not static.", new object[0]);
+            return lua.L_Error("Get_m_version is function not static.", new object[0]);
         }
         APIAccessParameter param = SELLEVIK.Chopin.Script.CpLuaStackControl.ToInstance(lua, 1) as APIAccessParameter;
         lua.PushInteger(param.m_version);
@@ -155,7 +155,7 @@ public sealed partial class LuaBind_APIAccessParameter : SELLEVIK.Chopin.Script.
     }
     private static int Set_m_version(UniLua.ILuaState lua) {
         if (!lua.IsTable(1)) {
-            return ((UniLua.ILuaAuxLib)lua).L_Error("Set_m_version is function not static.", new object[0]);
+            return lua.L_Error("Set_m_version is function not static.", new object[0]);
         }
         APIAccessParameter param = SELLEVIK.Chopin.Script.CpLuaStackControl.ToInstance(lua, 1) as APIAccessParameter;
         param.m_version = lua.ToInteger(2);
@@ -167,7 +167,7 @@ public sealed partial class LuaBind_APIAccessParameter : SELLEVIK.Chopin.Script.
     /// </summary>
     private static int Get_m_anarizeData(UniLua.ILuaState lua) {
         if (!lua.IsTable(1)) {
-            return ((UniLua.ILuaAuxLib)lua).L_Error("Get_m_anarizeData is function not static.", new object[0]);
+            return lua.L_Error("Get_m_anarizeData is function not static.", new object[0]);
         }
         APIAccessParameter param = SELLEVIK.Chopin.Script.CpLuaStackControl.ToInstance(lua, 1) as APIAccessParameter;
         // A null string is pushed as Lua nil, so a script can tell an unset value apart from an
@@ -181,17 +181,17 @@ public sealed partial class LuaBind_APIAccessParameter : SELLEVIK.Chopin.Script.
     }
     private static int Set_m_anarizeData(UniLua.ILuaState lua) {
         if (!lua.IsTable(1)) {
-            return ((UniLua.ILuaAuxLib)lua).L_Error("Set_m_anarizeData is function not static.", new object[0]);
+            return lua.L_Error("Set_m_anarizeData is function not static.", new object[0]);
         }
         APIAccessParameter param = SELLEVIK.Chopin.Script.CpLuaStackControl.ToInstance(lua, 1) as APIAccessParameter;
         // The value is read through the ILuaAPI cast, which picks UniLua's stack-index ToString
         // rather than object.ToString.
-        param.m_anarizeData = ((UniLua.ILuaAPI)lua).ToString(2);
+        param.m_anarizeData = lua.ToString(2);
         return 0;
     }
     private static int Get_m_prizeId(UniLua.ILuaState lua) {
         if (!lua.IsTable(1)) {
-            return ((UniLua.ILuaAuxLib)lua).L_Error("Get_m_prizeId is function not static.", new object[0]);
+            return lua.L_Error("Get_m_prizeId is function not static.", new object[0]);
         }
         APIAccessParameter param = SELLEVIK.Chopin.Script.CpLuaStackControl.ToInstance(lua, 1) as APIAccessParameter;
         lua.PushInteger(param.m_prizeId);
@@ -199,7 +199,7 @@ public sealed partial class LuaBind_APIAccessParameter : SELLEVIK.Chopin.Script.
     }
     private static int Set_m_prizeId(UniLua.ILuaState lua) {
         if (!lua.IsTable(1)) {
-            return ((UniLua.ILuaAuxLib)lua).L_Error("Set_m_prizeId is function not static.", new object[0]);
+            return lua.L_Error("Set_m_prizeId is function not static.", new object[0]);
         }
         APIAccessParameter param = SELLEVIK.Chopin.Script.CpLuaStackControl.ToInstance(lua, 1) as APIAccessParameter;
         param.m_prizeId = lua.ToInteger(2);
@@ -207,7 +207,7 @@ public sealed partial class LuaBind_APIAccessParameter : SELLEVIK.Chopin.Script.
     }
     private static int Get_m_prizeCategory(UniLua.ILuaState lua) {
         if (!lua.IsTable(1)) {
-            return ((UniLua.ILuaAuxLib)lua).L_Error("Get_m_prizeCategory is function not static.", new object[0]);
+            return lua.L_Error("Get_m_prizeCategory is function not static.", new object[0]);
         }
         APIAccessParameter param = SELLEVIK.Chopin.Script.CpLuaStackControl.ToInstance(lua, 1) as APIAccessParameter;
         lua.PushInteger(param.m_prizeCategory);
@@ -215,7 +215,7 @@ public sealed partial class LuaBind_APIAccessParameter : SELLEVIK.Chopin.Script.
     }
     private static int Set_m_prizeCategory(UniLua.ILuaState lua) {
         if (!lua.IsTable(1)) {
-            return ((UniLua.ILuaAuxLib)lua).L_Error("Set_m_prizeCategory is function not static.", new object[0]);
+            return lua.L_Error("Set_m_prizeCategory is function not static.", new object[0]);
         }
         APIAccessParameter param = SELLEVIK.Chopin.Script.CpLuaStackControl.ToInstance(lua, 1) as APIAccessParameter;
         param.m_prizeCategory = lua.ToInteger(2);
@@ -223,7 +223,7 @@ public sealed partial class LuaBind_APIAccessParameter : SELLEVIK.Chopin.Script.
     }
     private static int Get_m_stageId(UniLua.ILuaState lua) {
         if (!lua.IsTable(1)) {
-            return ((UniLua.ILuaAuxLib)lua).L_Error("Get_m_stageId is function not static.", new object[0]);
+            return lua.L_Error("Get_m_stageId is function not static.", new object[0]);
         }
         APIAccessParameter param = SELLEVIK.Chopin.Script.CpLuaStackControl.ToInstance(lua, 1) as APIAccessParameter;
         lua.PushInteger(param.m_stageId);
@@ -231,7 +231,7 @@ public sealed partial class LuaBind_APIAccessParameter : SELLEVIK.Chopin.Script.
     }
     private static int Set_m_stageId(UniLua.ILuaState lua) {
         if (!lua.IsTable(1)) {
-            return ((UniLua.ILuaAuxLib)lua).L_Error("Set_m_stageId is function not static.", new object[0]);
+            return lua.L_Error("Set_m_stageId is function not static.", new object[0]);
         }
         APIAccessParameter param = SELLEVIK.Chopin.Script.CpLuaStackControl.ToInstance(lua, 1) as APIAccessParameter;
         param.m_stageId = lua.ToInteger(2);
@@ -239,7 +239,7 @@ public sealed partial class LuaBind_APIAccessParameter : SELLEVIK.Chopin.Script.
     }
     private static int Get_m_reserveStatus(UniLua.ILuaState lua) {
         if (!lua.IsTable(1)) {
-            return ((UniLua.ILuaAuxLib)lua).L_Error("Get_m_reserveStatus is function not static.", new object[0]);
+            return lua.L_Error("Get_m_reserveStatus is function not static.", new object[0]);
         }
         APIAccessParameter param = SELLEVIK.Chopin.Script.CpLuaStackControl.ToInstance(lua, 1) as APIAccessParameter;
         lua.PushInteger(param.m_reserveStatus);
@@ -247,7 +247,7 @@ public sealed partial class LuaBind_APIAccessParameter : SELLEVIK.Chopin.Script.
     }
     private static int Set_m_reserveStatus(UniLua.ILuaState lua) {
         if (!lua.IsTable(1)) {
-            return ((UniLua.ILuaAuxLib)lua).L_Error("Set_m_reserveStatus is function not static.", new object[0]);
+            return lua.L_Error("Set_m_reserveStatus is function not static.", new object[0]);
         }
         APIAccessParameter param = SELLEVIK.Chopin.Script.CpLuaStackControl.ToInstance(lua, 1) as APIAccessParameter;
         param.m_reserveStatus = lua.ToInteger(2);
@@ -255,7 +255,7 @@ public sealed partial class LuaBind_APIAccessParameter : SELLEVIK.Chopin.Script.
     }
     private static int Get_m_reserveItemId(UniLua.ILuaState lua) {
         if (!lua.IsTable(1)) {
-            return ((UniLua.ILuaAuxLib)lua).L_Error("Get_m_reserveItemId is function not static.", new object[0]);
+            return lua.L_Error("Get_m_reserveItemId is function not static.", new object[0]);
         }
         APIAccessParameter param = SELLEVIK.Chopin.Script.CpLuaStackControl.ToInstance(lua, 1) as APIAccessParameter;
         lua.PushInteger(param.m_reserveItemId);
@@ -263,7 +263,7 @@ public sealed partial class LuaBind_APIAccessParameter : SELLEVIK.Chopin.Script.
     }
     private static int Set_m_reserveItemId(UniLua.ILuaState lua) {
         if (!lua.IsTable(1)) {
-            return ((UniLua.ILuaAuxLib)lua).L_Error("Set_m_reserveItemId is function not static.", new object[0]);
+            return lua.L_Error("Set_m_reserveItemId is function not static.", new object[0]);
         }
         APIAccessParameter param = SELLEVIK.Chopin.Script.CpLuaStackControl.ToInstance(lua, 1) as APIAccessParameter;
         param.m_reserveItemId = lua.ToInteger(2);
@@ -271,7 +271,7 @@ public sealed partial class LuaBind_APIAccessParameter : SELLEVIK.Chopin.Script.
     }
     private static int Get_m_nShopVipCardMerchantInfoStageId(UniLua.ILuaState lua) {
         if (!lua.IsTable(1)) {
-            return ((UniLua.ILuaAuxLib)lua).L_Error("Get_m_nShopVipCardMerchantInfoStageId is function not static.", new object[0]);
+            return lua.L_Error("Get_m_nShopVipCardMerchantInfoStageId is function not static.", new object[0]);
         }
         APIAccessParameter param = SELLEVIK.Chopin.Script.CpLuaStackControl.ToInstance(lua, 1) as APIAccessParameter;
         lua.PushInteger(param.m_nShopVipCardMerchantInfoStageId);
@@ -279,7 +279,7 @@ public sealed partial class LuaBind_APIAccessParameter : SELLEVIK.Chopin.Script.
     }
     private static int Set_m_nShopVipCardMerchantInfoStageId(UniLua.ILuaState lua) {
         if (!lua.IsTable(1)) {
-            return ((UniLua.ILuaAuxLib)lua).L_Error("Set_m_nShopVipCardMerchantInfoStageId is function not static.", new object[0]);
+            return lua.L_Error("Set_m_nShopVipCardMerchantInfoStageId is function not static.", new object[0]);
         }
         APIAccessParameter param = SELLEVIK.Chopin.Script.CpLuaStackControl.ToInstance(lua, 1) as APIAccessParameter;
         param.m_nShopVipCardMerchantInfoStageId = lua.ToInteger(2);
@@ -287,7 +287,7 @@ public sealed partial class LuaBind_APIAccessParameter : SELLEVIK.Chopin.Script.
     }
     private static int Get_m_nMerchantPopupViewId(UniLua.ILuaState lua) {
         if (!lua.IsTable(1)) {
-            return ((UniLua.ILuaAuxLib)lua).L_Error("Get_m_nMerchantPopupViewId is function not static.", new object[0]);
+            return lua.L_Error("Get_m_nMerchantPopupViewId is function not static.", new object[0]);
         }
         APIAccessParameter param = SELLEVIK.Chopin.Script.CpLuaStackControl.ToInstance(lua, 1) as APIAccessParameter;
         lua.PushInteger(param.m_nMerchantPopupViewId);
@@ -295,7 +295,7 @@ public sealed partial class LuaBind_APIAccessParameter : SELLEVIK.Chopin.Script.
     }
     private static int Set_m_nMerchantPopupViewId(UniLua.ILuaState lua) {
         if (!lua.IsTable(1)) {
-            return ((UniLua.ILuaAuxLib)lua).L_Error("Set_m_nMerchantPopupViewId is function not static.", new object[0]);
+            return lua.L_Error("Set_m_nMerchantPopupViewId is function not static.", new object[0]);
         }
         APIAccessParameter param = SELLEVIK.Chopin.Script.CpLuaStackControl.ToInstance(lua, 1) as APIAccessParameter;
         param.m_nMerchantPopupViewId = lua.ToInteger(2);

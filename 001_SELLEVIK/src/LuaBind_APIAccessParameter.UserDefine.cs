@@ -26,7 +26,7 @@ public sealed partial class LuaBind_APIAccessParameter : ICpLuaModule
 		// ToInteger follows Lua rules, so a missing or non-numeric argument reads as 0 and clears
 		// the field instead of raising an error. The (int) cast matches the field width. Any
 		// script that passes a larger number loses the high bits here.
-		cs_self.m_nWorldDungeonClearBorderTurnFlg = (int)lua.ToInteger(2);
+		cs_self.m_nWorldDungeonClearBorderTurnFlg = lua.ToInteger(2);
 		// Returning 0 tells Lua that a setter leaves no values on the stack.
 		return 0;
 	}
@@ -38,7 +38,7 @@ public sealed partial class LuaBind_APIAccessParameter : ICpLuaModule
 		}
 		var cs_self = CpLuaStackControl.ToInstance(lua, 1) as global::APIAccessParameter;
 		// Returning 1 below tells Lua that exactly this one pushed integer is the result.
-		lua.PushInteger((int)cs_self.m_nWorldDungeonNoContinueFlg);
+		lua.PushInteger(cs_self.m_nWorldDungeonNoContinueFlg);
 		// The count must match the number of values pushed. A larger count hands the script stack
 		// slots it never meant to return.
 		return 1;
@@ -50,7 +50,7 @@ public sealed partial class LuaBind_APIAccessParameter : ICpLuaModule
 			return lua.L_Error("Set_m_nWorldDungeonNoContinueFlg is function not static.");
 		}
 		var cs_self = CpLuaStackControl.ToInstance(lua, 1) as global::APIAccessParameter;
-		cs_self.m_nWorldDungeonNoContinueFlg = (int)lua.ToInteger(2);
+		cs_self.m_nWorldDungeonNoContinueFlg = lua.ToInteger(2);
 		return 0;
 	}
 	
@@ -60,7 +60,7 @@ public sealed partial class LuaBind_APIAccessParameter : ICpLuaModule
 			return lua.L_Error("Get_m_nWorldDungeonUnhurtFlg is function not static.");
 		}
 		var cs_self = CpLuaStackControl.ToInstance(lua, 1) as global::APIAccessParameter;
-		lua.PushInteger((int)cs_self.m_nWorldDungeonUnhurtFlg);
+		lua.PushInteger(cs_self.m_nWorldDungeonUnhurtFlg);
 		return 1;
 	}
 
@@ -70,7 +70,7 @@ public sealed partial class LuaBind_APIAccessParameter : ICpLuaModule
 			return lua.L_Error("Set_m_nWorldDungeonUnhurtFlg is function not static.");
 		}
 		var cs_self = CpLuaStackControl.ToInstance(lua, 1) as global::APIAccessParameter;
-		cs_self.m_nWorldDungeonUnhurtFlg = (int)lua.ToInteger(2);
+		cs_self.m_nWorldDungeonUnhurtFlg = lua.ToInteger(2);
 		return 0;
 	}
 	
@@ -80,7 +80,7 @@ public sealed partial class LuaBind_APIAccessParameter : ICpLuaModule
 			return lua.L_Error("Get_m_nWorldDungeonAutoFlg is function not static.");
 		}
 		var cs_self = CpLuaStackControl.ToInstance(lua, 1) as global::APIAccessParameter;
-		lua.PushInteger((int)cs_self.m_nWorldDungeonAutoFlg);
+		lua.PushInteger(cs_self.m_nWorldDungeonAutoFlg);
 		return 1;
 	}
 
@@ -92,7 +92,7 @@ public sealed partial class LuaBind_APIAccessParameter : ICpLuaModule
 		var cs_self = CpLuaStackControl.ToInstance(lua, 1) as global::APIAccessParameter;
 		// The flags here are ints, not bools. A script must pass a number, since true or false
 		// reads as 0 through ToInteger.
-		cs_self.m_nWorldDungeonAutoFlg = (int)lua.ToInteger(2);
+		cs_self.m_nWorldDungeonAutoFlg = lua.ToInteger(2);
 		return 0;
 	}
 	
@@ -102,7 +102,7 @@ public sealed partial class LuaBind_APIAccessParameter : ICpLuaModule
 			return lua.L_Error("Get_m_nWorldDungeonLoadCount is function not static.");
 		}
 		var cs_self = CpLuaStackControl.ToInstance(lua, 1) as global::APIAccessParameter;
-		lua.PushInteger((int)cs_self.m_nWorldDungeonLoadCount);
+		lua.PushInteger(cs_self.m_nWorldDungeonLoadCount);
 		return 1;
 	}
 
@@ -113,7 +113,7 @@ public sealed partial class LuaBind_APIAccessParameter : ICpLuaModule
 		}
 		var cs_self = CpLuaStackControl.ToInstance(lua, 1) as global::APIAccessParameter;
 		// A non-numeric argument resets this counter to 0.
-		cs_self.m_nWorldDungeonLoadCount = (int)lua.ToInteger(2);
+		cs_self.m_nWorldDungeonLoadCount = lua.ToInteger(2);
 		return 0;
 	}
 	
@@ -230,7 +230,7 @@ public sealed partial class LuaBind_APIAccessParameter : ICpLuaModule
 			return lua.L_Error("Get_m_nWorldDungeonRoomID is function not static.");
 		}
 		var cs_self = CpLuaStackControl.ToInstance(lua, 1) as global::APIAccessParameter;
-		lua.PushInteger((int)cs_self.m_nWorldDungeonRoomID);
+		lua.PushInteger(cs_self.m_nWorldDungeonRoomID);
 		return 1;
 	}
 
@@ -241,7 +241,7 @@ public sealed partial class LuaBind_APIAccessParameter : ICpLuaModule
 		}
 		var cs_self = CpLuaStackControl.ToInstance(lua, 1) as global::APIAccessParameter;
 		// A missing argument writes 0 over the current room id.
-		cs_self.m_nWorldDungeonRoomID = (int)lua.ToInteger(2);
+		cs_self.m_nWorldDungeonRoomID = lua.ToInteger(2);
 		return 0;
 	}
 	
@@ -278,7 +278,7 @@ public sealed partial class LuaBind_APIAccessParameter : ICpLuaModule
 			return lua.L_Error("Get_m_nWorldDungeonGuestSingleMode is function not static.");
 		}
 		var cs_self = CpLuaStackControl.ToInstance(lua, 1) as global::APIAccessParameter;
-		lua.PushInteger((int)cs_self.m_nWorldDungeonGuestSingleMode);
+		lua.PushInteger(cs_self.m_nWorldDungeonGuestSingleMode);
 		return 1;
 	}
 
@@ -288,7 +288,7 @@ public sealed partial class LuaBind_APIAccessParameter : ICpLuaModule
 			return lua.L_Error("Set_m_nWorldDungeonGuestSingleMode is function not static.");
 		}
 		var cs_self = CpLuaStackControl.ToInstance(lua, 1) as global::APIAccessParameter;
-		cs_self.m_nWorldDungeonGuestSingleMode = (int)lua.ToInteger(2);
+		cs_self.m_nWorldDungeonGuestSingleMode = lua.ToInteger(2);
 		return 0;
 	}
 	
@@ -298,7 +298,7 @@ public sealed partial class LuaBind_APIAccessParameter : ICpLuaModule
 			return lua.L_Error("Get_m_nWorldDeckNoForHint is function not static.");
 		}
 		var cs_self = CpLuaStackControl.ToInstance(lua, 1) as global::APIAccessParameter;
-		lua.PushInteger((int)cs_self.m_nWorldDeckNoForHint);
+		lua.PushInteger(cs_self.m_nWorldDeckNoForHint);
 		return 1;
 	}
 
@@ -308,7 +308,7 @@ public sealed partial class LuaBind_APIAccessParameter : ICpLuaModule
 			return lua.L_Error("Set_m_nWorldDeckNoForHint is function not static.");
 		}
 		var cs_self = CpLuaStackControl.ToInstance(lua, 1) as global::APIAccessParameter;
-		cs_self.m_nWorldDeckNoForHint = (int)lua.ToInteger(2);
+		cs_self.m_nWorldDeckNoForHint = lua.ToInteger(2);
 		return 0;
 	}
 	
@@ -318,7 +318,7 @@ public sealed partial class LuaBind_APIAccessParameter : ICpLuaModule
 			return lua.L_Error("Get_m_nWorldEventId is function not static.");
 		}
 		var cs_self = CpLuaStackControl.ToInstance(lua, 1) as global::APIAccessParameter;
-		lua.PushInteger((int)cs_self.m_nWorldEventId);
+		lua.PushInteger(cs_self.m_nWorldEventId);
 		return 1;
 	}
 
@@ -328,7 +328,7 @@ public sealed partial class LuaBind_APIAccessParameter : ICpLuaModule
 			return lua.L_Error("Set_m_nWorldEventId is function not static.");
 		}
 		var cs_self = CpLuaStackControl.ToInstance(lua, 1) as global::APIAccessParameter;
-		cs_self.m_nWorldEventId = (int)lua.ToInteger(2);
+		cs_self.m_nWorldEventId = lua.ToInteger(2);
 		return 0;
 	}
 	
@@ -338,7 +338,7 @@ public sealed partial class LuaBind_APIAccessParameter : ICpLuaModule
 			return lua.L_Error("Get_m_nItemId is function not static.");
 		}
 		var cs_self = CpLuaStackControl.ToInstance(lua, 1) as global::APIAccessParameter;
-		lua.PushInteger((int)cs_self.m_nItemId);
+		lua.PushInteger(cs_self.m_nItemId);
 		return 1;
 	}
 
@@ -348,7 +348,7 @@ public sealed partial class LuaBind_APIAccessParameter : ICpLuaModule
 			return lua.L_Error("Set_m_nItemId is function not static.");
 		}
 		var cs_self = CpLuaStackControl.ToInstance(lua, 1) as global::APIAccessParameter;
-		cs_self.m_nItemId = (int)lua.ToInteger(2);
+		cs_self.m_nItemId = lua.ToInteger(2);
 		return 0;
 	}
 	
@@ -358,7 +358,7 @@ public sealed partial class LuaBind_APIAccessParameter : ICpLuaModule
 			return lua.L_Error("Get_m_nBoostFlg is function not static.");
 		}
 		var cs_self = CpLuaStackControl.ToInstance(lua, 1) as global::APIAccessParameter;
-		lua.PushInteger((int)cs_self.m_nBoostFlg);
+		lua.PushInteger(cs_self.m_nBoostFlg);
 		return 1;
 	}
 
@@ -368,7 +368,7 @@ public sealed partial class LuaBind_APIAccessParameter : ICpLuaModule
 			return lua.L_Error("Set_m_nBoostFlg is function not static.");
 		}
 		var cs_self = CpLuaStackControl.ToInstance(lua, 1) as global::APIAccessParameter;
-		cs_self.m_nBoostFlg = (int)lua.ToInteger(2);
+		cs_self.m_nBoostFlg = lua.ToInteger(2);
 		return 0;
 	}
 	
@@ -378,7 +378,7 @@ public sealed partial class LuaBind_APIAccessParameter : ICpLuaModule
 			return lua.L_Error("Get_m_nWorldAreaId is function not static.");
 		}
 		var cs_self = CpLuaStackControl.ToInstance(lua, 1) as global::APIAccessParameter;
-		lua.PushInteger((int)cs_self.m_nWorldAreaId);
+		lua.PushInteger(cs_self.m_nWorldAreaId);
 		return 1;
 	}
 
@@ -388,7 +388,7 @@ public sealed partial class LuaBind_APIAccessParameter : ICpLuaModule
 			return lua.L_Error("Set_m_nWorldAreaId is function not static.");
 		}
 		var cs_self = CpLuaStackControl.ToInstance(lua, 1) as global::APIAccessParameter;
-		cs_self.m_nWorldAreaId = (int)lua.ToInteger(2);
+		cs_self.m_nWorldAreaId = lua.ToInteger(2);
 		return 0;
 	}
 	
@@ -398,7 +398,7 @@ public sealed partial class LuaBind_APIAccessParameter : ICpLuaModule
 			return lua.L_Error("Get_m_nWorldDungeonId is function not static.");
 		}
 		var cs_self = CpLuaStackControl.ToInstance(lua, 1) as global::APIAccessParameter;
-		lua.PushInteger((int)cs_self.m_nWorldDungeonId);
+		lua.PushInteger(cs_self.m_nWorldDungeonId);
 		return 1;
 	}
 
@@ -408,7 +408,7 @@ public sealed partial class LuaBind_APIAccessParameter : ICpLuaModule
 			return lua.L_Error("Set_m_nWorldDungeonId is function not static.");
 		}
 		var cs_self = CpLuaStackControl.ToInstance(lua, 1) as global::APIAccessParameter;
-		cs_self.m_nWorldDungeonId = (int)lua.ToInteger(2);
+		cs_self.m_nWorldDungeonId = lua.ToInteger(2);
 		return 0;
 	}
 	
@@ -418,7 +418,7 @@ public sealed partial class LuaBind_APIAccessParameter : ICpLuaModule
 			return lua.L_Error("Get_m_nSubId is function not static.");
 		}
 		var cs_self = CpLuaStackControl.ToInstance(lua, 1) as global::APIAccessParameter;
-		lua.PushInteger((int)cs_self.m_nSubId);
+		lua.PushInteger(cs_self.m_nSubId);
 		return 1;
 	}
 
@@ -428,7 +428,7 @@ public sealed partial class LuaBind_APIAccessParameter : ICpLuaModule
 			return lua.L_Error("Set_m_nSubId is function not static.");
 		}
 		var cs_self = CpLuaStackControl.ToInstance(lua, 1) as global::APIAccessParameter;
-		cs_self.m_nSubId = (int)lua.ToInteger(2);
+		cs_self.m_nSubId = lua.ToInteger(2);
 		return 0;
 	}
 	
@@ -438,7 +438,7 @@ public sealed partial class LuaBind_APIAccessParameter : ICpLuaModule
 			return lua.L_Error("Get_m_nWorldDungeonStoneMoveFlg is function not static.");
 		}
 		var cs_self = CpLuaStackControl.ToInstance(lua, 1) as global::APIAccessParameter;
-		lua.PushInteger((int)cs_self.m_nWorldDungeonStoneMoveFlg);
+		lua.PushInteger(cs_self.m_nWorldDungeonStoneMoveFlg);
 		return 1;
 	}
 
@@ -448,7 +448,7 @@ public sealed partial class LuaBind_APIAccessParameter : ICpLuaModule
 			return lua.L_Error("Set_m_nWorldDungeonStoneMoveFlg is function not static.");
 		}
 		var cs_self = CpLuaStackControl.ToInstance(lua, 1) as global::APIAccessParameter;
-		cs_self.m_nWorldDungeonStoneMoveFlg = (int)lua.ToInteger(2);
+		cs_self.m_nWorldDungeonStoneMoveFlg = lua.ToInteger(2);
 		return 0;
 	}
 	
@@ -458,7 +458,7 @@ public sealed partial class LuaBind_APIAccessParameter : ICpLuaModule
 			return lua.L_Error("Get_m_nWorldDungeonClearTurnNum is function not static.");
 		}
 		var cs_self = CpLuaStackControl.ToInstance(lua, 1) as global::APIAccessParameter;
-		lua.PushInteger((int)cs_self.m_nWorldDungeonClearTurnNum);
+		lua.PushInteger(cs_self.m_nWorldDungeonClearTurnNum);
 		return 1;
 	}
 
@@ -468,7 +468,7 @@ public sealed partial class LuaBind_APIAccessParameter : ICpLuaModule
 			return lua.L_Error("Set_m_nWorldDungeonClearTurnNum is function not static.");
 		}
 		var cs_self = CpLuaStackControl.ToInstance(lua, 1) as global::APIAccessParameter;
-		cs_self.m_nWorldDungeonClearTurnNum = (int)lua.ToInteger(2);
+		cs_self.m_nWorldDungeonClearTurnNum = lua.ToInteger(2);
 		return 0;
 	}
 	
@@ -480,7 +480,7 @@ public sealed partial class LuaBind_APIAccessParameter : ICpLuaModule
 		var cs_self = CpLuaStackControl.ToInstance(lua, 1) as global::APIAccessParameter;
 		// The seed goes through the same int conversion as the other fields. A value read back and
 		// written again keeps its exact bits as long as it stays within int range.
-		lua.PushInteger((int)cs_self.m_nWorldDungeonSeed);
+		lua.PushInteger(cs_self.m_nWorldDungeonSeed);
 		return 1;
 	}
 
@@ -491,7 +491,7 @@ public sealed partial class LuaBind_APIAccessParameter : ICpLuaModule
 		}
 		var cs_self = CpLuaStackControl.ToInstance(lua, 1) as global::APIAccessParameter;
 		// A missing argument stores 0 as the seed rather than leaving the old seed in place.
-		cs_self.m_nWorldDungeonSeed = (int)lua.ToInteger(2);
+		cs_self.m_nWorldDungeonSeed = lua.ToInteger(2);
 		return 0;
 	}
 	
@@ -501,7 +501,7 @@ public sealed partial class LuaBind_APIAccessParameter : ICpLuaModule
 			return lua.L_Error("Get_m_nWorldDungeonPoisonPieceNum is function not static.");
 		}
 		var cs_self = CpLuaStackControl.ToInstance(lua, 1) as global::APIAccessParameter;
-		lua.PushInteger((int)cs_self.m_nWorldDungeonPoisonPieceNum);
+		lua.PushInteger(cs_self.m_nWorldDungeonPoisonPieceNum);
 		return 1;
 	}
 
@@ -511,7 +511,7 @@ public sealed partial class LuaBind_APIAccessParameter : ICpLuaModule
 			return lua.L_Error("Set_m_nWorldDungeonPoisonPieceNum is function not static.");
 		}
 		var cs_self = CpLuaStackControl.ToInstance(lua, 1) as global::APIAccessParameter;
-		cs_self.m_nWorldDungeonPoisonPieceNum = (int)lua.ToInteger(2);
+		cs_self.m_nWorldDungeonPoisonPieceNum = lua.ToInteger(2);
 		return 0;
 	}
 	
@@ -521,7 +521,7 @@ public sealed partial class LuaBind_APIAccessParameter : ICpLuaModule
 			return lua.L_Error("Get_m_nWorldDungeonParalysisPieceNum is function not static.");
 		}
 		var cs_self = CpLuaStackControl.ToInstance(lua, 1) as global::APIAccessParameter;
-		lua.PushInteger((int)cs_self.m_nWorldDungeonParalysisPieceNum);
+		lua.PushInteger(cs_self.m_nWorldDungeonParalysisPieceNum);
 		return 1;
 	}
 
@@ -531,7 +531,7 @@ public sealed partial class LuaBind_APIAccessParameter : ICpLuaModule
 			return lua.L_Error("Set_m_nWorldDungeonParalysisPieceNum is function not static.");
 		}
 		var cs_self = CpLuaStackControl.ToInstance(lua, 1) as global::APIAccessParameter;
-		cs_self.m_nWorldDungeonParalysisPieceNum = (int)lua.ToInteger(2);
+		cs_self.m_nWorldDungeonParalysisPieceNum = lua.ToInteger(2);
 		return 0;
 	}
 	
@@ -541,7 +541,7 @@ public sealed partial class LuaBind_APIAccessParameter : ICpLuaModule
 			return lua.L_Error("Get_m_nWorldDungeonConfusionPieceNum is function not static.");
 		}
 		var cs_self = CpLuaStackControl.ToInstance(lua, 1) as global::APIAccessParameter;
-		lua.PushInteger((int)cs_self.m_nWorldDungeonConfusionPieceNum);
+		lua.PushInteger(cs_self.m_nWorldDungeonConfusionPieceNum);
 		return 1;
 	}
 
@@ -553,7 +553,7 @@ public sealed partial class LuaBind_APIAccessParameter : ICpLuaModule
 		var cs_self = CpLuaStackControl.ToInstance(lua, 1) as global::APIAccessParameter;
 		// Negative values pass through unchanged, because nothing here checks the range of the
 		// count.
-		cs_self.m_nWorldDungeonConfusionPieceNum = (int)lua.ToInteger(2);
+		cs_self.m_nWorldDungeonConfusionPieceNum = lua.ToInteger(2);
 		return 0;
 	}
 	
@@ -563,7 +563,7 @@ public sealed partial class LuaBind_APIAccessParameter : ICpLuaModule
 			return lua.L_Error("Get_m_nWorldDungeonFinalWaveTurnCount is function not static.");
 		}
 		var cs_self = CpLuaStackControl.ToInstance(lua, 1) as global::APIAccessParameter;
-		lua.PushInteger((int)cs_self.m_nWorldDungeonFinalWaveTurnCount);
+		lua.PushInteger(cs_self.m_nWorldDungeonFinalWaveTurnCount);
 		return 1;
 	}
 
@@ -573,7 +573,7 @@ public sealed partial class LuaBind_APIAccessParameter : ICpLuaModule
 			return lua.L_Error("Set_m_nWorldDungeonFinalWaveTurnCount is function not static.");
 		}
 		var cs_self = CpLuaStackControl.ToInstance(lua, 1) as global::APIAccessParameter;
-		cs_self.m_nWorldDungeonFinalWaveTurnCount = (int)lua.ToInteger(2);
+		cs_self.m_nWorldDungeonFinalWaveTurnCount = lua.ToInteger(2);
 		return 0;
 	}
 	
@@ -583,7 +583,7 @@ public sealed partial class LuaBind_APIAccessParameter : ICpLuaModule
 			return lua.L_Error("Get_m_nWorldDungeonUnitTotalDamage is function not static.");
 		}
 		var cs_self = CpLuaStackControl.ToInstance(lua, 1) as global::APIAccessParameter;
-		lua.PushInteger((int)cs_self.m_nWorldDungeonUnitTotalDamage);
+		lua.PushInteger(cs_self.m_nWorldDungeonUnitTotalDamage);
 		return 1;
 	}
 
@@ -595,7 +595,7 @@ public sealed partial class LuaBind_APIAccessParameter : ICpLuaModule
 		var cs_self = CpLuaStackControl.ToInstance(lua, 1) as global::APIAccessParameter;
 		// The (int) cast keeps only the low 32 bits when a script passes a total above the int
 		// range.
-		cs_self.m_nWorldDungeonUnitTotalDamage = (int)lua.ToInteger(2);
+		cs_self.m_nWorldDungeonUnitTotalDamage = lua.ToInteger(2);
 		return 0;
 	}
 	
@@ -607,7 +607,7 @@ public sealed partial class LuaBind_APIAccessParameter : ICpLuaModule
 		var cs_self = CpLuaStackControl.ToInstance(lua, 1) as global::APIAccessParameter;
 		// The field name lacks the n prefix used by the other int fields. It is still pushed with
 		// the same int conversion.
-		lua.PushInteger((int)cs_self.m_WorldSingleEventId);
+		lua.PushInteger(cs_self.m_WorldSingleEventId);
 		return 1;
 	}
 
@@ -617,7 +617,7 @@ public sealed partial class LuaBind_APIAccessParameter : ICpLuaModule
 			return lua.L_Error("Set_m_WorldSingleEventId is function not static.");
 		}
 		var cs_self = CpLuaStackControl.ToInstance(lua, 1) as global::APIAccessParameter;
-		cs_self.m_WorldSingleEventId = (int)lua.ToInteger(2);
+		cs_self.m_WorldSingleEventId = lua.ToInteger(2);
 		return 0;
 	}
 	
@@ -627,7 +627,7 @@ public sealed partial class LuaBind_APIAccessParameter : ICpLuaModule
 			return lua.L_Error("Get_m_nWorldDungeonRecoverSkillCount is function not static.");
 		}
 		var cs_self = CpLuaStackControl.ToInstance(lua, 1) as global::APIAccessParameter;
-		lua.PushInteger((int)cs_self.m_nWorldDungeonRecoverSkillCount);
+		lua.PushInteger(cs_self.m_nWorldDungeonRecoverSkillCount);
 		return 1;
 	}
 
@@ -637,7 +637,7 @@ public sealed partial class LuaBind_APIAccessParameter : ICpLuaModule
 			return lua.L_Error("Set_m_nWorldDungeonRecoverSkillCount is function not static.");
 		}
 		var cs_self = CpLuaStackControl.ToInstance(lua, 1) as global::APIAccessParameter;
-		cs_self.m_nWorldDungeonRecoverSkillCount = (int)lua.ToInteger(2);
+		cs_self.m_nWorldDungeonRecoverSkillCount = lua.ToInteger(2);
 		return 0;
 	}
 	
@@ -647,7 +647,7 @@ public sealed partial class LuaBind_APIAccessParameter : ICpLuaModule
 			return lua.L_Error("Get_m_nWorldDungeonAllCoreBreakPieceCount is function not static.");
 		}
 		var cs_self = CpLuaStackControl.ToInstance(lua, 1) as global::APIAccessParameter;
-		lua.PushInteger((int)cs_self.m_nWorldDungeonAllCoreBreakPieceCount);
+		lua.PushInteger(cs_self.m_nWorldDungeonAllCoreBreakPieceCount);
 		return 1;
 	}
 
@@ -657,7 +657,7 @@ public sealed partial class LuaBind_APIAccessParameter : ICpLuaModule
 			return lua.L_Error("Set_m_nWorldDungeonAllCoreBreakPieceCount is function not static.");
 		}
 		var cs_self = CpLuaStackControl.ToInstance(lua, 1) as global::APIAccessParameter;
-		cs_self.m_nWorldDungeonAllCoreBreakPieceCount = (int)lua.ToInteger(2);
+		cs_self.m_nWorldDungeonAllCoreBreakPieceCount = lua.ToInteger(2);
 		return 0;
 	}
 	
@@ -667,7 +667,7 @@ public sealed partial class LuaBind_APIAccessParameter : ICpLuaModule
 			return lua.L_Error("Get_m_nWorldDungeonAllRefreshPieceCount is function not static.");
 		}
 		var cs_self = CpLuaStackControl.ToInstance(lua, 1) as global::APIAccessParameter;
-		lua.PushInteger((int)cs_self.m_nWorldDungeonAllRefreshPieceCount);
+		lua.PushInteger(cs_self.m_nWorldDungeonAllRefreshPieceCount);
 		return 1;
 	}
 
@@ -677,7 +677,7 @@ public sealed partial class LuaBind_APIAccessParameter : ICpLuaModule
 			return lua.L_Error("Set_m_nWorldDungeonAllRefreshPieceCount is function not static.");
 		}
 		var cs_self = CpLuaStackControl.ToInstance(lua, 1) as global::APIAccessParameter;
-		cs_self.m_nWorldDungeonAllRefreshPieceCount = (int)lua.ToInteger(2);
+		cs_self.m_nWorldDungeonAllRefreshPieceCount = lua.ToInteger(2);
 		return 0;
 	}
 }

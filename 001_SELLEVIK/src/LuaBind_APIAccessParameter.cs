@@ -43,7 +43,7 @@ public sealed partial class LuaBind_APIAccessParameter : ICpLuaModule
 			return 1;
 		}
 
-		lua.PushString( (System.String)oInstance.m_oStrNewPlayerName );
+		lua.PushString( oInstance.m_oStrNewPlayerName );
 
 		// Getters always leave exactly one value on the stack, either the field or nil.
 		return 1;
@@ -79,7 +79,7 @@ public sealed partial class LuaBind_APIAccessParameter : ICpLuaModule
 
 		APIAccessParameter oInstance = CpLuaStackControl.ToInstance( lua, 1 ) as APIAccessParameter;
 
-		lua.PushInteger( (System.Int32)oInstance.m_nItemIdForConsume );
+		lua.PushInteger( oInstance.m_nItemIdForConsume );
 
 		return 1;
 	}
@@ -108,7 +108,7 @@ public sealed partial class LuaBind_APIAccessParameter : ICpLuaModule
 
 		APIAccessParameter oInstance = CpLuaStackControl.ToInstance( lua, 1 ) as APIAccessParameter;
 
-		lua.PushInteger( (System.Int32)oInstance.m_nItemNumForConsume );
+		lua.PushInteger( oInstance.m_nItemNumForConsume );
 
 		return 1;
 	}
@@ -137,7 +137,7 @@ public sealed partial class LuaBind_APIAccessParameter : ICpLuaModule
 
 		APIAccessParameter oInstance = CpLuaStackControl.ToInstance( lua, 1 ) as APIAccessParameter;
 
-		lua.PushInteger( (System.Int32)oInstance.m_nInformationId );
+		lua.PushInteger( oInstance.m_nInformationId );
 
 		return 1;
 	}
@@ -164,7 +164,7 @@ public sealed partial class LuaBind_APIAccessParameter : ICpLuaModule
 
 		APIAccessParameter oInstance = CpLuaStackControl.ToInstance( lua, 1 ) as APIAccessParameter;
 
-		lua.PushInteger( (System.Int32)oInstance.m_nPresentRecieveType );
+		lua.PushInteger( oInstance.m_nPresentRecieveType );
 
 		return 1;
 	}
@@ -196,7 +196,7 @@ public sealed partial class LuaBind_APIAccessParameter : ICpLuaModule
 
 		APIAccessParameter oInstance = CpLuaStackControl.ToInstance( lua, 1 ) as APIAccessParameter;
 
-		if ( (System.Object)oInstance.m_naPresentRecieveIds == null )
+		if ( oInstance.m_naPresentRecieveIds == null )
 		{
 			lua.PushNil();
 			return 1;
@@ -204,7 +204,7 @@ public sealed partial class LuaBind_APIAccessParameter : ICpLuaModule
 
 		// The value pushed is the array object itself. Passing it back to a setter hands over that
 		// same Int32[].
-		lua.PushLightUserData( (System.Object)oInstance.m_naPresentRecieveIds );
+		lua.PushLightUserData( oInstance.m_naPresentRecieveIds );
 
 		return 1;
 	}
@@ -237,7 +237,7 @@ public sealed partial class LuaBind_APIAccessParameter : ICpLuaModule
 
 		APIAccessParameter oInstance = CpLuaStackControl.ToInstance( lua, 1 ) as APIAccessParameter;
 
-		lua.PushInteger( (System.Int32)oInstance.m_nAlbumPresentRewardId );
+		lua.PushInteger( oInstance.m_nAlbumPresentRewardId );
 
 		return 1;
 	}
@@ -274,7 +274,7 @@ public sealed partial class LuaBind_APIAccessParameter : ICpLuaModule
 			return 1;
 		}
 
-		lua.PushString( (System.String)oInstance.m_oStrTransferCode );
+		lua.PushString( oInstance.m_oStrTransferCode );
 
 		return 1;
 	}
@@ -308,7 +308,7 @@ public sealed partial class LuaBind_APIAccessParameter : ICpLuaModule
 			return 1;
 		}
 
-		lua.PushString( (System.String)oInstance.m_oStrTransferUserCode );
+		lua.PushString( oInstance.m_oStrTransferUserCode );
 
 		return 1;
 	}
@@ -343,7 +343,7 @@ public sealed partial class LuaBind_APIAccessParameter : ICpLuaModule
 			return 1;
 		}
 
-		lua.PushString( (System.String)oInstance.m_oStrPreRegisterCode );
+		lua.PushString( oInstance.m_oStrPreRegisterCode );
 
 		return 1;
 	}
@@ -377,7 +377,7 @@ public sealed partial class LuaBind_APIAccessParameter : ICpLuaModule
 			return 1;
 		}
 
-		lua.PushString( (System.String)oInstance.m_oStrCampaignCode );
+		lua.PushString( oInstance.m_oStrCampaignCode );
 
 		return 1;
 	}
@@ -408,7 +408,7 @@ public sealed partial class LuaBind_APIAccessParameter : ICpLuaModule
 
 		APIAccessParameter oInstance = CpLuaStackControl.ToInstance( lua, 1 ) as APIAccessParameter;
 
-		lua.PushBoolean( (System.Boolean)oInstance.m_reloadInfo );
+		lua.PushBoolean( oInstance.m_reloadInfo );
 
 		return 1;
 	}
@@ -437,7 +437,7 @@ public sealed partial class LuaBind_APIAccessParameter : ICpLuaModule
 
 		APIAccessParameter oInstance = CpLuaStackControl.ToInstance( lua, 1 ) as APIAccessParameter;
 
-		lua.PushInteger( (System.Int32)oInstance.m_nTransferUserId );
+		lua.PushInteger( oInstance.m_nTransferUserId );
 
 		return 1;
 	}
@@ -465,7 +465,7 @@ public sealed partial class LuaBind_APIAccessParameter : ICpLuaModule
 
 		APIAccessParameter oInstance = CpLuaStackControl.ToInstance( lua, 1 ) as APIAccessParameter;
 
-		lua.PushInteger( (System.Int32)oInstance.m_nMonsterTargetId );
+		lua.PushInteger( oInstance.m_nMonsterTargetId );
 
 		return 1;
 	}
@@ -493,7 +493,7 @@ public sealed partial class LuaBind_APIAccessParameter : ICpLuaModule
 
 		APIAccessParameter oInstance = CpLuaStackControl.ToInstance( lua, 1 ) as APIAccessParameter;
 
-		lua.PushInteger( (System.Int32)oInstance.m_nMonsterId );
+		lua.PushInteger( oInstance.m_nMonsterId );
 
 		return 1;
 	}
@@ -521,7 +521,7 @@ public sealed partial class LuaBind_APIAccessParameter : ICpLuaModule
 
 		APIAccessParameter oInstance = CpLuaStackControl.ToInstance( lua, 1 ) as APIAccessParameter;
 
-		lua.PushInteger( (System.Int32)oInstance.m_nMonsterIdForFusionPartner );
+		lua.PushInteger( oInstance.m_nMonsterIdForFusionPartner );
 
 		return 1;
 	}
@@ -553,13 +553,13 @@ public sealed partial class LuaBind_APIAccessParameter : ICpLuaModule
 
 		APIAccessParameter oInstance = CpLuaStackControl.ToInstance( lua, 1 ) as APIAccessParameter;
 
-		if ( (System.Object)oInstance.m_naMonsterIdsForConsume == null )
+		if ( oInstance.m_naMonsterIdsForConsume == null )
 		{
 			lua.PushNil();
 			return 1;
 		}
 
-		lua.PushLightUserData( (System.Object)oInstance.m_naMonsterIdsForConsume );
+		lua.PushLightUserData( oInstance.m_naMonsterIdsForConsume );
 
 		return 1;
 	}
@@ -588,13 +588,13 @@ public sealed partial class LuaBind_APIAccessParameter : ICpLuaModule
 
 		APIAccessParameter oInstance = CpLuaStackControl.ToInstance( lua, 1 ) as APIAccessParameter;
 
-		if ( (System.Object)oInstance.m_naMonsterIdsForSynergyMonster == null )
+		if ( oInstance.m_naMonsterIdsForSynergyMonster == null )
 		{
 			lua.PushNil();
 			return 1;
 		}
 
-		lua.PushLightUserData( (System.Object)oInstance.m_naMonsterIdsForSynergyMonster );
+		lua.PushLightUserData( oInstance.m_naMonsterIdsForSynergyMonster );
 
 		return 1;
 	}
@@ -622,7 +622,7 @@ public sealed partial class LuaBind_APIAccessParameter : ICpLuaModule
 
 		APIAccessParameter oInstance = CpLuaStackControl.ToInstance( lua, 1 ) as APIAccessParameter;
 
-		lua.PushInteger( (System.Int32)oInstance.m_nMonsterAlbumUserId );
+		lua.PushInteger( oInstance.m_nMonsterAlbumUserId );
 
 		return 1;
 	}
@@ -650,7 +650,7 @@ public sealed partial class LuaBind_APIAccessParameter : ICpLuaModule
 
 		APIAccessParameter oInstance = CpLuaStackControl.ToInstance( lua, 1 ) as APIAccessParameter;
 
-		lua.PushInteger( (System.Int32)oInstance.m_nMonsterPartyDefaultNo );
+		lua.PushInteger( oInstance.m_nMonsterPartyDefaultNo );
 
 		return 1;
 	}
@@ -678,13 +678,13 @@ public sealed partial class LuaBind_APIAccessParameter : ICpLuaModule
 
 		APIAccessParameter oInstance = CpLuaStackControl.ToInstance( lua, 1 ) as APIAccessParameter;
 
-		if ( (System.Object)oInstance.m_naMonsterPartyNos == null )
+		if ( oInstance.m_naMonsterPartyNos == null )
 		{
 			lua.PushNil();
 			return 1;
 		}
 
-		lua.PushLightUserData( (System.Object)oInstance.m_naMonsterPartyNos );
+		lua.PushLightUserData( oInstance.m_naMonsterPartyNos );
 
 		return 1;
 	}
@@ -716,13 +716,13 @@ public sealed partial class LuaBind_APIAccessParameter : ICpLuaModule
 
 		APIAccessParameter oInstance = CpLuaStackControl.ToInstance( lua, 1 ) as APIAccessParameter;
 
-		if ( (System.Object)oInstance.m_naaMonsterIdsForPartys == null )
+		if ( oInstance.m_naaMonsterIdsForPartys == null )
 		{
 			lua.PushNil();
 			return 1;
 		}
 
-		lua.PushLightUserData( (System.Object)oInstance.m_naaMonsterIdsForPartys );
+		lua.PushLightUserData( oInstance.m_naaMonsterIdsForPartys );
 
 		return 1;
 	}
@@ -751,7 +751,7 @@ public sealed partial class LuaBind_APIAccessParameter : ICpLuaModule
 
 		APIAccessParameter oInstance = CpLuaStackControl.ToInstance( lua, 1 ) as APIAccessParameter;
 
-		lua.PushInteger( (System.Int32)oInstance.m_nMonsterFavoriteFlag );
+		lua.PushInteger( oInstance.m_nMonsterFavoriteFlag );
 
 		return 1;
 	}
@@ -780,7 +780,7 @@ public sealed partial class LuaBind_APIAccessParameter : ICpLuaModule
 
 		APIAccessParameter oInstance = CpLuaStackControl.ToInstance( lua, 1 ) as APIAccessParameter;
 
-		lua.PushInteger( (System.Int32)oInstance.m_nSphereId );
+		lua.PushInteger( oInstance.m_nSphereId );
 
 		return 1;
 	}
@@ -808,7 +808,7 @@ public sealed partial class LuaBind_APIAccessParameter : ICpLuaModule
 
 		APIAccessParameter oInstance = CpLuaStackControl.ToInstance( lua, 1 ) as APIAccessParameter;
 
-		lua.PushInteger( (System.Int32)oInstance.m_nSecretAbilityId );
+		lua.PushInteger( oInstance.m_nSecretAbilityId );
 
 		return 1;
 	}
@@ -836,7 +836,7 @@ public sealed partial class LuaBind_APIAccessParameter : ICpLuaModule
 
 		APIAccessParameter oInstance = CpLuaStackControl.ToInstance( lua, 1 ) as APIAccessParameter;
 
-		lua.PushInteger( (System.Int32)oInstance.m_nUseCrystals );
+		lua.PushInteger( oInstance.m_nUseCrystals );
 
 		return 1;
 	}
@@ -864,7 +864,7 @@ public sealed partial class LuaBind_APIAccessParameter : ICpLuaModule
 
 		APIAccessParameter oInstance = CpLuaStackControl.ToInstance( lua, 1 ) as APIAccessParameter;
 
-		lua.PushInteger( (System.Int32)oInstance.m_nExtendDeckNum );
+		lua.PushInteger( oInstance.m_nExtendDeckNum );
 
 		return 1;
 	}
@@ -892,7 +892,7 @@ public sealed partial class LuaBind_APIAccessParameter : ICpLuaModule
 
 		APIAccessParameter oInstance = CpLuaStackControl.ToInstance( lua, 1 ) as APIAccessParameter;
 
-		lua.PushInteger( (System.Int32)oInstance.m_nSoulNum );
+		lua.PushInteger( oInstance.m_nSoulNum );
 
 		return 1;
 	}
@@ -920,7 +920,7 @@ public sealed partial class LuaBind_APIAccessParameter : ICpLuaModule
 
 		APIAccessParameter oInstance = CpLuaStackControl.ToInstance( lua, 1 ) as APIAccessParameter;
 
-		lua.PushInteger( (System.Int32)oInstance.m_nSoulBerryId );
+		lua.PushInteger( oInstance.m_nSoulBerryId );
 
 		return 1;
 	}
@@ -948,7 +948,7 @@ public sealed partial class LuaBind_APIAccessParameter : ICpLuaModule
 
 		APIAccessParameter oInstance = CpLuaStackControl.ToInstance( lua, 1 ) as APIAccessParameter;
 
-		lua.PushInteger( (System.Int32)oInstance.m_nKyoukaAddMonsterExp );
+		lua.PushInteger( oInstance.m_nKyoukaAddMonsterExp );
 
 		return 1;
 	}
@@ -980,13 +980,13 @@ public sealed partial class LuaBind_APIAccessParameter : ICpLuaModule
 
 		APIAccessParameter oInstance = CpLuaStackControl.ToInstance( lua, 1 ) as APIAccessParameter;
 
-		if ( (System.Object)oInstance.m_naaPvpMyFloorUserMonsterIds == null )
+		if ( oInstance.m_naaPvpMyFloorUserMonsterIds == null )
 		{
 			lua.PushNil();
 			return 1;
 		}
 
-		lua.PushLightUserData( (System.Object)oInstance.m_naaPvpMyFloorUserMonsterIds );
+		lua.PushLightUserData( oInstance.m_naaPvpMyFloorUserMonsterIds );
 
 		return 1;
 	}

@@ -52,7 +52,7 @@ public sealed class LuaBind_AbilityData : SELLEVIK.Chopin.Script.ICpLuaModule {
     /// </summary>
     private static int Get_AbilityId(UniLua.ILuaState lua) {
         if (!lua.IsTable(1)) {
-            return ((UniLua.ILuaAuxLib)lua).L_Error("Get_AbilityId is function not static.", new object[0]);
+            return lua.L_Error("Get_AbilityId is function not static.", new object[0]);
         }
         // If the table wraps another type, the cast gives null and reading the property afterwards
         // throws instead of raising a Lua error.
@@ -62,7 +62,7 @@ public sealed class LuaBind_AbilityData : SELLEVIK.Chopin.Script.ICpLuaModule {
     }
     private static int Get_Name(UniLua.ILuaState lua) {
         if (!lua.IsTable(1)) {
-            return ((UniLua.ILuaAuxLib)lua).L_Error("Get_Name is function not static.", new object[0]);
+            return lua.L_Error("Get_Name is function not static.", new object[0]);
         }
         AbilityTable.AbilityData data = SELLEVIK.Chopin.Script.CpLuaStackControl.ToInstance(lua, 1) as AbilityTable.AbilityData;
         // Name and Description are the only string getters, and a null value comes back to Lua as
@@ -76,7 +76,7 @@ public sealed class LuaBind_AbilityData : SELLEVIK.Chopin.Script.ICpLuaModule {
     }
     private static int Get_Description(UniLua.ILuaState lua) {
         if (!lua.IsTable(1)) {
-            return ((UniLua.ILuaAuxLib)lua).L_Error("Get_Description is function not static.", new object[0]);
+            return lua.L_Error("Get_Description is function not static.", new object[0]);
         }
         AbilityTable.AbilityData data = SELLEVIK.Chopin.Script.CpLuaStackControl.ToInstance(lua, 1) as AbilityTable.AbilityData;
         if (data.Description == null) {
@@ -88,7 +88,7 @@ public sealed class LuaBind_AbilityData : SELLEVIK.Chopin.Script.ICpLuaModule {
     }
     private static int Get_AbilityGroupId(UniLua.ILuaState lua) {
         if (!lua.IsTable(1)) {
-            return ((UniLua.ILuaAuxLib)lua).L_Error("Get_AbilityGroupId is function not static.", new object[0]);
+            return lua.L_Error("Get_AbilityGroupId is function not static.", new object[0]);
         }
         AbilityTable.AbilityData data = SELLEVIK.Chopin.Script.CpLuaStackControl.ToInstance(lua, 1) as AbilityTable.AbilityData;
         lua.PushInteger(data.AbilityGroupId);
@@ -96,7 +96,7 @@ public sealed class LuaBind_AbilityData : SELLEVIK.Chopin.Script.ICpLuaModule {
     }
     private static int Get_Rank(UniLua.ILuaState lua) {
         if (!lua.IsTable(1)) {
-            return ((UniLua.ILuaAuxLib)lua).L_Error("Get_Rank is function not static.", new object[0]);
+            return lua.L_Error("Get_Rank is function not static.", new object[0]);
         }
         AbilityTable.AbilityData data = SELLEVIK.Chopin.Script.CpLuaStackControl.ToInstance(lua, 1) as AbilityTable.AbilityData;
         lua.PushInteger(data.Rank);
@@ -104,7 +104,7 @@ public sealed class LuaBind_AbilityData : SELLEVIK.Chopin.Script.ICpLuaModule {
     }
     private static int Get_Type(UniLua.ILuaState lua) {
         if (!lua.IsTable(1)) {
-            return ((UniLua.ILuaAuxLib)lua).L_Error("Get_Type is function not static.", new object[0]);
+            return lua.L_Error("Get_Type is function not static.", new object[0]);
         }
         AbilityTable.AbilityData data = SELLEVIK.Chopin.Script.CpLuaStackControl.ToInstance(lua, 1) as AbilityTable.AbilityData;
         lua.PushInteger(data.Type);
@@ -112,7 +112,7 @@ public sealed class LuaBind_AbilityData : SELLEVIK.Chopin.Script.ICpLuaModule {
     }
     private static int Get_Attribute(UniLua.ILuaState lua) {
         if (!lua.IsTable(1)) {
-            return ((UniLua.ILuaAuxLib)lua).L_Error("Get_Attribute is function not static.", new object[0]);
+            return lua.L_Error("Get_Attribute is function not static.", new object[0]);
         }
         AbilityTable.AbilityData data = SELLEVIK.Chopin.Script.CpLuaStackControl.ToInstance(lua, 1) as AbilityTable.AbilityData;
         lua.PushInteger(data.Attribute);
@@ -120,7 +120,7 @@ public sealed class LuaBind_AbilityData : SELLEVIK.Chopin.Script.ICpLuaModule {
     }
     private static int Get_Tribe(UniLua.ILuaState lua) {
         if (!lua.IsTable(1)) {
-            return ((UniLua.ILuaAuxLib)lua).L_Error("Get_Tribe is function not static.", new object[0]);
+            return lua.L_Error("Get_Tribe is function not static.", new object[0]);
         }
         AbilityTable.AbilityData data = SELLEVIK.Chopin.Script.CpLuaStackControl.ToInstance(lua, 1) as AbilityTable.AbilityData;
         lua.PushInteger(data.Tribe);
@@ -128,7 +128,7 @@ public sealed class LuaBind_AbilityData : SELLEVIK.Chopin.Script.ICpLuaModule {
     }
     private static int Get_ConditionType(UniLua.ILuaState lua) {
         if (!lua.IsTable(1)) {
-            return ((UniLua.ILuaAuxLib)lua).L_Error("Get_ConditionType is function not static.", new object[0]);
+            return lua.L_Error("Get_ConditionType is function not static.", new object[0]);
         }
         AbilityTable.AbilityData data = SELLEVIK.Chopin.Script.CpLuaStackControl.ToInstance(lua, 1) as AbilityTable.AbilityData;
         lua.PushInteger(data.ConditionType);
@@ -136,7 +136,7 @@ public sealed class LuaBind_AbilityData : SELLEVIK.Chopin.Script.ICpLuaModule {
     }
     private static int Get_IconId(UniLua.ILuaState lua) {
         if (!lua.IsTable(1)) {
-            return ((UniLua.ILuaAuxLib)lua).L_Error("Get_IconId is function not static.", new object[0]);
+            return lua.L_Error("Get_IconId is function not static.", new object[0]);
         }
         AbilityTable.AbilityData data = SELLEVIK.Chopin.Script.CpLuaStackControl.ToInstance(lua, 1) as AbilityTable.AbilityData;
         lua.PushInteger(data.IconId);
@@ -144,7 +144,7 @@ public sealed class LuaBind_AbilityData : SELLEVIK.Chopin.Script.ICpLuaModule {
     }
     private static int Get_AnimationLevel(UniLua.ILuaState lua) {
         if (!lua.IsTable(1)) {
-            return ((UniLua.ILuaAuxLib)lua).L_Error("Get_AnimationLevel is function not static.", new object[0]);
+            return lua.L_Error("Get_AnimationLevel is function not static.", new object[0]);
         }
         AbilityTable.AbilityData data = SELLEVIK.Chopin.Script.CpLuaStackControl.ToInstance(lua, 1) as AbilityTable.AbilityData;
         lua.PushInteger(data.AnimationLevel);
@@ -152,7 +152,7 @@ public sealed class LuaBind_AbilityData : SELLEVIK.Chopin.Script.ICpLuaModule {
     }
     private static int Get_EffectValue(UniLua.ILuaState lua) {
         if (!lua.IsTable(1)) {
-            return ((UniLua.ILuaAuxLib)lua).L_Error("Get_EffectValue is function not static.", new object[0]);
+            return lua.L_Error("Get_EffectValue is function not static.", new object[0]);
         }
         AbilityTable.AbilityData data = SELLEVIK.Chopin.Script.CpLuaStackControl.ToInstance(lua, 1) as AbilityTable.AbilityData;
         // EffectValue and ArenaEffectValue are separate values, so a script that needs the arena
@@ -162,7 +162,7 @@ public sealed class LuaBind_AbilityData : SELLEVIK.Chopin.Script.ICpLuaModule {
     }
     private static int Get_ArenaEffectValue(UniLua.ILuaState lua) {
         if (!lua.IsTable(1)) {
-            return ((UniLua.ILuaAuxLib)lua).L_Error("Get_ArenaEffectValue is function not static.", new object[0]);
+            return lua.L_Error("Get_ArenaEffectValue is function not static.", new object[0]);
         }
         AbilityTable.AbilityData data = SELLEVIK.Chopin.Script.CpLuaStackControl.ToInstance(lua, 1) as AbilityTable.AbilityData;
         lua.PushInteger(data.ArenaEffectValue);
@@ -170,7 +170,7 @@ public sealed class LuaBind_AbilityData : SELLEVIK.Chopin.Script.ICpLuaModule {
     }
     private static int Get_OptionValue(UniLua.ILuaState lua) {
         if (!lua.IsTable(1)) {
-            return ((UniLua.ILuaAuxLib)lua).L_Error("Get_OptionValue is function not static.", new object[0]);
+            return lua.L_Error("Get_OptionValue is function not static.", new object[0]);
         }
         AbilityTable.AbilityData data = SELLEVIK.Chopin.Script.CpLuaStackControl.ToInstance(lua, 1) as AbilityTable.AbilityData;
         lua.PushInteger(data.OptionValue);
@@ -178,7 +178,7 @@ public sealed class LuaBind_AbilityData : SELLEVIK.Chopin.Script.ICpLuaModule {
     }
     private static int Get_SearchGroup1(UniLua.ILuaState lua) {
         if (!lua.IsTable(1)) {
-            return ((UniLua.ILuaAuxLib)lua).L_Error("Get_SearchGroup1 is function not static.", new object[0]);
+            return lua.L_Error("Get_SearchGroup1 is function not static.", new object[0]);
         }
         AbilityTable.AbilityData data = SELLEVIK.Chopin.Script.CpLuaStackControl.ToInstance(lua, 1) as AbilityTable.AbilityData;
         lua.PushInteger(data.SearchGroup1);
@@ -186,7 +186,7 @@ public sealed class LuaBind_AbilityData : SELLEVIK.Chopin.Script.ICpLuaModule {
     }
     private static int Get_SearchGroup2(UniLua.ILuaState lua) {
         if (!lua.IsTable(1)) {
-            return ((UniLua.ILuaAuxLib)lua).L_Error("Get_SearchGroup2 is function not static.", new object[0]);
+            return lua.L_Error("Get_SearchGroup2 is function not static.", new object[0]);
         }
         AbilityTable.AbilityData data = SELLEVIK.Chopin.Script.CpLuaStackControl.ToInstance(lua, 1) as AbilityTable.AbilityData;
         lua.PushInteger(data.SearchGroup2);
@@ -198,7 +198,7 @@ public sealed class LuaBind_AbilityData : SELLEVIK.Chopin.Script.ICpLuaModule {
     /// </summary>
     private static int Get_Version(UniLua.ILuaState lua) {
         if (!lua.IsTable(1)) {
-            return ((UniLua.ILuaAuxLib)lua).L_Error("Get_Version is function not static.", new object[0]);
+            return lua.L_Error("Get_Version is function not static.", new object[0]);
         }
         AbilityTable.AbilityData data = SELLEVIK.Chopin.Script.CpLuaStackControl.ToInstance(lua, 1) as AbilityTable.AbilityData;
         lua.PushInteger(data.Version);

@@ -42,7 +42,7 @@ public sealed class LuaBind_CpLuaInput : SELLEVIK.Chopin.Script.ICpLuaModule {
 
  private static int GetButton(UniLua.ILuaState lua)
  {
-  string buttonName = ((UniLua.ILuaAPI)lua).ToString(1);
+  string buttonName = lua.ToString(1);
   // Clearing after the argument is read leaves the stack empty, so the pushed boolean is the only
   // value returned.
   lua.SetTop(0);
@@ -53,7 +53,7 @@ public sealed class LuaBind_CpLuaInput : SELLEVIK.Chopin.Script.ICpLuaModule {
 
  private static int GetButtonDown(UniLua.ILuaState lua)
  {
-  string buttonName = ((UniLua.ILuaAPI)lua).ToString(1);
+  string buttonName = lua.ToString(1);
   lua.SetTop(0);
   bool ret_value = SELLEVIK.Chopin.Script.CpLuaInput.GetButtonDown(buttonName);
   lua.PushBoolean(ret_value);
@@ -62,7 +62,7 @@ public sealed class LuaBind_CpLuaInput : SELLEVIK.Chopin.Script.ICpLuaModule {
 
  private static int GetButtonUp(UniLua.ILuaState lua)
  {
-  string buttonName = ((UniLua.ILuaAPI)lua).ToString(1);
+  string buttonName = lua.ToString(1);
   lua.SetTop(0);
   bool ret_value = SELLEVIK.Chopin.Script.CpLuaInput.GetButtonUp(buttonName);
   lua.PushBoolean(ret_value);
@@ -71,7 +71,7 @@ public sealed class LuaBind_CpLuaInput : SELLEVIK.Chopin.Script.ICpLuaModule {
 
  private static int GetKey(UniLua.ILuaState lua)
  {
-  string name = ((UniLua.ILuaAPI)lua).ToString(1);
+  string name = lua.ToString(1);
   lua.SetTop(0);
   bool ret_value = SELLEVIK.Chopin.Script.CpLuaInput.GetKey(name);
   lua.PushBoolean(ret_value);
@@ -80,7 +80,7 @@ public sealed class LuaBind_CpLuaInput : SELLEVIK.Chopin.Script.ICpLuaModule {
 
  private static int GetKeyDown(UniLua.ILuaState lua)
  {
-  string name = ((UniLua.ILuaAPI)lua).ToString(1);
+  string name = lua.ToString(1);
   lua.SetTop(0);
   bool ret_value = SELLEVIK.Chopin.Script.CpLuaInput.GetKeyDown(name);
   lua.PushBoolean(ret_value);
@@ -89,7 +89,7 @@ public sealed class LuaBind_CpLuaInput : SELLEVIK.Chopin.Script.ICpLuaModule {
 
  private static int GetKeyUp(UniLua.ILuaState lua)
  {
-  string name = ((UniLua.ILuaAPI)lua).ToString(1);
+  string name = lua.ToString(1);
   lua.SetTop(0);
   bool ret_value = SELLEVIK.Chopin.Script.CpLuaInput.GetKeyUp(name);
   lua.PushBoolean(ret_value);
@@ -126,7 +126,7 @@ public sealed class LuaBind_CpLuaInput : SELLEVIK.Chopin.Script.ICpLuaModule {
 
  private static int GetAxis(UniLua.ILuaState lua)
  {
-  string axisName = ((UniLua.ILuaAPI)lua).ToString(1);
+  string axisName = lua.ToString(1);
   lua.SetTop(0);
   float ret_value = SELLEVIK.Chopin.Script.CpLuaInput.GetAxis(axisName);
   lua.PushNumber(ret_value);

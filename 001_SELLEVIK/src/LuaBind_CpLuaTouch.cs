@@ -64,7 +64,7 @@ public sealed class LuaBind_CpLuaTouch : SELLEVIK.Chopin.Script.ICpLuaModule {
   // raises a Lua error here.
   if (lua.IsTable(1) == false)
   {
-   return ((UniLua.ILuaAuxLib)lua).L_Error("GetDeltaPosition is function not static.");
+   return lua.L_Error("GetDeltaPosition is function not static.");
   }
   // A table that does not wrap a CpLuaTouch makes the cast yield null, and the following call on
   // self then throws.
@@ -90,7 +90,7 @@ public sealed class LuaBind_CpLuaTouch : SELLEVIK.Chopin.Script.ICpLuaModule {
  {
   if (lua.IsTable(1) == false)
   {
-   return ((UniLua.ILuaAuxLib)lua).L_Error("GetDeltaTime is function not static.");
+   return lua.L_Error("GetDeltaTime is function not static.");
   }
   SELLEVIK.Chopin.Script.CpLuaTouch self = SELLEVIK.Chopin.Script.CpLuaStackControl.ToInstance(lua, 1) as SELLEVIK.Chopin.Script.CpLuaTouch;
   lua.SetTop(0);
@@ -103,7 +103,7 @@ public sealed class LuaBind_CpLuaTouch : SELLEVIK.Chopin.Script.ICpLuaModule {
  {
   if (lua.IsTable(1) == false)
   {
-   return ((UniLua.ILuaAuxLib)lua).L_Error("GetFingerId is function not static.");
+   return lua.L_Error("GetFingerId is function not static.");
   }
   SELLEVIK.Chopin.Script.CpLuaTouch self = SELLEVIK.Chopin.Script.CpLuaStackControl.ToInstance(lua, 1) as SELLEVIK.Chopin.Script.CpLuaTouch;
   lua.SetTop(0);
@@ -116,7 +116,7 @@ public sealed class LuaBind_CpLuaTouch : SELLEVIK.Chopin.Script.ICpLuaModule {
  {
   if (lua.IsTable(1) == false)
   {
-   return ((UniLua.ILuaAuxLib)lua).L_Error("GetPhase is function not static.");
+   return lua.L_Error("GetPhase is function not static.");
   }
   SELLEVIK.Chopin.Script.CpLuaTouch self = SELLEVIK.Chopin.Script.CpLuaStackControl.ToInstance(lua, 1) as SELLEVIK.Chopin.Script.CpLuaTouch;
   lua.SetTop(0);
@@ -130,7 +130,7 @@ public sealed class LuaBind_CpLuaTouch : SELLEVIK.Chopin.Script.ICpLuaModule {
  {
   if (lua.IsTable(1) == false)
   {
-   return ((UniLua.ILuaAuxLib)lua).L_Error("GetPosition is function not static.");
+   return lua.L_Error("GetPosition is function not static.");
   }
   SELLEVIK.Chopin.Script.CpLuaTouch self = SELLEVIK.Chopin.Script.CpLuaStackControl.ToInstance(lua, 1) as SELLEVIK.Chopin.Script.CpLuaTouch;
   lua.SetTop(0);
@@ -154,7 +154,7 @@ public sealed class LuaBind_CpLuaTouch : SELLEVIK.Chopin.Script.ICpLuaModule {
  {
   if (lua.IsTable(1) == false)
   {
-   return ((UniLua.ILuaAuxLib)lua).L_Error("GetTapCount is function not static.");
+   return lua.L_Error("GetTapCount is function not static.");
   }
   SELLEVIK.Chopin.Script.CpLuaTouch self = SELLEVIK.Chopin.Script.CpLuaStackControl.ToInstance(lua, 1) as SELLEVIK.Chopin.Script.CpLuaTouch;
   lua.SetTop(0);

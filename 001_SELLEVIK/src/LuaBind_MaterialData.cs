@@ -74,7 +74,7 @@ public sealed class LuaBind_MaterialData :ICpLuaModule
 		}
 		// The cast yields null when argument 1 is some other bound type, and the next line would
 		// then throw.
-		MaterialTable.MaterialData instance = CpLuaStackControl.ToInstance (lua,(int)1)as MaterialTable.MaterialData;
+		MaterialTable.MaterialData instance = CpLuaStackControl.ToInstance (lua,1)as MaterialTable.MaterialData;
 
 		lua.PushInteger (instance.MaterialId);
 		
@@ -86,7 +86,7 @@ public sealed class LuaBind_MaterialData :ICpLuaModule
 		if (lua.IsTable (1) == false) {
 			return lua.L_Error ("Get_Type is function not static.");
 		}
-		MaterialTable.MaterialData instance = CpLuaStackControl.ToInstance (lua,(int)1)as MaterialTable.MaterialData;
+		MaterialTable.MaterialData instance = CpLuaStackControl.ToInstance (lua,1)as MaterialTable.MaterialData;
 
 		lua.PushInteger (instance.Type);
 		
@@ -98,7 +98,7 @@ public sealed class LuaBind_MaterialData :ICpLuaModule
 		if (lua.IsTable (1) == false) {
 			return lua.L_Error ("Get_Name is function not static.");
 		}
-		MaterialTable.MaterialData instance = CpLuaStackControl.ToInstance (lua,(int)1)as MaterialTable.MaterialData;
+		MaterialTable.MaterialData instance = CpLuaStackControl.ToInstance (lua,1)as MaterialTable.MaterialData;
 
 		// A null string is passed on as nil, so scripts must be ready for nil and not only for an
 		// empty string.
@@ -116,7 +116,7 @@ public sealed class LuaBind_MaterialData :ICpLuaModule
 		if (lua.IsTable (1) == false) {
 			return lua.L_Error ("Get_Rank is function not static.");
 		}
-		MaterialTable.MaterialData instance = CpLuaStackControl.ToInstance (lua,(int)1)as MaterialTable.MaterialData;
+		MaterialTable.MaterialData instance = CpLuaStackControl.ToInstance (lua,1)as MaterialTable.MaterialData;
 
 		lua.PushInteger (instance.Rank);
 		
@@ -128,7 +128,7 @@ public sealed class LuaBind_MaterialData :ICpLuaModule
 		if (lua.IsTable (1) == false) {
 			return lua.L_Error ("Get_Attribute is function not static.");
 		}
-		MaterialTable.MaterialData instance = CpLuaStackControl.ToInstance (lua,(int)1)as MaterialTable.MaterialData;
+		MaterialTable.MaterialData instance = CpLuaStackControl.ToInstance (lua,1)as MaterialTable.MaterialData;
 
 		lua.PushInteger (instance.Attribute);
 		
@@ -140,7 +140,7 @@ public sealed class LuaBind_MaterialData :ICpLuaModule
 		if (lua.IsTable (1) == false) {
 			return lua.L_Error ("Get_Tribe is function not static.");
 		}
-		MaterialTable.MaterialData instance = CpLuaStackControl.ToInstance (lua,(int)1)as MaterialTable.MaterialData;
+		MaterialTable.MaterialData instance = CpLuaStackControl.ToInstance (lua,1)as MaterialTable.MaterialData;
 
 		lua.PushInteger (instance.Tribe);
 		
@@ -152,7 +152,7 @@ public sealed class LuaBind_MaterialData :ICpLuaModule
 		if (lua.IsTable (1) == false) {
 			return lua.L_Error ("Get_Description is function not static.");
 		}
-		MaterialTable.MaterialData instance = CpLuaStackControl.ToInstance (lua,(int)1)as MaterialTable.MaterialData;
+		MaterialTable.MaterialData instance = CpLuaStackControl.ToInstance (lua,1)as MaterialTable.MaterialData;
 
 		if (instance.Description == null) {
 			lua.PushNil ();			
@@ -169,7 +169,7 @@ public sealed class LuaBind_MaterialData :ICpLuaModule
 		if (lua.IsTable (1) == false) {
 			return lua.L_Error ("Get_EvolutionPieceGroupId is function not static.");
 		}
-		MaterialTable.MaterialData instance = CpLuaStackControl.ToInstance (lua,(int)1)as MaterialTable.MaterialData;
+		MaterialTable.MaterialData instance = CpLuaStackControl.ToInstance (lua,1)as MaterialTable.MaterialData;
 
 		lua.PushInteger (instance.EvolutionPieceGroupId);
 		
@@ -181,7 +181,7 @@ public sealed class LuaBind_MaterialData :ICpLuaModule
 		if (lua.IsTable (1) == false) {
 			return lua.L_Error ("Get_Version is function not static.");
 		}
-		MaterialTable.MaterialData instance = CpLuaStackControl.ToInstance (lua,(int)1)as MaterialTable.MaterialData;
+		MaterialTable.MaterialData instance = CpLuaStackControl.ToInstance (lua,1)as MaterialTable.MaterialData;
 
 		lua.PushInteger (instance.Version);
 		

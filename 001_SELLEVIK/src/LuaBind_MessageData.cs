@@ -62,7 +62,7 @@ public sealed class LuaBind_MessageData :ICpLuaModule
 		if (lua.IsTable (1) == false) {
 			return lua.L_Error ("Get_MessageId is function not static.");
 		}
-		MessageTable.MessageData instance = CpLuaStackControl.ToInstance (lua,(int)1)as MessageTable.MessageData;
+		MessageTable.MessageData instance = CpLuaStackControl.ToInstance (lua,1)as MessageTable.MessageData;
 
 		lua.PushInteger (instance.MessageId);
 		
@@ -74,7 +74,7 @@ public sealed class LuaBind_MessageData :ICpLuaModule
 		if (lua.IsTable (1) == false) {
 			return lua.L_Error ("Get_SearchKey is function not static.");
 		}
-		MessageTable.MessageData instance = CpLuaStackControl.ToInstance (lua,(int)1)as MessageTable.MessageData;
+		MessageTable.MessageData instance = CpLuaStackControl.ToInstance (lua,1)as MessageTable.MessageData;
 
 		// Missing text is returned as nil rather than as an empty string.
 		if (instance.SearchKey == null) {
@@ -91,7 +91,7 @@ public sealed class LuaBind_MessageData :ICpLuaModule
 		if (lua.IsTable (1) == false) {
 			return lua.L_Error ("Get_MessageTitle is function not static.");
 		}
-		MessageTable.MessageData instance = CpLuaStackControl.ToInstance (lua,(int)1)as MessageTable.MessageData;
+		MessageTable.MessageData instance = CpLuaStackControl.ToInstance (lua,1)as MessageTable.MessageData;
 
 		if (instance.MessageTitle == null) {
 			lua.PushNil ();			
@@ -107,7 +107,7 @@ public sealed class LuaBind_MessageData :ICpLuaModule
 		if (lua.IsTable (1) == false) {
 			return lua.L_Error ("Get_MessageText is function not static.");
 		}
-		MessageTable.MessageData instance = CpLuaStackControl.ToInstance (lua,(int)1)as MessageTable.MessageData;
+		MessageTable.MessageData instance = CpLuaStackControl.ToInstance (lua,1)as MessageTable.MessageData;
 
 		if (instance.MessageText == null) {
 			lua.PushNil ();			
@@ -123,7 +123,7 @@ public sealed class LuaBind_MessageData :ICpLuaModule
 		if (lua.IsTable (1) == false) {
 			return lua.L_Error ("Get_Version is function not static.");
 		}
-		MessageTable.MessageData instance = CpLuaStackControl.ToInstance (lua,(int)1)as MessageTable.MessageData;
+		MessageTable.MessageData instance = CpLuaStackControl.ToInstance (lua,1)as MessageTable.MessageData;
 
 		lua.PushInteger (instance.Version);
 		

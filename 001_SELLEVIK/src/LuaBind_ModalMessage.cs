@@ -89,7 +89,7 @@ public sealed class LuaBind_ModalMessage :ICpLuaModule
 		if (lua.IsTable (1) == false) {
 			return lua.L_Error ("Hide is function not static.");
 		}
-		ModalMessage instance = CpLuaStackControl.ToInstance (lua,(int)1)as ModalMessage;
+		ModalMessage instance = CpLuaStackControl.ToInstance (lua,1)as ModalMessage;
 		
 		// The stack is cleared before the call, and the method returns nothing to Lua.
 		lua.SetTop (0);
@@ -104,7 +104,7 @@ public sealed class LuaBind_ModalMessage :ICpLuaModule
 		if (lua.IsTable (1) == false) {
 			return lua.L_Error ("NextButton is function not static.");
 		}
-		ModalMessage instance = CpLuaStackControl.ToInstance (lua,(int)1)as ModalMessage;
+		ModalMessage instance = CpLuaStackControl.ToInstance (lua,1)as ModalMessage;
 		
 		// The label is read before the stack is cleared, because clearing discards argument 2.
 		string buttonLabel = lua.ToString (2);
@@ -121,7 +121,7 @@ public sealed class LuaBind_ModalMessage :ICpLuaModule
 		if (lua.IsTable (1) == false) {
 			return lua.L_Error ("BackButton is function not static.");
 		}
-		ModalMessage instance = CpLuaStackControl.ToInstance (lua,(int)1)as ModalMessage;
+		ModalMessage instance = CpLuaStackControl.ToInstance (lua,1)as ModalMessage;
 		
 		string buttonLabel = lua.ToString (2);
 		

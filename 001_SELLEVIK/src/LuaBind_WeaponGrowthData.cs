@@ -64,7 +64,7 @@ public sealed class LuaBind_WeaponGrowthData : ICpLuaModule {
         // Getters must be called with a colon (obj:Get_X()) so the instance is at stack index 1; a
         // dot call without the instance fails here with a Lua error.
         if(!lua.IsTable(1)) {
-            return ((ILuaAuxLib)lua).L_Error("Get_WeaponGrowthId is function not static.");
+            return lua.L_Error("Get_WeaponGrowthId is function not static.");
         }
 
         // Holds null if the table at index 1 is not a WeaponGrowthData instance, which makes the
@@ -79,7 +79,7 @@ public sealed class LuaBind_WeaponGrowthData : ICpLuaModule {
     private static Int32 Get_WeaponId(ILuaState lua){
 
         if(!lua.IsTable(1)) {
-            return ((ILuaAuxLib)lua).L_Error("Get_WeaponId is function not static.");
+            return lua.L_Error("Get_WeaponId is function not static.");
         }
 
         WeaponGrowthTable.WeaponGrowthData self = 
@@ -92,7 +92,7 @@ public sealed class LuaBind_WeaponGrowthData : ICpLuaModule {
     private static Int32 Get_Soul(ILuaState lua){
 
         if(!lua.IsTable(1)) {
-            return ((ILuaAuxLib)lua).L_Error("Get_Soul is function not static.");
+            return lua.L_Error("Get_Soul is function not static.");
         }
 
         WeaponGrowthTable.WeaponGrowthData self = 
@@ -105,7 +105,7 @@ public sealed class LuaBind_WeaponGrowthData : ICpLuaModule {
     private static Int32 Get_WeaponName(ILuaState lua){
 
         if(!lua.IsTable(1)) {
-            return ((ILuaAuxLib)lua).L_Error("Get_WeaponName is function not static.");
+            return lua.L_Error("Get_WeaponName is function not static.");
         }
 
         WeaponGrowthTable.WeaponGrowthData self = 
@@ -124,7 +124,7 @@ public sealed class LuaBind_WeaponGrowthData : ICpLuaModule {
     private static Int32 Get_WeaponSkillId(ILuaState lua){
 
         if(!lua.IsTable(1)) {
-            return ((ILuaAuxLib)lua).L_Error("Get_WeaponSkillId is function not static.");
+            return lua.L_Error("Get_WeaponSkillId is function not static.");
         }
 
         WeaponGrowthTable.WeaponGrowthData self = 
@@ -137,7 +137,7 @@ public sealed class LuaBind_WeaponGrowthData : ICpLuaModule {
     private static Int32 Get_Version(ILuaState lua){
 
         if(!lua.IsTable(1)) {
-            return ((ILuaAuxLib)lua).L_Error("Get_Version is function not static.");
+            return lua.L_Error("Get_Version is function not static.");
         }
 
         WeaponGrowthTable.WeaponGrowthData self = 

@@ -60,7 +60,7 @@ public sealed class LuaBind_WikiAbilityGenreData : ICpLuaModule {
         // Requires a method-style call so the instance sits at index 1; a call without it raises a
         // Lua error.
         if(!lua.IsTable(1)) {
-            return ((ILuaAuxLib)lua).L_Error("Get_WikiAbilityGenreId is function not static.");
+            return lua.L_Error("Get_WikiAbilityGenreId is function not static.");
         }
 
         // A table that is not this record type gives null after the as-cast, and reading a field
@@ -75,7 +75,7 @@ public sealed class LuaBind_WikiAbilityGenreData : ICpLuaModule {
     private static Int32 Get_Name(ILuaState lua){
 
         if(!lua.IsTable(1)) {
-            return ((ILuaAuxLib)lua).L_Error("Get_Name is function not static.");
+            return lua.L_Error("Get_Name is function not static.");
         }
 
         WikiAbilityGenreTable.WikiAbilityGenreData self = 
@@ -93,7 +93,7 @@ public sealed class LuaBind_WikiAbilityGenreData : ICpLuaModule {
     private static Int32 Get_ParentId(ILuaState lua){
 
         if(!lua.IsTable(1)) {
-            return ((ILuaAuxLib)lua).L_Error("Get_ParentId is function not static.");
+            return lua.L_Error("Get_ParentId is function not static.");
         }
 
         WikiAbilityGenreTable.WikiAbilityGenreData self = 
@@ -106,7 +106,7 @@ public sealed class LuaBind_WikiAbilityGenreData : ICpLuaModule {
     private static Int32 Get_Priority(ILuaState lua){
 
         if(!lua.IsTable(1)) {
-            return ((ILuaAuxLib)lua).L_Error("Get_Priority is function not static.");
+            return lua.L_Error("Get_Priority is function not static.");
         }
 
         WikiAbilityGenreTable.WikiAbilityGenreData self = 
@@ -119,7 +119,7 @@ public sealed class LuaBind_WikiAbilityGenreData : ICpLuaModule {
     private static Int32 Get_RelationFlg(ILuaState lua){
 
         if(!lua.IsTable(1)) {
-            return ((ILuaAuxLib)lua).L_Error("Get_RelationFlg is function not static.");
+            return lua.L_Error("Get_RelationFlg is function not static.");
         }
 
         WikiAbilityGenreTable.WikiAbilityGenreData self = 

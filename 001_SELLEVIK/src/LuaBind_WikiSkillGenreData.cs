@@ -57,7 +57,7 @@ public sealed class LuaBind_WikiSkillGenreData : ICpLuaModule {
 
         // Only method-style calls put the record at index 1; other calls end in a Lua error.
         if(!lua.IsTable(1)) {
-            return ((ILuaAuxLib)lua).L_Error("Get_WikiSkillGenreId is function not static.");
+            return lua.L_Error("Get_WikiSkillGenreId is function not static.");
         }
 
         // Null when the argument is some other type, so the field access that follows throws.
@@ -71,7 +71,7 @@ public sealed class LuaBind_WikiSkillGenreData : ICpLuaModule {
     private static Int32 Get_Name(ILuaState lua){
 
         if(!lua.IsTable(1)) {
-            return ((ILuaAuxLib)lua).L_Error("Get_Name is function not static.");
+            return lua.L_Error("Get_Name is function not static.");
         }
 
         WikiSkillGenreTable.WikiSkillGenreData self = 
@@ -89,7 +89,7 @@ public sealed class LuaBind_WikiSkillGenreData : ICpLuaModule {
     private static Int32 Get_ParentId(ILuaState lua){
 
         if(!lua.IsTable(1)) {
-            return ((ILuaAuxLib)lua).L_Error("Get_ParentId is function not static.");
+            return lua.L_Error("Get_ParentId is function not static.");
         }
 
         WikiSkillGenreTable.WikiSkillGenreData self = 
@@ -102,7 +102,7 @@ public sealed class LuaBind_WikiSkillGenreData : ICpLuaModule {
     private static Int32 Get_Priority(ILuaState lua){
 
         if(!lua.IsTable(1)) {
-            return ((ILuaAuxLib)lua).L_Error("Get_Priority is function not static.");
+            return lua.L_Error("Get_Priority is function not static.");
         }
 
         WikiSkillGenreTable.WikiSkillGenreData self = 
@@ -115,7 +115,7 @@ public sealed class LuaBind_WikiSkillGenreData : ICpLuaModule {
     private static Int32 Get_RelationFlg(ILuaState lua){
 
         if(!lua.IsTable(1)) {
-            return ((ILuaAuxLib)lua).L_Error("Get_RelationFlg is function not static.");
+            return lua.L_Error("Get_RelationFlg is function not static.");
         }
 
         WikiSkillGenreTable.WikiSkillGenreData self = 

@@ -66,7 +66,7 @@ public sealed class LuaBind_WorldAdviceResultData : ICpLuaModule {
         // Each getter needs the record as its first argument, given by a colon call; a missing or
         // non-table argument raises a Lua error.
         if(!lua.IsTable(1)) {
-            return ((ILuaAuxLib)lua).L_Error("Get_WorldAdviceResultId is function not static.");
+            return lua.L_Error("Get_WorldAdviceResultId is function not static.");
         }
 
         // The as-cast yields null for a table of another record type, and the field read then
@@ -81,7 +81,7 @@ public sealed class LuaBind_WorldAdviceResultData : ICpLuaModule {
     private static Int32 Get_Type(ILuaState lua){
 
         if(!lua.IsTable(1)) {
-            return ((ILuaAuxLib)lua).L_Error("Get_Type is function not static.");
+            return lua.L_Error("Get_Type is function not static.");
         }
 
         WorldAdviceResultTable.WorldAdviceResultData self = 
@@ -94,7 +94,7 @@ public sealed class LuaBind_WorldAdviceResultData : ICpLuaModule {
     private static Int32 Get_Title(ILuaState lua){
 
         if(!lua.IsTable(1)) {
-            return ((ILuaAuxLib)lua).L_Error("Get_Title is function not static.");
+            return lua.L_Error("Get_Title is function not static.");
         }
 
         WorldAdviceResultTable.WorldAdviceResultData self = 
@@ -113,7 +113,7 @@ public sealed class LuaBind_WorldAdviceResultData : ICpLuaModule {
     private static Int32 Get_SubTitle(ILuaState lua){
 
         if(!lua.IsTable(1)) {
-            return ((ILuaAuxLib)lua).L_Error("Get_SubTitle is function not static.");
+            return lua.L_Error("Get_SubTitle is function not static.");
         }
 
         WorldAdviceResultTable.WorldAdviceResultData self = 
@@ -130,7 +130,7 @@ public sealed class LuaBind_WorldAdviceResultData : ICpLuaModule {
     private static Int32 Get_Description(ILuaState lua){
 
         if(!lua.IsTable(1)) {
-            return ((ILuaAuxLib)lua).L_Error("Get_Description is function not static.");
+            return lua.L_Error("Get_Description is function not static.");
         }
 
         WorldAdviceResultTable.WorldAdviceResultData self = 
@@ -147,7 +147,7 @@ public sealed class LuaBind_WorldAdviceResultData : ICpLuaModule {
     private static Int32 Get_ButtonText(ILuaState lua){
 
         if(!lua.IsTable(1)) {
-            return ((ILuaAuxLib)lua).L_Error("Get_ButtonText is function not static.");
+            return lua.L_Error("Get_ButtonText is function not static.");
         }
 
         WorldAdviceResultTable.WorldAdviceResultData self = 
@@ -164,7 +164,7 @@ public sealed class LuaBind_WorldAdviceResultData : ICpLuaModule {
     private static Int32 Get_RecommendMonsterIds(ILuaState lua){
 
         if(!lua.IsTable(1)) {
-            return ((ILuaAuxLib)lua).L_Error("Get_RecommendMonsterIds is function not static.");
+            return lua.L_Error("Get_RecommendMonsterIds is function not static.");
         }
 
         WorldAdviceResultTable.WorldAdviceResultData self = 
@@ -183,7 +183,7 @@ public sealed class LuaBind_WorldAdviceResultData : ICpLuaModule {
     private static Int32 Get_AbilityIconIds(ILuaState lua){
 
         if(!lua.IsTable(1)) {
-            return ((ILuaAuxLib)lua).L_Error("Get_AbilityIconIds is function not static.");
+            return lua.L_Error("Get_AbilityIconIds is function not static.");
         }
 
         WorldAdviceResultTable.WorldAdviceResultData self = 
@@ -200,7 +200,7 @@ public sealed class LuaBind_WorldAdviceResultData : ICpLuaModule {
     private static Int32 Get_MovieUrl(ILuaState lua){
 
         if(!lua.IsTable(1)) {
-            return ((ILuaAuxLib)lua).L_Error("Get_MovieUrl is function not static.");
+            return lua.L_Error("Get_MovieUrl is function not static.");
         }
 
         WorldAdviceResultTable.WorldAdviceResultData self = 
@@ -218,7 +218,7 @@ public sealed class LuaBind_WorldAdviceResultData : ICpLuaModule {
     private static Int32 Get_WikiUrl(ILuaState lua){
 
         if(!lua.IsTable(1)) {
-            return ((ILuaAuxLib)lua).L_Error("Get_WikiUrl is function not static.");
+            return lua.L_Error("Get_WikiUrl is function not static.");
         }
 
         WorldAdviceResultTable.WorldAdviceResultData self = 
@@ -235,7 +235,7 @@ public sealed class LuaBind_WorldAdviceResultData : ICpLuaModule {
     private static Int32 Get_LowLevel(ILuaState lua){
 
         if(!lua.IsTable(1)) {
-            return ((ILuaAuxLib)lua).L_Error("Get_LowLevel is function not static.");
+            return lua.L_Error("Get_LowLevel is function not static.");
         }
 
         WorldAdviceResultTable.WorldAdviceResultData self = 
@@ -250,7 +250,7 @@ public sealed class LuaBind_WorldAdviceResultData : ICpLuaModule {
     private static Int32 Get_HighLevel(ILuaState lua){
 
         if(!lua.IsTable(1)) {
-            return ((ILuaAuxLib)lua).L_Error("Get_HighLevel is function not static.");
+            return lua.L_Error("Get_HighLevel is function not static.");
         }
 
         WorldAdviceResultTable.WorldAdviceResultData self = 

@@ -64,7 +64,7 @@ public sealed class LuaBind_WorldAreaData : ICpLuaModule {
         // The getter needs a colon call so the record is at index 1; otherwise a Lua error is
         // raised.
         if(!lua.IsTable(1)) {
-            return ((ILuaAuxLib)lua).L_Error("Get_WorldAreaId is function not static.");
+            return lua.L_Error("Get_WorldAreaId is function not static.");
         }
 
         // Null for a table holding another record type, so the field read would then throw.
@@ -78,7 +78,7 @@ public sealed class LuaBind_WorldAreaData : ICpLuaModule {
     private static Int32 Get_Type(ILuaState lua){
 
         if(!lua.IsTable(1)) {
-            return ((ILuaAuxLib)lua).L_Error("Get_Type is function not static.");
+            return lua.L_Error("Get_Type is function not static.");
         }
 
         WorldAreaTable.WorldAreaData self = 
@@ -91,7 +91,7 @@ public sealed class LuaBind_WorldAreaData : ICpLuaModule {
     private static Int32 Get_Priority(ILuaState lua){
 
         if(!lua.IsTable(1)) {
-            return ((ILuaAuxLib)lua).L_Error("Get_Priority is function not static.");
+            return lua.L_Error("Get_Priority is function not static.");
         }
 
         WorldAreaTable.WorldAreaData self = 
@@ -104,7 +104,7 @@ public sealed class LuaBind_WorldAreaData : ICpLuaModule {
     private static Int32 Get_Name(ILuaState lua){
 
         if(!lua.IsTable(1)) {
-            return ((ILuaAuxLib)lua).L_Error("Get_Name is function not static.");
+            return lua.L_Error("Get_Name is function not static.");
         }
 
         WorldAreaTable.WorldAreaData self = 
@@ -121,7 +121,7 @@ public sealed class LuaBind_WorldAreaData : ICpLuaModule {
     private static Int32 Get_OpenTime(ILuaState lua){
 
         if(!lua.IsTable(1)) {
-            return ((ILuaAuxLib)lua).L_Error("Get_OpenTime is function not static.");
+            return lua.L_Error("Get_OpenTime is function not static.");
         }
 
         WorldAreaTable.WorldAreaData self = 
@@ -140,7 +140,7 @@ public sealed class LuaBind_WorldAreaData : ICpLuaModule {
     private static Int32 Get_CloseTime(ILuaState lua){
 
         if(!lua.IsTable(1)) {
-            return ((ILuaAuxLib)lua).L_Error("Get_CloseTime is function not static.");
+            return lua.L_Error("Get_CloseTime is function not static.");
         }
 
         WorldAreaTable.WorldAreaData self = 
@@ -158,7 +158,7 @@ public sealed class LuaBind_WorldAreaData : ICpLuaModule {
     private static Int32 Get_PrerequisiteStageIds(ILuaState lua){
 
         if(!lua.IsTable(1)) {
-            return ((ILuaAuxLib)lua).L_Error("Get_PrerequisiteStageIds is function not static.");
+            return lua.L_Error("Get_PrerequisiteStageIds is function not static.");
         }
 
         WorldAreaTable.WorldAreaData self = 
@@ -172,7 +172,7 @@ public sealed class LuaBind_WorldAreaData : ICpLuaModule {
     private static Int32 Get_ViewStageIds(ILuaState lua){
 
         if(!lua.IsTable(1)) {
-            return ((ILuaAuxLib)lua).L_Error("Get_ViewStageIds is function not static.");
+            return lua.L_Error("Get_ViewStageIds is function not static.");
         }
 
         WorldAreaTable.WorldAreaData self = 
@@ -185,7 +185,7 @@ public sealed class LuaBind_WorldAreaData : ICpLuaModule {
     private static Int32 Get_Version(ILuaState lua){
 
         if(!lua.IsTable(1)) {
-            return ((ILuaAuxLib)lua).L_Error("Get_Version is function not static.");
+            return lua.L_Error("Get_Version is function not static.");
         }
 
         WorldAreaTable.WorldAreaData self = 
