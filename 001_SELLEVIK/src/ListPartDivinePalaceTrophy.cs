@@ -81,7 +81,7 @@ public class ListPartDivinePalaceTrophy : UICommonWidget
 			if (m_detailObjects != null) {
 				// DetailInfo is 1-based; 0 means no detail, and values past the array length are
 				// ignored.
-				int detailInfoIndex = (int)m_trophyData.DetailInfo;
+				int detailInfoIndex = m_trophyData.DetailInfo;
 				if (detailInfoIndex > 0 && detailInfoIndex - 1 < m_detailObjects.Length) {
 					if (m_detailObjects[detailInfoIndex - 1] != null) {
 						m_currentDetailObject = m_detailObjects[detailInfoIndex - 1];

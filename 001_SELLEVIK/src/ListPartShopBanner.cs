@@ -81,7 +81,7 @@ public class ListPartShopBanner : ListPartShopCommon
 			this.m_limitTag.SetActive(true);
 			// An offer that is far enough away to count as endless keeps its limit tag hidden and
 			// never starts a countdown.
-			if (ListPartShopBanner.IsInfinityEnd((int)base.PurchaseData.RemainingSeconds)) {
+			if (ListPartShopBanner.IsInfinityEnd(base.PurchaseData.RemainingSeconds)) {
 				this.m_limitTag.SetActive(false);
 			}
 			else {

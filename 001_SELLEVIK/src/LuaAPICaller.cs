@@ -32,7 +32,7 @@ public class LuaAPICaller : MonoBehaviour
 
         if (parameterTable != null)
         {
-            accessParameter.m_parameterDictionary = (DictionaryTable)parameterTable;
+            accessParameter.m_parameterDictionary = parameterTable;
         }
 
         // The agent calls back by method name, so Success and Fail must keep these names.

@@ -74,7 +74,7 @@ public partial class battleMain : MonoBehaviour
 		BattlePlayer.unitData[_unit].actionSkillUseNum++;
 
 	// 使用回数を増やす
-		gb2PlayerUnitSkillData.ACTIONSKILL_DATA data = (gb2PlayerUnitSkillData.ACTIONSKILL_DATA)BattlePlayer.unitData[_unit].skillData.actionSkillList[skillSelect];
+		gb2PlayerUnitSkillData.ACTIONSKILL_DATA data = BattlePlayer.unitData[_unit].skillData.actionSkillList[skillSelect];
 		data.actionSkillUseCount++;
 		BattlePlayer.unitData[_unit].skillData.actionSkillList[skillSelect] = data;
 

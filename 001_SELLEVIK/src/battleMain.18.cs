@@ -552,7 +552,7 @@ public partial class battleMain : MonoBehaviour
 		// モンスターがいればランダムに返す
 		if ( hpLiveList.Count > 0 ) {
 			int targetIndex = random( 0, hpLiveList.Count );
-			returnIndex = (int)hpLiveList[ targetIndex ];
+			returnIndex = hpLiveList[ targetIndex ];
 		}
 		return returnIndex;
 	}

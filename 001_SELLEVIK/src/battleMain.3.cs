@@ -44,7 +44,7 @@ public partial class battleMain : MonoBehaviour
                 // The overkill amount is measured before damageHit runs, using hp minus the
                 // accumulated totalDamage; hp 100 with totalDamage 130 records 30 overkill against
                 // maxHp.
-                damage = (enemyList[i].hp - (int)enemyList[i].totalDamage);
+                damage = (enemyList[i].hp - enemyList[i].totalDamage);
                 if (damage <= 0)
                 {
                     // オーバーキル時の計算

@@ -263,7 +263,7 @@ public partial class battleMain : MonoBehaviour
     	setMultiTimeGauge(false);
 
         /*  add select time to scoreEventData.soperationTime                    */
-        addScoreEventDataPieceOperationTime((float)puzzleSelectTimeTurnBase - (float)puzzleSelectTime);
+        addScoreEventDataPieceOperationTime(puzzleSelectTimeTurnBase - puzzleSelectTime);
         
 	    /*  for battle-SELECT                                                   */
 	    enemyEreaAttackTopButton.SetActive(false);/*  enemy-erea-attack button disable                                     */
