@@ -461,7 +461,7 @@ public class ArtifactManager : Singleton<ArtifactManager>
             ElestPrefs.SaveJson(ElestPrefs.JsonId.ARTIFACT_NEW_LIST, __json);
 
         } catch (System.Exception __error) {
-            Debug.LogError((object)__error);
+            Debug.LogError(__error);
         }
 
         }

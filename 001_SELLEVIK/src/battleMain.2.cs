@@ -829,7 +829,7 @@ public partial class battleMain : MonoBehaviour {
 		float	y;
 		
 		//リストが空
-		if( (object)itemDropList == null ) {
+		if( itemDropList == null ) {
 			return;
 		}
 		

@@ -336,7 +336,7 @@ public partial class battleMain : MonoBehaviour
 					continue;
 				}
 				this.pzl[num].initPieceCoverDarkness();
-				if ((UnityEngine.Object)this.pieceBlindnessEffectPrefab != (UnityEngine.Object)null)
+				if (this.pieceBlindnessEffectPrefab != null)
 				{
 					this.loadEffectDataParticle(this.pieceBlindnessEffectPrefab, this.pzl[num].getWorldPos().x, this.pzl[num].getWorldPos().y, 2f, false);
 				}
@@ -551,7 +551,7 @@ public partial class battleMain : MonoBehaviour
 
 	private void setWeaponSlashEffectList(float _x, float _y, int _attribute)
 	{
-		if ((UnityEngine.Object)m_weaponSlashEffectPrefab == (UnityEngine.Object)null)
+		if (m_weaponSlashEffectPrefab == null)
 		{
 			return;
 		}
@@ -559,7 +559,7 @@ public partial class battleMain : MonoBehaviour
 		gameObject.transform.parent = unitSkillEffectParent.transform;
 		Util.SetX(gameObject.transform, _x);
 		Util.SetY(gameObject.transform, _y);
-		if ((UnityEngine.Object)gameObject.GetComponent<ParticleColorChange>() != (UnityEngine.Object)null)
+		if (gameObject.GetComponent<ParticleColorChange>() != null)
 		{
 			gameObject.GetComponent<ParticleColorChange>().changeColor((monsterMasterData.MONSTER_ATTRIBUTE)_attribute, monsterMasterData.MONSTER_ATTRIBUTE.ATTRIBUTE_NONE);
 		}
@@ -577,7 +577,7 @@ public partial class battleMain : MonoBehaviour
 		bool flag = false;
 		for (int i = 0; i < m_weaponSlashEffectList.Count; i++)
 		{
-			if ((UnityEngine.Object)m_weaponSlashEffectList[i] != (UnityEngine.Object)null)
+			if (m_weaponSlashEffectList[i] != null)
 			{
 				UnityEngine.Object.Destroy(m_weaponSlashEffectList[i]);
 				m_weaponSlashEffectList[i] = null;
@@ -599,7 +599,7 @@ public partial class battleMain : MonoBehaviour
 		{
 			// A destroyed or null effect counts as finished. An empty list finishes at once, which
 			// happens when the slash prefab is missing.
-			if (!((UnityEngine.Object)m_weaponSlashEffectList[i] == (UnityEngine.Object)null) && m_weaponSlashEffectList[i].particleSystem.isPlaying)
+			if (!(m_weaponSlashEffectList[i] == null) && m_weaponSlashEffectList[i].particleSystem.isPlaying)
 			{
 				return false;
 			}
@@ -869,7 +869,7 @@ public partial class battleMain : MonoBehaviour
 		_battlePlayer.unitData[_unit].skillData.setQuickSkill();
 		// The quick buff effect object is created only once for each weapon. Later calls just move
 		// it to the unit's current position and play it again.
-		if ((UnityEngine.Object)unitQuickBuffEffectPrefab != (UnityEngine.Object)null && !_battlePlayer.unitData[_unit].equipWeaponData.checkLoadQuickEffect())
+		if (unitQuickBuffEffectPrefab != null && !_battlePlayer.unitData[_unit].equipWeaponData.checkLoadQuickEffect())
 		{
 			_battlePlayer.unitData[_unit].equipWeaponData.loadQuickSkillEffect((GameObject)UnityEngine.Object.Instantiate(unitQuickBuffEffectPrefab), puzzleDeleteEffectRoot);
 		}
@@ -955,7 +955,7 @@ public partial class battleMain : MonoBehaviour
 			{
 				this.pzlMas[sELECT_MAS_INDEX.indexX][sELECT_MAS_INDEX.indexY].bgObjSprite.alpha = 0f;
 			}
-			if ((UnityEngine.Object)this.pzl[num].conditionEffectObj != (UnityEngine.Object)null)
+			if (this.pzl[num].conditionEffectObj != null)
 			{
 				this.pzl[num].conditionEffectObj.SetActive(false);
 				UnityEngine.Object.Destroy(this.pzl[num].conditionEffectObj);

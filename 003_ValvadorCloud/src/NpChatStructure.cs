@@ -46,7 +46,7 @@ namespace Valvador.Cloud
         /// Kept as object and parsed through ToString; the default boxed 0 parses to user 0, which
         /// triggers the option fallback.
         /// </summary>
-        internal object userid = (object)0;
+        internal object userid = 0;
 
         public NpChatMsgLogData ()
         { }
