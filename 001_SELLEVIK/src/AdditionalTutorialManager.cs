@@ -65,8 +65,7 @@ public sealed class AdditionalTutorialManager : MonoBehaviour
     public bool IsFlgOn(TUTORIAL_STEP step)
     {
         // A step counts as shown when its bit is set in the mask.
-        bool it_Is = (AdditionalTutorialStep & (int)step) != 0;
-        return it_Is;
+        return (AdditionalTutorialStep & (int)step) != 0;
 
     }
     /// <summary>

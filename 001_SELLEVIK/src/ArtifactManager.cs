@@ -488,8 +488,7 @@ public class ArtifactManager : Singleton<ArtifactManager>
             return null;
         }
 
-        var __array = __savedJson.GetIntArray(JSON_KEY_NEWLIST);
-        return __array;
+        return __savedJson.GetIntArray(JSON_KEY_NEWLIST);
         }
 
 	public void SetUserArtifactDeckDataList(List<UserArtifactDeckData> _uaddList)

@@ -170,8 +170,7 @@ public class battlePlayerData
 	public int getCallLot(int _color) {
 		// Ability and weapon rates add up and sealed pieces subtract, so the result can be
 		// negative. Example: 10 + 20 - 35 = -5.
-		int num = abilityCallLot[_color] + m_weaponCallLot[_color] - m_pieceSealedLot[_color];
-		return num;
+		return abilityCallLot[_color] + m_weaponCallLot[_color] - m_pieceSealedLot[_color];
 	}
 
 	// パズルコール 武器を登h
@@ -203,8 +202,7 @@ public class battlePlayerData
 
 	// パ`プ`ル武器使用分のダークピース数
 	public int getStockPieceDarkness() {
-		int num = m_weaponStockPieceDarkness;
-		return num;
+		return m_weaponStockPieceDarkness;
 	}
 
 	public void clearStockPieceDarkness() {

@@ -10,8 +10,7 @@ public class NpUUIDController
 
 	public static string LoadUUID()
 	{
-		string result = null;
-		return result;
+		return null;
 	}
 
 	public static string randomStr(int length)
