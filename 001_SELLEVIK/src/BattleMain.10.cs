@@ -47,8 +47,8 @@ public partial class battleMain : MonoBehaviour {
 			m_pieceConditionNum[ ii ] = 0;
 		}
 		//加算
-		for( int yy = 0; yy < 6; yy++ ) {
-			for( int xx = 0; xx < 5; xx++ ) {
+		for( int yy = 0; yy < FIELD_WIDTH; yy++ ) {
+			for( int xx = 0; xx < FIELD_HEIGHT; xx++ ) {
 				nn = pzlMas[ yy ][ xx ].pzl;
 				if( nn == -1 ) {
 					continue;
@@ -96,8 +96,8 @@ public partial class battleMain : MonoBehaviour {
 		int			pieceNum = 0;
 		int			nn;
 
-		for( int yy = 0; yy < 6; yy++ ) {
-			for( int xx = 0; xx < 5; xx++ ) {
+		for( int yy = 0; yy < FIELD_WIDTH; yy++ ) {
+			for( int xx = 0; xx < FIELD_HEIGHT; xx++ ) {
 				nn = pzlMas[ yy ][ xx ].pzl;
 				if( nn == -1 ) {
 					continue;
@@ -199,8 +199,8 @@ public partial class battleMain : MonoBehaviour {
 	}
 
 	bool		checkEnemyPieceTarget( int _targetAttribute ) {
-		for( int yy = 0; yy < 6; yy++ ) {
-			for( int xx = 0; xx < 5; xx++ ) {
+		for( int yy = 0; yy < FIELD_WIDTH; yy++ ) {
+			for( int xx = 0; xx < FIELD_HEIGHT; xx++ ) {
 				if( checkEnemyTargetPiece( yy, xx, false, _targetAttribute, true ) == true ) {
 					return true;
 				}
@@ -211,8 +211,8 @@ public partial class battleMain : MonoBehaviour {
 
 	void	setEnemyPieceTargetList( int _enemy, int _targetRange, bool _core, int _targetAttribute, bool _targetPlayerCore ) {
 		enemyPieceTargetList.Clear();
-		for( int yy = 0; yy < 6; yy++ ) {
-			for( int xx = 0; xx < 5; xx++ ) {
+		for( int yy = 0; yy < FIELD_WIDTH; yy++ ) {
+			for( int xx = 0; xx < FIELD_HEIGHT; xx++ ) {
 				if( _targetPlayerCore == true ) {
 					if( checkEnemyTargetPiece( yy, xx, _core, _targetAttribute, false ) == false ) {
 						continue;
@@ -386,8 +386,8 @@ public partial class battleMain : MonoBehaviour {
 		int			nn;
 
 		//check current condition
-		for( int yy = 0; yy < 6; yy++ ) {
-			for( int xx = 0; xx < 5; xx++ ) {
+		for( int yy = 0; yy < FIELD_WIDTH; yy++ ) {
+			for( int xx = 0; xx < FIELD_HEIGHT; xx++ ) {
 				nn = pzlMas[ yy ][ xx ].pzl;
 				if( nn == -1 ) {
 					continue;
@@ -411,8 +411,8 @@ public partial class battleMain : MonoBehaviour {
 		int			nn;
 
 		//check current condition
-		for( int yy = 0; yy < 6; yy++ ) {
-			for( int xx = 0; xx < 5; xx++ ) {
+		for( int yy = 0; yy < FIELD_WIDTH; yy++ ) {
+			for( int xx = 0; xx < FIELD_HEIGHT; xx++ ) {
 				nn = getEnemyChangeBoardPieceBgType( _enemy, yy, xx );
 				if( pzlMas[ yy ][ xx ].gimmickType != nn ) {
 					return true;
@@ -469,8 +469,8 @@ public partial class battleMain : MonoBehaviour {
 	bool	checkSkillArrangementDirection( int _unit, int _skillIndex, int _x, int _y, gb2Puzzle._PZL_TYPE _targetType, bool _checkUsed ) {
 		int			px, py;
 
-		for( int yy = 0; yy < 6; yy++ ) {
-			for( int xx = 0; xx < 5; xx++ ) {
+		for( int yy = 0; yy < FIELD_WIDTH; yy++ ) {
+			for( int xx = 0; xx < FIELD_HEIGHT; xx++ ) {
 				checkPieceTarget[ yy ][ xx ] = false;
 			}
 		}
@@ -510,8 +510,8 @@ public partial class battleMain : MonoBehaviour {
 		int			px, py;
 
 		//左に90度回転
-		for( int yy = 0; yy < 6; yy++ ) {
-			for( int xx = 0; xx < 5; xx++ ) {
+		for( int yy = 0; yy < FIELD_WIDTH; yy++ ) {
+			for( int xx = 0; xx < FIELD_HEIGHT; xx++ ) {
 				checkPieceTarget[ yy ][ xx ] = false;
 			}
 		}
@@ -550,8 +550,8 @@ public partial class battleMain : MonoBehaviour {
 	bool	checkSkillArrangementDirectionAbove( int _unit, int _skillIndex, int _x, int _y, gb2Puzzle._PZL_TYPE _targetType, bool _checkUsed ) {
 		int			px, py;
 
-		for( int yy = 0; yy < 6; yy++ ) {
-			for( int xx = 0; xx < 5; xx++ ) {
+		for( int yy = 0; yy < FIELD_WIDTH; yy++ ) {
+			for( int xx = 0; xx < FIELD_HEIGHT; xx++ ) {
 				checkPieceTarget[ yy ][ xx ] = false;
 			}
 		}
@@ -591,8 +591,8 @@ public partial class battleMain : MonoBehaviour {
 		int			px, py;
 
 		//右に90度回転
-		for( int yy = 0; yy < 6; yy++ ) {
-			for( int xx = 0; xx < 5; xx++ ) {
+		for( int yy = 0; yy < FIELD_WIDTH; yy++ ) {
+			for( int xx = 0; xx < FIELD_HEIGHT; xx++ ) {
 				checkPieceTarget[ yy ][ xx ] = false;
 			}
 		}
@@ -657,8 +657,8 @@ public partial class battleMain : MonoBehaviour {
 
 	//盤面配置チェック
 	bool	checkSkillArrangementPanel( int _unit, int _skillIndex ) {
-		for( int yy = 0; yy < 5; yy++ ) {
-			for( int xx = 0; xx < 6; xx++ ) {
+		for( int yy = 0; yy < FIELD_HEIGHT; yy++ ) {
+			for( int xx = 0; xx < FIELD_WIDTH; xx++ ) {
 				if( checkSkillArrangement( _unit, _skillIndex, xx, yy ) == true ) {
 					BattlePlayer.unitData[ _unit ].skillData.actionSkillSelect = _skillIndex;
 					setUnitSkillMatchEffect( _unit );
@@ -675,8 +675,8 @@ public partial class battleMain : MonoBehaviour {
 
 	void	setUnitSkillMatchEffect( int _unit ) {
 		clearUnitSkillMatchEffect( _unit, false );
-		for( int yy = 0; yy < 6; yy++ ) {
-			for( int xx = 0; xx < 5; xx++ ) {
+		for( int yy = 0; yy < FIELD_WIDTH; yy++ ) {
+			for( int xx = 0; xx < FIELD_HEIGHT; xx++ ) {
 				if( checkPieceTarget[ yy ][ xx ] == false ) {
 					continue;
 				}
@@ -730,8 +730,8 @@ public partial class battleMain : MonoBehaviour {
 	void	checkUnitSkillArrangementPanel() {
 		int			index;
 
-		for( int yy = 0; yy < 6; yy++ ) {
-			for( int xx = 0; xx < 5; xx++ ) {
+		for( int yy = 0; yy < FIELD_WIDTH; yy++ ) {
+			for( int xx = 0; xx < FIELD_HEIGHT; xx++ ) {
 				checkPieceSkillEffect[ yy ][ xx ] = false;
 			}
 		}
@@ -810,8 +810,8 @@ public partial class battleMain : MonoBehaviour {
 				}
 			}
 		}
-		for( int yy = 0; yy < 6; yy++ ) {
-			for( int xx = 0; xx < 5; xx++ ) {
+		for( int yy = 0; yy < FIELD_WIDTH; yy++ ) {
+			for( int xx = 0; xx < FIELD_HEIGHT; xx++ ) {
 				index = pzlMas[ yy ][ xx ].pzl;
 				if( index == -1 ) {
 					continue;
@@ -836,8 +836,8 @@ public partial class battleMain : MonoBehaviour {
 	}
 
 	bool	checkTargetSkillArrangement( int _setIndex ) {
-		for( int yy = 0; yy < 6; yy++ ) {
-			for( int xx = 0; xx < 5; xx++ ) {
+		for( int yy = 0; yy < FIELD_WIDTH; yy++ ) {
+			for( int xx = 0; xx < FIELD_HEIGHT; xx++ ) {
 				if( checkPieceTarget[ yy ][ xx ] == false ) {
 					continue;
 				}

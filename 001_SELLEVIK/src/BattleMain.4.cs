@@ -652,8 +652,8 @@ public partial class battleMain : MonoBehaviour
 		++m_destroyStep;
 		// The board is walked as a 6 by 5 grid; cells holding -1 have no piece, but their heal
 		// board is still removed.
-		for(int i = 0; i < 6; i++) {
-			for(int j = 0; j < 5; j++) {
+		for(int i = 0; i < FIELD_WIDTH; i++) {
+			for(int j = 0; j < FIELD_HEIGHT; j++) {
 				int index = pzlMas[i][j].pzl;
 				deleteHealBoard(i, j);
 				if(index == -1) continue;

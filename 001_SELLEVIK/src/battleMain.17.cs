@@ -210,9 +210,9 @@ public partial class battleMain : MonoBehaviour
 		int num = 0;
 		int p;
 		// The board is 6 columns by 5 rows; a pzl value of -1 marks an empty cell and is skipped.
-		for ( int i = 0; i < 6; i++ )
+		for ( int i = 0; i < FIELD_WIDTH; i++ )
 		{
-			for ( int j = 0; j < 5; j++ )
+			for ( int j = 0; j < FIELD_HEIGHT; j++ )
 			{
 				p = pzlMas[i][j].pzl;
 				if ( p == -1 )
@@ -583,9 +583,9 @@ public partial class battleMain : MonoBehaviour
 		// リスト化
 		destinationList.Clear();
 		corePieceList.Clear();
-		for ( int i = 0; i < 6; i++ )
+		for ( int i = 0; i < FIELD_WIDTH; i++ )
 		{
-			for ( int j = 0; j < 5; j++ )
+			for ( int j = 0; j < FIELD_HEIGHT; j++ )
 			{
 				int p;
 				p = pzlMas[i][j].pzl;

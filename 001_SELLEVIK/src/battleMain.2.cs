@@ -76,8 +76,8 @@ public partial class battleMain : MonoBehaviour {
 	{
 		// The board is 6 rows by 5 columns; cells with pzl -1 hold no piece and keep their old
 		// touch area.
-		for( int y=0; y < 6; y++) {
-			for( int x=0; x < 5; x++) {
+		for( int y=0; y < FIELD_WIDTH; y++) {
+			for( int x=0; x < FIELD_HEIGHT; x++) {
 			
 				if(pzlMas[y][x].pzl != -1) {
 					

@@ -1099,7 +1099,7 @@ public partial class battleMain : MonoBehaviour
     private void actionSkillShiftTopCoreRock()
     {
         bool findCoreRock = false;
-        for ( int x = 0; x < 6; x++ )
+        for ( int x = 0; x < FIELD_WIDTH; x++ )
         {
             for ( int y = 4; y >= 0; y-- )
             {

@@ -323,8 +323,8 @@ public partial class battleMain : MonoBehaviour {
 		// This covers the 6 by 5 board. A colour is drawn for every cell, including cells that are
 		// skipped, and empty cells, broken spaces, enemy cores and excluded pieces are left
 		// unchanged.
-		for (int i1 = 0 ; i1 < 6 ; i1++) {
-			for (int i2 = 0 ; i2 < 5 ; i2++) {
+		for (int i1 = 0 ; i1 < FIELD_WIDTH ; i1++) {
+			for (int i2 = 0 ; i2 < FIELD_HEIGHT ; i2++) {
 				iType = (gb2Puzzle._PZL_TYPE)random(0, 5);
 				iPzlNo = pzlMas[i1][i2].pzl;
 				if (iPzlNo == -1) {

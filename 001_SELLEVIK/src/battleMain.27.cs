@@ -422,9 +422,9 @@ public partial class battleMain : MonoBehaviour
 
         // The board is 6 columns (x 0..5) by 5 rows (y 0..4), the same bounds the direction checks
         // use.
-        for (int x = 0; x < 6; ++x)
+        for (int x = 0; x < FIELD_WIDTH; ++x)
         {
-            for (int y = 0; y < 5; ++y)
+            for (int y = 0; y < FIELD_HEIGHT; ++y)
             {
                 if (checkPieceTarget[x][y] == true)
                 {
@@ -445,9 +445,9 @@ public partial class battleMain : MonoBehaviour
     /// </summary>
     private bool checkAutoSkillArrangementPanel(int _unit, int _skillIndex)
     {
-        for (int y = 0; y < 5; ++y)
+        for (int y = 0; y < FIELD_HEIGHT; ++y)
         {
-            for (int x = 0; x < 6; ++x)
+            for (int x = 0; x < FIELD_WIDTH; ++x)
             {
                 if (checkAutoSkillArrangement(_unit, _skillIndex, x, y) == true)
                 {
@@ -500,9 +500,9 @@ public partial class battleMain : MonoBehaviour
     private bool checkAutoSkillArrangementDirection(int _unit, int _skillIndex, int _x, int _y)
     {
         //配置記憶先初期化
-        for (int i = 0; i < 6; ++i)
+        for (int i = 0; i < FIELD_WIDTH; ++i)
         {
-            for (int j = 0; j < 5; ++j)
+            for (int j = 0; j < FIELD_HEIGHT; ++j)
             {
                 checkPieceTarget[i][j] = false;
             }
@@ -552,9 +552,9 @@ public partial class battleMain : MonoBehaviour
     private bool checkAutoSkillArrangementDirectionLeft(int _unit, int _skillIndex, int _x, int _y)
     {
         //配置記憶先初期化
-        for (int i = 0; i < 6; ++i)
+        for (int i = 0; i < FIELD_WIDTH; ++i)
         {
-            for (int j = 0; j < 5; ++j)
+            for (int j = 0; j < FIELD_HEIGHT; ++j)
             {
                 checkPieceTarget[i][j] = false;
             }
@@ -604,9 +604,9 @@ public partial class battleMain : MonoBehaviour
     private bool checkAutoSkillArrangementDirectionAbove(int _unit, int _skillIndex, int _x, int _y)
     {
         //配置記憶先初期化
-        for (int i = 0; i < 6; ++i)
+        for (int i = 0; i < FIELD_WIDTH; ++i)
         {
-            for (int j = 0; j < 5; ++j)
+            for (int j = 0; j < FIELD_HEIGHT; ++j)
             {
                 checkPieceTarget[i][j] = false;
             }
@@ -656,9 +656,9 @@ public partial class battleMain : MonoBehaviour
     private bool checkAutoSkillArrangementDirectionLower(int _unit, int _skillIndex, int _x, int _y)
     {
         //配置記憶先初期化
-        for (int i = 0; i < 6; ++i)
+        for (int i = 0; i < FIELD_WIDTH; ++i)
         {
-            for (int j = 0; j < 5; ++j)
+            for (int j = 0; j < FIELD_HEIGHT; ++j)
             {
                 checkPieceTarget[i][j] = false;
             }

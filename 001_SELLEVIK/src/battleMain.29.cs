@@ -287,9 +287,9 @@ public partial class battleMain : MonoBehaviour
 
         // Board is 6 columns by 5 rows; every enemy colour-change core on the board applies its
         // own replacement, and onAction becomes true if any one succeeds.
-        for (int i = 0; i < 6; ++i)
+        for (int i = 0; i < FIELD_WIDTH; ++i)
         {
-            for (int j = 0; j < 5; ++j)
+            for (int j = 0; j < FIELD_HEIGHT; ++j)
             {
                 int pzlNo = pzlMas[i][j].pzl;
                 if (pzlNo == -1)

@@ -856,9 +856,9 @@ public partial class battleMain : MonoBehaviour
 
         // Only poison, paralysis and brainwashing pieces tick down; at zero the effect object is
         // destroyed and the sprite reset.
-        for (int i = 0; i < 6; i++)
+        for (int i = 0; i < FIELD_WIDTH; i++)
         {
-            for (int j = 0; j < 5; j++)
+            for (int j = 0; j < FIELD_HEIGHT; j++)
             {
                 if (pzlMas[i][j].pzl != -1)
                 {
@@ -955,9 +955,9 @@ public partial class battleMain : MonoBehaviour
     {
         int spawnDeley = 0;
 
-        for (int i = 0; i < 6; i++)
+        for (int i = 0; i < FIELD_WIDTH; i++)
         {
-            for (int j = 0; j < 5; j++)
+            for (int j = 0; j < FIELD_HEIGHT; j++)
             {
                 if (pzlMas[i][j].pzl == -1)
                 {
@@ -1018,9 +1018,9 @@ public partial class battleMain : MonoBehaviour
 
                 while (true)
                 {
-                    for (int i = 0; i < 6; i++)
+                    for (int i = 0; i < FIELD_WIDTH; i++)
                     {
-                        for (int j = 0; j < 5; j++)
+                        for (int j = 0; j < FIELD_HEIGHT; j++)
                         {
                             checkPzlHor[i][j] = false;
                             checkPzlVar[i][j] = false;
@@ -1067,9 +1067,9 @@ public partial class battleMain : MonoBehaviour
     {
         gb2Puzzle._PZL_TYPE setType = gb2Puzzle._PZL_TYPE._PZL_TYPE_NONE;
 
-        for (int i = 0; i < 6; i++)
+        for (int i = 0; i < FIELD_WIDTH; i++)
         {
-            for (int j = 0; j < 5; j++)
+            for (int j = 0; j < FIELD_HEIGHT; j++)
             {
                 setType = gb2Puzzle._PZL_TYPE._PZL_TYPE_NONE;
                 if (tutorialController.tutorialFlag == true)

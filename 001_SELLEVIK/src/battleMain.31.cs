@@ -380,9 +380,9 @@ public partial class battleMain : MonoBehaviour
     {
         // リストクリア
         gimmickPieceTargetList.Clear();
-        for( int x = 0; x < 6; x++ )
+        for( int x = 0; x < FIELD_WIDTH; x++ )
         {
-            for( int y = 0; y < 5; y++ )
+            for( int y = 0; y < FIELD_HEIGHT; y++ )
             {
                 if( !checkGimmickTargetPiece( x, y, _targetPiece, _targetParam ) )
                 {
@@ -557,9 +557,9 @@ public partial class battleMain : MonoBehaviour
     /// <param name="_floor">フロア番号.</param>
     private void setFloorGimmick( int _floor )
     {
-        for (int x = 0; x < 6; x++)
+        for (int x = 0; x < FIELD_WIDTH; x++)
         {
-            for (int y = 0; y < 5; y++)
+            for (int y = 0; y < FIELD_HEIGHT; y++)
             {
                 // フロアギミックを取得
                 pzlMas[x][y].gimmickType = getFloorGimmickType( _floor, x, y );
@@ -571,9 +571,9 @@ public partial class battleMain : MonoBehaviour
 
     private void setPvpFloorGimmick()
     {
-        for (int x = 0; x < 6; x++)
+        for (int x = 0; x < FIELD_WIDTH; x++)
         {
-            for (int y = 0; y < 5; y++)
+            for (int y = 0; y < FIELD_HEIGHT; y++)
             {
                 // フロアギミックを取得
                 pzlMas[x][y].gimmickType = getPvpFloorGimmickType( x, y );
@@ -663,9 +663,9 @@ public partial class battleMain : MonoBehaviour
     private bool gimmickPieceChange()
     {
         bool ret = false;
-        for( int x = 0; x < 6; x++ )
+        for( int x = 0; x < FIELD_WIDTH; x++ )
         {
-            for( int y = 0; y < 5; y++ )
+            for( int y = 0; y < FIELD_HEIGHT; y++ )
             {
                 int idx = pzlMas[x][y].pzl;
                 if( idx == -1 )
@@ -903,9 +903,9 @@ public partial class battleMain : MonoBehaviour
         {
             int idx;
             Dictionary< int, Dictionary< string, int > > rockData = new Dictionary<int, Dictionary< string, int >>();
-            for( int x = 0; x < 6; x++ )
+            for( int x = 0; x < FIELD_WIDTH; x++ )
             {
-                for( int y = 0; y < 5; y++ )
+                for( int y = 0; y < FIELD_HEIGHT; y++ )
                 {
                     idx = pzlMas[x][y].pzl;
                     if( idx == -1 )

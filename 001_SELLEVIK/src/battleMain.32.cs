@@ -110,8 +110,8 @@ public partial class battleMain : MonoBehaviour
 	// ボス岩置き換え対象のパネルを消しておく
 	//--------------------------------------------------------------
 	private void setStageAgainBoardRockReplace() {
-		for (int x = 0; x < 6; x++) {
-			for (int y = 0; y < 5; y++) {
+		for (int x = 0; x < FIELD_WIDTH; x++) {
+			for (int y = 0; y < FIELD_HEIGHT; y++) {
 				int pi = pzlMas[x][y].pzl;
 				if (pi == -1) {
 					continue;
@@ -130,9 +130,9 @@ public partial class battleMain : MonoBehaviour
 	//--------------------------------------------------------------
 	private void setStageAgainBoardRockReplacePieceBgFadeIn()
 	{
-		for (int x = 0; x < 6; x++) 
+		for (int x = 0; x < FIELD_WIDTH; x++) 
 		{
-			for (int y = 0; y < 5; y++) 
+			for (int y = 0; y < FIELD_HEIGHT; y++) 
 			{
 				if (checkStageAgainRockPoint(x,y)) 
 				{

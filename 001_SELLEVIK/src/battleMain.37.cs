@@ -318,9 +318,9 @@ public partial class battleMain : MonoBehaviour
 
 	private void initWeaponDarknessPieceCover()
 	{
-		for (int i = 0; i < 6; i++)
+		for (int i = 0; i < FIELD_WIDTH; i++)
 		{
-			for (int j = 0; j < 5; j++)
+			for (int j = 0; j < FIELD_HEIGHT; j++)
 			{
 				int num = this.pzlMas[i][j].pzl;
 				if (num == -1)
@@ -349,9 +349,9 @@ public partial class battleMain : MonoBehaviour
 
 	private void virticalFadeWeaponDarknessPieceCover()
 	{
-		for (int i = 0; i < 6; i++)
+		for (int i = 0; i < FIELD_WIDTH; i++)
 		{
-			for (int j = 0; j < 5; j++)
+			for (int j = 0; j < FIELD_HEIGHT; j++)
 			{
 				int num = this.pzlMas[i][j].pzl;
 				if (num == -1)
@@ -373,9 +373,9 @@ public partial class battleMain : MonoBehaviour
 
 	private void endWeaponDarknessPieceCover()
 	{
-		for (int i = 0; i < 6; i++)
+		for (int i = 0; i < FIELD_WIDTH; i++)
 		{
-			for (int j = 0; j < 5; j++)
+			for (int j = 0; j < FIELD_HEIGHT; j++)
 			{
 				int num = this.pzlMas[i][j].pzl;
 				if (num == -1)
@@ -409,9 +409,9 @@ public partial class battleMain : MonoBehaviour
 	private void updatePuzzleFloorBgDarkness()
 	{
 		bool flag = this.ckeckDarknessFloorBg();
-		for (int i = 0; i < 6; i++)
+		for (int i = 0; i < FIELD_WIDTH; i++)
 		{
-			for (int j = 0; j < 5; j++)
+			for (int j = 0; j < FIELD_HEIGHT; j++)
 			{
 				float num = this.pzlMas[i][j].bgObjSprite.alpha * 255f;
 				// Only squares with gimmickType 0 are dimmed. The current alpha is carried over,
@@ -722,9 +722,9 @@ public partial class battleMain : MonoBehaviour
 	{
 		List<int> list = new List<int>();
 		bool flag = false;
-		for (int i = 0; i < 6; i++)
+		for (int i = 0; i < FIELD_WIDTH; i++)
 		{
-			for (int j = 0; j < 5; j++)
+			for (int j = 0; j < FIELD_HEIGHT; j++)
 			{
 				int num = this.pzlMas[i][j].pzl;
 				if (num == -1)
@@ -784,10 +784,10 @@ public partial class battleMain : MonoBehaviour
 		// The outer loop walks rows (the second index), and a row is a candidate when it has at
 		// least one piece that can be targeted. Exactly one row is chosen at random. Up to _num
 		// pieces in that row are frozen, each picked without replacement.
-		for (int i = 0; i < 5; i++)
+		for (int i = 0; i < FIELD_HEIGHT; i++)
 		{
 			bool flag2 = false;
-			for (int j = 0; j < 6; j++)
+			for (int j = 0; j < FIELD_WIDTH; j++)
 			{
 				int num = this.pzlMas[j][i].pzl;
 				if (num == -1)
@@ -822,7 +822,7 @@ public partial class battleMain : MonoBehaviour
 		int index = this.random(0, list.Count);
 		int index2 = list[index];
 		list2.Clear();
-		for (int k = 0; k < 6; k++)
+		for (int k = 0; k < FIELD_WIDTH; k++)
 		{
 			int num2 = this.pzlMas[k][index2].pzl;
 			if (num2 == -1)
@@ -923,9 +923,9 @@ public partial class battleMain : MonoBehaviour
 		bool flag = false;
 		List<int> list = new List<int>();
 		list.Clear();
-		for (int i = 0; i < 6; i++)
+		for (int i = 0; i < FIELD_WIDTH; i++)
 		{
-			for (int j = 0; j < 5; j++)
+			for (int j = 0; j < FIELD_HEIGHT; j++)
 			{
 				// The candidate test is delegated to checkEnemyTargetPiece. Each chosen piece
 				// becomes a sealed player core, its square background is hidden, and any condition
@@ -977,9 +977,9 @@ public partial class battleMain : MonoBehaviour
 	{
 		List<int> list = new List<int>();
 		bool flag = false;
-		for (int i = 0; i < 6; i++)
+		for (int i = 0; i < FIELD_WIDTH; i++)
 		{
-			for (int j = 0; j < 5; j++)
+			for (int j = 0; j < FIELD_HEIGHT; j++)
 			{
 				int num = this.pzlMas[i][j].pzl;
 				if (num == -1)

@@ -171,8 +171,8 @@ public partial class battleMain : MonoBehaviour {
 	// 盤面全体のパズル消去判定
 	void deleteCheckPuzzleDelete() {
 		bool deleteFlag = false;
-		for (int cntX = 0; cntX < 6; cntX++) {
-			for (int cntY = 0; cntY < 5; cntY++) {
+		for (int cntX = 0; cntX < FIELD_WIDTH; cntX++) {
+			for (int cntY = 0; cntY < FIELD_HEIGHT; cntY++) {
 				pzlDelCountDelete = 0;
 				pzlDelCountHor = 0;
 				pzlDelCountVar = 0;
@@ -381,8 +381,8 @@ public partial class battleMain : MonoBehaviour {
 	// 落下中のパズルがあるかを判定
 	bool checkDropMove() {
 		bool moveFlag = false;
-		for (int cntX = 0; cntX < 6; cntX++) {
-			for (int cntY = 0; cntY < 5; cntY++) {
+		for (int cntX = 0; cntX < FIELD_WIDTH; cntX++) {
+			for (int cntY = 0; cntY < FIELD_HEIGHT; cntY++) {
 				if (pzlMas[cntX][cntY].pzl == -1) {
 					continue;
 				}
@@ -416,8 +416,8 @@ public partial class battleMain : MonoBehaviour {
 
 	// 空きマスがあるかを判定
 	bool checkBlankPanel() {
-		for (int cntX = 0; cntX < 6; cntX++) {
-			for (int cntY = 0; cntY < 5; cntY++) {
+		for (int cntX = 0; cntX < FIELD_WIDTH; cntX++) {
+			for (int cntY = 0; cntY < FIELD_HEIGHT; cntY++) {
 				if (pzlMas[cntX][cntY].pzl == -1) {
 					return true;
 				}
@@ -428,8 +428,8 @@ public partial class battleMain : MonoBehaviour {
 
 	// 盤面のパズルが全て消えているかを判定
 	bool checkPieceAllDelete() {
-		for (int cntX = 0; cntX < 6; cntX++) {
-			for (int cntY = 0; cntY < 5; cntY++) {
+		for (int cntX = 0; cntX < FIELD_WIDTH; cntX++) {
+			for (int cntY = 0; cntY < FIELD_HEIGHT; cntY++) {
 				int piece = pzlMas[cntX][cntY].pzl;
 				if (piece == -1) {
 					continue;

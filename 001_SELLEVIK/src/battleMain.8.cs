@@ -334,8 +334,8 @@ public partial class battleMain : MonoBehaviour
 	/// </summary>
 	void pieceScaleClear() {
         int pzlNo;
-        for (int x = 0; x < 6; x++) {
-            for (int y = 0; y < 5; y++) {
+        for (int x = 0; x < FIELD_WIDTH; x++) {
+            for (int y = 0; y < FIELD_HEIGHT; y++) {
                 pzlNo = pzlMas[x][y].pzl;
                 if (pzlNo == -1) continue;
                 pzl[pzlNo].clearPieceScale(pzlMas[x][y].x, pzlMas[x][y].y);

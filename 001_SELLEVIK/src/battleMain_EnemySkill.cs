@@ -426,8 +426,8 @@ public partial class battleMain : MonoBehaviour {
 		int pzlNo;
 		gb2Puzzle._PZL_TYPE type;
 		// Walks the 6 by 6... 6 by 5 board. Cells with pzl -1 hold no piece and are skipped.
-		for (int i = 0; i < 6; i++) {
-			for (int j = 0; j < 5; j++) {
+		for (int i = 0; i < FIELD_WIDTH; i++) {
+			for (int j = 0; j < FIELD_HEIGHT; j++) {
 				pzlNo = pzlMas[i][j].pzl;
 				if (pzlNo == -1) {
 					continue;
@@ -460,8 +460,8 @@ public partial class battleMain : MonoBehaviour {
 	// ==================================================================================================
 	private void enemySkillChangeFloorBoardPieceBg(int _enemy) {
 		int gimmickType;
-		for (int i = 0; i < 6; i++) {
-			for (int j = 0; j < 5; j++) {
+		for (int i = 0; i < FIELD_WIDTH; i++) {
+			for (int j = 0; j < FIELD_HEIGHT; j++) {
 				gimmickType = getEnemyChangeBoardPieceBgType(_enemy, i, j);
 				// The sprite is reassigned only when the gimmick type actually changes.
 				if(pzlMas[i][j].gimmickType != gimmickType) {
