@@ -70,7 +70,7 @@ public static class Launcher
         EngineHost.DataPath = data;
         // The engine loads the game's scripts before the first scene.
         Assembly.Load("Game");
-        GameObject root = (GameObject)UnityEngine.Object.Instantiate(Resources.Load<GameObject>(StartClass));
+        GameObject root = UnityEngine.Object.Instantiate(Resources.Load<GameObject>(StartClass));
         root.name = StartClass;
         if (root.GetComponent(StartClass) == null)
         {

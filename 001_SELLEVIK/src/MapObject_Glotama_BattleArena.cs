@@ -499,7 +499,7 @@ public class MapObject_Glotama_BattleArena : MapObjectEventLevel
                 return;
             }
 
-            obj = GameObject.Instantiate(obj) as GameObject;
+            obj = GameObject.Instantiate(obj);
             UIUtil.SetParent(obj.transform, m_gameObject.transform);
             m_logoDrawable = obj.GetComponent<MapDrawable>();
         }
@@ -660,7 +660,7 @@ public class MapObject_Glotama_BattleArena : MapObjectEventLevel
 				return;
 			}
 
-			obj = GameObject.Instantiate(obj) as GameObject;
+			obj = GameObject.Instantiate(obj);
 			UIUtil.SetParent(obj.transform, m_gameObject.transform);
 			m_logoDrawable = obj.GetComponent<MapDrawable>();
 			if(m_logoDrawable == null)

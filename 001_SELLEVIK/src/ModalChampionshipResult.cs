@@ -326,7 +326,7 @@ public class ModalChampionshipResult : UIWindow
 
                             // Each counted coin spawns its own burst, which is destroyed after 1
                             // s.
-                            GameObject coinGetEffect = (GameObject)Instantiate(m_coinGetEffect);
+                            GameObject coinGetEffect = Instantiate(m_coinGetEffect);
                             coinGetEffect.transform.parent = m_cointObject.transform;
                             coinGetEffect.transform.localPosition = new Vector3(0, 0, 0);
                             coinGetEffect.transform.localScale = new Vector3(1, 1, 1);
@@ -430,7 +430,7 @@ public class ModalChampionshipResult : UIWindow
         }
 
         Debug.Log("the load path = " + loadPath);
-        obj = (GameObject)Instantiate(Resources.Load(loadPath) as GameObject);
+        obj = Instantiate(Resources.Load(loadPath) as GameObject);
         obj.transform.parent = transform;
         obj.transform.SetLocalX(0);
         obj.transform.SetLocalY(0);

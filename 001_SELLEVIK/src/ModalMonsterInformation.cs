@@ -273,7 +273,7 @@ public class ModalMonsterInformation : UIWindow {
 		
 		baseWidget = GetComponent<UIWidget>();
 		
-		GameObject flash = (GameObject)(Instantiate(flashEffectPrefab));
+		GameObject flash = Instantiate(flashEffectPrefab);
         flash.transform.parent = this.transform;
 	}
 	

@@ -286,7 +286,7 @@ public class ModalPvPResult : UIWindow
 		if(m_isWin)
 		{
 			path = "Quest/Parts/PvPWinObject";
-			GameObject winObject= (GameObject)UnityEngine.Object.Instantiate(UnityEngine.Resources.Load(path) as GameObject);
+			GameObject winObject= UnityEngine.Object.Instantiate(UnityEngine.Resources.Load(path) as GameObject);
 			
 			winObject.transform.parent = this.transform;
 			Util.SetLocalX(winObject.transform, 0.0f);
@@ -303,7 +303,7 @@ public class ModalPvPResult : UIWindow
 		else
 		{
 			path = "Quest/Parts/PvPLoseObject";
-			GameObject loseObject= (GameObject)UnityEngine.Object.Instantiate(UnityEngine.Resources.Load(path) as GameObject);
+			GameObject loseObject= UnityEngine.Object.Instantiate(UnityEngine.Resources.Load(path) as GameObject);
 
 			// The Retire child is shown only in unlimited lobbies; otherwise it is hidden even on
 			// retire.

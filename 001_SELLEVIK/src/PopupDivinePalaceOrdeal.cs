@@ -48,7 +48,7 @@ public class PopupDivinePalaceOrdeal : UIWindow
 		ScreenDivinePalace palace = ParentUI as ScreenDivinePalace;
 		foreach (EventCompletionSeriesItem item in seriesData.SeriesList)
 		{
-			GameObject row = Instantiate(m_rowPrefab) as GameObject;
+			GameObject row = Instantiate(m_rowPrefab);
 			UIUtil.SetParent(row.transform, parent);
 			row.name = item.Id.ToString("D8");
 

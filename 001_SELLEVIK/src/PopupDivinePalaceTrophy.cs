@@ -88,7 +88,7 @@ public class PopupDivinePalaceTrophy : UIWindow
 
     private void CreateProfileGroup(int index, EventCompletionProfileGroup pGroup)
     {
-        var grid = Instantiate(m_TrophyCategoryPrefab) as GameObject;
+        var grid = Instantiate(m_TrophyCategoryPrefab);
         UIUtil.SetParent(grid.transform, m_gridTransform);
         grid.transform.localPosition = Vector3.zero;
         grid.name = (index + 1).ToString("D8");

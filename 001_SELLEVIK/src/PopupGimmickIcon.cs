@@ -107,7 +107,7 @@ public class PopupGimmickIcon : UIWindow
 		int createMaxDisplayWidgets = GIMMICK_LIST_ROW * GIMMICK_LIST_COLUMN;
 		for(int i = 0; i < m_gimmickWidgetParamList.Count && i < createMaxDisplayWidgets; ++i)
 		{
-			GameObject forceOpenWidget = UnityEngine.Object.Instantiate(m_forceOpenWidgetPrefab) as GameObject;
+			GameObject forceOpenWidget = UnityEngine.Object.Instantiate(m_forceOpenWidgetPrefab);
 			
 			UIUtil.SetParent(forceOpenWidget.transform, m_wrapContent.transform);
 			ListpartGimmickIcon component = forceOpenWidget.GetComponent<ListpartGimmickIcon>();

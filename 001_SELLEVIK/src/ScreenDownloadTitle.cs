@@ -469,7 +469,7 @@ public class ScreenDownloadTitle : UIScreen {
 			try {
 				go = AssetManager.Title.GetObject<GameObject>("ThemeBackground");
 				if (go != null) {
-					go = Instantiate(go) as GameObject;
+					go = Instantiate(go);
 				}
 			} catch (System.Exception e) {
 				go = null;
@@ -482,7 +482,7 @@ public class ScreenDownloadTitle : UIScreen {
 		if (go == null) {
 			go = Resources.Load("UIPrefabs/ThemeBackgroundDefault") as GameObject;
 			if (go != null) {
-				go = Instantiate(go) as GameObject;
+				go = Instantiate(go);
 			}
 		}
 		

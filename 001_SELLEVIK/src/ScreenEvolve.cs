@@ -77,7 +77,7 @@ public class ScreenEvolve : UIScreen
 
 	private void Awake()
 	{
-		GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(rarityStarsPrefab);
+		GameObject gameObject = UnityEngine.Object.Instantiate(rarityStarsPrefab);
 		gameObject.transform.parent = base.transform;
 		rareStars = gameObject.gameObject.GetComponent<RarityStars>();
 		Debug.Log("rarityStars " + rareStars);
@@ -131,7 +131,7 @@ public class ScreenEvolve : UIScreen
 		endFadeTween.enabled = false;
 		// SetEffectColor reads monsterID, so Initialize must run before Start.
 		SetEffectColor();
-		burstEffect = (GameObject)UnityEngine.Object.Instantiate(burstEffectPrefab);
+		burstEffect = UnityEngine.Object.Instantiate(burstEffectPrefab);
 		burstEffect.transform.parent = burstEffectParent.transform;
 		burstEffect.transform.localPosition = Vector3.zero;
 		burstEffect.transform.localScale = Vector3.one;

@@ -357,7 +357,7 @@ public class ScreenRebirthTop : UIScreen {
         List<int> collectedPieces = new List<int>();
         int counter = 0;
         for (int i = 0; i < m_listParts.Length; i++) {
-            GameObject obj = Instantiate(m_listPartPrefab) as GameObject;
+            GameObject obj = Instantiate(m_listPartPrefab);
             UIUtil.SetParent(obj.transform, m_wrapContents.transform);
             UIUtil.LocalizeObject(obj);
 
@@ -398,7 +398,7 @@ public class ScreenRebirthTop : UIScreen {
             // Background parts are laid out in the negative direction starting from the middle
             // requirement, matching the mirrored background scroll.
             int newIndex = ((m_listParts.Length / 2) + i) % m_listParts.Length;
-            GameObject obj = Instantiate(m_listPartBackgroundPrefab) as GameObject;
+            GameObject obj = Instantiate(m_listPartBackgroundPrefab);
             UIUtil.SetParent(obj.transform, m_wrapContentsBack.transform);
 
             float pos = m_wrapContentsBack.itemSize * -i;

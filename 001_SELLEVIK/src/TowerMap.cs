@@ -49,7 +49,7 @@ public class TowerMap : WorldMap {
 
         // load marker
         if (m_CurrentLocationMarker != null)
-            m_CurrentLocationMarker = Instantiate(m_CurrentLocationMarker) as GameObject;           // load marker
+            m_CurrentLocationMarker = Instantiate(m_CurrentLocationMarker);           // load marker
             
         // standard setup
         ZOOM_SCALE = 768f / UIUtil.ScreenWidth;

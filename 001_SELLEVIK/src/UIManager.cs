@@ -668,7 +668,7 @@ public class UIManager : MonoBehaviour
 		if (overlay == null)
 		{
 			GameObject prefab = Resources.Load(overlayName) as GameObject;
-			overlay = prefab != null ? (GameObject)UnityEngine.Object.Instantiate(prefab) : new GameObject();
+			overlay = prefab != null ? UnityEngine.Object.Instantiate(prefab) : new GameObject();
 			overlay.name = overlayName;
 			overlay.transform.SetParent(s_instance.Root.transform, false);
 			s_instance.m_overlays[overlayName] = overlay;
@@ -851,7 +851,7 @@ public class UIManager : MonoBehaviour
 			Debug.LogError("UIManager: " + kind + " " + uiName + " is not in the build yet (no class of that name)");
 			return null;
 		}
-		GameObject go = (GameObject)UnityEngine.Object.Instantiate(prefab);
+		GameObject go = UnityEngine.Object.Instantiate(prefab);
 		go.name = uiName;
 		if (parent != null)
 		{

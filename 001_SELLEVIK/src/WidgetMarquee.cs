@@ -94,7 +94,7 @@ public class WidgetMarquee : UICommonWidget
 					{
 						// The pool only grows, to the largest number of parts any message has
 						// needed.
-						GameObject labelObject = Object.Instantiate(m_baseLabel.gameObject) as GameObject;
+						GameObject labelObject = Object.Instantiate(m_baseLabel.gameObject);
 						UIUtil.SetParent(labelObject.transform, m_messageHolder.transform, isFlipZ: true);
 						m_labelPool.Add(labelObject.GetComponent<UILabel>());
 					}

@@ -408,7 +408,7 @@ public partial class battleMain : MonoBehaviour
 					episodeBossFloor = true;	// エキストラボス戦、転生クエストの専用演出用フラグを立てる
 				}
 
-				bossBattleFontPrefab = (GameObject) GameObject.Instantiate(Resources.Load(bossBattleString) as GameObject);
+				bossBattleFontPrefab = GameObject.Instantiate(Resources.Load(bossBattleString) as GameObject);
 				bossBattleFontPrefab.transform.parent = uiObjectPanel.transform;
 				Util.SetLocalX(bossBattleFontPrefab.transform, 0.0f);
 				Util.SetLocalY(bossBattleFontPrefab.transform, 0.0f);
@@ -424,11 +424,11 @@ public partial class battleMain : MonoBehaviour
 			}
 			if(checkRebirthStage(GameManager.instance.SelectDungeonId) == true)
 			{
-				bossEffectObject = (GameObject) GameObject.Instantiate(rebirthBossEffectPrefab);
+				bossEffectObject = GameObject.Instantiate(rebirthBossEffectPrefab);
 			}
 			else
 			{
-				bossEffectObject = (GameObject) GameObject.Instantiate(bossEffectPrefab);
+				bossEffectObject = GameObject.Instantiate(bossEffectPrefab);
 				bossEffectObject.GetComponent<ParticleColorChange>().changeColor((masterDataManager.SKILL_TARGET_ATTRIBUTE)getFloorBossAttribute(stageNo));
 				bool isBossPlus = masterDataManager.Instance.battleData.battleFloorLists[stageNo].FloorType == (int)masterDataManager.HABIT_TARGET.BOSS_PLUS;
 				BossEffect bossEffect = bossEffectObject.GetComponent<BossEffect>();

@@ -261,7 +261,7 @@ public static class tutorialController
 	private static GameObject loadObject(string _path)
 	{
 		GameObject prefab = Resources.Load(_path) as GameObject;
-		GameObject obj = prefab != null ? (GameObject)Object.Instantiate(prefab) : new GameObject(_path);
+		GameObject obj = prefab != null ? Object.Instantiate(prefab) : new GameObject(_path);
 		obj.SetActive(false);
 		return obj;
 	}

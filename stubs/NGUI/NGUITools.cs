@@ -6,7 +6,7 @@ public static class NGUITools
 	/// <summary>Makes a copy of the prefab as a child of the parent, at the parent's origin with no rotation and unit scale.</summary>
 	public static GameObject AddChild (GameObject parent, GameObject prefab)
 	{
-		GameObject go = (prefab != null) ? (GameObject)Object.Instantiate(prefab) : new GameObject();
+		GameObject go = (prefab != null) ? Object.Instantiate(prefab) : new GameObject();
 		return AddChildWithoutInstantiate(parent, go);
 	}
 

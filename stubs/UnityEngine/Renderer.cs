@@ -17,7 +17,7 @@ namespace UnityEngine
             {
                 if (m_material == null)
                 {
-                    m_material = sharedMaterial != null ? (Material)Instantiate(sharedMaterial) : new Material((Shader)null);
+                    m_material = sharedMaterial != null ? Instantiate(sharedMaterial) : new Material((Shader)null);
                 }
                 return m_material;
             }

@@ -36,7 +36,7 @@ namespace Tortador {
 				goListPartList = new List<GameObject>();
 				for(int i = 0; i < param_ListPartNum; i ++)
 				{
-					GameObject goClone = (GameObject)Instantiate(goListPartClone);
+					GameObject goClone = Instantiate(goListPartClone);
 					goClone.transform.parent = transform;
 					goClone.name = "_ListParts-"+i;
 
@@ -683,7 +683,7 @@ namespace Tortador {
 				for(int i = 0; i < param_PageNum; i ++)
 				{
 					//create objs
-					m_pPageIcons[i] = (GameObject)Instantiate(goPageClone);
+					m_pPageIcons[i] = Instantiate(goPageClone);
 					m_pPageIcons[i].SetActive(true);
 					m_pPageIcons[i].transform.parent = goPageRoot.transform;
 					//set tature and color
