@@ -163,14 +163,14 @@ public class WidgetMission : UICommonWidget
 	private void SetLeftIcon()
 	{
 		Transform parent = rewardposLeft.transform;
-		if ((UnityEngine.Object)parent != (UnityEngine.Object)null && m_missionData != null)
+		if (parent != null && m_missionData != null)
 		{
 			rewardposLeft.SetActive(true);
 			Dictionary<string, object> widgetParams = new Dictionary<string, object>();
 			widgetParams.Add("PrizeData", m_missionData.missionPrizeList[0]);
 			// The icon widget is created once and refreshed on later updates, so repeated updates
 			// do not stack icons.
-			if ((UnityEngine.Object)m_leftRewardIcon == (UnityEngine.Object)null)
+			if (m_leftRewardIcon == null)
 			{
 				m_leftRewardIcon = UIManager.LoadCommonWidget("UIWidgets/WidgetMissionRewardObject", widgetParams, parent);
 			}
@@ -204,7 +204,7 @@ public class WidgetMission : UICommonWidget
 			}
 			// The header backgrounds are switched only when the normal and special objects are
 			// assigned. Any header type not listed shows the special background.
-			if ((UnityEngine.Object)m_normalBG != (UnityEngine.Object)null && (UnityEngine.Object)m_specialBG != (UnityEngine.Object)null)
+			if (m_normalBG != null && m_specialBG != null)
 			{
 				switch ((MissionListData.MISSION_HEADER_TYPE)m_missionData.newMissionHeaderType)
 				{
@@ -414,7 +414,7 @@ public class WidgetMission : UICommonWidget
 		}
 		missionCategoryText.text = m_missionData.missionIconCategoryText;
 		TweenAlpha tweenAlpha = m_listNewObj.GetComponent<TweenAlpha>();
-		if ((UnityEngine.Object)tweenAlpha != (UnityEngine.Object)null)
+		if (tweenAlpha != null)
 		{
 			// Resets the blink tween so a reused entry does not continue a fade from before.
 			tweenAlpha.ResetToEnd();

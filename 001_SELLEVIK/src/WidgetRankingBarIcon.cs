@@ -46,11 +46,11 @@ public class WidgetRankingBarIcon : UICommonWidget {
         }
         Transform upside = m_playerObj.transform.FindChild("Upside");
         if (upside != null) {
-            m_playerUpside = ((Component)upside).gameObject;
+            m_playerUpside = upside.gameObject;
         }
         Transform downside = m_playerObj.transform.FindChild("Downside");
         if (downside != null) {
-            m_playerDownSide = ((Component)downside).gameObject;
+            m_playerDownSide = downside.gameObject;
         }
     }
 
@@ -70,22 +70,22 @@ public class WidgetRankingBarIcon : UICommonWidget {
             iconPos = m_playerObj.transform.FindChild("Upside/IconPos");
             Transform rankTransform = m_playerObj.transform.FindChild("Upside/rank");
             if (rankTransform != null) {
-                m_rankLabel = ((Component)rankTransform).GetComponent<UILabel>();
+                m_rankLabel = rankTransform.GetComponent<UILabel>();
             }
             Transform scoreTransform = m_playerObj.transform.FindChild("Upside/score");
             if (scoreTransform != null) {
-                m_scoreLabel = ((Component)scoreTransform).GetComponent<UILabel>();
+                m_scoreLabel = scoreTransform.GetComponent<UILabel>();
             }
         }
         else {
             iconPos = m_playerObj.transform.FindChild("Downside/IconPos");
             Transform rankTransform = m_playerObj.transform.FindChild("Downside/rank");
             if (rankTransform != null) {
-                m_rankLabel = ((Component)rankTransform).GetComponent<UILabel>();
+                m_rankLabel = rankTransform.GetComponent<UILabel>();
             }
             Transform scoreTransform = m_playerObj.transform.FindChild("Downside/score");
             if (scoreTransform != null) {
-                m_scoreLabel = ((Component)scoreTransform).GetComponent<UILabel>();
+                m_scoreLabel = scoreTransform.GetComponent<UILabel>();
             }
         }
         if (iconPos != null) {

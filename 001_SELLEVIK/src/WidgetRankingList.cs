@@ -53,19 +53,19 @@ public class WidgetRankingList : UICommonWidget {
         // A guild ranking with fewer than 2 rows shows the recommend banner instead of a list;
         // this check comes before the empty check, so an empty guild list lands here too.
         if (m_rankingData != null && m_rankingType == RankingManager.RankingType.GUILD && m_rankingData.Count < 2) {
-            ((Component)m_noRankLabel).gameObject.SetActive(false);
+            m_noRankLabel.gameObject.SetActive(false);
             LoadFriendFindWidget();
             m_listTable.Reposition();
         }
         else if (m_rankingData == null || m_rankingData.Count <= 0) {
-            ((Component)m_noRankLabel).gameObject.SetActive(true);
+            m_noRankLabel.gameObject.SetActive(true);
             // The self-rank view says the player is out of range; the other views say the ranking
             // is still being calculated.
             string labelKey = (m_rankingView != RankingManager.ViewType.SELFRANK) ? "RANKING_IN_CALCULATION" : "RANKING_OUT_OF_RANGE";
             m_noRankLabel.text = UIManager.LocalizeKey(labelKey);
         }
         else {
-            ((Component)m_noRankLabel).gameObject.SetActive(false);
+            m_noRankLabel.gameObject.SetActive(false);
             BuildRanking();
         }
     }
@@ -97,7 +97,7 @@ public class WidgetRankingList : UICommonWidget {
         Vector2 viewSize = m_panel.GetViewSize();
         // Scrolls only when the player's row was found and lies below the visible height.
         if (m_isSet && m_myPos > viewSize.y) {
-            ((MonoBehaviour)this).StartCoroutine(MoveToCurrentReward(viewSize.y));
+            StartCoroutine(MoveToCurrentReward(viewSize.y));
         }
     }
 
@@ -107,8 +107,8 @@ public class WidgetRankingList : UICommonWidget {
         if (m_showMissionListButton) {
             dictionary.Add("ShowMissionListButton", true);
         }
-        UIBase widget = UIManager.LoadCommonWidget("WidgetRankingListNonBrother", dictionary, ((Component)m_listTable).transform, true);
-        ((Object)((Component)widget).gameObject).name = "00000000";
+        UIBase widget = UIManager.LoadCommonWidget("WidgetRankingListNonBrother", dictionary, m_listTable.transform, true);
+        widget.gameObject.name = "00000000";
     }
 
     private void LoadRankPartByEventType(RankingData data, int index)
@@ -138,7 +138,7 @@ public class WidgetRankingList : UICommonWidget {
             widgetName = "ListPartPartyRanking";
             break;
         case EventData.EVENT_TYPE.TROPHY_RANKING:
-            dictionary.Add("ScoreIcon", (object)AssetManager.GetItemTexture(16));
+            dictionary.Add("ScoreIcon", AssetManager.GetItemTexture(16));
             dictionary.Add("TabType", PopupRankingList.TabType.ALL_GUILD);
             break;
         }
@@ -146,11 +146,11 @@ public class WidgetRankingList : UICommonWidget {
         if (data != null && data.rank == 1) {
             widgetName += "Large";
         }
-        UIBase widget = UIManager.LoadCommonWidget(widgetName, dictionary, ((Component)m_listTable).transform, true);
+        UIBase widget = UIManager.LoadCommonWidget(widgetName, dictionary, m_listTable.transform, true);
         if (data != null) {
             CalcMyPos(widget, data.userId);
         }
-        ((Object)((Component)widget).gameObject).name = index.ToString("D8");
+        widget.gameObject.name = index.ToString("D8");
     }
 
     /// <summary>
@@ -169,14 +169,14 @@ public class WidgetRankingList : UICommonWidget {
         UIWidget sizeWidget = null;
         // Row height comes from a "Margin" child, or else "Wrap"; a row with neither is not
         // counted at all.
-        Transform sizeTransform = ((Component)widget).transform.FindChild("Margin");
-        if ((Object)sizeTransform == (Object)null) {
-            sizeTransform = ((Component)widget).transform.FindChild("Wrap");
+        Transform sizeTransform = widget.transform.FindChild("Margin");
+        if (sizeTransform == null) {
+            sizeTransform = widget.transform.FindChild("Wrap");
         }
-        if ((Object)sizeTransform != (Object)null) {
-            sizeWidget = ((Component)sizeTransform).GetComponent<UIWidget>();
+        if (sizeTransform != null) {
+            sizeWidget = sizeTransform.GetComponent<UIWidget>();
         }
-        if ((Object)sizeWidget == (Object)null) {
+        if (sizeWidget == null) {
             return;
         }
         m_myPos += sizeWidget.localSize.y;
@@ -188,19 +188,19 @@ public class WidgetRankingList : UICommonWidget {
 
     private IEnumerator MoveToCurrentReward(float viewSize)
     {
-        GameObject obj = ((Component)((Component)this).transform.FindChild("Scroll View")).gameObject;
+        GameObject obj = transform.FindChild("Scroll View").gameObject;
         // Scrolls just far enough that the middle of the player's row reaches the bottom edge of
         // the view.
         float distance = m_myPos - viewSize;
         float scrollTime = 0.8f;
         if (!(distance <= 0f)) {
-            UIScrollView view = ((Component)obj.transform).GetComponent<UIScrollView>();
+            UIScrollView view = obj.transform.GetComponent<UIScrollView>();
             // Forces clipping to update while the view moves; both this and the overlay blocker
             // are undone in the completion callback.
             view.ClippingForceUpdate = true;
             UIManager.ShowOverlay("OverlayBlocker", null, null);
             // Short wait before the tween starts.
-            yield return (object)new WaitForSeconds(0.3f);
+            yield return new WaitForSeconds(0.3f);
             iTween.MoveTo(obj, iTween.Hash("name", "AutoScroll", "y", distance, "time", scrollTime, "islocal", true, "oncomplete", (Action<float>)delegate {
                 view.ClippingForceUpdate = false;
                 UIManager.CloseOverlay("OverlayBlocker");
