@@ -36,7 +36,7 @@ public class MarqueeData
 
                 MarqueeMessage message = new MarqueeMessage();
                 message.marqueeType = messageJson.GetInt("marqueeType", 0);
-                message.titleId = messageJson.GetInt("titleId", (int)0);
+                message.titleId = messageJson.GetInt("titleId", 0);
 
                 string[] messageList = messageJson.GetStringArray("messageList");
                 int[] frameIdList = messageJson.GetIntArray("frameIdList");

@@ -608,8 +608,8 @@ public class ModalChampionshipResult : UIWindow
                 {"MonsterId",   unit.monsterID},
                 {"MonsterLv",   unit.monsterLv},
                 {"Soul",        unit.soul},
-                {"IsArousal",   (bool)unit.checkArousal()},
-                {"exUnlock",    (bool)unit.checkLearnExAbility()},
+                {"IsArousal",   unit.checkArousal()},
+                {"exUnlock",    unit.checkLearnExAbility()},
             };
             MonsterDataList.Add(data);
         }

@@ -87,7 +87,7 @@ public class PopupArtifactGachaConfirm : UIWindow
 
 		case 1:
 			
-			priceTypeSprite.spriteName 	= spriteNameCrystal as string;
+			priceTypeSprite.spriteName 	= spriteNameCrystal;
 			needMoneyTitleText.text    	= string.Format(UIManager.LocalizeKey("CONFIRM_NEED_ITEM"), UIManager.LocalizeKey("SHOP_CRYSTAL"));
 			if(playText != null)
 			{
@@ -98,7 +98,7 @@ public class PopupArtifactGachaConfirm : UIWindow
 
 		case 2:
 			
-			priceTypeSprite.spriteName 	= spriteNameMana as string;
+			priceTypeSprite.spriteName 	= spriteNameMana;
 			needMoneyTitleText.text    	= string.Format(UIManager.LocalizeKey("CONFIRM_NEED_ITEM"),    UIManager.LocalizeKey("SHOP_MANA"));
 			if(playText != null)
 			{

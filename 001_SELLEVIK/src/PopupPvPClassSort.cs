@@ -69,7 +69,7 @@ public class PopupPvPClassSort : UIWindow
 			if (t.name == "RankIcon") {
 				var sprite = t.GetComponent<UISprite> ();
 				if (sprite != null) {
-					PvPUserClassInfo.SetupClassIcon (sprite, (int)index);
+					PvPUserClassInfo.SetupClassIcon (sprite, index);
 				}
 			}
 			SetClassButton (index, t.gameObject);

@@ -319,7 +319,7 @@ public partial class PopupQuestConfirm : UIWindow
 
 		// With null data every GetData call yields its default, so a preload pass sees DungeonID
 		// 1, mode "Normal" and no event, tower or map info.
-		DungeonID 				= (int)UIUtil.GetData<int> (data, "DungeonID", 1);
+		DungeonID 				= UIUtil.GetData<int> (data, "DungeonID", 1);
 		string mode 			= UIUtil.GetData<string> (data, "Mode", "Normal");
 
 		m_worldEventId = UIUtil.GetData<int> (data, "WorldEventId", 0);
@@ -401,7 +401,7 @@ public partial class PopupQuestConfirm : UIWindow
 			//ギルドバナー
 			if (m_guildTexture == null)
 			{														
-				m_guildTexture 	= ((Texture)AssetManager.GetEventBannerTexture(SLIDE_BANNER_GUILD)); 
+				m_guildTexture 	= AssetManager.GetEventBannerTexture(SLIDE_BANNER_GUILD); 
 			}
 
 			//EXPカード関連
@@ -411,17 +411,17 @@ public partial class PopupQuestConfirm : UIWindow
 				if (remainSecond <= 0)
 				{
 					m_existExpCardBanner 	= 3;
-					m_expCardTexture 	= ((Texture)AssetManager.GetEventBannerTexture(SLIDE_BANNER_EXCARD1)); 
+					m_expCardTexture 	= AssetManager.GetEventBannerTexture(SLIDE_BANNER_EXCARD1); 
 				}
 				else
 				{
 					m_existExpCardBanner 	= 4;
-					m_expCardTexture 	= ((Texture)AssetManager.GetEventBannerTexture(SLIDE_BANNER_EXCARD2)); 
+					m_expCardTexture 	= AssetManager.GetEventBannerTexture(SLIDE_BANNER_EXCARD2); 
 				}
 			}
 
 			// アビリティカードバナー
-			m_bannerAbilityCard 	= ((Texture)AssetManager.GetEventBannerTexture(SLIDE_BANNER_ARTIFACT)); 
+			m_bannerAbilityCard 	= AssetManager.GetEventBannerTexture(SLIDE_BANNER_ARTIFACT); 
 
 			return;
 		}

@@ -277,11 +277,11 @@ public class PopupRefillStamina : UIWindow {
 		// ポーションのテクスチャ入れる
 		if (m_PotionTexture != null)
 		{
-			AssetManager.SetItemTexture((int)MasterDataTable.ITEM_ID.POTION, m_PotionTexture);
+			AssetManager.SetItemTexture(MasterDataTable.ITEM_ID.POTION, m_PotionTexture);
 		}
 		if (m_PotionTextureNeed != null)
 		{
-			AssetManager.SetItemTexture((int)MasterDataTable.ITEM_ID.POTION, m_PotionTextureNeed);
+			AssetManager.SetItemTexture(MasterDataTable.ITEM_ID.POTION, m_PotionTextureNeed);
 		}
 
 		if (m_bannerType == BANNER_TYPE.CHAMPIONSHIP)
@@ -391,7 +391,7 @@ public class PopupRefillStamina : UIWindow {
 			APIAccessParameter parameter = new APIAccessParameter();
 			var dic = new Dictionary<string,object>();
 			dic.Add("type", 2);
-			dic.Add("itemId", (int)MasterDataTable.ITEM_ID.POTION);
+			dic.Add("itemId", MasterDataTable.ITEM_ID.POTION);
 			parameter.m_parameterDictionary = dic;
 			APIAgent.Instance.Access(APIAccessId.ID.SYSTEM_RECOVER_STAMINA_ALL, this, "Success", "Fail", parameter);
 		}
@@ -575,7 +575,7 @@ public class PopupRefillStamina : UIWindow {
 				return;
 			}
 
-			int itemId = (int)MasterDataTable.ITEM_ID.FREE_PASS;
+			int itemId = MasterDataTable.ITEM_ID.FREE_PASS;
 			Dictionary<string, object> shopData = new Dictionary<string, object>();
 			shopData.Add( "ShopPurchaseId", m_recommendFreePassId );
 			shopData.Add( "IsShopPurchaseIdSearch", true );

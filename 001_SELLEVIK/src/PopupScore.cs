@@ -241,14 +241,14 @@ public class PopupScore : UIWindow
 				bool isStageName = true;
 				if(masterDataManager.Instance.worldQuestData.eventRankingScore.EventType == (int)EventData.EVENT_TYPE.NORMAL_TOWER){
 					eventId = masterDataManager.Instance.worldQuestData.towerEventInfo.WorldTowerEventId;
-					eventType = (int)masterDataManager.Instance.worldQuestData.eventRankingScore.EventType;
+					eventType = masterDataManager.Instance.worldQuestData.eventRankingScore.EventType;
 					eventName = masterDataManager.Instance.worldQuestData.towerEventInfo.WorldTowerEventTitle;
 					isStageName = false;
 				}
 				else{
 					eventName = QuestManager.Instance.GetNormalQuestTitle(GameManager.instance.SelectDungeonId);
 					eventId = GameManager.instance.SelectDungeonId;
-					eventType = (int)MasterDataTable.QUEST_TYPE.QUEST_NORMAL;
+					eventType = MasterDataTable.QUEST_TYPE.QUEST_NORMAL;
 				}
 
 				System.Action<Dictionary<string,object>> cb = (dict) => {

@@ -275,7 +275,7 @@ public class PvPStageData {
 	DropItem	GetMaterialByAssetData( AssetData asset ) {
 		DropItem				dropItem;
 		DropItem.ITEM_STATE	    itemState;
-		bool					hasMaterial	= masterDataManager.Instance.userMonster.hasMaterial( ( int )asset.AssetValue );
+		bool					hasMaterial	= masterDataManager.Instance.userMonster.hasMaterial( asset.AssetValue );
 		int						RibbonType	= asset.RibbonType;
 		string					Name		= DataAgent.Instance.GetMaterialName( asset.AssetValue );
 
@@ -294,7 +294,7 @@ public class PvPStageData {
 		if( itemState != DropItem.ITEM_STATE.USED ) {
 			dropItem	= new DropItem(
 							DropItem.DROPTYPE.MATERIAL,
-							( int )asset.AssetValue,
+							asset.AssetValue,
 							Name,
 							itemState,
 							( DropItem.MATERIAL_RARITY )RibbonType

@@ -438,7 +438,7 @@ public class ScreenDivinePalace : UIScreen
 				param.Add("IsUseText", true);
 				param.Add("IsMonsterInfoRebirthTab", true);
 
-                UIBase widget = (UIBase)UIManager.LoadCommonWidget("DropItemObject", param, m_nextRewardItemLocator);
+                UIBase widget = UIManager.LoadCommonWidget("DropItemObject", param, m_nextRewardItemLocator);
                 m_rewardDropItem = widget.transform.GetComponent<DropItemObject>();
                 m_rewardDropItem.setTouchenabled(false);
 			}

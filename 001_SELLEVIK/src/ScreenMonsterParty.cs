@@ -131,7 +131,7 @@ public class ScreenMonsterParty : UIScreen, IAlviVoTweenListener
 	
 	private void LoadPartyIndicator()
 	{
-		UIBase uiBase = UIManager.LoadCommonWidget("PartyIndicator") as UIBase;
+		UIBase uiBase = UIManager.LoadCommonWidget("PartyIndicator");
 		
 		PartyIndicator = uiBase.GetComponent<PageIndicator>();
 		// Uses a fixed size here rather than PartyMax.

@@ -223,7 +223,7 @@ public class WidgetItemListDetail : UICommonWidget
     UISprite subAttributeSprite = m_monsterDescription.transform.FindChild("MonsterName").FindChild("MonsterSubAttribute").transform.GetComponent<UISprite>();
     MonsterManager.SetAttributeSprite(baseMMD.Attribute,attributeSprite,baseMMD.AttributeSub,subAttributeSprite);
     
-    UITexture tribeTexture = m_monsterDescription.transform.FindChild("MonsterName").FindChild("Tribe").transform.GetComponent<UITexture>() as UITexture;
+    UITexture tribeTexture = m_monsterDescription.transform.FindChild("MonsterName").FindChild("Tribe").transform.GetComponent<UITexture>();
     MonsterManager.SetTribeTexture(baseMMD.Tribe,tribeTexture);
     switch(category)
     {

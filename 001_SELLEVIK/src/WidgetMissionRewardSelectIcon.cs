@@ -153,7 +153,7 @@ public class WidgetMissionRewardSelectIcon : UICommonWidget
 			switch (m_rewardCategory) {
 			case AssetData.CATEGORY.MONSTER:
 				// Details show the last evolution of the monster, not the reward id itself.
-				int evolutionMonsterId = MonsterManager.GetLastEvolutionMonsterId((int)m_rewardId);
+				int evolutionMonsterId = MonsterManager.GetLastEvolutionMonsterId(m_rewardId);
 				bundle.Add ("MonsterId", evolutionMonsterId);
 				bundle.Add ("auraOff", false);
 				bundle.Add ("IsRebirthTab", true);

@@ -65,7 +65,7 @@ public class response_PVP_GAME_USER_DATA
 		PvPInfomation.UserState _ret = new PvPInfomation.UserState();
 		
 		_ret.SetPlayerID( m_UserID );
-		_ret.MyLobbyID = (int)m_RoomID;
+		_ret.MyLobbyID = m_RoomID;
 		_ret.NickName = m_NickName;
 		_ret.DeckNum = m_DeckNum;
 		_ret.StraightWinCnt = m_StraightWinCnt;
