@@ -513,8 +513,7 @@ public class MapObject_Glotama_BattleArena : MapObjectEventLevel
 		get
 		{
 			int accessableOpenMapProgress = GetPathObject().GetProgress();
-			bool isAccessable = accessableOpenMapProgress >= GetUnlockProgress();
-			return isAccessable;
+			return accessableOpenMapProgress >= GetUnlockProgress();
 		}
 	}
 

@@ -236,8 +236,7 @@ public class MissionData
 		{
 			if(IsContainMissionList(mn) && IsClearMissionByMissionId( mn.missionId , mn.eventType ) )
 			{
-				MissionNotification returnData = new MissionNotification( mn.eventType , mn.missionId );
-				return returnData;
+				return new MissionNotification( mn.eventType , mn.missionId );
 			}
 			else
 			{

@@ -530,8 +530,7 @@ public class EventRankingScore
 		if (jsonRankingScore != null && !jsonRankingScore.IsNull &&
 			jsonRankingScore.keys != null && jsonRankingScore.keys.Count > 0)
 		{
-			var score = new EventRankingScore(jsonRankingScore);
-			return score;
+			return new EventRankingScore(jsonRankingScore);
 		}
 		return null;
 	}

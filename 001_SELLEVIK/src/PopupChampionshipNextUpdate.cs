@@ -39,7 +39,6 @@ public class PopupChampionshipNextUpdate : ModalWebWindow
             return Vector3.zero;
         }
 
-        var result = transform.localPosition + GetPosition(transform.parent);
-        return result;
+        return transform.localPosition + GetPosition(transform.parent);
     }
 }

@@ -31,8 +31,7 @@ public class PopupChatScrollTest : UIWindow
 	public UIDynamicListPart CreateListPart()
 	{
 		GameObject newPart = UIManager.LoadCommonWidget("ListPartChatText", null, m_wrapContent.transform).gameObject;
-		UIDynamicListPart part = newPart.GetComponent<UIDynamicListPart>();
-		return part;
+		return newPart.GetComponent<UIDynamicListPart>();
 	}
 
 	public void UpdateSeriesListPart(UIDynamicListPart wrap)

@@ -1052,8 +1052,7 @@ public class PopupQuickBuy : UIWindow
 		}
 
 		// Topaz is read as the ITEM asset with value 50 in the matched pack.
-		AssetData data = m_shopData.ShopPurchaseItemList[m_MatchIndex].GetAssetItemData(AssetData.CATEGORY.ITEM, 50);
-		return data;
+		return m_shopData.ShopPurchaseItemList[m_MatchIndex].GetAssetItemData(AssetData.CATEGORY.ITEM, 50);
 	}
 	
 	private IEnumerator WaitAndCallSuccess()

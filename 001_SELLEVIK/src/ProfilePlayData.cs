@@ -252,8 +252,7 @@ public class ProfilePlayData {
     public int OtherTotalPlayTimeInHour {
         // Integer division drops the remainder, so 7199 seconds reads as 1 hour.
         get {
-            int hour = other_total_play_time / 3600;
-            return hour;
+            return other_total_play_time / 3600;
         }
     }
 

@@ -428,8 +428,7 @@ public class UserArenaFreePassData
     {
         get 
         {
-            DateTime dt = UIUtil.ConvertUnixTimeToDateTime( ExpireTime );
-            return dt;
+            return UIUtil.ConvertUnixTimeToDateTime( ExpireTime );
         }
 
     }

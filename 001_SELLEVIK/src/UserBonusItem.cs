@@ -274,8 +274,7 @@ public class UserBonusItem
         get
         {
             DateTime expirationTime = UIUtil.ConvertUnixTimeToUtcDateTime( m_expireTime );
-            TimeSpan timeSpan = expirationTime - DateTime.UtcNow;
-            return timeSpan;
+            return expirationTime - DateTime.UtcNow;
         }
     }
 

@@ -54,8 +54,7 @@ public class WorldFellowHistory {
         {
             // Reads the live user total, so it already includes the gain whenever the user total
             // has been updated.
-            int fp = masterDataManager.Instance.userDataInfo.FriendPoint;
-            return fp;
+            return masterDataManager.Instance.userDataInfo.FriendPoint;
         }
     }
 

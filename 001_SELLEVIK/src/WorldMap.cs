@@ -200,8 +200,7 @@ public class WorldMap : MonoBehaviour
 	{
 		GameObject playerObj = Instantiate(Resources.Load("WorldMap/PlayerAvatar")) as GameObject;
 		playerObj.transform.parent = m_Root;
-		WorldMapAvatar avatar = playerObj.GetComponent<WorldMapAvatar>() ?? playerObj.AddComponent<WorldMapAvatar>();
-		return avatar;
+		return playerObj.GetComponent<WorldMapAvatar>() ?? playerObj.AddComponent<WorldMapAvatar>();
 	}
 
 	/// <summary>

@@ -72,8 +72,7 @@ public class WorldMinigachaInfo
 	{
 		if (targetStages.Length > 0)
 		{
-			int stageId = targetStages[0];
-			return stageId;
+			return targetStages[0];
 		}
 		return 0;
 	}

@@ -609,7 +609,7 @@ public class response_GACHA_GET_LIST_ITEM : responseBase
 
     public GachaList CreateGachaList()
     {
-        var a_List = new GachaList()
+        return new GachaList()
         {
             GachaThemeId = gacha_theme_id,
 
@@ -668,7 +668,6 @@ public class response_GACHA_GET_LIST_ITEM : responseBase
             PlayCount = playCount,
             ReplayGachaCount = replayGachaCount,
         };
-        return a_List;
     }
 }
 
@@ -719,7 +718,7 @@ public class response_GACHA_EVENT : responseBase
 
     public GachaEventData CreateGachaEventData()
     {
-        var eventData = new GachaEventData(
+        return new GachaEventData(
             gachaRibbon,
             startDateTime,
             endDateTime,
@@ -730,6 +729,5 @@ public class response_GACHA_EVENT : responseBase
             itemBalloon,
             infomation
             );
-        return eventData;
     }
 }

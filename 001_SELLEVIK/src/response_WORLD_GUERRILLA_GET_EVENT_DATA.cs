@@ -83,8 +83,7 @@ public class response_WORLD_GET_TREASURE_EVENTN_DATA
     
     public TreasureEventInfo CreateTreasureEventData()
     {
-        TreasureEventInfo eventinfo = new TreasureEventInfo(this.json);
-        return eventinfo;
+        return new TreasureEventInfo(this.json);
     }
 }
 

@@ -968,8 +968,7 @@ public class response_WORLD_START_DUNGEON_BGM:responseBase
 	/// </summary>
 	/// <returns>DungeonBgmData</returns>
 	public DungeonBgmData CreateDungeonBgmData(){
-		DungeonBgmData data = new DungeonBgmData (bgmId, start, end , loop);
-		return data;
+		return new DungeonBgmData (bgmId, start, end , loop);
 	}
 }
 /// <summary>
@@ -990,7 +989,6 @@ public class response_WORLD_START_DUNGEON_UNLOCK_ABILITY : responseBase
 	/// </summary>
 	/// <returns>DungeonUnlockAbilityData</returns>
 	public DungeonUnlockAbilityData CreateDungeonBgmData(){
-		DungeonUnlockAbilityData data = new DungeonUnlockAbilityData (abilityId, rate);
-		return data;
+		return new DungeonUnlockAbilityData (abilityId, rate);
 	}
 }

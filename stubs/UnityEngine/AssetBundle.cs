@@ -49,8 +49,7 @@ namespace UnityEngine
                 Debug.LogError("Unable to open archive file: " + path);
                 return null;
             }
-            AssetBundle fromFile = FromBytes(File.ReadAllBytes(full), Path.GetFileNameWithoutExtension(full));
-            return fromFile;
+            return FromBytes(File.ReadAllBytes(full), Path.GetFileNameWithoutExtension(full));
         }
 
         public static AssetBundle CreateFromMemoryImmediate(byte[] binary)

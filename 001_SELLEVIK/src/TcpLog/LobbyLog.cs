@@ -72,7 +72,7 @@ namespace TcpLog
         /// </summary>
         public LobbyData ConverToLobbyData()
         {
-            LobbyData data = new LobbyData
+            return new LobbyData
             {
                 LobbyID = this.RoomId,
                 StageID = this.StageId,
@@ -81,7 +81,6 @@ namespace TcpLog
                 wsNo = this.SocketNo,
                 IsBeginner = this.Beginner
             };
-            return data;
         }
     }
 }
