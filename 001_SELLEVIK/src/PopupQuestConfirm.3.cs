@@ -7,22 +7,22 @@ public partial class PopupQuestConfirm : UIWindow
 {
 	private void setLifeView(LIFE_BAR_TYPE type, bool _overrideLife = false)
 	{
-		// flag gates the single-side first-quest marker and flag2 gates the multi side.
+		// singleSideOn gates the single-side first-quest marker and multiSideOn gates the multi side.
 		// MultiplayType 2 turns off the single side and MultiplayType 1 turns off the multi side;
 		// any other value keeps both on.
-		bool flag = true;
-		bool flag2 = true;
+		bool singleSideOn = true;
+		bool multiSideOn = true;
 		if (m_stageData.MultiplayType == 2)
 		{
-			flag = false;
+			singleSideOn = false;
 		}
 		else if (m_stageData.MultiplayType == 1)
 		{
-			flag2 = false;
+			multiSideOn = false;
 		}
 		GameObject gameObject = null;
-		int num = DataAgent.Instance.GetConsumeLife(DungeonID, false, true);
-		int num2 = DataAgent.Instance.GetConsumeLife(DungeonID, false, false);
+		int lifeCost = DataAgent.Instance.GetConsumeLife(DungeonID, false, true);
+		int campaignLifeCost = DataAgent.Instance.GetConsumeLife(DungeonID, false, false);
 		if (m_stageData.Type == 6)
 		{
 			// This is a linear search, and the first event whose WorldStageId matches supplies the
@@ -33,7 +33,7 @@ public partial class PopupQuestConfirm : UIWindow
 				WorldSeedEventInfo value = item.Value;
 				if (value.WorldStageId == DungeonID)
 				{
-					num = value.NeedStamina;
+					lifeCost = value.NeedStamina;
 					break;
 				}
 			}
@@ -42,7 +42,7 @@ public partial class PopupQuestConfirm : UIWindow
 		{
 			// A first line-multi quest on a type 2 stage costs nothing. The marker shown in the
 			// default case below matches this.
-			num = 0;
+			lifeCost = 0;
 		}
 		switch (type)
 		{
@@ -50,39 +50,39 @@ public partial class PopupQuestConfirm : UIWindow
 		{
 			gameObject = LifeBarList[0];
 			gameObject.SetActive(true);
-			// The label starts at the full cost and counts down to num4 in StartLifeNumCount. If
-			// num4 is not lower, no count-down runs.
+			// The label starts at the full cost and counts down to targetLife in StartLifeNumCount. If
+			// targetLife is not lower, no count-down runs.
 			int consumeLife = DataAgent.Instance.GetConsumeLife(DungeonID, false, true);
-			int num4 = num;
-			bool flag4 = false;
+			int targetLife = lifeCost;
+			bool bombShown = false;
 			singleLife = gameObject.transform.FindChild("LifeNum").gameObject.GetComponent<UILabel>();
 			singleLife.text = consumeLife.ToString();
 			Transform transform = gameObject.transform.FindChild("bomb");
 			if (transform != null)
 			{
-				GameObject gameObject3 = transform.gameObject;
+				GameObject bomb = transform.gameObject;
 				if (m_lineMulti && m_Multi_firstQuest)
 				{
-					gameObject3.SetActive(true);
-					flag4 = true;
+					bomb.SetActive(true);
+					bombShown = true;
 				}
 				else
 				{
-					gameObject3.SetActive(false);
+					bomb.SetActive(false);
 				}
 			}
 			// A campaign can replace the target cost only when the first-multi-quest marker is not
 			// shown. This keeps the campaign from overwriting the zero cost set for that case.
-			if (_overrideLife && !flag4 && m_lifeCampaign != null)
+			if (_overrideLife && !bombShown && m_lifeCampaign != null)
 			{
 				AddStageMessage(m_messageList_single, m_lifeCampaign.GetSetting("detailMsg", null));
 				// The campaign target is the cost from the GetConsumeLife call whose last argument
 				// is false.
-				num4 = num2;
+				targetLife = campaignLifeCost;
 			}
 			// The refund notice is only added while a cost remains after the first-quest and
 			// campaign adjustments.
-			if (QuestManager.Instance.CheckStaminaRefundStage(DungeonID) && num4 > 0)
+			if (QuestManager.Instance.CheckStaminaRefundStage(DungeonID) && targetLife > 0)
 			{
 				// View status 3 marks the single-only bar.
 				QuestManager.Instance.StaminaRefundViewStatus = 3;
@@ -117,45 +117,45 @@ public partial class PopupQuestConfirm : UIWindow
 			{
 				m_Life_SingleLabel.text = string.Empty;
 			}
-			StartCoroutine(StartLifeNumCount(type, singleLife, consumeLife, num4, null, 0, 0));
+			StartCoroutine(StartLifeNumCount(type, singleLife, consumeLife, targetLife, null, 0, 0));
 			break;
 		}
 		case LIFE_BAR_TYPE.LIFE_BAR_TYPE_DOUBLE:
 		{
 			gameObject = LifeBarList[1];
 			gameObject.SetActive(true);
-			GameObject gameObject5 = gameObject.transform.FindChild("multi/bomb").gameObject;
-			gameObject5.SetActive(false);
-			GameObject gameObject6 = gameObject.transform.FindChild("single/bomb").gameObject;
-			gameObject6.SetActive(false);
+			GameObject multiBomb = gameObject.transform.FindChild("multi/bomb").gameObject;
+			multiBomb.SetActive(false);
+			GameObject singleBomb = gameObject.transform.FindChild("single/bomb").gameObject;
+			singleBomb.SetActive(false);
 			singleLife = gameObject.transform.FindChild("single/LifeNum").gameObject.GetComponent<UILabel>();
 			multiLife = gameObject.transform.FindChild("multi/LifeNum").gameObject.GetComponent<UILabel>();
-			int num5 = num;
-			int num6 = num;
-			bool flag5 = false;
-			bool flag6 = false;
-			singleLife.text = num.ToString();
-			multiLife.text = num.ToString();
-			if (m_Single_firstQuest && flag)
+			int singleTargetLife = lifeCost;
+			int multiTargetLife = lifeCost;
+			bool singleBombShown = false;
+			bool multiBombShown = false;
+			singleLife.text = lifeCost.ToString();
+			multiLife.text = lifeCost.ToString();
+			if (m_Single_firstQuest && singleSideOn)
 			{
-				flag5 = true;
-				num5 = 0;
-				gameObject6.SetActive(true);
+				singleBombShown = true;
+				singleTargetLife = 0;
+				singleBomb.SetActive(true);
 			}
-			if (m_Multi_firstQuest && flag2)
+			if (m_Multi_firstQuest && multiSideOn)
 			{
-				flag6 = true;
-				num6 = 0;
-				gameObject5.SetActive(true);
+				multiBombShown = true;
+				multiTargetLife = 0;
+				multiBomb.SetActive(true);
 			}
 			// A MULTI_ONLY campaign does not touch the single side. The matching check further
 			// down keeps SINGLE_ONLY campaigns off the multi side.
-			if (_overrideLife && !flag5 && m_lifeCampaign != null && m_lifeCampaign.GetMultiplayAvailabilty() != CampaignListItem.MULTI_FLAG.MULTI_ONLY)
+			if (_overrideLife && !singleBombShown && m_lifeCampaign != null && m_lifeCampaign.GetMultiplayAvailabilty() != CampaignListItem.MULTI_FLAG.MULTI_ONLY)
 			{
 				AddStageMessage(m_messageList_single, m_lifeCampaign.GetSetting("detailMsg", null));
-				num5 = num2;
+				singleTargetLife = campaignLifeCost;
 			}
-			if (QuestManager.Instance.CheckStaminaRefundStage(DungeonID) && num5 > 0)
+			if (QuestManager.Instance.CheckStaminaRefundStage(DungeonID) && singleTargetLife > 0)
 			{
 				// View status 1 is for the single side of the double bar. The multi branch below
 				// runs later, so when both sides qualify, status 2 wins.
@@ -189,12 +189,12 @@ public partial class PopupQuestConfirm : UIWindow
 			{
 				m_Life2_S_SingleLabel.text = string.Empty;
 			}
-			if (_overrideLife && !flag6 && m_lifeCampaign != null && m_lifeCampaign.GetMultiplayAvailabilty() != CampaignListItem.MULTI_FLAG.SINGLE_ONLY)
+			if (_overrideLife && !multiBombShown && m_lifeCampaign != null && m_lifeCampaign.GetMultiplayAvailabilty() != CampaignListItem.MULTI_FLAG.SINGLE_ONLY)
 			{
 				AddStageMessage(m_messageList_multi, m_lifeCampaign.GetSetting("detailMsg", null));
-				num6 = num2;
+				multiTargetLife = campaignLifeCost;
 			}
-			if (QuestManager.Instance.CheckStaminaRefundStage(DungeonID) && num6 > 0)
+			if (QuestManager.Instance.CheckStaminaRefundStage(DungeonID) && multiTargetLife > 0)
 			{
 				QuestManager.Instance.StaminaRefundViewStatus = 2;
 				AddStageMessage(m_messageList_multi, UIManager.LocalizeKey("CONFIRM_LIFE_REFUND_MESSAGE_SHORT", string.Empty));
@@ -228,7 +228,7 @@ public partial class PopupQuestConfirm : UIWindow
 			}
 			// Both sides count down from the same full cost to their own targets.
 			int consumeLife2 = DataAgent.Instance.GetConsumeLife(DungeonID, false, true);
-			StartCoroutine(StartLifeNumCount(type, singleLife, consumeLife2, num5, multiLife, consumeLife2, num6));
+			StartCoroutine(StartLifeNumCount(type, singleLife, consumeLife2, singleTargetLife, multiLife, consumeLife2, multiTargetLife));
 			break;
 		}
 		case LIFE_BAR_TYPE.LIFE_BAR_TYPE_COIN:
