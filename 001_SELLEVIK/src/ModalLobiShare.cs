@@ -106,7 +106,7 @@ public class ModalLobiShare : UIWindow {
 				}
 				
 				// ノーコンクリアの場合
-				if ((_getWoldStageMasterData.Type == 2) && GameManager.instance.lobiNoContinue)
+				if ((_getWoldStageMasterData.Type == (int)WorldStageMasterData.STAGE_TYPE.ORDEAL) && GameManager.instance.lobiNoContinue)
 				{
 					key = UIManager.LocalizeKey( "LOBI_META_NOCONTINUE" , "ノーコン" );
 				}
@@ -140,7 +140,7 @@ public class ModalLobiShare : UIWindow {
 			{
 				string stageName = string.Empty;
 
-				if( _getWoldStageMasterData.Type != 7 )
+				if( _getWoldStageMasterData.Type != (int)WorldStageMasterData.STAGE_TYPE.SINGLE_EVENT )
 				{
 					WorldAreaTable.WorldAreaData _worldAreaData = MasterDataAssets.GetWorldArea( _getWoldStageMasterData.WorldAreaID );
 					if ( _worldAreaData != null )
@@ -166,7 +166,7 @@ public class ModalLobiShare : UIWindow {
 				
 				// Type 5 stages list the names of the deck monsters, skipping ids with no master
 				// data.
-				if (_getWoldStageMasterData.Type == 5) {
+				if (_getWoldStageMasterData.Type == (int)WorldStageMasterData.STAGE_TYPE.CHALLENGE) {
 					sb.Append("\"party\":");
 					sb.Append("[");
 					int _idx = 0;
@@ -185,7 +185,7 @@ public class ModalLobiShare : UIWindow {
 					sb.Append(",");
 				}
 				
-				if (_getWoldStageMasterData.difficulty > 0 && _getWoldStageMasterData.Type == 2)
+				if (_getWoldStageMasterData.difficulty > 0 && _getWoldStageMasterData.Type == (int)WorldStageMasterData.STAGE_TYPE.ORDEAL)
 				{
 					sb.Append("\"difficulty\":");
 					sb.Append("\"");
@@ -222,7 +222,7 @@ public class ModalLobiShare : UIWindow {
 				}
 				
 				// 試練の塔
-				if (_getWoldStageMasterData != null && _getWoldStageMasterData.Type == 9) {
+				if (_getWoldStageMasterData != null && _getWoldStageMasterData.Type == (int)WorldStageMasterData.STAGE_TYPE.SOUL_TOWER_STAGE) {
 					if( masterDataManager.Instance.worldQuestData.soloTowerScoreData.IsAllOneTurnKill())
 					{
 						// オール1キル

@@ -226,7 +226,7 @@ public class PopupGuildMemberCalled : UIWindow
 			if (m_worldStageData == null) {
 				Debug.LogError("BCalled worldstagedata is null stageId:" + m_stageId);
 				tIsInvalidQuest = true;
-			} else if (m_worldStageData.Type == 2) {
+			} else if (m_worldStageData.Type == (int)WorldStageMasterData.STAGE_TYPE.ORDEAL) {
 				if (m_ordealStageRoot != null) {
 					// テキストのラベルの文言を作成
 					SetDifficulty(m_worldStageData.difficulty);

@@ -853,7 +853,7 @@ public partial class PopupQuestConfirm : UIWindow
 		List<int> PNP = WorldMapDataManager.Instance.GetPathAndProgress(DungeonID);
 		// Stages of type 4 take their hint from a fixed path instead of the current path and
 		// progress; the hint only shows while that path's island flag is not yet set to 1.
-		if(m_stageData.Type == 4)
+		if(m_stageData.Type == (int)WorldStageMasterData.STAGE_TYPE.SIX_BATTLE)
 		{
 			//ボーグマップはここで出す
 			int BorgPath = 36;

@@ -23,7 +23,7 @@ public partial class PopupQuestConfirm : UIWindow
 		GameObject gameObject = null;
 		int lifeCost = DataAgent.Instance.GetConsumeLife(DungeonID, false, true);
 		int campaignLifeCost = DataAgent.Instance.GetConsumeLife(DungeonID, false, false);
-		if (m_stageData.Type == 6)
+		if (m_stageData.Type == (int)WorldStageMasterData.STAGE_TYPE.DAILY)
 		{
 			// This is a linear search, and the first event whose WorldStageId matches supplies the
 			// cost. If nothing matches, the GetConsumeLife value is kept.
@@ -38,7 +38,7 @@ public partial class PopupQuestConfirm : UIWindow
 				}
 			}
 		}
-		else if (m_stageData.Type == 2 && m_lineMulti && m_Multi_firstQuest)
+		else if (m_stageData.Type == (int)WorldStageMasterData.STAGE_TYPE.ORDEAL && m_lineMulti && m_Multi_firstQuest)
 		{
 			// A first line-multi quest on a type 2 stage costs nothing. The marker shown in the
 			// default case below matches this.

@@ -248,7 +248,7 @@ public partial class PopupQuestConfirm : UIWindow
 		get
 		{
 			DebugEx.Assert (m_stageData != null, "m_stageDataが未セット");
-			return m_stageData.Type == 2 || m_stageData.Type == 10;
+			return m_stageData.Type == (int)WorldStageMasterData.STAGE_TYPE.ORDEAL || m_stageData.Type == (int)WorldStageMasterData.STAGE_TYPE.NORMAL_TOWER_STAGE;
 		}
 	}
 
@@ -508,7 +508,7 @@ public partial class PopupQuestConfirm : UIWindow
 
 		//現時点のクエストが、三獣士の六連戦の最後のクエストであるかを判定
 		//マスターマッチフラグと、クエストの内容によって、リボンが表示されうる
-		if (m_stageData.Type == 4)
+		if (m_stageData.Type == (int)WorldStageMasterData.STAGE_TYPE.SIX_BATTLE)
 		{
 			CampaignListItem item 	= masterDataManager.Instance.userEtcData.GetCampaignOfType(CampaignListItem.CAMPAIGN_TYPE.METAL_PARADISE);
 			if(item != null)
@@ -532,7 +532,7 @@ public partial class PopupQuestConfirm : UIWindow
 		// Type 10 stages get tower item buttons. If the tower item is switched on but the user
 		// owns fewer than SpecialItemUseCount of it, for example 2 owned with a cost of 3, the
 		// flag is turned off so the quest cannot start with the item in use.
-		if( m_stageData.Type == 10 )
+		if( m_stageData.Type == (int)WorldStageMasterData.STAGE_TYPE.NORMAL_TOWER_STAGE )
 		{
 			for( int i=0;i<m_towerItemIcon.Length;++i )
 			{
@@ -772,7 +772,7 @@ public partial class PopupQuestConfirm : UIWindow
 
 		// 推奨モンスター表示用データセット
 		// 魔剣強化フェスタ用処理
-		if (WQPC != null && (m_isAdviceGalnovo || m_stageData.Type == 2))
+		if (WQPC != null && (m_isAdviceGalnovo || m_stageData.Type == (int)WorldStageMasterData.STAGE_TYPE.ORDEAL))
 		{
 			WQPC.SetForAdventHint (DungeonID, m_loadButtomMonsterTexId);
 		}

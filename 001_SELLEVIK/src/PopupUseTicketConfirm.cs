@@ -469,7 +469,7 @@ public class PopupUseTicketConfirm : UIWindow
 		{
 			// Stages of type 4 reset the last path and progress to -1 instead of recording this
 			// stage.
-			if (m_stageData.Type == 4)
+			if (m_stageData.Type == (int)WorldStageMasterData.STAGE_TYPE.SIX_BATTLE)
 			{
 				WorldMapDataManager.Instance.SetLastPathAndProgress(-1, -1);
 			} 
