@@ -197,7 +197,7 @@ public class PopupNewsList : UIWindow
 					// Category 12 among the prizes is remembered so the claim-all request can pass
 					// it as m_prizeCategory. The flag is never reset, so it stays set once any
 					// build has seen such a prize.
-					if (!m_isContainMaterial && newsItems[i].PrizeDataArray[j].assetCategoryId == 12)
+					if (!m_isContainMaterial && newsItems[i].PrizeDataArray[j].assetCategoryId == (int)AssetData.CATEGORY.MATERIAL)
 					{
 						m_isContainMaterial = true;
 						Debug.Log("Yes!! these news infomations have contains material that can evolve!");

@@ -1689,7 +1689,7 @@ public class ScreenChampionship : UIScreen, IScreenChampionship
 		{
 			// AssetCategoryId 1 is a monster reward here; it uses the monster get animation
 			// instead of the item modal.
-			if (championshipRewardItem.AssetCategoryId == 1)
+			if (championshipRewardItem.AssetCategoryId == (int)AssetData.CATEGORY.MONSTER)
 			{
 				string path = "Images/QuestMonster/monster_" + championshipRewardItem.AssetValue.ToString("D4");
 				if (!AssetManager.IsImageExists(path))
@@ -1702,7 +1702,7 @@ public class ScreenChampionship : UIScreen, IScreenChampionship
 		{
 			foreach (ChampionshipCalendarStampRewardItem championshipCalendarStampRewardItem in this.MatchConfirm.LoginRewardList)
 			{
-				if (championshipCalendarStampRewardItem.AssetCategoryId == 1)
+				if (championshipCalendarStampRewardItem.AssetCategoryId == (int)AssetData.CATEGORY.MONSTER)
 				{
 					string path2 = "Images/QuestMonster/monster_" + championshipCalendarStampRewardItem.AssetValue.ToString("D4");
 					if (!AssetManager.IsImageExists(path2))
@@ -1787,7 +1787,7 @@ public class ScreenChampionship : UIScreen, IScreenChampionship
 			Dictionary<string, object> dictionary = new Dictionary<string, object>();
 			string text = "ModalStageClearItemGet";
 			bool flag = false;
-			if (_item.AssetCategoryId == 1)
+			if (_item.AssetCategoryId == (int)AssetData.CATEGORY.MONSTER)
 			{
 				flag = true;
 				text = "ModalMonsterGetAnimation";
@@ -2060,7 +2060,7 @@ public class ScreenChampionship : UIScreen, IScreenChampionship
 			Dictionary<string, object> dictionary = new Dictionary<string, object>();
 			string text = "ModalStageClearItemGet";
 			bool flag = false;
-			if (_item.AssetCategoryId == 1)
+			if (_item.AssetCategoryId == (int)AssetData.CATEGORY.MONSTER)
 			{
 				flag = true;
 				text = "ModalMonsterGetAnimation";
@@ -2074,7 +2074,7 @@ public class ScreenChampionship : UIScreen, IScreenChampionship
 			bool flag2 = false;
 			// Category 11 items of type 22 get a larger icon, 280 by 280 and raised 50, and use
 			// the other InitDropItem mode.
-			if (_item.AssetCategoryId == 11)
+			if (_item.AssetCategoryId == (int)AssetData.CATEGORY.ITEM)
 			{
 				ItemTable.ItemData itemData = MasterDataAssets.GetItemData(_item.AssetValue);
 				if (itemData.Type == 22)
