@@ -1,6 +1,6 @@
 /// <summary>
 /// The arena (PvP) and championship's information: the kinds of battle, rounds and leagues, and the
-/// state of a user in a match (the rest, the match's lobby, is in PvPInfomation.2.cs).
+/// state of a user in a match (the rest, the match's lobby, is in PvPInfomation.Npc.cs).
 /// </summary>
 public partial class PvPInfomation
 {
