@@ -778,9 +778,9 @@ public partial class battleMain : MonoBehaviour
         gb2Puzzle._PZL_TYPE typeAfter = getMonsterAttributeEggType((monsterMasterData.MONSTER_ATTRIBUTE)manyAttribute);
         // Index order here is pzlMas[j][i] with j up to 6 and i up to 5, matching
         // setPieceAttributeList's pzlMas[i][j] over the same 6 by 5 grid.
-        for (int i = 0; i < 5; ++i)
+        for (int i = 0; i < FIELD_HEIGHT; ++i)
         {
-          for (int j = 0; j < 6; ++j)
+          for (int j = 0; j < FIELD_WIDTH; ++j)
           {
             pzl_no = pzlMas[j][i].pzl;
             
@@ -851,9 +851,9 @@ public partial class battleMain : MonoBehaviour
 
     // 色の判別
     int pzl_id;
-    for (int i = 0; i < 6; ++i)
+    for (int i = 0; i < FIELD_WIDTH; ++i)
     {
-      for (int j = 0; j < 5; ++j)
+      for (int j = 0; j < FIELD_HEIGHT; ++j)
       {
         pzl_id = pzlMas[i][j].pzl;
 

@@ -10,22 +10,22 @@ public partial class battleMain : MonoBehaviour {
 
         // Board is 6 columns by 5 rows; checkPieceChange is cleared before use since it
         // accumulates the union of every match found below.
-        for(int num1 = 0; num1 < 6; num1++) {
-            for(int num2 = 0; num2 < 5; num2++) {
+        for(int num1 = 0; num1 < FIELD_WIDTH; num1++) {
+            for(int num2 = 0; num2 < FIELD_HEIGHT; num2++) {
                 checkPieceChange[num1][num2] = false;
             }
         }
 
 
         gb2Puzzle._PZL_TYPE type = getSkillTargetType((masterDataManager.SKILL_TARGET_ATTRIBUTE)BattlePlayer.unitData[_unit].skillData.actionSkillList[_skillIndex].actionSkillData.SkillAttribute);
-        for(int num2 = 0; num2 < 5; num2++) {
-            for(int num1 = 0; num1 < 6; num1++) {
+        for(int num2 = 0; num2 < FIELD_HEIGHT; num2++) {
+            for(int num1 = 0; num1 < FIELD_WIDTH; num1++) {
                 // A piece is marked for change when it lies on any arrangement match, in any of
                 // the four directions, from any start cell; checkPieceChange collects the union
                 // across all starts.
                 if(checkSkillArrangementDirection(_unit, _skillIndex, num1, num2, type, true)) {
-                    for(int num3 = 0; num3 < 6; num3++) {
-                        for(int num4 = 0; num4 < 5; num4++) {
+                    for(int num3 = 0; num3 < FIELD_WIDTH; num3++) {
+                        for(int num4 = 0; num4 < FIELD_HEIGHT; num4++) {
                             if(checkPieceTarget[num3][num4]) {
                                 checkPieceChange[num3][num4] = true;
                             }
@@ -34,8 +34,8 @@ public partial class battleMain : MonoBehaviour {
                     blnResult = true;
                 }
                 if(checkSkillArrangementDirectionLeft(_unit, _skillIndex, num1, num2, type, true)) {
-                    for(int num3 = 0; num3 < 6; num3++) {
-                        for(int num4 = 0; num4 < 5; num4++) {
+                    for(int num3 = 0; num3 < FIELD_WIDTH; num3++) {
+                        for(int num4 = 0; num4 < FIELD_HEIGHT; num4++) {
                             if(checkPieceTarget[num3][num4]) {
                                 checkPieceChange[num3][num4] = true;
                             }
@@ -44,8 +44,8 @@ public partial class battleMain : MonoBehaviour {
                     blnResult = true;
                 }
                 if(checkSkillArrangementDirectionAbove(_unit, _skillIndex, num1, num2, type, true)) {
-                    for(int num3 = 0; num3 < 6; num3++) {
-                        for(int num4 = 0; num4 < 5; num4++) {
+                    for(int num3 = 0; num3 < FIELD_WIDTH; num3++) {
+                        for(int num4 = 0; num4 < FIELD_HEIGHT; num4++) {
                             if(checkPieceTarget[num3][num4]) {
                                 checkPieceChange[num3][num4] = true;
                             }
@@ -54,8 +54,8 @@ public partial class battleMain : MonoBehaviour {
                     blnResult = true;
                 }
                 if(checkSkillArrangementDirectionLower(_unit, _skillIndex, num1, num2, type, true)) {
-                    for(int num3 = 0; num3 < 6; num3++) {
-                        for(int num4 = 0; num4 < 5; num4++) {
+                    for(int num3 = 0; num3 < FIELD_WIDTH; num3++) {
+                        for(int num4 = 0; num4 < FIELD_HEIGHT; num4++) {
                             if(checkPieceTarget[num3][num4]) {
                                 checkPieceChange[num3][num4] = true;
                             }
@@ -68,8 +68,8 @@ public partial class battleMain : MonoBehaviour {
 
         // Copy the union back into checkPieceTarget so callers see every matched cell, then reset
         // checkPieceChange for the next call.
-        for(int num1 = 0; num1 < 6; num1++) {
-            for(int num2 = 0; num2 < 5; num2++) {
+        for(int num1 = 0; num1 < FIELD_WIDTH; num1++) {
+            for(int num2 = 0; num2 < FIELD_HEIGHT; num2++) {
                 checkPieceTarget[num1][num2] = false;
                 if(checkPieceChange[num1][num2]) {
                     checkPieceTarget[num1][num2] = true;
@@ -138,8 +138,8 @@ public partial class battleMain : MonoBehaviour {
 
         switch(mSeqActionSkillChangeColor) {
             case _SEQ_ACTION_SKILL_CHANGE_COLOR._SEQ_ACTION_SKILL_CHANGE_COLOR_INIT:
-                for(int num1 = 0; num1 < 6; num1++) {
-                    for(int num2 = 0; num2 < 5; num2++) {
+                for(int num1 = 0; num1 < FIELD_WIDTH; num1++) {
+                    for(int num2 = 0; num2 < FIELD_HEIGHT; num2++) {
                         checkPieceSkillUsed[num1][num2] = false;
                     }
                 }
@@ -153,8 +153,8 @@ public partial class battleMain : MonoBehaviour {
                 // Defaults to END; it is replaced below only when a ready unit is found, so a pass
                 // with no ready unit finishes.
                 mSeqActionSkillChangeColor = _SEQ_ACTION_SKILL_CHANGE_COLOR._SEQ_ACTION_SKILL_CHANGE_COLOR_END;
-                for(int num1 = 0; num1 < 6; num1++) {
-                    for(int num2 = 0; num2 < 5; num2++) {
+                for(int num1 = 0; num1 < FIELD_WIDTH; num1++) {
+                    for(int num2 = 0; num2 < FIELD_HEIGHT; num2++) {
                         checkPieceTarget[num1][num2] = false;
                     }
                 }
@@ -301,8 +301,8 @@ public partial class battleMain : MonoBehaviour {
                 // Defaults to END; it moves to TARGET_EFFECT only if a qualifying unit is reached
                 // below.
                 mSeqActionSkillCheck = _SEQ_ACTION_SKILL_CHECK._SEQ_ACTION_SKILL_CHECK_END;
-                for(int num1 = 0; num1 < 6; num1++) {
-                    for(int num2 = 0; num2 < 5; num2++) {
+                for(int num1 = 0; num1 < FIELD_WIDTH; num1++) {
+                    for(int num2 = 0; num2 < FIELD_HEIGHT; num2++) {
                         checkPieceTarget[num1][num2] = false;
                     }
                 }
@@ -497,8 +497,8 @@ public partial class battleMain : MonoBehaviour {
                         pzl[puzzle].silenceEffect();
                     }
                 }
-                for (int num1 = 0; num1 < 6; num1++) {
-                	for (int num2 = 0; num2 < 5; num2++) {
+                for (int num1 = 0; num1 < FIELD_WIDTH; num1++) {
+                	for (int num2 = 0; num2 < FIELD_HEIGHT; num2++) {
                         // Each silence core on the board plays its effect once, coloured by the
                         // attribute of the first silenced ready unit.
                         int puzzle = pzlMas[num1][num2].pzl;
@@ -579,8 +579,8 @@ public partial class battleMain : MonoBehaviour {
             pieceSealedLot[num1] = 0;
         }
 
-        for(int num1 = 0; num1 < 6; num1++) {
-            for(int num2 = 0; num2 < 5; num2++) {
+        for(int num1 = 0; num1 < FIELD_WIDTH; num1++) {
+            for(int num2 = 0; num2 < FIELD_HEIGHT; num2++) {
                 puzzle = pzlMas[num1][num2].pzl;
                 if (puzzle == -1) continue;
 

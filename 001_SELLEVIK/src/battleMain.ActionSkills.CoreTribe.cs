@@ -37,8 +37,8 @@ public partial class battleMain : MonoBehaviour{
 		checkIndex.Clear();
 		//-------------------------------------------------
 		// 先に対象となるパズルのリストアップ
-		for( int j = 0 ; j < 6 ; j++ ){
-			for( int i = 0 ; i < 5 ; i++ ){
+		for( int j = 0 ; j < FIELD_WIDTH ; j++ ){
+			for( int i = 0 ; i < FIELD_HEIGHT ; i++ ){
 				corePuzzle = pzlMas[j][i].pzl;
 				if( corePuzzle == -1 )continue;
 				if( _targetType == 11 ){
@@ -400,8 +400,8 @@ public partial class battleMain : MonoBehaviour{
 		// 消す対象にならないパネル
 		// 削除対象にならないコア
 		// 先に対象となるパズルのリストアップ
-		for( int j = 0 ; j < 6 ; j++ ){
-			for( int i = 0 ; i < 5 ; i++ ){
+		for( int j = 0 ; j < FIELD_WIDTH ; j++ ){
+			for( int i = 0 ; i < FIELD_HEIGHT ; i++ ){
 				pieceIndex = pzlMas[j][i].pzl;
 				if( pieceIndex == -1 )continue;
 				// Broken spaces, enemy cores and pieces whose condition excludes them keep their
@@ -1063,8 +1063,8 @@ public partial class battleMain : MonoBehaviour{
 		List<int> checkIndex = new List<int>();
 		bool ret = false;
 
-		for( int j = 0 ; j < 6 ; j++ ){
-			for( int i = 0 ; i < 5 ; i++ ){
+		for( int j = 0 ; j < FIELD_WIDTH ; j++ ){
+			for( int i = 0 ; i < FIELD_HEIGHT ; i++ ){
 				pieceIndex = pzlMas[j][i].pzl;
 				if( pieceIndex == -1 )continue;
 				if( checkBrokenSpace(pieceIndex)){

@@ -85,9 +85,9 @@ public partial class battleMain : MonoBehaviour
 	private bool transFreezeCondition(int _turnUserId)
 	{
 		bool result = false;
-		for (int i = 0; i < 6; i++)
+		for (int i = 0; i < FIELD_WIDTH; i++)
 		{
-			for (int j = 0; j < 5; j++)
+			for (int j = 0; j < FIELD_HEIGHT; j++)
 			{
 				int num = this.pzlMas[i][j].pzl;
 				if (num != -1)
@@ -132,9 +132,9 @@ public partial class battleMain : MonoBehaviour
 	private bool transWhirlWindCondition(int _turnUserId)
 	{
 		bool result = false;
-		for (int i = 0; i < 6; i++)
+		for (int i = 0; i < FIELD_WIDTH; i++)
 		{
-			for (int j = 0; j < 5; j++)
+			for (int j = 0; j < FIELD_HEIGHT; j++)
 			{
 				int num = this.pzlMas[i][j].pzl;
 				if (num != -1)
@@ -281,9 +281,9 @@ public partial class battleMain : MonoBehaviour
 		List<int> list = new List<int>();
 		list.Clear();
 		// Broken spaces and enemy cores are never candidates for darkness.
-		for (int i = 0; i < 6; i++)
+		for (int i = 0; i < FIELD_WIDTH; i++)
 		{
-			for (int j = 0; j < 5; j++)
+			for (int j = 0; j < FIELD_HEIGHT; j++)
 			{
 				int num = this.pzlMas[i][j].pzl;
 				if (num != -1)
@@ -319,9 +319,9 @@ public partial class battleMain : MonoBehaviour
 
 	private void refreshPieceDarkness()
 	{
-		for (int i = 0; i < 6; i++)
+		for (int i = 0; i < FIELD_WIDTH; i++)
 		{
-			for (int j = 0; j < 5; j++)
+			for (int j = 0; j < FIELD_HEIGHT; j++)
 			{
 				int num = this.pzlMas[i][j].pzl;
 				if (num != -1)
@@ -524,9 +524,9 @@ public partial class battleMain : MonoBehaviour
 
 	private void reduceTurnHealBoard(int _turnUserId)
 	{
-		for (int i = 0; i < 6; i++)
+		for (int i = 0; i < FIELD_WIDTH; i++)
 		{
-			for (int j = 0; j < 5; j++)
+			for (int j = 0; j < FIELD_HEIGHT; j++)
 			{
 				this.reduceTurnHealBoardParamList(i, j, _turnUserId);
                 // Any cell whose list is empty is reset. This includes cells that never had a heal
@@ -589,9 +589,9 @@ public partial class battleMain : MonoBehaviour
 
 	private void changeDispHealBoard(bool _active)
 	{
-		for (int i = 0; i < 6; i++)
+		for (int i = 0; i < FIELD_WIDTH; i++)
 		{
-			for (int j = 0; j < 5; j++)
+			for (int j = 0; j < FIELD_HEIGHT; j++)
 			{
 				if (this.pzlMas[i][j].heal)
 				{

@@ -29,8 +29,8 @@ public partial class battleMain : MonoBehaviour {
 		multiPlayerTurnInfoObject.SetActive(false);
 		// The board is walked as 6 columns by 5 rows. A cell whose pzl is -1 holds no piece and is
 		// skipped.
-		for(int j=0; j<6; ++j){
-		for(int i=0; i<5; ++i){
+		for(int j=0; j<FIELD_WIDTH; ++j){
+		for(int i=0; i<FIELD_HEIGHT; ++i){
 			pzlMas[j][i].bgObj.SetActive(false);
 			int pzlIndex = pzlMas[j][i].pzl;
 			if(pzlIndex != -1){
