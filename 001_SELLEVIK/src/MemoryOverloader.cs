@@ -119,8 +119,7 @@ public sealed class MemoryOverloader : MonoBehaviour
 		}
 		// For example, one array of 2,621,440 chars gives 5,242,880 bytes, which shows as 5.
 		size = size * sizeof(char);
-		float mbSize = (float)size / 1024.0f / 1024.0f;
-		return mbSize;
+		return (float)size / 1024.0f / 1024.0f;
 	}
 	void IncreaseTextureMemoryETC()
 	{
@@ -200,7 +199,6 @@ public sealed class MemoryOverloader : MonoBehaviour
 	{
 		// Counts one unit per held texture reference, so a single press of 30 successful loads
 		// adds 30.
-		float mbSize = m_texList.Count * 1.0f;
-		return mbSize;
+		return m_texList.Count * 1.0f;
 	}
 }

@@ -175,8 +175,7 @@ public class PvPUserClassInfo
 	
 	public static string GetClassIconSpriteName(int Class)
 	{
-		string name ="rank_"+((PvPUserData.PvPClass)Class).ToString();
-		return name;
+		return "rank_"+((PvPUserData.PvPClass)Class).ToString();
 	}
 	#endregion
 }

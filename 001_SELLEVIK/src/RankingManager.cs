@@ -492,15 +492,13 @@ public class RankingManager : MonoBehaviour {
 			if (highestRank <= 0) {
 				return UIManager.LocalizeKey("RESULT_RANK_NAME") + (-highestRank).ToString("n0") +   UIManager.LocalizeKey("ABOVE");
 			} else {
-				string title = UIUtil.Format(UIManager.LocalizeKey("POPUP_RANKING_SAME_RANK_TAB"), lowestRank, highestRank); 
-				return title;
+				return UIUtil.Format(UIManager.LocalizeKey("POPUP_RANKING_SAME_RANK_TAB"), lowestRank, highestRank);
 			}
 		case RankingManager.RankingType.RIVALS:
 			if (highestRank <= 0) {
 				return UIManager.LocalizeKey("RESULT_RANK_NAME") + (-highestRank).ToString("n0") +   UIManager.LocalizeKey("ABOVE");
 			} else {
-				string title = UIUtil.Format(UIManager.LocalizeKey("POPUP_RANKING_SAME_RANK_TAB"), lowestRank, highestRank); 
-				return title;
+				return UIUtil.Format(UIManager.LocalizeKey("POPUP_RANKING_SAME_RANK_TAB"), lowestRank, highestRank);
 			}
 		default:
 			return string.Empty;

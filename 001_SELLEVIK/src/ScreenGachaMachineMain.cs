@@ -249,7 +249,7 @@ public class ScreenGachaMachineMain : UIScreen {
 	private GameObject m_electricShockEffect;
 
 	void Awake() {
-		var starsObject = (GameObject)Instantiate(rarityStarsPrefab);
+		var starsObject = Instantiate(rarityStarsPrefab);
 		starsObject.transform.parent = this.transform;
 		rareStars = starsObject.gameObject.GetComponent<RarityStars>();
 	}
@@ -599,8 +599,8 @@ public class ScreenGachaMachineMain : UIScreen {
 			Vector3 position = new Vector3(posX, posY, 0f);
 			Vector3 vector3 = new Vector3(0f, 0.5f, 0f);
 			Quaternion rotation = Quaternion.identity;
-			GameObject ball = Instantiate(gachaBallPrefab, position, rotation) as GameObject;
-			GameObject backBall = Instantiate(gachaBallPrefab, position + vector3, rotation) as GameObject;
+			GameObject ball = Instantiate(gachaBallPrefab, position, rotation);
+			GameObject backBall = Instantiate(gachaBallPrefab, position + vector3, rotation);
 			ball.transform.parent = this.ballParent;
 			ball.transform.localScale = new Vector3(ballScale, ballScale, 1f);
 			GachaBall gachaBall = ball.GetComponent<GachaBall>();
@@ -635,7 +635,7 @@ public class ScreenGachaMachineMain : UIScreen {
 		// Five reusable drop balls. DropMultiBall cycles through them, so a sixth drop moves the
 		// first one back to the spout.
 		for (int i = 0; i < 5; i++) {
-			GameObject ball = Instantiate(this.gachaBallPrefab) as GameObject;
+			GameObject ball = Instantiate(this.gachaBallPrefab);
 			ball.transform.parent = this.dropBallParent;
 			ball.transform.localScale = Vector3.one * 0.9f;
 			GachaBall gachaBall = ball.GetComponent<GachaBall>();
@@ -650,8 +650,7 @@ public class ScreenGachaMachineMain : UIScreen {
 	/// Only copies the array; the order is kept as it is.
 	/// </summary>
 	private GachaBallDto[] ShuffleBalls(GachaBallDto[] unshuffledBalls) {
-		GachaBallDto[] list = unshuffledBalls.ToArray();
-		return list;
+		return unshuffledBalls.ToArray();
 	}
 
 	private void DropSingle(GachaBallType gachaBallType) {

@@ -89,8 +89,7 @@ public class WeaponManager : Singleton<WeaponManager> {
 
     public List<UserWeaponData> GetUserWeaponDatas() {
         // Returns a new list, so callers may sort or filter it without touching the dictionary.
-        List<UserWeaponData> list = new List<UserWeaponData>(m_userWeaponDataList.Values);
-        return list;
+        return new List<UserWeaponData>(m_userWeaponDataList.Values);
     }
 
     public UserWeaponData GetEquippedWeapon(int _usrMonsterId) {
