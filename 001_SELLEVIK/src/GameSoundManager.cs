@@ -1652,7 +1652,7 @@ public class GameSoundManager : MonoBehaviour {
 
         // Bundle index comes from the enum value. Example: sound 450 / 300 = 1, which opens
         // "Sound/SoundBundle_0300". The bundle is cached only when opening succeeds.
-        int BundleIndex = (int)_se / (int)ASSET_BUNDLE_SPLIT;
+        int BundleIndex = (int)_se / ASSET_BUNDLE_SPLIT;
         AssetBundle bundle = null;
         if ( m_soundBundle.ContainsKey(BundleIndex) )
         {
@@ -1812,7 +1812,7 @@ public class GameSoundManager : MonoBehaviour {
 
                 if (m_Sounds[(_SOUND_SE)i].seClip == null)
                 {
-                    int BundleIndex = i / (int)ASSET_BUNDLE_SPLIT;
+                    int BundleIndex = i / ASSET_BUNDLE_SPLIT;
                     AssetBundle bundle = null;
                     if (m_soundBundle.ContainsKey(BundleIndex))
                     {

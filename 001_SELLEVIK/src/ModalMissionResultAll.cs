@@ -381,7 +381,7 @@ public class ModalMissionResultAll : UIWindow
 			m_monsterCount++;
 		}else if( _praizeData.prizeCategory == (int)AssetData.CATEGORY.MONSTER_PIECE )
 		{
-			MonsterChunkTable.MonsterChunkData chunkData = MasterDataAssets.GetMonsterChunkRecord( (int)_praizeData.prizeValue );
+			MonsterChunkTable.MonsterChunkData chunkData = MasterDataAssets.GetMonsterChunkRecord( _praizeData.prizeValue );
 			if( chunkData != null )
 			{
 				var param = new Dictionary<string, object>();
@@ -410,7 +410,7 @@ public class ModalMissionResultAll : UIWindow
 			//図鑑付きならそっちの描画をする
 			//図鑑IDをうまく取り出すのは現時点では不可
 			//ミッション報酬に図鑑付きのアビリティ獲得があった場合には図鑑が出ないことになる
-			monsterMasterData monsterData = masterDataManager.Instance.getMonsterMasterData((int)_praizeData.prizeExtraValue);
+			monsterMasterData monsterData = masterDataManager.Instance.getMonsterMasterData(_praizeData.prizeExtraValue);
 			if (monsterData != null)
 			{
 				AbilityTable.AbilityData ability = MasterDataAssets.GetAbilityRecord(monsterData.SecretAbilityId1);

@@ -39,10 +39,10 @@ public class ModalMultiContinueSingleConfirm : UIWindow {
 		string subMsg = string.Empty;
 
 		//最大スタミナ取得
-		int maxLife   = (int)DataAgent.Instance.MaxLife;
+		int maxLife   = DataAgent.Instance.MaxLife;
 
 		//現在持っているスタミナ取得
-		int Life      = (int)DataAgent.Instance.Life;
+		int Life      = DataAgent.Instance.Life;
 
 		// A host retire request overrides the title. The description depends only on whether the
 		// unit died.

@@ -1945,7 +1945,7 @@ public class ModalStageClear : UIWindow
             comEffectPanel.transform.FindChild("PreEffect").gameObject.SetActive(false);
 
             GameObject goAwakenAnimationRef = AssetManager.LoadGameObject("Quest/Parts/ArousalAbility", string.Empty, typeof(GameObject)) as GameObject;
-            GameObject go = GameObject.Instantiate(goAwakenAnimationRef) as GameObject;
+            GameObject go = GameObject.Instantiate(goAwakenAnimationRef);
             ArousalAnimationManager animManager = go.GetComponent<ArousalAnimationManager>();
             Transform trans = go.transform;
             trans.parent = comEffectPanel.transform;

@@ -79,7 +79,7 @@ public class MonsterInfoMonsterAnim : MonoBehaviour
 
         for (int i = 0; i < mainFloatTextPositions.Length; i++)
 		{
-            GameObject o = (GameObject)Instantiate(mainFloatTextPrefabList[(int)m_mainRiseType-1]);
+            GameObject o = Instantiate(mainFloatTextPrefabList[(int)m_mainRiseType-1]);
             FloatText floatText = o.GetComponent<FloatText>();
 			floatText.SetStartPosition( mainFloatTextPositions[i].position );
 
@@ -93,7 +93,7 @@ public class MonsterInfoMonsterAnim : MonoBehaviour
 
 		for( int i=0; i<subFloatTextPositions.Length; i++ )
 		{
-			GameObject o = (GameObject)Instantiate( floatTextPrefab );
+			GameObject o = Instantiate( floatTextPrefab );
 			FloatText floatText = o.GetComponent<FloatText>();
 			floatText.SetStartPosition( subFloatTextPositions[i].position );
 			

@@ -3250,7 +3250,7 @@ public class PopupEventList : UIWindow
         for (int i = 0; i < this.m_forceOpenWidgetParamList.Count && i < maxObjectCache; i++)
         {
             // prefab生成して親に紐付け・ポジション調整(初期化も兼ねている)
-            GameObject newPart = Instantiate(this.m_forceOpenWidgetPrefab) as GameObject;
+            GameObject newPart = Instantiate(this.m_forceOpenWidgetPrefab);
             UIUtil.SetParent(newPart.transform, this.m_wrapContent.transform, true);
             // prefabのスクリプト部分を取得して、初期化
             WidgetMonsterIconForceOpen part = newPart.GetComponent<WidgetMonsterIconForceOpen>();

@@ -478,7 +478,7 @@ public class PopupTrade : UIWindow
 				// List生成
 				for(int i=0; (i < ExchangeRewardList.Count) && (i < MaxDisplayNum); ++i) 
 				{
-					GameObject obj = Instantiate(m_listPartPrefab) as GameObject;
+					GameObject obj = Instantiate(m_listPartPrefab);
 					UIUtil.SetParent(obj.transform, m_wrapContent.transform);
 					float offset = m_wrapContent.itemSize * -i;
 					obj.transform.localPosition = new Vector3(obj.transform.localPosition.x, offset, 0.0f);

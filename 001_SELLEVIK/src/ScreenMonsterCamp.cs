@@ -180,13 +180,13 @@ public class ScreenMonsterCamp : UIScreen, MonsterAuraEffectUser {
 			levelUpDiscEffectOrder.Add(i+1);
 
 			if (i != 0) {
-				GameObject temp = (GameObject) Instantiate (FX_LevelUp.gameObject);
+				GameObject temp = Instantiate (FX_LevelUp.gameObject);
 				temp.transform.parent = FX_LevelUp.transform.parent;
 				temp.transform.localScale = FX_LevelUp.transform.localScale;
 				temp.transform.localPosition = FX_LevelUp.transform.localPosition;
 				FX_LevelUpPool[i] = temp.GetComponent<ParticleSystem>();
 				
-				temp = (GameObject) Instantiate (FX_LevelUpDisc.gameObject);
+				temp = Instantiate (FX_LevelUpDisc.gameObject);
 				temp.transform.parent = FX_LevelUpDisc.transform.parent;
 				temp.transform.localScale = FX_LevelUpDisc.transform.localScale;
 				temp.transform.localPosition = FX_LevelUpDisc.transform.localPosition;

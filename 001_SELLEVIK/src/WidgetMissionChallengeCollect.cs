@@ -399,7 +399,7 @@ public class WidgetMissionChallengeCollect : UICommonWidget , IAlviVoTweenListen
 					break;
 				}
 			}
-			data.Add("useMinimumAnimation", (object)true);
+			data.Add("useMinimumAnimation", true);
 
 			m_widgetGrade = UIManager.LoadCommonWidget( "WidgetGradeChallenge", data, m_gradeWidgetLocator, true );
 		}

@@ -32,7 +32,7 @@ public class WidgetQuestPartyLight : UICommonWidget {
         if (MonsterIconList != null) {
             for (int i = 0; i < MonsterIconList.Count; i++) {
                 if (!!MonsterIconList[i]) {
-                    GameObject iconObject = ((Component)UIManager.LoadCommonWidget("WidgetMonsterIconLight", null, null, true)).gameObject;
+                    GameObject iconObject = UIManager.LoadCommonWidget("WidgetMonsterIconLight", null, null, true).gameObject;
                     MonsterIconLight icon = iconObject.GetComponent<MonsterIconLight>();
                     icon.SetupDefaultIcon(false, false);
                     MonsterIconLightList.Add(icon);

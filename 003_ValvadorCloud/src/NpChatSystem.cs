@@ -423,7 +423,7 @@ namespace Valvador.Cloud
 
             // Option must hold roomId or this throws. data.Option is the same dictionary as
             // response.Option, so the Remove below also changes the response.
-            data.RoomId= ((Dictionary<string, object>)response.Option)[TCP_ROOM_ID] as string;
+            data.RoomId= response.Option[TCP_ROOM_ID] as string;
             string sendid = response.Sender.ToString();
             // NumberStyles.None accepts digits only. "12345" parses, while " 12" or "-1" throws
             // FormatException.
@@ -449,7 +449,7 @@ namespace Valvador.Cloud
             List<NpChatMsgLogData> Body = response.Body as List<NpChatMsgLogData>;
             List<NpChatMessageData> msgLogList = new List<NpChatMessageData>();
             //RoomIDだけがOptionに取得されている
-            string RoomID = (string)((Dictionary<string, object>)response.Option)[TCP_ROOM_ID];
+            string RoomID = (string)response.Option[TCP_ROOM_ID];
 
             for (int i = 0; i < Body.Count; ++i)
             {

@@ -368,7 +368,7 @@ namespace Valvador.Vrmp {
 			byte[] headerMsgBuffer = new byte[HEADER_SIZE];
 			System.Array.Copy ( headrerBuffer, headerMsgBuffer, HEADER_DATA_SIZE );
 			// Byte 4 is the message-pack type 1; bytes 5 to 9 stay zero.
-			headerMsgBuffer[HEADER_DATA_SIZE] = (byte) BUFFER_TYPE_MSG_PACK;
+			headerMsgBuffer[HEADER_DATA_SIZE] = BUFFER_TYPE_MSG_PACK;
 
 			// ストリームに書き込んで終わり
 			// データサイズ

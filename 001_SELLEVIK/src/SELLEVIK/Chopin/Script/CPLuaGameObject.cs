@@ -108,7 +108,7 @@ namespace SELLEVIK.Chopin.Script
 
 			// Returns null when the prefab is missing. The clone keeps Unity's "(Clone)" name
 			// suffix.
-			return new CpLuaGameObject( Object.Instantiate( copyobj ) as GameObject );
+			return new CpLuaGameObject( Object.Instantiate( copyobj ) );
 		}
 
 		public static CpLuaGameObject Copy(GameObject gobj, string name)
@@ -116,7 +116,7 @@ namespace SELLEVIK.Chopin.Script
 			if( gobj == null )
 				return null;
 
-			GameObject noew_object = Object.Instantiate( gobj ) as GameObject;
+			GameObject noew_object = Object.Instantiate( gobj );
 			// A null or empty name keeps the name Unity gives the clone.
 			if( string.IsNullOrEmpty( name ) == false )
 			{
