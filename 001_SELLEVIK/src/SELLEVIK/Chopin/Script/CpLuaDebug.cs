@@ -165,7 +165,9 @@ namespace SELLEVIK.Chopin.Script
                 var table_object = new DictionaryTableInfo();
                 table_object.Index = 0;
 
-                table_object.Name = lua_state.ToString(-2);
+                lua_state.PushValue(-2);
+                table_object.Name = lua_state.ToString(-1);
+                lua_state.Pop(1);
                 table_object.Type = lua_state.Type(-1);
                 table_object.Value = CpLuaStackControl.ToValue(lua_state, -1, true);
 
