@@ -322,23 +322,23 @@ public partial class battleMain : MonoBehaviour
 		{
 			for (int j = 0; j < FIELD_HEIGHT; j++)
 			{
-				int num = this.pzlMas[i][j].pzl;
-				if (num == -1)
+				int piece = this.pzlMas[i][j].pzl;
+				if (piece == -1)
 				{
 					continue;
 				}
-				if (this.checkBrokenSpace(num))
+				if (this.checkBrokenSpace(piece))
 				{
 					continue;
 				}
-				if (this.checkEnemyCore(this.pzl[num].type, true))
+				if (this.checkEnemyCore(this.pzl[piece].type, true))
 				{
 					continue;
 				}
-				this.pzl[num].initPieceCoverDarkness();
+				this.pzl[piece].initPieceCoverDarkness();
 				if (this.pieceBlindnessEffectPrefab != null)
 				{
-					this.loadEffectDataParticle(this.pieceBlindnessEffectPrefab, this.pzl[num].getWorldPos().x, this.pzl[num].getWorldPos().y, 2f, false);
+					this.loadEffectDataParticle(this.pieceBlindnessEffectPrefab, this.pzl[piece].getWorldPos().x, this.pzl[piece].getWorldPos().y, 2f, false);
 				}
 			}
 		}
@@ -353,20 +353,20 @@ public partial class battleMain : MonoBehaviour
 		{
 			for (int j = 0; j < FIELD_HEIGHT; j++)
 			{
-				int num = this.pzlMas[i][j].pzl;
-				if (num == -1)
+				int piece = this.pzlMas[i][j].pzl;
+				if (piece == -1)
 				{
 					continue;
 				}
-				if (this.checkBrokenSpace(num))
+				if (this.checkBrokenSpace(piece))
 				{
 					continue;
 				}
-				if (this.checkEnemyCore(this.pzl[num].type, true))
+				if (this.checkEnemyCore(this.pzl[piece].type, true))
 				{
 					continue;
 				}
-				this.pzl[num].virticalFadePieceCoverDarkness();
+				this.pzl[piece].virticalFadePieceCoverDarkness();
 			}
 		}
 	}
@@ -377,12 +377,12 @@ public partial class battleMain : MonoBehaviour
 		{
 			for (int j = 0; j < FIELD_HEIGHT; j++)
 			{
-				int num = this.pzlMas[i][j].pzl;
-				if (num == -1)
+				int piece = this.pzlMas[i][j].pzl;
+				if (piece == -1)
 				{
 					continue;
 				}
-				this.pzl[num].endPieceCoverDarkness();
+				this.pzl[piece].endPieceCoverDarkness();
 			}
 		}
 	}
@@ -393,8 +393,8 @@ public partial class battleMain : MonoBehaviour
 		{
 			// In PVP the floor darkens while either side has darkness pieces in stock. In other
 			// modes it darkens once any weapon darkness skill has been used.
-			int num = BattlePlayer.getStockPieceDarkness() + BattleEnemyPlayer.getStockPieceDarkness();
-			if (num > 0)
+			int stockedDarkness = BattlePlayer.getStockPieceDarkness() + BattleEnemyPlayer.getStockPieceDarkness();
+			if (stockedDarkness > 0)
 			{
 				return true;
 			}
@@ -408,21 +408,21 @@ public partial class battleMain : MonoBehaviour
 
 	private void updatePuzzleFloorBgDarkness()
 	{
-		bool flag = this.ckeckDarknessFloorBg();
+		bool darkFloor = this.ckeckDarknessFloorBg();
 		for (int i = 0; i < FIELD_WIDTH; i++)
 		{
 			for (int j = 0; j < FIELD_HEIGHT; j++)
 			{
-				float num = this.pzlMas[i][j].bgObjSprite.alpha * 255f;
+				float alpha = this.pzlMas[i][j].bgObjSprite.alpha * 255f;
 				// Only squares with gimmickType 0 are dimmed. The current alpha is carried over,
 				// so fades in progress are kept.
-				if (flag && this.pzlMas[i][j].gimmickType == 0)
+				if (darkFloor && this.pzlMas[i][j].gimmickType == 0)
 				{
-					this.pzlMas[i][j].bgObjSprite.color = Util.convertColor(100f, 100f, 100f, num);
+					this.pzlMas[i][j].bgObjSprite.color = Util.convertColor(100f, 100f, 100f, alpha);
 				}
 				else
 				{
-					this.pzlMas[i][j].bgObjSprite.color = Util.convertColor(255f, 255f, 255f, num);
+					this.pzlMas[i][j].bgObjSprite.color = Util.convertColor(255f, 255f, 255f, alpha);
 				}
 			}
 		}
@@ -527,8 +527,8 @@ public partial class battleMain : MonoBehaviour
 	{
 		for (int i = 0; i < m_weaponSlashTargetList.Count; i++)
 		{
-			int num = m_weaponSlashTargetList[i];
-			if (num == -1)
+			int target = m_weaponSlashTargetList[i];
+			if (target == -1)
 			{
 				continue;
 			}
@@ -536,13 +536,13 @@ public partial class battleMain : MonoBehaviour
 			float _y;
 			if (checkTargetEnemyPlayer())
 			{
-				_x = BattleEnemyPlayer.unitData[num].getWorldPos().x;
-				_y = BattleEnemyPlayer.unitData[num].getWorldPos().y;
+				_x = BattleEnemyPlayer.unitData[target].getWorldPos().x;
+				_y = BattleEnemyPlayer.unitData[target].getWorldPos().y;
 			}
 			else
 			{
-				_x = enemyList[num].getWorldPos().x;
-				_y = enemyList[num].getWorldPos().y;
+				_x = enemyList[target].getWorldPos().x;
+				_y = enemyList[target].getWorldPos().y;
 			}
 			setWeaponSlashEffectList(_x, _y, _attribute);
 		}
@@ -555,39 +555,39 @@ public partial class battleMain : MonoBehaviour
 		{
 			return;
 		}
-		GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(m_weaponSlashEffectPrefab);
-		gameObject.transform.parent = unitSkillEffectParent.transform;
-		Util.SetX(gameObject.transform, _x);
-		Util.SetY(gameObject.transform, _y);
-		if (gameObject.GetComponent<ParticleColorChange>() != null)
+		GameObject effect = (GameObject)UnityEngine.Object.Instantiate(m_weaponSlashEffectPrefab);
+		effect.transform.parent = unitSkillEffectParent.transform;
+		Util.SetX(effect.transform, _x);
+		Util.SetY(effect.transform, _y);
+		if (effect.GetComponent<ParticleColorChange>() != null)
 		{
-			gameObject.GetComponent<ParticleColorChange>().changeColor((monsterMasterData.MONSTER_ATTRIBUTE)_attribute, monsterMasterData.MONSTER_ATTRIBUTE.ATTRIBUTE_NONE);
+			effect.GetComponent<ParticleColorChange>().changeColor((monsterMasterData.MONSTER_ATTRIBUTE)_attribute, monsterMasterData.MONSTER_ATTRIBUTE.ATTRIBUTE_NONE);
 		}
-		gameObject.SetActive(true);
+		effect.SetActive(true);
 		// Stop and Clear run before Play so the particle system restarts from an empty state on
 		// every instantiation.
-		gameObject.particleSystem.Stop();
-		gameObject.particleSystem.Clear();
-		gameObject.particleSystem.Play();
-		m_weaponSlashEffectList.Add(gameObject);
+		effect.particleSystem.Stop();
+		effect.particleSystem.Clear();
+		effect.particleSystem.Play();
+		m_weaponSlashEffectList.Add(effect);
 	}
 
 	private void clearWeaponSlashEffectList()
 	{
-		bool flag = false;
+		bool destroyedAny = false;
 		for (int i = 0; i < m_weaponSlashEffectList.Count; i++)
 		{
 			if (m_weaponSlashEffectList[i] != null)
 			{
 				UnityEngine.Object.Destroy(m_weaponSlashEffectList[i]);
 				m_weaponSlashEffectList[i] = null;
-				flag = true;
+				destroyedAny = true;
 			}
 		}
 		m_weaponSlashEffectList.Clear();
 		// Unused assets are unloaded only when at least one effect object was actually destroyed,
 		// because the unload is expensive.
-		if (flag)
+		if (destroyedAny)
 		{
 			Resources.UnloadUnusedAssets();
 		}
@@ -609,95 +609,95 @@ public partial class battleMain : MonoBehaviour
 
 	private int getWeaponSlashAttack(ref battlePlayerData _battlePlayer, int _unit, int _enemy)
 	{
-		int num = 0;
-		num = this.getSkillParam(_battlePlayer.unitData[_unit].getAttackPower(), _battlePlayer.unitData[_unit].equipWeaponData.getEquipSkillAddPoint());
+		int damage = 0;
+		damage = this.getSkillParam(_battlePlayer.unitData[_unit].getAttackPower(), _battlePlayer.unitData[_unit].equipWeaponData.getEquipSkillAddPoint());
 		int weaponSlashPiece = _battlePlayer.unitData[_unit].equipWeaponData.getWeaponSlashPiece();
 		// Extra scaling by slash piece count applies only from 3 pieces up. Below that, the base
 		// skill damage is used as it is.
 		if (weaponSlashPiece >= 3)
 		{
-			num = this.getUnitAttackCalc(num, weaponSlashPiece);
+			damage = this.getUnitAttackCalc(damage, weaponSlashPiece);
 		}
 		_battlePlayer.unitData[_unit].attackAttributeEvalution = GameBattle2Constant._ATK_EVALUATION._ATK_EVALUATION_NORMAL;
 		_battlePlayer.unitData[_unit].attackSubAttributeEvalution = GameBattle2Constant._ATK_EVALUATION._ATK_EVALUATION_NORMAL;
 		_battlePlayer.unitData[_unit].attackDamageAttribute = monsterMasterData.MONSTER_ATTRIBUTE.ATTRIBUTE_NONE;
 		_battlePlayer.unitData[_unit].attackDamageSubAttribute = monsterMasterData.MONSTER_ATTRIBUTE.ATTRIBUTE_NONE;
 		monsterMasterData.MONSTER_ATTRIBUTE equipWeaponAttribute = (monsterMasterData.MONSTER_ATTRIBUTE)_battlePlayer.unitData[_unit].equipWeaponData.getEquipWeaponAttribute();
-		// Attack weakening zeroes the base damage. Because of the num > 0 checks below, the
+		// Attack weakening zeroes the base damage. Because of the damage > 0 checks below, the
 		// element and defence scaling is then skipped and the attribute fields keep the
 		// NORMAL/NONE values set just above.
 		if (_battlePlayer.unitData[_unit].skillData.checkActionSKillAttackWeakening())
 		{
-			num = 0;
+			damage = 0;
 		}
 		// When the target is the enemy player, only the element coefficient applies. Skill
 		// defence, core barrier and turn defence are read from enemyList only, so they apply only
 		// outside that case.
 		if (this.checkTargetEnemyPlayer())
 		{
-			if (num > 0)
+			if (damage > 0)
 			{
 				_battlePlayer.unitData[_unit].attackDamageAttribute = equipWeaponAttribute;
 				float attributeCoefficient = getAttributeCoefficient(equipWeaponAttribute, BattleEnemyPlayer.unitData[_enemy].attribute);
 				_battlePlayer.unitData[_unit].attackAttributeEvalution = GameBattle2Constant.instance.getAttackEvalution(equipWeaponAttribute, BattleEnemyPlayer.unitData[_enemy].attribute);
-				num = getSkillParamForFloat(num, attributeCoefficient);
+				damage = getSkillParamForFloat(damage, attributeCoefficient);
 			}
 		}
 		else
 		{
-			if (num > 0)
+			if (damage > 0)
 			{
 				_battlePlayer.unitData[_unit].attackDamageAttribute = equipWeaponAttribute;
 				float attributeCoefficient2 = getAttributeCoefficient(equipWeaponAttribute, enemyList[_enemy].attribute);
 				_battlePlayer.unitData[_unit].attackAttributeEvalution = GameBattle2Constant.instance.getAttackEvalution(equipWeaponAttribute, enemyList[_enemy].attribute);
-				num = getSkillParamForFloat(num, attributeCoefficient2);
+				damage = getSkillParamForFloat(damage, attributeCoefficient2);
 				float skillDefenseUp = enemyList[_enemy].getSkillDefenseUp(equipWeaponAttribute, _battlePlayer.unitData[_unit].getMonsterTribe(), false);
-				num = getSkillParamForFloat(num, skillDefenseUp);
+				damage = getSkillParamForFloat(damage, skillDefenseUp);
 			}
 			if (enemyList[_enemy].coreBarrierNum > 0)
 			{
 				// A core barrier takes a getSkillParam share of the damage already scaled by
 				// element and defence, so the order of the steps changes the result. The flat turn
 				// defence below is subtracted after that.
-				num -= getSkillParam(num, enemyList[_enemy].coreBarrierPoint);
+				damage -= getSkillParam(damage, enemyList[_enemy].coreBarrierPoint);
 			}
-			num -= enemyList[_enemy].getTurnDefense();
+			damage -= enemyList[_enemy].getTurnDefense();
 		}
 		// Every damage path ends at a floor of 1. This holds after weakening, barrier and turn
 		// defence, so maxDamage and battleTotalDamage always grow by at least 1 for each target
 		// hit.
-		if (num <= 0)
+		if (damage <= 0)
 		{
-			num = 1;
+			damage = 1;
 		}
-		if (maxDamage < num)
+		if (maxDamage < damage)
 		{
-			maxDamage = num;
+			maxDamage = damage;
 		}
-		battleTotalDamage += num;
-		return num;
+		battleTotalDamage += damage;
+		return damage;
 	}
 
 	private void setWeaponSlashDamage(ref battlePlayerData _battlePlayer, int _unit)
 	{
-		int num = -1;
-		int num2 = 0;
+		int target = -1;
+		int damage = 0;
 		for (int i = 0; i < m_weaponSlashTargetList.Count; i++)
 		{
-			num = m_weaponSlashTargetList[i];
-			if (num == -1)
+			target = m_weaponSlashTargetList[i];
+			if (target == -1)
 			{
 				continue;
 			}
 			// The damage is computed, and added to the running totals, before the invalid check. A
 			// target whose damage is cancelled still counts in maxDamage and battleTotalDamage,
 			// and then receives 0.
-			num2 = getWeaponSlashAttack(ref _battlePlayer, _unit, num);
-			if (checkDamageInvalid(_unit, num, 0))
+			damage = getWeaponSlashAttack(ref _battlePlayer, _unit, target);
+			if (checkDamageInvalid(_unit, target, 0))
 			{
-				num2 = 0;
+				damage = 0;
 			}
-			setEnemyDamage(_unit, num, num2, 0, false, 0, false, false, false, _DMG_VIEW_TYPE._NORMAL, true);
+			setEnemyDamage(_unit, target, damage, 0, false, 0, false, false, false, _DMG_VIEW_TYPE._NORMAL, true);
 		}
 	}
 
@@ -720,55 +720,55 @@ public partial class battleMain : MonoBehaviour
 
 	private void weaponSkillPieceEraseOtherAttribute(int _otherAttribute, int _num, int _weaponSkillAttribute)
 	{
-		List<int> list = new List<int>();
-		bool flag = false;
+		List<int> candidates = new List<int>();
+		bool erasedAny = false;
 		for (int i = 0; i < FIELD_WIDTH; i++)
 		{
 			for (int j = 0; j < FIELD_HEIGHT; j++)
 			{
-				int num = this.pzlMas[i][j].pzl;
-				if (num == -1)
+				int piece = this.pzlMas[i][j].pzl;
+				if (piece == -1)
 				{
 					continue;
 				}
-				if (this.checkBrokenSpace(num))
+				if (this.checkBrokenSpace(piece))
 				{
 					continue;
 				}
-				if (this.checkEnemyCore(this.pzl[num].type, true))
+				if (this.checkEnemyCore(this.pzl[piece].type, true))
 				{
 					continue;
 				}
-				if (checkNotTargetPieceCondition(num))
+				if (checkNotTargetPieceCondition(piece))
 				{
 					continue;
 				}
 				// Only pieces whose attribute differs from _otherAttribute are candidates. Broken
 				// spaces, enemy cores and pieces with a blocking condition are never picked.
-				if (!this.equalAttribute(this.pzl[num].type, (monsterMasterData.MONSTER_ATTRIBUTE)_otherAttribute))
+				if (!this.equalAttribute(this.pzl[piece].type, (monsterMasterData.MONSTER_ATTRIBUTE)_otherAttribute))
 				{
-					list.Add(num);
+					candidates.Add(piece);
 				}
 			}
 		}
 		for (int k = 0; k < _num; k++)
 		{
-			if (list.Count <= 0)
+			if (candidates.Count <= 0)
 			{
 				break;
 			}
 			// Picks are drawn without replacement, so no piece is erased twice. When fewer than
 			// _num pieces qualify, all of them are erased.
-			int index = this.random(0, list.Count);
-			int num2 = list[index];
-			if (num2 != -1)
+			int index = this.random(0, candidates.Count);
+			int chosenPiece = candidates[index];
+			if (chosenPiece != -1)
 			{
-				this.targetIndexPieceErase(num2, pieceFireEffectPrefab, _weaponSkillAttribute);
-				list.RemoveAt(index);
-				flag = true;
+				this.targetIndexPieceErase(chosenPiece, pieceFireEffectPrefab, _weaponSkillAttribute);
+				candidates.RemoveAt(index);
+				erasedAny = true;
 			}
 		}
-		if (flag)
+		if (erasedAny)
 		{
 			GameSoundManager.Instance.playSE(GameSoundManager._SOUND_SE._SOUND_SE_PUZZLE_DELETE1, false, false, 3);
 			GameSoundManager.Instance.playSE(GameSoundManager._SOUND_SE._SOUND_SE_PUZZLE_WEAPON_PIECE_FIRE_EFFECT, false, false, 3);
@@ -777,88 +777,88 @@ public partial class battleMain : MonoBehaviour
 
 	private void weaponSkillHorizontalPieceFreeze(int _transAttribute, int _num, int _userId)
 	{
-		bool flag = false;
-		List<int> list = new List<int>();
-		List<int> list2 = new List<int>();
-		list.Clear();
+		bool frozeAny = false;
+		List<int> candidateRows = new List<int>();
+		List<int> candidatePieces = new List<int>();
+		candidateRows.Clear();
 		// The outer loop walks rows (the second index), and a row is a candidate when it has at
 		// least one piece that can be targeted. Exactly one row is chosen at random. Up to _num
 		// pieces in that row are frozen, each picked without replacement.
 		for (int i = 0; i < FIELD_HEIGHT; i++)
 		{
-			bool flag2 = false;
+			bool rowHasTarget = false;
 			for (int j = 0; j < FIELD_WIDTH; j++)
 			{
-				int num = this.pzlMas[j][i].pzl;
-				if (num == -1)
+				int piece = this.pzlMas[j][i].pzl;
+				if (piece == -1)
 				{
 					continue;
 				}
-				if (this.checkBrokenSpace(num))
+				if (this.checkBrokenSpace(piece))
 				{
 					continue;
 				}
-				if (this.checkEnemyCore(this.pzl[num].type, true))
+				if (this.checkEnemyCore(this.pzl[piece].type, true))
 				{
 					continue;
 				}
-				if (checkNotTargetPieceCondition(num))
+				if (checkNotTargetPieceCondition(piece))
 				{
 					continue;
 				}
-				flag2 = true;
+				rowHasTarget = true;
 			}
-			if (flag2)
+			if (rowHasTarget)
 			{
-				list.Add(i);
+				candidateRows.Add(i);
 			}
 		}
 		// When no row has a piece that can be targeted, the method returns without freezing
 		// anything and without playing a sound.
-		if (list.Count <= 0)
+		if (candidateRows.Count <= 0)
 		{
 			return;
 		}
-		int index = this.random(0, list.Count);
-		int index2 = list[index];
-		list2.Clear();
+		int index = this.random(0, candidateRows.Count);
+		int row = candidateRows[index];
+		candidatePieces.Clear();
 		for (int k = 0; k < FIELD_WIDTH; k++)
 		{
-			int num2 = this.pzlMas[k][index2].pzl;
-			if (num2 == -1)
+			int piece = this.pzlMas[k][row].pzl;
+			if (piece == -1)
 			{
 				continue;
 			}
-			if (this.checkBrokenSpace(num2))
+			if (this.checkBrokenSpace(piece))
 			{
 				continue;
 			}
-			if (this.checkEnemyCore(this.pzl[num2].type, true))
+			if (this.checkEnemyCore(this.pzl[piece].type, true))
 			{
 				continue;
 			}
-			if (checkNotTargetPieceCondition(num2))
+			if (checkNotTargetPieceCondition(piece))
 			{
 				continue;
 			}
-			list2.Add(num2);
+			candidatePieces.Add(piece);
 		}
 		for (int l = 0; l < _num; l++)
 		{
-			if (list2.Count <= 0)
+			if (candidatePieces.Count <= 0)
 			{
 				break;
 			}
-			index = this.random(0, list2.Count);
-			int num3 = list2[index];
-			if (num3 != -1)
+			index = this.random(0, candidatePieces.Count);
+			int chosenPiece = candidatePieces[index];
+			if (chosenPiece != -1)
 			{
-				this.setPieceFreezeCondition(num3, _transAttribute, _userId, true);
-				flag = true;
-				list2.RemoveAt(index);
+				this.setPieceFreezeCondition(chosenPiece, _transAttribute, _userId, true);
+				frozeAny = true;
+				candidatePieces.RemoveAt(index);
 			}
 		}
-		if (flag)
+		if (frozeAny)
 		{
 			GameSoundManager.Instance.playSE(GameSoundManager._SOUND_SE._SOUND_SE_PUZZLE_WEAPON_PIECE_FREEZE_EFFECT, false, false, 3);
 		}
@@ -882,7 +882,7 @@ public partial class battleMain : MonoBehaviour
 		// The heal amount is the fixed base plus a share of the unit's attack power, computed once
 		// and used for every tile. For example, base 100 with a recover share that getSkillParam
 		// turns into 50 from the attack power gives 150 per tile.
-		int num = _basePoint + this.getSkillParam(_battlePlayer.unitData[_unit].getAttackPower(), _recoverPoint);
+		int healPoint = _basePoint + this.getSkillParam(_battlePlayer.unitData[_unit].getAttackPower(), _recoverPoint);
 		for (int i = 0; i < _num; i++)
 		{
 			// Each iteration pops a position from the weapon's queue, so at most _num heal tiles
@@ -891,7 +891,7 @@ public partial class battleMain : MonoBehaviour
 			battlePlayerUnitWeaponData.WeaponSkillTargetBoardPosition weaponSkillTargetBoardPosition = _battlePlayer.unitData[_unit].equipWeaponData.popSkillTargetBoardPosition();
 			if (weaponSkillTargetBoardPosition.x != -1 && weaponSkillTargetBoardPosition.y != -1)
 			{
-				this.setHealBoard(weaponSkillTargetBoardPosition.x, weaponSkillTargetBoardPosition.y, _turn, num, _userId, _battlePlayer.playerFlag);
+				this.setHealBoard(weaponSkillTargetBoardPosition.x, weaponSkillTargetBoardPosition.y, _turn, healPoint, _userId, _battlePlayer.playerFlag);
 			}
 		}
 	}
@@ -920,9 +920,9 @@ public partial class battleMain : MonoBehaviour
 
 	private void weaponSkillCreateAntiPieceCore(ref battlePlayerData _battlePlayer, int _pieceNum, int _coreLife, int _coreAttribute, int _coreValue)
 	{
-		bool flag = false;
-		List<int> list = new List<int>();
-		list.Clear();
+		bool sealedAny = false;
+		List<int> candidates = new List<int>();
+		candidates.Clear();
 		for (int i = 0; i < FIELD_WIDTH; i++)
 		{
 			for (int j = 0; j < FIELD_HEIGHT; j++)
@@ -932,42 +932,42 @@ public partial class battleMain : MonoBehaviour
 				// effect on it is destroyed.
 				if (this.checkEnemyTargetPiece(i, j, false, 0, true))
 				{
-					list.Add(this.pzlMas[i][j].pzl);
+					candidates.Add(this.pzlMas[i][j].pzl);
 				}
 			}
 		}
 		for (int k = 0; k < _pieceNum; k++)
 		{
-			if (list.Count <= 0)
+			if (candidates.Count <= 0)
 			{
 				break;
 			}
-			int index = this.random(0, list.Count);
-			int num = list[index];
-			if (num == -1)
+			int index = this.random(0, candidates.Count);
+			int piece = candidates[index];
+			if (piece == -1)
 			{
 				continue;
 			}
-			this.pzl[num].setPlayerCoreColorSealed(_coreLife, this.getMonsterAttributeEggType((monsterMasterData.MONSTER_ATTRIBUTE)_coreAttribute), _coreValue, _battlePlayer.playerFlag);
-			this.setEffectDataParticle(this.pieceChangeColorEffectData, this.pzl[num].getWorldPos().x, this.pzl[num].getWorldPos().y, 2f);
-			SELECT_MAS_INDEX sELECT_MAS_INDEX = this.searchPuzzleMas(num);
+			this.pzl[piece].setPlayerCoreColorSealed(_coreLife, this.getMonsterAttributeEggType((monsterMasterData.MONSTER_ATTRIBUTE)_coreAttribute), _coreValue, _battlePlayer.playerFlag);
+			this.setEffectDataParticle(this.pieceChangeColorEffectData, this.pzl[piece].getWorldPos().x, this.pzl[piece].getWorldPos().y, 2f);
+			SELECT_MAS_INDEX sELECT_MAS_INDEX = this.searchPuzzleMas(piece);
 			if (sELECT_MAS_INDEX.indexX != -1 && sELECT_MAS_INDEX.indexY != -1)
 			{
 				this.pzlMas[sELECT_MAS_INDEX.indexX][sELECT_MAS_INDEX.indexY].bgObjSprite.alpha = 0f;
 			}
-			if (this.pzl[num].conditionEffectObj != null)
+			if (this.pzl[piece].conditionEffectObj != null)
 			{
-				this.pzl[num].conditionEffectObj.SetActive(false);
-				UnityEngine.Object.Destroy(this.pzl[num].conditionEffectObj);
-				this.pzl[num].conditionEffectObj = null;
+				this.pzl[piece].conditionEffectObj.SetActive(false);
+				UnityEngine.Object.Destroy(this.pzl[piece].conditionEffectObj);
+				this.pzl[piece].conditionEffectObj = null;
 			}
-			flag = true;
-			list.RemoveAt(index);
+			sealedAny = true;
+			candidates.RemoveAt(index);
 		}
 		// updateEnemyCore runs even when no core was placed, so the core state is refreshed on
 		// every call.
 		this.updateEnemyCore();
-		if (flag)
+		if (sealedAny)
 		{
 			GameSoundManager.Instance.playSE(GameSoundManager._SOUND_SE._SOUND_SE_PUZZLE_SKILL_COLOR_CHANGE, false, false, 3);
 		}
@@ -975,56 +975,56 @@ public partial class battleMain : MonoBehaviour
 
 	private void weaponSkillPieceChargeTargetAttribute(ref battlePlayerData _battlePlayer, int _targetAttribute, int _num, int _weaponSkillAttribute)
 	{
-		List<int> list = new List<int>();
-		bool flag = false;
+		List<int> candidates = new List<int>();
+		bool erasedAny = false;
 		for (int i = 0; i < FIELD_WIDTH; i++)
 		{
 			for (int j = 0; j < FIELD_HEIGHT; j++)
 			{
-				int num = this.pzlMas[i][j].pzl;
-				if (num == -1)
+				int piece = this.pzlMas[i][j].pzl;
+				if (piece == -1)
 				{
 					continue;
 				}
-				if (this.checkBrokenSpace(num))
+				if (this.checkBrokenSpace(piece))
 				{
 					continue;
 				}
-				if (this.checkEnemyCore(this.pzl[num].type, true))
+				if (this.checkEnemyCore(this.pzl[piece].type, true))
 				{
 					continue;
 				}
-				if (checkNotTargetPieceCondition(num))
+				if (checkNotTargetPieceCondition(piece))
 				{
 					continue;
 				}
-				if (this.equalAttribute(this.pzl[num].type, (monsterMasterData.MONSTER_ATTRIBUTE)_targetAttribute))
+				if (this.equalAttribute(this.pzl[piece].type, (monsterMasterData.MONSTER_ATTRIBUTE)_targetAttribute))
 				{
-					list.Add(num);
+					candidates.Add(piece);
 				}
 			}
 		}
 		for (int k = 0; k < _num; k++)
 		{
-			if (list.Count <= 0)
+			if (candidates.Count <= 0)
 			{
 				break;
 			}
-			int index = this.random(0, list.Count);
-			int num2 = list[index];
-			if (num2 != -1)
+			int index = this.random(0, candidates.Count);
+			int chosenPiece = candidates[index];
+			if (chosenPiece != -1)
 			{
 				// Each chosen piece first charges the player's unit and is counted for deletion
 				// before it is erased. This order lets the charge and the count read the piece's
 				// position and type while the piece is still on the board.
-				this.setPlayerUnitPieceCharge(ref _battlePlayer, num2, this.pzl[num2].getWorldPos().x, this.pzl[num2].getWorldPos().y);
-				this.deleteCountPieceAttribute(this.pzl[num2].type);
-				this.targetIndexPieceErase(num2, pieceFireEffectPrefab, _weaponSkillAttribute);
-				list.RemoveAt(index);
-				flag = true;
+				this.setPlayerUnitPieceCharge(ref _battlePlayer, chosenPiece, this.pzl[chosenPiece].getWorldPos().x, this.pzl[chosenPiece].getWorldPos().y);
+				this.deleteCountPieceAttribute(this.pzl[chosenPiece].type);
+				this.targetIndexPieceErase(chosenPiece, pieceFireEffectPrefab, _weaponSkillAttribute);
+				candidates.RemoveAt(index);
+				erasedAny = true;
 			}
 		}
-		if (flag)
+		if (erasedAny)
 		{
 			GameSoundManager.Instance.playSE(GameSoundManager._SOUND_SE._SOUND_SE_PUZZLE_DELETE1, false, false, 3);
 			GameSoundManager.Instance.playSE(GameSoundManager._SOUND_SE._SOUND_SE_PUZZLE_WEAPON_PIECE_FIRE_EFFECT, false, false, 3);
@@ -1033,7 +1033,7 @@ public partial class battleMain : MonoBehaviour
 
 	private void weaponSkillPieceWhirlWind(ref battlePlayerData _battlePlayer, int _unit, int _num, int _point, int _attribute, int _userId)
 	{
-		bool flag = false;
+		bool markedAny = false;
 		for (int i = 0; i < _num; i++)
 		{
 			// Positions are drawn at random from the unit's target list and removed only once a
@@ -1048,16 +1048,16 @@ public partial class battleMain : MonoBehaviour
 			battlePlayerUnitWeaponData.WeaponSkillTargetBoardPosition weaponSkillTargetBoardPosition = _battlePlayer.unitData[_unit].equipWeaponData.m_weaponSkillTargetBoardPositionList[index];
 			if (weaponSkillTargetBoardPosition.x != -1 && weaponSkillTargetBoardPosition.y != -1)
 			{
-				int num = this.pzlMas[weaponSkillTargetBoardPosition.x][weaponSkillTargetBoardPosition.y].pzl;
-				if (num != -1)
+				int piece = this.pzlMas[weaponSkillTargetBoardPosition.x][weaponSkillTargetBoardPosition.y].pzl;
+				if (piece != -1)
 				{
-					setPieceWhirlWindCondition(num, _point, _attribute, _userId, _battlePlayer.playerFlag);
+					setPieceWhirlWindCondition(piece, _point, _attribute, _userId, _battlePlayer.playerFlag);
 					_battlePlayer.unitData[_unit].equipWeaponData.m_weaponSkillTargetBoardPositionList.RemoveAt(index);
-					flag = true;
+					markedAny = true;
 				}
 			}
 		}
-		if (flag)
+		if (markedAny)
 		{
 			GameSoundManager.Instance.playSE(GameSoundManager._SOUND_SE._SOUND_SE_PUZZLE_WEAPON_PIECE_WIND_EFFECT, false, false, 3);
 		}
