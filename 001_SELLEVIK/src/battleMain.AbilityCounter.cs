@@ -207,7 +207,7 @@ public partial class battleMain : MonoBehaviour
 	/** 特殊能力 指定エレメントパズル数の取得 */
 	private int getTargetPieceAttributeNum( int _attribute )
 	{
-		int num = 0;
+		int count = 0;
 		int p;
 		// The board is 6 columns by 5 rows; a pzl value of -1 marks an empty cell and is skipped.
 		for ( int i = 0; i < FIELD_WIDTH; i++ )
@@ -221,11 +221,11 @@ public partial class battleMain : MonoBehaviour
 				}
 				if ( equalAttribute( pzl[p].type, (monsterMasterData.MONSTER_ATTRIBUTE)_attribute ) )
 				{	// 指定エレメントならカウント
-					num++;
+					count++;
 				}
 			}
 		}
-		return num;
+		return count;
 	}
 	/** 特殊能力 キラー値上昇を全員で最大値を取得 */
 	public int getAbilityKillerUpValueParty( ref battlePlayerData _battlePlayer, monsterMasterData.MONSTER_ATTRIBUTE _monsterAttribute, monsterMasterData.MONSTER_TRIBE _monsterTribe, monsterMasterData.MONSTER_ATTRIBUTE _killerAttribute, monsterMasterData.MONSTER_TRIBE _killerTribe )
@@ -442,15 +442,15 @@ public partial class battleMain : MonoBehaviour
 	/** 特殊能力 指定エレメントユニット数の取得 */
 	private int getUnitTargetAttributeNum( ref battlePlayerData _battlePlayer, monsterMasterData.MONSTER_ATTRIBUTE _attribute )
 	{
-		int num = 0;
+		int count = 0;
 		for ( int unitIndex = 0; unitIndex < _battlePlayer.unitData.Length; unitIndex++ )
 		{
 			if ( _battlePlayer.unitData[unitIndex].attribute == _attribute )
 			{	// 指定エレメントならカウント
-				num++;
+				count++;
 			}
 		}
-		return num;
+		return count;
 	}
 	//=========================================================================================
 	/** 特殊能力 ターン終了時 ユニットを回復状態にする */
@@ -530,26 +530,26 @@ public partial class battleMain : MonoBehaviour
 	/** 特殊能力 ターン終了時 設置型ギミックパネル配置 */
 	private bool turnEndMovePiece()
 	{
-		bool flag = false;
+		bool moved = false;
 		// プレイヤー
 		if ( abilityTurnEndMovePiece( ref turnBattlePlayer ) )
 		{	// 交換されたならtrue
-			flag = true;
+			moved = true;
 		}
 		// CPU
 		if ( GameManager.instance.GameMode == GameManager.GAME_MODE.GAME_MODE_PVP )
 		{	// PvP
 			if ( abilityTurnEndMovePiece( ref turnBattleEnemyPlayer ) )
 			{	// 交換されたならtrue
-				flag = true;
+				moved = true;
 			}
 		}
-		return flag;
+		return moved;
 	}
 	/** 特殊能力 ターン終了時 pzlMasKakuのメモした値をpzlMasに代入 */
 	private bool abilityTurnEndMovePiece( ref battlePlayerData _battlePlayer )
 	{
-		bool flag = false;
+		bool moved = false;
 		// The candidate lists are rebuilt for each side. Each coreRandomMove takes entries out of
 		// them, so within one side every core and every destination is used at most once.
 		setCoreMovePieceList(); // 動かすジェムリスト、移動先取得
@@ -564,18 +564,18 @@ public partial class battleMain : MonoBehaviour
 				// 特殊能力 ターン終了時 ランダムにコアジェムを入れ替え
 				if ( _battlePlayer.unitData[unitIndex].skillData.abilityList[abilitySingle].autoSkillData.Type == 51/* <= 能力タイプ省略*/ )
 				{
-					int num = _battlePlayer.unitData[unitIndex].skillData.getAbilityEffectValue( abilitySingle );
-					for ( int i = 0; i < num; i++ )
+					int moveCount = _battlePlayer.unitData[unitIndex].skillData.getAbilityEffectValue( abilitySingle );
+					for ( int i = 0; i < moveCount; i++ )
 					{
 						if ( coreRandomMove() )
 						{	// 1つでも発生すればtrue
-							flag = true;
+							moved = true;
 						}
 					}
 				}
 			}
 		}
-		return flag;
+		return moved;
 	}
 	/** パズル移動対象リスト、移動先設定 */
 	private void setCoreMovePieceList()
@@ -615,7 +615,7 @@ public partial class battleMain : MonoBehaviour
 	/** コアジェムのランダム配置 */
 	private bool coreRandomMove()
 	{
-		bool flag = false;
+		bool moved = false;
 		int random;
 		int movePiece = -1;
 		int destinationPiece = -1;
@@ -650,9 +650,9 @@ public partial class battleMain : MonoBehaviour
 			pzlMas[selMovePiece.indexX][selMovePiece.indexY].bgObjSprite.alpha = 1;
 			pzlMas[selDestination.indexX][selDestination.indexY].bgObjSprite.alpha = 1;
 			changeMovePiece( selMovePiece.indexX, selMovePiece.indexY, selDestination.indexX, selDestination.indexY );
-			flag = true;
+			moved = true;
 		}
-		return flag;
+		return moved;
 	}
 	//=========================================================================================
 	/** 特殊能力 指定モンスターIDの確認 */
@@ -687,8 +687,8 @@ public partial class battleMain : MonoBehaviour
 	/** 特殊能力 ターン終了時にジェム変化 */
 	private bool checkAbilityTurnEndChangePiece( ref battlePlayerData _battlePlayer )
 	{
-		bool flag = false;
-		int ability, num1, num2;
+		bool placedPoison = false;
+		int ability, poisonPoint, poisonTurns;
 		for ( int unitIndex = 0; unitIndex < _battlePlayer.unitData.Length; unitIndex++ )
 		{
 			if ( _battlePlayer.unitData[unitIndex].checkDead() )
@@ -700,40 +700,40 @@ public partial class battleMain : MonoBehaviour
 				if ( _battlePlayer.unitData[unitIndex].skillData.checkAbilitySingle( abilitySingle, masterDataManager.AUTO_SKILL_EFFECT.AUTO_SKILL_EFFECT_POISON_GENERATION ) )
 				{	// 毒フィールド
 					ability = _battlePlayer.unitData[unitIndex].skillData.abilityList[abilitySingle].autoSkillData.OptionValue;
-					num1 = _battlePlayer.unitData[unitIndex].skillData.getAbilityEffectValue( abilitySingle );
+					poisonPoint = _battlePlayer.unitData[unitIndex].skillData.getAbilityEffectValue( abilitySingle );
 					// 999 is passed as the third gimmick value without explanation. An OptionValue
 					// of 0 or less turns off placement for this ability.
-					num2 = 999;
+					poisonTurns = 999;
 					if ( ability > 0/*ギミックを使用するなら*/ )
 					{
-						setGimmickPieceCondition( BattleGimmickList.GIMMICK_TYPE.POISON, ability, num1, num2, GIMMICK_TARGE_PIECE.NONE, 0 );
-						flag = true;
+						setGimmickPieceCondition( BattleGimmickList.GIMMICK_TYPE.POISON, ability, poisonPoint, poisonTurns, GIMMICK_TARGE_PIECE.NONE, 0 );
+						placedPoison = true;
 					}
 				}
 			}
 		}
-		return flag;
+		return placedPoison;
 	}
 	// ================================================================================
 	/** ターン終了時の各状態の確認 */
 	private bool turnEndStateChangePiece()
 	{
-		bool flag = false;
+		bool placedPoison = false;
 		// 特殊能力 パネル庇護抽選
 		lotAbilityPieceGuard();
 		// 特殊能力 ターン終了時にジェム変化
 		if ( checkAbilityTurnEndChangePiece( ref turnBattlePlayer ) )
 		{	// 毒だったならtrue
-			flag = true;
+			placedPoison = true;
 		}
 		if ( GameManager.instance.GameMode == GameManager.GAME_MODE.GAME_MODE_PVP )
 		{	// PvP
 			if ( checkAbilityTurnEndChangePiece( ref turnBattleEnemyPlayer ) )
 			{	// 毒だったならtrue
-				flag = true;
+				placedPoison = true;
 			}
 		}
-		return flag;
+		return placedPoison;
 	}
 	/** 特殊能力 先制攻撃の有無を確認 */
 	private bool checkAbilityFirstAttack( ref battlePlayerData _battlePlayer, int _unit )
@@ -748,7 +748,7 @@ public partial class battleMain : MonoBehaviour
 	private bool checkAbilityBoardRefresh( ref battlePlayerData _battlePlayer )
 	{
 		// Dead units are not skipped here, so a dead unit's refresh ability still counts.
-		int num;
+		int pieceCount;
 		for ( int unitIndex = 0; unitIndex < _battlePlayer.unitData.Length; unitIndex++ )
 		{
 			for ( int abilitySingle = 0; abilitySingle < _battlePlayer.unitData[unitIndex].skillData.abilityList.Count; abilitySingle++ )
@@ -756,10 +756,10 @@ public partial class battleMain : MonoBehaviour
 				if ( _battlePlayer.unitData[unitIndex].skillData.checkAbilitySingle( abilitySingle, masterDataManager.AUTO_SKILL_EFFECT.AUTO_SKILL_EFFECT_PIECE_NUM_BORDER_REFRESH ) )
 				{
 					// 指定エレメントのパネル数を取得
-					num = getPieceTypeNum( getMonsterAttributeEggType( (monsterMasterData.MONSTER_ATTRIBUTE)_battlePlayer.unitData[unitIndex].skillData.abilityList[abilitySingle].autoSkillData.Attribute ) );
+					pieceCount = getPieceTypeNum( getMonsterAttributeEggType( (monsterMasterData.MONSTER_ATTRIBUTE)_battlePlayer.unitData[unitIndex].skillData.abilityList[abilitySingle].autoSkillData.Attribute ) );
 					// The refresh is allowed when the attribute's piece count is at or below the
 					// effect value; the first match is enough.
-					if ( num <= _battlePlayer.unitData[unitIndex].skillData.getAbilityEffectValue( abilitySingle) )
+					if ( pieceCount <= _battlePlayer.unitData[unitIndex].skillData.getAbilityEffectValue( abilitySingle) )
 					{	// リフレッシュ可能
 						return true;
 					}
@@ -771,27 +771,27 @@ public partial class battleMain : MonoBehaviour
 	/** 特殊能力 パネルのリフレッシュ確認 */
 	private bool allCheckAbilityBoardRefresh()
 	{
-		bool flag = false;
+		bool canRefresh = false;
 		// プレイヤー
 		if ( checkAbilityBoardRefresh( ref turnBattlePlayer ) )
 		{	// リフレッシュ可能ならtrue
-			flag = true;
+			canRefresh = true;
 		}
 		// CPU
 		if ( GameManager.instance.GameMode == GameManager.GAME_MODE.GAME_MODE_PVP )
 		{	// PvP
 			if ( checkAbilityBoardRefresh( ref turnBattleEnemyPlayer ) )
 			{	// リフレッシュ可能ならtrue
-				flag = true;
+				canRefresh = true;
 			}
 		}
 		// リフレッシュを実行
-		if ( flag )
+		if ( canRefresh )
 		{	// リフレッシュ可能なら
 			// At most one refresh runs, even if both sides qualify.
 			actionSkillboardRandomRefresh(); // スキルの発動をする
 		}
-		return flag;
+		return canRefresh;
 	}
 	//=========================================================================================
 	/** 特殊能力 変身を設定 */
@@ -905,17 +905,17 @@ public partial class battleMain : MonoBehaviour
 	/** 特殊能力 不死身ターン数減少の合計値を取得 */
 	private int abilityImmortalityTurnDecrease( ref battlePlayerData _battlePlayer )
 	{
-		int num = 0;
+		int totalDecrease = 0;
 		for ( int unitIndex = 0; unitIndex < _battlePlayer.unitData.Length; unitIndex++ )
 		{
 			for ( int abilitySingle = 0; abilitySingle < _battlePlayer.unitData[unitIndex].skillData.abilityList.Count; abilitySingle++ )
 			{
 				if ( _battlePlayer.unitData[unitIndex].skillData.checkAbilitySingle( abilitySingle, masterDataManager.AUTO_SKILL_EFFECT.AUTO_SKILL_EFFECT_IMMORTALITY_TURN_REDUCTION ) )
 				{
-					num += _battlePlayer.unitData[unitIndex].skillData.getAbilityEffectValue( abilitySingle );
+					totalDecrease += _battlePlayer.unitData[unitIndex].skillData.getAbilityEffectValue( abilitySingle );
 				}
 			}
 		}
-		return num;
+		return totalDecrease;
 	}
 }
