@@ -89,31 +89,31 @@ public partial class battleMain : MonoBehaviour
 		{
 			for (int j = 0; j < FIELD_HEIGHT; j++)
 			{
-				int num = this.pzlMas[i][j].pzl;
-				if (num != -1)
+				int piece = this.pzlMas[i][j].pzl;
+				if (piece != -1)
 				{
-					if (!this.checkBrokenSpace(num))
+					if (!this.checkBrokenSpace(piece))
 					{
-						if (!this.checkEnemyCore(this.pzl[num].type, true))
+						if (!this.checkEnemyCore(this.pzl[piece].type, true))
 						{
 							// Only pieces frozen by the player whose turn it is turn back. Broken
 							// spaces and enemy cores are skipped.
-							if (this.pzl[num].conditionType == gb2Puzzle._PIECE_CONDITION._PIECE_CONDITION_FREEZE)
+							if (this.pzl[piece].conditionType == gb2Puzzle._PIECE_CONDITION._PIECE_CONDITION_FREEZE)
 							{
-								if (this.pzl[num].m_freezeUserId == _turnUserId)
+								if (this.pzl[piece].m_freezeUserId == _turnUserId)
 								{
 									// The stored attribute decides the colour the piece turns back
 									// into.
-									gb2Puzzle._PZL_TYPE pieceType = this.getMonsterAttributeEggType((monsterMasterData.MONSTER_ATTRIBUTE)this.pzl[num].m_freezeAttribute);
+									gb2Puzzle._PZL_TYPE pieceType = this.getMonsterAttributeEggType((monsterMasterData.MONSTER_ATTRIBUTE)this.pzl[piece].m_freezeAttribute);
 									if (this.pieceFreezeEndEffectPrefab != null)
 									{
-										this.loadEffectDataParticle(this.pieceFreezeEndEffectPrefab, this.pzl[num].getWorldPos().x, this.pzl[num].getWorldPos().y, 2f, false);
+										this.loadEffectDataParticle(this.pieceFreezeEndEffectPrefab, this.pzl[piece].getWorldPos().x, this.pzl[piece].getWorldPos().y, 2f, false);
 									}
 									// The condition object is removed and the status refreshed
 									// before the piece is recoloured.
-									this.deletePieceObject(num);
-									this.pzl[num].statusRefresh();
-									this.changePuzzleColor(num, pieceType, false);
+									this.deletePieceObject(piece);
+									this.pzl[piece].statusRefresh();
+									this.changePuzzleColor(piece, pieceType, false);
 									result = true;
 								}
 							}
@@ -136,22 +136,22 @@ public partial class battleMain : MonoBehaviour
 		{
 			for (int j = 0; j < FIELD_HEIGHT; j++)
 			{
-				int num = this.pzlMas[i][j].pzl;
-				if (num != -1)
+				int piece = this.pzlMas[i][j].pzl;
+				if (piece != -1)
 				{
-					if (!this.checkBrokenSpace(num))
+					if (!this.checkBrokenSpace(piece))
 					{
-						if (!this.checkEnemyCore(this.pzl[num].type, true))
+						if (!this.checkEnemyCore(this.pzl[piece].type, true))
 						{
-							if (this.pzl[num].conditionType == gb2Puzzle._PIECE_CONDITION._PIECE_CONDITION_WHIRLWIND)
+							if (this.pzl[piece].conditionType == gb2Puzzle._PIECE_CONDITION._PIECE_CONDITION_WHIRLWIND)
 							{
-								if (this.pzl[num].m_freezeUserId == _turnUserId)
+								if (this.pzl[piece].m_freezeUserId == _turnUserId)
 								{
-									gb2Puzzle._PZL_TYPE pieceType = this.getMonsterAttributeEggType((monsterMasterData.MONSTER_ATTRIBUTE)this.pzl[num].m_freezeAttribute);
-									this.setEffectDataParticle(this.pieceChangeColorEffectData, this.pzl[num].getWorldPos().x, this.pzl[num].getWorldPos().y, 2f);
-									this.deletePieceObject(num);
-									this.pzl[num].statusRefresh();
-									this.changePuzzleColor(num, pieceType, false);
+									gb2Puzzle._PZL_TYPE pieceType = this.getMonsterAttributeEggType((monsterMasterData.MONSTER_ATTRIBUTE)this.pzl[piece].m_freezeAttribute);
+									this.setEffectDataParticle(this.pieceChangeColorEffectData, this.pzl[piece].getWorldPos().x, this.pzl[piece].getWorldPos().y, 2f);
+									this.deletePieceObject(piece);
+									this.pzl[piece].statusRefresh();
+									this.changePuzzleColor(piece, pieceType, false);
 									result = true;
 								}
 							}
@@ -278,21 +278,21 @@ public partial class battleMain : MonoBehaviour
 
 	private void setPieceDarkness(int _num)
 	{
-		List<int> list = new List<int>();
-		list.Clear();
+		List<int> candidates = new List<int>();
+		candidates.Clear();
 		// Broken spaces and enemy cores are never candidates for darkness.
 		for (int i = 0; i < FIELD_WIDTH; i++)
 		{
 			for (int j = 0; j < FIELD_HEIGHT; j++)
 			{
-				int num = this.pzlMas[i][j].pzl;
-				if (num != -1)
+				int piece = this.pzlMas[i][j].pzl;
+				if (piece != -1)
 				{
-					if (!this.checkBrokenSpace(num))
+					if (!this.checkBrokenSpace(piece))
 					{
-						if (!this.checkEnemyCore(this.pzl[num].type, true))
+						if (!this.checkEnemyCore(this.pzl[piece].type, true))
 						{
-							list.Add(num);
+							candidates.Add(piece);
 						}
 					}
 				}
@@ -303,16 +303,16 @@ public partial class battleMain : MonoBehaviour
 		// stops.
 		for (int k = 0; k < _num; k++)
 		{
-			if (list.Count <= 0)
+			if (candidates.Count <= 0)
 			{
 				break;
 			}
-			int index = this.random(0, list.Count);
-			int num2 = list[index];
-			if (num2 != -1)
+			int index = this.random(0, candidates.Count);
+			int chosenPiece = candidates[index];
+			if (chosenPiece != -1)
 			{
-				this.pzl[num2].setDarkness();
-				list.RemoveAt(index);
+				this.pzl[chosenPiece].setDarkness();
+				candidates.RemoveAt(index);
 			}
 		}
 	}
@@ -323,10 +323,10 @@ public partial class battleMain : MonoBehaviour
 		{
 			for (int j = 0; j < FIELD_HEIGHT; j++)
 			{
-				int num = this.pzlMas[i][j].pzl;
-				if (num != -1)
+				int piece = this.pzlMas[i][j].pzl;
+				if (piece != -1)
 				{
-					this.pzl[num].refreshDarkness();
+					this.pzl[piece].refreshDarkness();
 				}
 			}
 		}
@@ -371,7 +371,7 @@ public partial class battleMain : MonoBehaviour
 	/// </summary>
 	private void setHealBoard(int _x, int _y, int _healTurn, int _healPoint, int _healUserId, bool _player)
 	{
-		bool flag = false;
+		bool rebuildVisual = false;
 		if (_x == -1 || _y == -1)
 		{
 			return;
@@ -382,38 +382,38 @@ public partial class battleMain : MonoBehaviour
 			// visual is kept.
 			if (this.pzlMas[_x][_y].healUserId == _healUserId)
 			{
-				battleMain.PuzzleMasParam item = new battleMain.PuzzleMasParam();
-				item.point = _healPoint;
+				battleMain.PuzzleMasParam entry = new battleMain.PuzzleMasParam();
+				entry.point = _healPoint;
 
-                item.turn = _healTurn;
+                entry.turn = _healTurn;
 
-				this.pzlMas[_x][_y].healParam.Add(item);
+				this.pzlMas[_x][_y].healParam.Add(entry);
 			}
 			else
 			{
 				// A different owner takes the cell over. Earlier entries are discarded and the
 				// visual is rebuilt for the new side.
 				this.pzlMas[_x][_y].healParam.Clear();
-				battleMain.PuzzleMasParam item2 = new battleMain.PuzzleMasParam();
-				item2.point = _healPoint;
-                item2.turn = _healTurn;
-				this.pzlMas[_x][_y].healParam.Add(item2);
+				battleMain.PuzzleMasParam entry = new battleMain.PuzzleMasParam();
+				entry.point = _healPoint;
+                entry.turn = _healTurn;
+				this.pzlMas[_x][_y].healParam.Add(entry);
 				this.pzlMas[_x][_y].healUserId = _healUserId;
-				flag = true;
+				rebuildVisual = true;
 			}
 		}
 		else
 		{
-			battleMain.PuzzleMasParam item3 = new battleMain.PuzzleMasParam();
-			item3.point = _healPoint;
+			battleMain.PuzzleMasParam entry = new battleMain.PuzzleMasParam();
+			entry.point = _healPoint;
 
-			item3.turn = _healTurn;
-			this.pzlMas[_x][_y].healParam.Add(item3);
+			entry.turn = _healTurn;
+			this.pzlMas[_x][_y].healParam.Add(entry);
 			this.pzlMas[_x][_y].healUserId = _healUserId;
 			this.pzlMas[_x][_y].heal = true;
-			flag = true;
+			rebuildVisual = true;
 		}
-		if (flag)
+		if (rebuildVisual)
 		{
 			if (this.pzlMas[_x][_y].healObj != null)
 			{
@@ -442,7 +442,7 @@ public partial class battleMain : MonoBehaviour
 
 	private void setDeletePieceHealBoardPoint(int _x, int _y)
 	{
-		int num = 0;
+		int maxPoint = 0;
 		if (_x == -1 || _y == -1)
 		{
 			return;
@@ -455,19 +455,19 @@ public partial class battleMain : MonoBehaviour
 		{
 			// Stacked entries on a cell do not add up. The largest point value is used, so entries
 			// of 3 and 5 give 5.
-			if (this.pzlMas[_x][_y].healParam[i].point > num)
+			if (this.pzlMas[_x][_y].healParam[i].point > maxPoint)
 			{
-				num = this.pzlMas[_x][_y].healParam[i].point;
+				maxPoint = this.pzlMas[_x][_y].healParam[i].point;
 			}
 		}
 		// Points go to whichever side owns the floor. The enemy side is credited only in PvP.
 		if (this.BattlePlayer.playerUserId == this.pzlMas[_x][_y].healUserId)
 		{
-			this.BattlePlayer.addHealBoardPoint(num);
+			this.BattlePlayer.addHealBoardPoint(maxPoint);
 		}
 		if (GameManager.instance.GameMode == GameManager.GAME_MODE.GAME_MODE_PVP && this.BattleEnemyPlayer.playerUserId == this.pzlMas[_x][_y].healUserId)
 		{
-			this.BattleEnemyPlayer.addHealBoardPoint(num);
+			this.BattleEnemyPlayer.addHealBoardPoint(maxPoint);
 		}
 		if (this.pieceHealFloorEffectPrefab != null)
 		{
@@ -606,7 +606,7 @@ public partial class battleMain : MonoBehaviour
 
 	private void healBoardUnitEffect()
 	{
-		bool flag = false;
+		bool playedAny = false;
 		// Without the floor effect prefab, the flags are left set, so the effects remain pending.
 		if (this.pieceHealFloorEffectPrefab == null)
 		{
@@ -624,7 +624,7 @@ public partial class battleMain : MonoBehaviour
 				}
 			}
 			this.BattlePlayer.m_weaponHealEffectFlag = false;
-			flag = true;
+			playedAny = true;
 		}
 		if (GameManager.instance.GameMode == GameManager.GAME_MODE.GAME_MODE_PVP && this.BattleEnemyPlayer.m_weaponHealEffectFlag)
 		{
@@ -636,9 +636,9 @@ public partial class battleMain : MonoBehaviour
 				}
 			}
 			this.BattleEnemyPlayer.m_weaponHealEffectFlag = false;
-			flag = true;
+			playedAny = true;
 		}
-		if (flag)
+		if (playedAny)
 		{
 			GameSoundManager.Instance.playSE(GameSoundManager._SOUND_SE._SOUND_SE_PUZZLE_WEAPON_PIECE_FLOOR_HEAL_ACTIVE_EFFECT, false, false, 3);
 		}
