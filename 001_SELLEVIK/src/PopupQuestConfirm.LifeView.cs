@@ -20,7 +20,7 @@ public partial class PopupQuestConfirm : UIWindow
 		{
 			multiSideOn = false;
 		}
-		GameObject gameObject = null;
+		GameObject lifeBar = null;
 		int lifeCost = DataAgent.Instance.GetConsumeLife(DungeonID, false, true);
 		int campaignLifeCost = DataAgent.Instance.GetConsumeLife(DungeonID, false, false);
 		if (m_stageData.Type == (int)WorldStageMasterData.STAGE_TYPE.DAILY)
@@ -48,19 +48,19 @@ public partial class PopupQuestConfirm : UIWindow
 		{
 		default:
 		{
-			gameObject = LifeBarList[0];
-			gameObject.SetActive(true);
+			lifeBar = LifeBarList[0];
+			lifeBar.SetActive(true);
 			// The label starts at the full cost and counts down to targetLife in StartLifeNumCount. If
 			// targetLife is not lower, no count-down runs.
 			int consumeLife = DataAgent.Instance.GetConsumeLife(DungeonID, false, true);
 			int targetLife = lifeCost;
 			bool bombShown = false;
-			singleLife = gameObject.transform.FindChild("LifeNum").gameObject.GetComponent<UILabel>();
+			singleLife = lifeBar.transform.FindChild("LifeNum").gameObject.GetComponent<UILabel>();
 			singleLife.text = consumeLife.ToString();
-			Transform transform = gameObject.transform.FindChild("bomb");
-			if (transform != null)
+			Transform bombTransform = lifeBar.transform.FindChild("bomb");
+			if (bombTransform != null)
 			{
-				GameObject bomb = transform.gameObject;
+				GameObject bomb = bombTransform.gameObject;
 				if (m_lineMulti && m_Multi_firstQuest)
 				{
 					bomb.SetActive(true);
@@ -104,13 +104,13 @@ public partial class PopupQuestConfirm : UIWindow
 				// full alpha in the label's own colour.
 				color.a = 0.01f;
 				m_Life_SingleLabel.color = color;
-				TweenColor component = m_Life_SingleLabel.gameObject.transform.GetComponent<TweenColor>();
-				if (component != null)
+				TweenColor labelTween = m_Life_SingleLabel.gameObject.transform.GetComponent<TweenColor>();
+				if (labelTween != null)
 				{
-					component.to = m_Life_SingleLabel.color;
-					component.to.a = 1f;
-					component.from = component.to;
-					component.from.a = 0.01f;
+					labelTween.to = m_Life_SingleLabel.color;
+					labelTween.to.a = 1f;
+					labelTween.from = labelTween.to;
+					labelTween.from.a = 0.01f;
 				}
 			}
 			else
@@ -122,14 +122,14 @@ public partial class PopupQuestConfirm : UIWindow
 		}
 		case LIFE_BAR_TYPE.LIFE_BAR_TYPE_DOUBLE:
 		{
-			gameObject = LifeBarList[1];
-			gameObject.SetActive(true);
-			GameObject multiBomb = gameObject.transform.FindChild("multi/bomb").gameObject;
+			lifeBar = LifeBarList[1];
+			lifeBar.SetActive(true);
+			GameObject multiBomb = lifeBar.transform.FindChild("multi/bomb").gameObject;
 			multiBomb.SetActive(false);
-			GameObject singleBomb = gameObject.transform.FindChild("single/bomb").gameObject;
+			GameObject singleBomb = lifeBar.transform.FindChild("single/bomb").gameObject;
 			singleBomb.SetActive(false);
-			singleLife = gameObject.transform.FindChild("single/LifeNum").gameObject.GetComponent<UILabel>();
-			multiLife = gameObject.transform.FindChild("multi/LifeNum").gameObject.GetComponent<UILabel>();
+			singleLife = lifeBar.transform.FindChild("single/LifeNum").gameObject.GetComponent<UILabel>();
+			multiLife = lifeBar.transform.FindChild("multi/LifeNum").gameObject.GetComponent<UILabel>();
 			int singleTargetLife = lifeCost;
 			int multiTargetLife = lifeCost;
 			bool singleBombShown = false;
@@ -176,13 +176,13 @@ public partial class PopupQuestConfirm : UIWindow
 				Color color2 = m_Life2_S_SingleLabel.color;
 				color2.a = 0.01f;
 				m_Life2_S_SingleLabel.color = color2;
-				TweenColor component2 = m_Life2_S_SingleLabel.gameObject.transform.GetComponent<TweenColor>();
-				if (component2 != null)
+				TweenColor labelTween = m_Life2_S_SingleLabel.gameObject.transform.GetComponent<TweenColor>();
+				if (labelTween != null)
 				{
-					component2.to = m_Life2_S_SingleLabel.color;
-					component2.to.a = 1f;
-					component2.from = component2.to;
-					component2.from.a = 0.01f;
+					labelTween.to = m_Life2_S_SingleLabel.color;
+					labelTween.to.a = 1f;
+					labelTween.from = labelTween.to;
+					labelTween.from.a = 0.01f;
 				}
 			}
 			else
@@ -213,13 +213,13 @@ public partial class PopupQuestConfirm : UIWindow
 				Color color3 = m_Life2_M_SingleLabel.color;
 				color3.a = 0.01f;
 				m_Life2_M_SingleLabel.color = color3;
-				TweenColor component3 = m_Life2_M_SingleLabel.gameObject.transform.GetComponent<TweenColor>();
-				if (component3 != null)
+				TweenColor labelTween = m_Life2_M_SingleLabel.gameObject.transform.GetComponent<TweenColor>();
+				if (labelTween != null)
 				{
-					component3.to = m_Life2_M_SingleLabel.color;
-					component3.to.a = 1f;
-					component3.from = component3.to;
-					component3.from.a = 0.01f;
+					labelTween.to = m_Life2_M_SingleLabel.color;
+					labelTween.to.a = 1f;
+					labelTween.from = labelTween.to;
+					labelTween.from.a = 0.01f;
 				}
 			}
 			else
@@ -233,16 +233,16 @@ public partial class PopupQuestConfirm : UIWindow
 		}
 		case LIFE_BAR_TYPE.LIFE_BAR_TYPE_COIN:
 		{
-			gameObject = LifeBarList[2];
-			gameObject.SetActive(true);
-			UILabel component4 = gameObject.transform.FindChild("ItemPossessionNum").gameObject.GetComponent<UILabel>();
-			UILabel component5 = gameObject.transform.FindChild("ItemNum").gameObject.GetComponent<UILabel>();
-			UITexture componentInChildren = gameObject.transform.FindChild("BorgCoins/Item_texture").gameObject.GetComponent<UITexture>();
-			UITexture componentInChildren2 = gameObject.transform.FindChild("Item_texture").gameObject.GetComponent<UITexture>();
-			UISprite componentInChildren3 = gameObject.transform.FindChild("BorgCoins/mana_texture").gameObject.GetComponent<UISprite>();
-			UISprite componentInChildren4 = gameObject.transform.FindChild("mana_texture").gameObject.GetComponent<UISprite>();
-			UISprite componentInChildren5 = gameObject.transform.FindChild("BorgCoins/crystal_texture").gameObject.GetComponent<UISprite>();
-			UISprite componentInChildren6 = gameObject.transform.FindChild("crystal_texture").gameObject.GetComponent<UISprite>();
+			lifeBar = LifeBarList[2];
+			lifeBar.SetActive(true);
+			UILabel possessionLabel = lifeBar.transform.FindChild("ItemPossessionNum").gameObject.GetComponent<UILabel>();
+			UILabel requiredLabel = lifeBar.transform.FindChild("ItemNum").gameObject.GetComponent<UILabel>();
+			UITexture coinItemTexture = lifeBar.transform.FindChild("BorgCoins/Item_texture").gameObject.GetComponent<UITexture>();
+			UITexture itemTexture = lifeBar.transform.FindChild("Item_texture").gameObject.GetComponent<UITexture>();
+			UISprite coinManaSprite = lifeBar.transform.FindChild("BorgCoins/mana_texture").gameObject.GetComponent<UISprite>();
+			UISprite manaSprite = lifeBar.transform.FindChild("mana_texture").gameObject.GetComponent<UISprite>();
+			UISprite coinCrystalSprite = lifeBar.transform.FindChild("BorgCoins/crystal_texture").gameObject.GetComponent<UISprite>();
+			UISprite crystalSprite = lifeBar.transform.FindChild("crystal_texture").gameObject.GetComponent<UISprite>();
 			WorldStageRequirementItem needItemForQuest = QuestManager.Instance.GetNeedItemForQuest(masterDataManager.Instance.worldQuestData.GetCurrentWorld(), DungeonID);
 			// With no requirement item, the labels and icons keep whatever the prefab holds.
 			if (needItemForQuest != null)
@@ -253,46 +253,46 @@ public partial class PopupQuestConfirm : UIWindow
 				// other category loads the item texture by ItemId. The BorgCoins copy and the
 				// top-level copy are always switched together.
 				case 4:
-					componentInChildren.gameObject.SetActive(false);
-					componentInChildren2.gameObject.SetActive(false);
-					componentInChildren3.gameObject.SetActive(true);
-					componentInChildren4.gameObject.SetActive(true);
-					componentInChildren5.gameObject.SetActive(false);
-					componentInChildren6.gameObject.SetActive(false);
+					coinItemTexture.gameObject.SetActive(false);
+					itemTexture.gameObject.SetActive(false);
+					coinManaSprite.gameObject.SetActive(true);
+					manaSprite.gameObject.SetActive(true);
+					coinCrystalSprite.gameObject.SetActive(false);
+					crystalSprite.gameObject.SetActive(false);
 					break;
 				case 2:
-					componentInChildren.gameObject.SetActive(false);
-					componentInChildren2.gameObject.SetActive(false);
-					componentInChildren3.gameObject.SetActive(false);
-					componentInChildren4.gameObject.SetActive(false);
-					componentInChildren5.gameObject.SetActive(true);
-					componentInChildren6.gameObject.SetActive(true);
+					coinItemTexture.gameObject.SetActive(false);
+					itemTexture.gameObject.SetActive(false);
+					coinManaSprite.gameObject.SetActive(false);
+					manaSprite.gameObject.SetActive(false);
+					coinCrystalSprite.gameObject.SetActive(true);
+					crystalSprite.gameObject.SetActive(true);
 					break;
 				default:
-					UserItemData.SetItemTexture(needItemForQuest.ItemId, componentInChildren);
-					UserItemData.SetItemTexture(needItemForQuest.ItemId, componentInChildren2);
-					componentInChildren.gameObject.SetActive(true);
-					componentInChildren2.gameObject.SetActive(true);
-					componentInChildren3.gameObject.SetActive(false);
-					componentInChildren4.gameObject.SetActive(false);
-					componentInChildren5.gameObject.SetActive(false);
-					componentInChildren6.gameObject.SetActive(false);
+					UserItemData.SetItemTexture(needItemForQuest.ItemId, coinItemTexture);
+					UserItemData.SetItemTexture(needItemForQuest.ItemId, itemTexture);
+					coinItemTexture.gameObject.SetActive(true);
+					itemTexture.gameObject.SetActive(true);
+					coinManaSprite.gameObject.SetActive(false);
+					manaSprite.gameObject.SetActive(false);
+					coinCrystalSprite.gameObject.SetActive(false);
+					crystalSprite.gameObject.SetActive(false);
 					break;
 				}
-				component4.text = needItemForQuest.HasNumString;
-				component5.text = needItemForQuest.ReqNumString;
+				possessionLabel.text = needItemForQuest.HasNumString;
+				requiredLabel.text = needItemForQuest.ReqNumString;
 			}
 			break;
 		}
 		case LIFE_BAR_TYPE.LIFE_BAR_TYPE_ITEM_DOUBLE:
-			gameObject = LifeBarList[3];
-			gameObject.SetActive(true);
-			SetLifeBarItem(gameObject);
+			lifeBar = LifeBarList[3];
+			lifeBar.SetActive(true);
+			SetLifeBarItem(lifeBar);
 			break;
 		case LIFE_BAR_TYPE.LIFE_BAR_TYPE_ITEM_TRIPLE:
-			gameObject = LifeBarList[4];
-			gameObject.SetActive(true);
-			SetLifeBarItem(gameObject);
+			lifeBar = LifeBarList[4];
+			lifeBar.SetActive(true);
+			SetLifeBarItem(lifeBar);
 			break;
 		}
 	}
@@ -336,8 +336,8 @@ public partial class PopupQuestConfirm : UIWindow
 
 	private void SetLifeBarItem(GameObject obj)
 	{
-		Transform transform = obj.transform.FindChild("Use");
-		Transform transform2 = obj.transform.FindChild("Have");
+		Transform useRoot = obj.transform.FindChild("Use");
+		Transform haveRoot = obj.transform.FindChild("Have");
 		List<WorldStageRequirementItem> needItemListForQuest = QuestManager.Instance.GetNeedItemListForQuest(masterDataManager.Instance.worldQuestData.GetCurrentWorld(), DungeonID);
 		if (needItemListForQuest == null)
 		{
@@ -349,58 +349,58 @@ public partial class PopupQuestConfirm : UIWindow
 			// The prefab must name the children "Item01", "Item02" and so on under Use, and
 			// "item01" and so on (lowercase) under Have. If the list holds more entries than there
 			// are children, FindChild returns null and the next access throws.
-			Transform transform3 = transform.FindChild(string.Format("Item{0:D2}", i + 1));
-			UILabel component = transform3.FindChild("ItemNum").gameObject.GetComponent<UILabel>();
-			component.text = worldStageRequirementItem.ReqNumString;
-			GameObject gameObject = transform3.FindChild("Item_texture").gameObject;
-			GameObject gameObject2 = transform3.FindChild("mana_texture").gameObject;
-			GameObject gameObject3 = transform3.FindChild("crystal_texture").gameObject;
+			Transform slot = useRoot.FindChild(string.Format("Item{0:D2}", i + 1));
+			UILabel reqNumLabel = slot.FindChild("ItemNum").gameObject.GetComponent<UILabel>();
+			reqNumLabel.text = worldStageRequirementItem.ReqNumString;
+			GameObject itemTextureObject = slot.FindChild("Item_texture").gameObject;
+			GameObject manaObject = slot.FindChild("mana_texture").gameObject;
+			GameObject crystalObject = slot.FindChild("crystal_texture").gameObject;
 			switch (worldStageRequirementItem.Category)
 			{
 			case 4:
-				gameObject.SetActive(false);
-				gameObject2.SetActive(true);
-				gameObject3.SetActive(false);
+				itemTextureObject.SetActive(false);
+				manaObject.SetActive(true);
+				crystalObject.SetActive(false);
 				break;
 			case 2:
-				gameObject.SetActive(false);
-				gameObject2.SetActive(false);
-				gameObject3.SetActive(true);
+				itemTextureObject.SetActive(false);
+				manaObject.SetActive(false);
+				crystalObject.SetActive(true);
 				break;
 			default:
-				UserItemData.SetItemTexture(worldStageRequirementItem.ItemId, gameObject.GetComponent<UITexture>());
-				gameObject.SetActive(true);
-				gameObject2.SetActive(false);
-				gameObject3.SetActive(false);
+				UserItemData.SetItemTexture(worldStageRequirementItem.ItemId, itemTextureObject.GetComponent<UITexture>());
+				itemTextureObject.SetActive(true);
+				manaObject.SetActive(false);
+				crystalObject.SetActive(false);
 				break;
 			}
 		}
 		for (int j = 0; j < needItemListForQuest.Count; j++)
 		{
 			WorldStageRequirementItem worldStageRequirementItem2 = needItemListForQuest[j];
-			Transform transform4 = transform2.FindChild(string.Format("item{0:D2}", j + 1));
-			UILabel component2 = transform4.FindChild("ItemPossessionNum").gameObject.GetComponent<UILabel>();
-			GameObject gameObject4 = transform4.FindChild("Item_texture").gameObject;
-			GameObject gameObject5 = transform4.FindChild("mana_texture").gameObject;
-			GameObject gameObject6 = transform4.FindChild("crystal_texture").gameObject;
-			component2.text = worldStageRequirementItem2.HasNumString;
+			Transform slot = haveRoot.FindChild(string.Format("item{0:D2}", j + 1));
+			UILabel hasNumLabel = slot.FindChild("ItemPossessionNum").gameObject.GetComponent<UILabel>();
+			GameObject itemTextureObject = slot.FindChild("Item_texture").gameObject;
+			GameObject manaObject = slot.FindChild("mana_texture").gameObject;
+			GameObject crystalObject = slot.FindChild("crystal_texture").gameObject;
+			hasNumLabel.text = worldStageRequirementItem2.HasNumString;
 			switch (worldStageRequirementItem2.Category)
 			{
 			case 4:
-				gameObject4.SetActive(false);
-				gameObject5.SetActive(true);
-				gameObject6.SetActive(false);
+				itemTextureObject.SetActive(false);
+				manaObject.SetActive(true);
+				crystalObject.SetActive(false);
 				break;
 			case 2:
-				gameObject4.SetActive(false);
-				gameObject5.SetActive(false);
-				gameObject6.SetActive(true);
+				itemTextureObject.SetActive(false);
+				manaObject.SetActive(false);
+				crystalObject.SetActive(true);
 				break;
 			default:
-				UserItemData.SetItemTexture(worldStageRequirementItem2.ItemId, gameObject4.GetComponent<UITexture>());
-				gameObject4.SetActive(true);
-				gameObject5.SetActive(false);
-				gameObject6.SetActive(false);
+				UserItemData.SetItemTexture(worldStageRequirementItem2.ItemId, itemTextureObject.GetComponent<UITexture>());
+				itemTextureObject.SetActive(true);
+				manaObject.SetActive(false);
+				crystalObject.SetActive(false);
 				break;
 			}
 		}
