@@ -53,6 +53,8 @@ public class GachaShopTests
         Assert.True(machine >= 0);
         Assert.Contains(log.GetRange(machine, log.Count - machine), l => l.EndsWith("UIManager: modal ModalMonsterGetAnimation"));
         Assert.Equal("ScreenGachaTop", UIManager.CurrentScreen().Name);
+        // The top's background is its gacha's own image (Gacha_NN), not the bundle's name.
+        Assert.StartsWith("Gacha_", OptionsTests.Field<UITexture>(UIManager.CurrentScreen(), "gachaBg").mainTexture.name);
         // The draw's result, and the user's data the server gave with it: monster 3, which the user
         // did not hold, drawn new, 5 of the 10 stones taken.
         GachaResult result = masterDataManager.Instance.gachaData.m_gachaResultList[0];
@@ -133,7 +135,8 @@ public class GachaShopTests
     [Fact]
     public void TradeGivesTheRewardForTheItems()
     {
-        RunFromTheWorldMap(28f, "Footer.ChangeToOthersScreen", "OtherScreenController.OnTrade", "ListPartPrizeExchange.OnGoToTrade", "ListPartTrade.OnExchange", "PopupTradeConfirm.Trade", "--wait 2");
+        // The mana reward has no detail window: its detail tap leaves the trade button working.
+        RunFromTheWorldMap(30f, "Footer.ChangeToOthersScreen", "OtherScreenController.OnTrade", "ListPartPrizeExchange.OnGoToTrade", "ListPartTrade.OnExchange", "PopupTradeConfirm.ShowDetail", "PopupTradeConfirm.Trade", "--wait 2");
         // The exchange's reply (5,000 mana) and the user's data with it: the 10 coins (item 3) spent.
         AssetData got = Assert.Single(masterDataManager.Instance.exchangeData.exchangeAssetList);
         Assert.Equal(AssetData.CATEGORY.MANA, got.AssetCategoryId);

@@ -461,7 +461,7 @@ public class ArtifactManager : Singleton<ArtifactManager>
             ElestPrefs.SaveJson(ElestPrefs.JsonId.ARTIFACT_NEW_LIST, __json);
 
         } catch (System.Exception __error) {
-            Debug.LogError((object)__error);
+            Debug.LogError(__error);
         }
 
         }
@@ -488,8 +488,7 @@ public class ArtifactManager : Singleton<ArtifactManager>
             return null;
         }
 
-        var __array = __savedJson.GetIntArray(JSON_KEY_NEWLIST);
-        return __array;
+        return __savedJson.GetIntArray(JSON_KEY_NEWLIST);
         }
 
 	public void SetUserArtifactDeckDataList(List<UserArtifactDeckData> _uaddList)

@@ -1207,9 +1207,8 @@ public class GameSoundManager : MonoBehaviour {
         StopCoroutine("BGMFadeOutToChange");
 
         m_useCrossFade = useCrossFade;
-        bool bLoad = loadBGM(_bgm, track, loopPoint, startPoint, asyncFlag);
-
 		_workbgm = _bgm;
+        bool bLoad = loadBGM(_bgm, track, loopPoint, startPoint, asyncFlag);
 
 		// false means no asynchronous callback will follow (the clip was already loaded, or it is
 		// local), so playback starts here.
@@ -1263,6 +1262,9 @@ public class GameSoundManager : MonoBehaviour {
         if (null == m_bgmSettings.bgmMainClip)
         {
             Debug.LogWarning("bgmMainClip non error");
+            m_bgmSettings.loadBgmClip = _SOUND_BGM._SOUND_BGM_NONE;
+            m_bgmSettings.playingBgm = _SOUND_BGM._SOUND_BGM_NONE;
+            _workbgm = _SOUND_BGM._SOUND_BGM_NONE;
             return;
         }
 
@@ -1650,7 +1652,7 @@ public class GameSoundManager : MonoBehaviour {
 
         // Bundle index comes from the enum value. Example: sound 450 / 300 = 1, which opens
         // "Sound/SoundBundle_0300". The bundle is cached only when opening succeeds.
-        int BundleIndex = (int)_se / (int)ASSET_BUNDLE_SPLIT;
+        int BundleIndex = (int)_se / ASSET_BUNDLE_SPLIT;
         AssetBundle bundle = null;
         if ( m_soundBundle.ContainsKey(BundleIndex) )
         {
@@ -1810,7 +1812,7 @@ public class GameSoundManager : MonoBehaviour {
 
                 if (m_Sounds[(_SOUND_SE)i].seClip == null)
                 {
-                    int BundleIndex = i / (int)ASSET_BUNDLE_SPLIT;
+                    int BundleIndex = i / ASSET_BUNDLE_SPLIT;
                     AssetBundle bundle = null;
                     if (m_soundBundle.ContainsKey(BundleIndex))
                     {

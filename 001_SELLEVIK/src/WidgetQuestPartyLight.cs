@@ -32,7 +32,7 @@ public class WidgetQuestPartyLight : UICommonWidget {
         if (MonsterIconList != null) {
             for (int i = 0; i < MonsterIconList.Count; i++) {
                 if (!!MonsterIconList[i]) {
-                    GameObject iconObject = ((Component)UIManager.LoadCommonWidget("WidgetMonsterIconLight", null, null, true)).gameObject;
+                    GameObject iconObject = UIManager.LoadCommonWidget("WidgetMonsterIconLight", null, null, true).gameObject;
                     MonsterIconLight icon = iconObject.GetComponent<MonsterIconLight>();
                     icon.SetupDefaultIcon(false, false);
                     MonsterIconLightList.Add(icon);
@@ -79,13 +79,19 @@ public class WidgetQuestPartyLight : UICommonWidget {
     }
 
     /// <summary>
-    /// MonsterIconLightList is indexed by slot, so it only lines up with MonsterIconList when no
-    /// slot was null at load time.
+    /// MonsterIconLightList holds one icon per non-null slot, so a slot's icon is found by counting
+    /// the non-null slots before it.
     /// </summary>
     private void SetIconToObject(userMonsterData _monsterData, int _index, bool _isNullMonster)
     {
         if (MonsterIconList != null && MonsterIconList.Count > _index && !!MonsterIconList[_index]) {
-            MonsterIconLight monsterIconLight = MonsterIconLightList[_index];
+            int iconIndex = 0;
+            for (int j = 0; j < _index; j++) {
+                if (!!MonsterIconList[j]) {
+                    iconIndex++;
+                }
+            }
+            MonsterIconLight monsterIconLight = MonsterIconLightList[iconIndex];
             if (_isNullMonster) {
                 monsterIconLight.SetupDefaultIcon(true, false);
             }

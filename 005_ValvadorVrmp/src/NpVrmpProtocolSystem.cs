@@ -112,9 +112,8 @@ namespace Valvador.Vrmp {
 			NpMessagePack messagepack = new NpMessagePack();
 			messagepack.Pack(request, stream);
 
-			// GetBuffer returns the whole internal array, which can be longer than the packed
-			// data, so trailing zero bytes may be framed and sent with it.
-			buffer = AddHeaderBuffer( stream.GetBuffer() );
+			// ToArray returns only the packed data, which is then framed and sent.
+			buffer = AddHeaderBuffer( stream.ToArray() );
 
 			// ストリーム閉じる
 			stream.Close();
@@ -145,9 +144,8 @@ namespace Valvador.Vrmp {
 
 			mMessagepack.Pack(request, stream);
 
-			// GetBuffer can include unused trailing bytes, which are then framed along with the
-			// packed request.
-			buffer = AddHeaderBuffer( stream.GetBuffer() );
+			// ToArray returns only the packed request, which is then framed.
+			buffer = AddHeaderBuffer( stream.ToArray() );
 
 			// ストリーム閉じる
 			stream.Close();
@@ -190,9 +188,8 @@ namespace Valvador.Vrmp {
 			// MessagePackを生成し、パック
 			mMessagepack.Pack(request, stream);
 
-			// GetBuffer can include unused trailing bytes, which are then framed along with the
-			// packed request.
-			buffer = AddHeaderBuffer( stream.GetBuffer() );
+			// ToArray returns only the packed request, which is then framed.
+			buffer = AddHeaderBuffer( stream.ToArray() );
 
 			// ストリーム閉じる
 			stream.Close();
@@ -371,7 +368,7 @@ namespace Valvador.Vrmp {
 			byte[] headerMsgBuffer = new byte[HEADER_SIZE];
 			System.Array.Copy ( headrerBuffer, headerMsgBuffer, HEADER_DATA_SIZE );
 			// Byte 4 is the message-pack type 1; bytes 5 to 9 stay zero.
-			headerMsgBuffer[HEADER_DATA_SIZE] = (byte) BUFFER_TYPE_MSG_PACK;
+			headerMsgBuffer[HEADER_DATA_SIZE] = BUFFER_TYPE_MSG_PACK;
 
 			// ストリームに書き込んで終わり
 			// データサイズ

@@ -263,7 +263,7 @@ public partial class battleMain : MonoBehaviour
     	setMultiTimeGauge(false);
 
         /*  add select time to scoreEventData.soperationTime                    */
-        addScoreEventDataPieceOperationTime((float)puzzleSelectTimeTurnBase - (float)puzzleSelectTime);
+        addScoreEventDataPieceOperationTime(puzzleSelectTimeTurnBase - puzzleSelectTime);
         
 	    /*  for battle-SELECT                                                   */
 	    enemyEreaAttackTopButton.SetActive(false);/*  enemy-erea-attack button disable                                     */
@@ -334,8 +334,8 @@ public partial class battleMain : MonoBehaviour
 	/// </summary>
 	void pieceScaleClear() {
         int pzlNo;
-        for (int x = 0; x < 6; x++) {
-            for (int y = 0; y < 5; y++) {
+        for (int x = 0; x < FIELD_WIDTH; x++) {
+            for (int y = 0; y < FIELD_HEIGHT; y++) {
                 pzlNo = pzlMas[x][y].pzl;
                 if (pzlNo == -1) continue;
                 pzl[pzlNo].clearPieceScale(pzlMas[x][y].x, pzlMas[x][y].y);

@@ -29,8 +29,8 @@ public partial class battleMain : MonoBehaviour {
 		multiPlayerTurnInfoObject.SetActive(false);
 		// The board is walked as 6 columns by 5 rows. A cell whose pzl is -1 holds no piece and is
 		// skipped.
-		for(int j=0; j<6; ++j){
-		for(int i=0; i<5; ++i){
+		for(int j=0; j<FIELD_WIDTH; ++j){
+		for(int i=0; i<FIELD_HEIGHT; ++i){
 			pzlMas[j][i].bgObj.SetActive(false);
 			int pzlIndex = pzlMas[j][i].pzl;
 			if(pzlIndex != -1){
@@ -571,8 +571,10 @@ public partial class battleMain : MonoBehaviour {
 
 					/////////仕様によるおまけ処理/////////
 					//選択したピースの位置を記録
-					this.battleMultiData.selectPiecePositionX = pzl[selectBefIndex].getWorldPos().x;
-					this.battleMultiData.selectPiecePositionY = pzl[selectBefIndex].getWorldPos().y;
+					if(selectBefIndex != -1){
+						this.battleMultiData.selectPiecePositionX = pzl[selectBefIndex].getWorldPos().x;
+						this.battleMultiData.selectPiecePositionY = pzl[selectBefIndex].getWorldPos().y;
+					}
 				}
 				GameSoundManager.Instance.playSE(GameSoundManager._SOUND_SE._SOUND_SE_PUZZLE_MOVE,false,false,3);
 
