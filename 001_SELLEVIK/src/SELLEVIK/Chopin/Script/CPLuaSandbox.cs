@@ -13,36 +13,20 @@ namespace SELLEVIK.Chopin.Script
     string last_error_message_ = string.Empty;
     bool is_deleted_ = false; // Set once the sandbox has been deleted
 
-    // Sandboxes released by the finalizer, deleted later on the thread that uses Lua
-    static readonly List<KeyValuePair<CpLua, string>> pending_deletes_ = new List<KeyValuePair<CpLua, string>>();
-    static readonly object pending_lock_ = new object();
-
     // Ctor & Dtor
     CpLuaSandbox() { }
     /// <summary>
-    /// The finalizer queues the sandbox for deletion through owner_lua_; the queue is processed on
-    /// the next Create or DeleteSandbox call. An instance built without an owner is not queued.
+    /// The finalizer queues the sandbox for deletion through owner_lua_ (CpLua.DeleteLater); the
+    /// queue is run on the next Create or DeleteSandbox call. An instance built without an owner
+    /// is not queued.
     /// </summary>
     ~CpLuaSandbox()
     {
       if (is_deleted_ || owner_lua_ == null)
         return;
-      lock (pending_lock_)
-        pending_deletes_.Add(new KeyValuePair<CpLua, string>(owner_lua_, sandbox_name_));
-    }
-
-    static void ProcessPendingDeletes()
-    {
-      List<KeyValuePair<CpLua, string>> pending;
-      lock (pending_lock_)
-      {
-        if (pending_deletes_.Count == 0)
-          return;
-        pending = new List<KeyValuePair<CpLua, string>>(pending_deletes_);
-        pending_deletes_.Clear();
-      }
-      foreach (KeyValuePair<CpLua, string> entry in pending)
-        CpLuaSandboxManager.DeleteSandbox(entry.Key.LuaState, entry.Value);
+      var owner_lua = owner_lua_;
+      var sandbox_name = sandbox_name_;
+      CpLua.DeleteLater(() => CpLuaSandboxManager.DeleteSandbox(owner_lua.LuaState, sandbox_name));
     }
 
     //------------------------------------------------
@@ -75,7 +59,7 @@ namespace SELLEVIK.Chopin.Script
     {
       // The result is not checked: the wrapper is returned even if the manager failed to create
       // the sandbox, and later calls then report "Sandbox not found".
-      ProcessPendingDeletes();
+      CpLua.FlushDeletes();
       bool result = CpLuaSandboxManager.CreateSandbox(owner.LuaState, name);
 
       return new CpLuaSandbox()
@@ -90,7 +74,7 @@ namespace SELLEVIK.Chopin.Script
     //------------------------------------------------
     public void DeleteSandbox()
     {
-      ProcessPendingDeletes();
+      CpLua.FlushDeletes();
       CpLuaSandboxManager.DeleteSandbox(owner_lua_.LuaState, sandbox_name_);
       is_deleted_ = true;
       GC.SuppressFinalize(this);

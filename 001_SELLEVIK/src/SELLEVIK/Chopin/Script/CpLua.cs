@@ -16,8 +16,9 @@ namespace SELLEVIK.Chopin.Script
 
         private string              last_error_message_ = string.Empty;
 
-        private static readonly System.Collections.Generic.Queue<System.Collections.Generic.KeyValuePair<UniLua.ILuaState, string>> pending_deletes_ =
-            new System.Collections.Generic.Queue<System.Collections.Generic.KeyValuePair<UniLua.ILuaState, string>>();
+        // Deletions that finalizers queue on the GC thread, run on the main thread by FlushDeletes
+        private static readonly System.Collections.Generic.Queue<System.Action> pending_deletes_ =
+            new System.Collections.Generic.Queue<System.Action>();
 
         private CpLua()
         {
@@ -66,7 +67,7 @@ namespace SELLEVIK.Chopin.Script
 
         /// <summary>
         /// The finalizer runs on the GC thread, so the thread entry is only queued there and is
-        /// removed from the parent state on the main thread by the next CreateThread.
+        /// removed from the parent state on the main thread by the next FlushDeletes.
         /// </summary>
         ~CpLua()
         {
@@ -89,7 +90,7 @@ namespace SELLEVIK.Chopin.Script
 
         public CpLua CreateThread(string name)
         {
-            FlushDeletedThreads();
+            FlushDeletes();
 
             // Returns null when the name is empty; the wrapper is built anyway with a null state.
             var sub_thread = CpLuaThreadManager.CreateThread(lua_state_, name);
@@ -109,20 +110,29 @@ namespace SELLEVIK.Chopin.Script
                 return;
             }
 
+            var parent_state = parent_state_;
+            var thread_name = thread_name_;
+            DeleteLater(() => CpLuaThreadManager.DeleteThread(parent_state, thread_name));
+        }
+
+        /// <summary>
+        /// Queues a deletion from a finalizer, for the main thread's next FlushDeletes.
+        /// </summary>
+        internal static void DeleteLater(System.Action delete)
+        {
             lock (pending_deletes_)
             {
-                pending_deletes_.Enqueue(new System.Collections.Generic.KeyValuePair<UniLua.ILuaState, string>(parent_state_, thread_name_));
+                pending_deletes_.Enqueue(delete);
             }
         }
 
-        private static void FlushDeletedThreads()
+        internal static void FlushDeletes()
         {
             lock (pending_deletes_)
             {
                 while (pending_deletes_.Count > 0)
                 {
-                    var entry = pending_deletes_.Dequeue();
-                    CpLuaThreadManager.DeleteThread(entry.Key, entry.Value);
+                    pending_deletes_.Dequeue()();
                 }
             }
         }
