@@ -129,6 +129,23 @@ public class PartTests
     }
 
     [Fact]
+    public void ImageTweetPostedFromTheScreenshotCallbackReportsOnTheMainThread()
+    {
+        EngineHost.DataPath = Path.Combine(Path.GetTempPath(), "part-tweet-" + Guid.NewGuid().ToString("N"));
+        NpTwitterController.init();
+        int state = 0, thread = 0;
+        NpTwitterController.TweetSaveScreenShot(saved => NpTwitterController.tweetWithScreenShot("Stage 30 cleared",
+            s => { state = s; thread = Environment.CurrentManagedThreadId; }));
+        for (int i = 0; i < 100 && state == 0; i++)
+        {
+            Thread.Sleep(10);
+            EngineHost.Step(0.02f);
+        }
+        Assert.Equal((200, Environment.CurrentManagedThreadId), (state, thread));
+        Assert.EndsWith("ScreenShot.png", jp.sellevik.valvador.plugin.twitter.NPTwitter.Image);
+    }
+
+    [Fact]
     public void OAuthBodyHashIsTheSha1OfTheBodySent()
     {
         using (var api = StartApi())
@@ -321,5 +338,17 @@ public class PartTests
         Assert.Equal(12f, go.transform.localPosition.x, 3);
         Assert.Equal(5f, go.transform.localPosition.y, 3);
         Assert.Equal(CpTweenStatus.Stopping, tween.Status);
+    }
+}
+
+namespace jp.sellevik.valvador.plugin.twitter
+{
+    /// <summary>The Twitter plug-in as the engine's Java bridge reaches it: a post is sent and done at once.</summary>
+    public static class NPTwitter
+    {
+        internal static string Image;
+        public static void tweetWithImage(string text, string path) { Image = path; }
+        public static bool getIsPostFinished() { return true; }
+        public static int getIsPostSuccess() { return 200; }
     }
 }

@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Threading;
 
 /// <summary>
 /// Static wrapper over the Java Twitter plugin; init must run before tweet or tweetWithScreenShot,
@@ -22,6 +21,9 @@ public class NpTwitterController : MonoBehaviour {
 		
 	public delegate void NpTwitterDelegate(int state);
 	private static NpTwitterDelegate callbackMethod = null;
+	// The post result the worker thread got, which Update hands to callbackMethod on the main thread.
+	private static int postResult;
+	private static volatile bool postFinished = false;
 
 
 	//AndroidJavaObjectを使うための装備
@@ -74,9 +76,10 @@ public class NpTwitterController : MonoBehaviour {
 		plugin.CallStatic("tweet", text);
 
 		// callbackMethod is one static slot, so overlapping posts share it and the later caller's
-		// handler gets both results.
+		// handler gets their results.
 		callbackMethod = callback;
 
+		NpComponentManager.GetComponent<NpTwitterController>();
 		//ポストするまでスレッドで待つ
 		System.Threading.Thread thread = new System.Threading.Thread (executeTweetResult);
 		thread.Start();
@@ -97,10 +100,9 @@ public class NpTwitterController : MonoBehaviour {
 		if(res)
 		{
 			NpDebugLogController.Log("成功");
-			callback(true);
-			// The flag is set after callback runs, so a tweetWithScreenShot call made inside that
-			// callback still sees false and reports 402.
+			// Set before callback runs, so a tweetWithScreenShot call made inside it sends the image.
 			screenShotFlg = true;
+			callback(true);
 		}
 		else
 		{
@@ -139,10 +141,24 @@ public class NpTwitterController : MonoBehaviour {
 		// exist when the plugin reads it.
 		plugin.CallStatic("tweetWithImage", text, pathToImage);
 
+		NpComponentManager.GetComponent<NpTwitterController>();
 		//ポストするまでスレッドで待つ
 		System.Threading.Thread thread = new System.Threading.Thread (executeTweetResult);
 		thread.Start();
 
+	}
+
+	//投稿結果をメインスレッドでコールバックに渡す
+	void Update()
+	{
+		if (postFinished)
+		{
+			postFinished = false;
+			if (callbackMethod != null)
+			{
+				callbackMethod(postResult);
+			}
+		}
 	}
 
 
@@ -161,20 +177,14 @@ public class NpTwitterController : MonoBehaviour {
 			if (isDone)
 			{
 				int res = plugin.CallStatic<int>("getIsPostSuccess");
-				if (callbackMethod != null)
-				{
-					// The callback runs on the worker thread, not Unity's main thread.
-					callbackMethod(res);
-				}
+				// Handed to Update, which runs the callback on the main thread.
+				postResult = res;
+				postFinished = true;
 				break;
 			}
 		}
 
 		AndroidJNI.DetachCurrentThread();
-
-		// Aborting the current thread raises ThreadAbortException here; nothing after this line
-		// runs.
-		Thread.CurrentThread.Abort();
 	}
 
 }
