@@ -299,6 +299,13 @@ public class SdkCloudTests
                 SdkTests.Pump(() => listener.Errors.Count == 1, step);
                 Assert.Equal("50", listener.Errors[0].ResultCode);
                 Assert.Equal(50L, ((Dictionary<string, object>)listener.Errors[0].Body)["result"]);
+
+                // A disposed chat no longer takes the replies: a later chat's reach its own listener.
+                chat.Dispose();
+                var later = new Listener();
+                new NpChat(later).GetRoomList(new NpChatGetRoomListData { RoomType = 2, page = 1, limit = 5 });
+                SdkTests.Pump(() => listener.RoomLists.Count + later.RoomLists.Count == 2, step);
+                Assert.Single(later.RoomLists);
             }
         }
         finally

@@ -20,7 +20,7 @@ namespace Valvador.Cloud
 
         /// <summary>
         /// Each NpChat builds its own NpChatSystem, which registers its response handler and
-        /// command types with the shared NpCloudSystem when constructed.
+        /// command types with the shared NpCloudSystem when constructed; Dispose removes the handler.
         /// </summary>
         private NpChatSystem mSystem;
         private byte mBitCode;
@@ -35,7 +35,7 @@ namespace Valvador.Cloud
         }
 
         /// <summary>
-        /// Finalizer path only sets the disposed flag.
+        /// Finalizer path only sets the disposed flag; the handler stays registered.
         /// </summary>
         ~NpChat()
         {
@@ -219,10 +219,9 @@ namespace Valvador.Cloud
         {
             if (disposing)
             {
+                mSystem.Dispose();
             }
 
-            // Only the flag is set; the NpChatSystem and its registered response handler stay in
-            // place.
             this.mBitCode |= BIT_CODE_DISPOSE;
         }
 

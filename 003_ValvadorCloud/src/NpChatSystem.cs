@@ -94,6 +94,12 @@ namespace Valvador.Cloud
 
         }
 
+        internal void Dispose()
+        {
+            // The handler the constructor registered; the command types stay, shared by every chat.
+            NpCloudSystem.Instance.RemoveResponseAction(ResponseAction);
+        }
+
         internal void GetRoomList(NpChatGetRoomListData parameter)
         {
             try {

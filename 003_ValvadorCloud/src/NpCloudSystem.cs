@@ -190,6 +190,11 @@ namespace Valvador.Cloud
             this.mResponseActions.Add(action);
         }
 
+        internal void RemoveResponseAction(Func<NpVrmpResponse, Boolean> action)
+        {
+            this.mResponseActions.Remove(action);
+        }
+
 
         internal void SetListener(INpCloud listener, INpDebugLog debugLog)
         {
