@@ -455,7 +455,7 @@ public partial class battleMain : MonoBehaviour
 			          stage.WorldAreaID == 17 ||
 			          stage.WorldAreaID == 18 ||
 			          stage.WorldAreaID == 19 ||
-			          stage.WorldAreaID == pieceAppearLotBase)) {
+			          stage.WorldAreaID == 20)) {
 				var argument = new Dictionary<string, object>(){{"stageData", stage}}; 
 				UIManager.ChangeScreen("ScreenUnderground",argument,"FadeImage");
 			}
