@@ -813,8 +813,7 @@ public partial class battleMain : MonoBehaviour
 	// 特殊能力 オーラアップ
 		if ( _battlePlayer.unitData[_unit].skillData.checkAbility( masterDataManager.AUTO_SKILL_EFFECT.AUTO_SKILL_EFFECT_AURA_UP ) )
 		{
-			// Thresholds are checked from highest to lowest. The lowest level uses
-			// pieceAppearLotBase instead of a fixed number, so level 1 depends on that field.
+			// Thresholds are checked from highest to lowest.
 			if ( _battlePlayer.unitData[_unit].soul >= 99 )
 			{
 				auraUpLv = 4;
@@ -827,7 +826,7 @@ public partial class battleMain : MonoBehaviour
 			{
 				auraUpLv = 2;
 			}
-			else if ( _battlePlayer.unitData[_unit].soul >= pieceAppearLotBase )
+			else if ( _battlePlayer.unitData[_unit].soul >= 20 )
 			{
 				auraUpLv = 1;
 			}
