@@ -49,6 +49,25 @@ public class AssetTests
     }
 
     [Fact]
+    public void ChampionshipRewardShowsItsOwnTextTheCommonDescriptionOnlyWithoutOne()
+    {
+        EngineHost.DataPath = Path.Combine(Path.GetTempPath(), "asset-champ-" + Guid.NewGuid().ToString("N"));
+        EngineHost.Reset();
+        Directory.CreateDirectory(Path.Combine(EngineHost.DataPath, "Resources"));
+        File.WriteAllText(Path.Combine(EngineHost.DataPath, "Resources", "MessageTable.json"),
+            "{\"data_list\":[{\"message_id_\":1,\"search_key_\":\"CHAMPIONSHIP_REWARD_LIST_DISC\",\"message_title_\":\"\",\"message_text_\":\"Round reward\",\"version_\":1}]}");
+        var load = DataAssetManager.Instance.LoadTable_Async("MessageTable");
+        while (load.MoveNext())
+        {
+        }
+
+        ChampionshipMatchConfirm confirm = new ChampionshipMatchConfirm(new JSONObject("{\"rewardList\":["
+            + "{\"assetCategoryId\":1,\"assetValue\":0,\"assetNum\":100,\"rewardText\":\"First win\"},{\"assetCategoryId\":1,\"assetValue\":0,\"assetNum\":50}]}"));
+
+        Assert.Equal(new[] { "First win", "Round reward" }, confirm.GetRewardAssetData().ConvertAll(asset => asset.Description).ToArray());
+    }
+
+    [Fact]
     public void SoulAbilityIsTheHighestGrowthStepTheSoulsReach()
     {
         EngineHost.DataPath = Path.Combine(Path.GetTempPath(), "asset-soul-" + Guid.NewGuid().ToString("N"));

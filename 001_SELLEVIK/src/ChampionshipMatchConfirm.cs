@@ -136,10 +136,10 @@ public class ChampionshipMatchConfirm
 		{
 			var reward = RewardData.RewardList[i];
 			AssetData addReward = new AssetData((AssetData.CATEGORY)reward.AssetCategoryId, reward.AssetValue, reward.AssetNum);
-			// The localized common description wins; the per-reward text is used only when that
-			// key localizes to empty.
-			string desc = UIManager.LocalizeKey("CHAMPIONSHIP_REWARD_LIST_DISC", string.Empty);
-			if(string.IsNullOrEmpty(desc)) desc = reward.RewardText;
+			// The reward's own text wins; the localized common description is used only when the
+			// reward has none.
+			string desc = reward.RewardText;
+			if(string.IsNullOrEmpty(desc)) desc = UIManager.LocalizeKey("CHAMPIONSHIP_REWARD_LIST_DISC", string.Empty);
 			if(!string.IsNullOrEmpty(desc)) addReward.Description = desc;
 			returnDataList.Add(addReward);
 		}
