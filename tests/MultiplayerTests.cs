@@ -306,6 +306,8 @@ public class MultiplayerTests
         Assert.Equal("Material", secondRewardName);
         // ARENA_TOP's stage: the stamina a match costs.
         Assert.Equal(5, PvPSystem.Instance.PvPStageDataObject.NeedStamina);
+        // Its window ended (endUxTime 1769817600, 2026-01-31 UTC), so the stage data is not valid.
+        Assert.False(PvPSystem.Instance.PvPStageDataObject.IsValid);
         // The history's one battle (ARENA_USER_BATTLE_HISTORY), under the ranking's window with
         // its one row (RANKING_LIST).
         Assert.Single(UnityEngine.Object.FindObjectsOfType<WidgetPvPHistory>());

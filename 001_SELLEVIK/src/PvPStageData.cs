@@ -3,7 +3,7 @@ using UnityEngine;
 
 /// <summary>
 /// Snapshot of a time-limited PvP stage built from the server reply. The creation time is recorded
-/// so IsValid can measure how long this copy has been held against the stage's open window.
+/// so IsValid can measure how long this copy has been held against the time the stage had left.
 /// </summary>
 public class PvPStageData {
 
@@ -25,9 +25,8 @@ public class PvPStageData {
 		m_LifeReduceStrShort		= string.Empty;
 
 		// 生成日時を記録する(1970.1.1からの経過秒を記録)
-		System.TimeSpan ts	= System.DateTime.Now - new System.DateTime(1970, 1, 1);
-		// DateTime.Now is local time, so this count is offset from true Unix seconds by the
-		// device's zone. IsValid only subtracts two such counts, so the offset cancels out.
+		System.TimeSpan ts	= System.DateTime.UtcNow - new System.DateTime(1970, 1, 1);
+		// Unix seconds, on the same clock as the server's endUxTime.
 		m_CreationTimeStamp	= ( int )ts.TotalSeconds;
 		classDropList		= new List<AssetData>();
 	}
@@ -53,7 +52,7 @@ public class PvPStageData {
 			classDropList = CreateClassDropList( json.GetJSONObject( "classDropList" ) );
 
 			// 生成日時を記録する(1970.1.1からの経過秒を記録)
-			System.TimeSpan ts	= System.DateTime.Now - new System.DateTime(1970, 1, 1);
+			System.TimeSpan ts	= System.DateTime.UtcNow - new System.DateTime(1970, 1, 1);
 			m_CreationTimeStamp	= ( int )ts.TotalSeconds;
 		}
 	}
@@ -63,10 +62,9 @@ public class PvPStageData {
 	/// </summary>
 	public int RemainingSecond {
 		get {
-			// Length of the open window in seconds, from the server's start and end times. Zero or
-			// negative when endUxTime is missing or not after startUxTime, and then IsValid is
-			// never true.
-			return this.EndUxTime - this.StartUxTime;
+			// Seconds the stage had left when this data was built, up to the server's end time. Zero
+			// or negative when endUxTime is missing or already past, and then IsValid is never true.
+			return this.EndUxTime - m_CreationTimeStamp;
 		}
 	}
 
@@ -137,11 +135,11 @@ public class PvPStageData {
 	public bool IsValid {
 		get {
 			// 経過秒を取得
-			System.TimeSpan ts		= System.DateTime.Now - new System.DateTime(1970, 1, 1);
+			System.TimeSpan ts		= System.DateTime.UtcNow - new System.DateTime(1970, 1, 1);
 			int				Now		= ( int )ts.TotalSeconds;
-			// Delta is seconds since this object was built, not since the stage opened. Example: a
-			// window of 3600 seconds and data created 3000 seconds ago gives Delta 3000, which is
-			// still valid; at 3600 or more it is not.
+			// Delta is seconds since this object was built. Example: data built 3600 seconds before
+			// the stage's end and 3000 seconds ago gives Delta 3000, which is still valid; at 3600
+			// or more (the end reached) it is not.
 			int				Delta	= Now - m_CreationTimeStamp;
 
 			// ステージが開放されてからマップ入場までの
