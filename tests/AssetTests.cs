@@ -93,4 +93,20 @@ public class AssetTests
         Assert.Equal(102, MasterDataAssets.GetNextAbilityGrowthRecord(7, 10).AbilityId);
         Assert.Null(MasterDataAssets.GetNextAbilityGrowthRecord(7, 30));
     }
+
+    [Fact]
+    public void MovieKeptInASubfolderOfTheMovieFolderPlays()
+    {
+        EngineHost.DataPath = Path.Combine(Path.GetTempPath(), "asset-movie-" + Guid.NewGuid().ToString("N"));
+        EngineHost.Reset();
+        Directory.CreateDirectory(Path.Combine(MoviePlayer.GetMovieFolder(), "event"));
+        File.WriteAllBytes(Path.Combine(MoviePlayer.GetMovieFolder(), "event", "op.mp4"), new byte[] { 0 });
+        bool started = false, failed = false;
+
+        MoviePlayer.PlayMovie("event/op.mp4", "movie/event/op.mp4", () => started = true, () => failed = true);
+        EngineHost.Step(1f / 30);
+
+        Assert.False(failed);
+        Assert.True(started);
+    }
 }
