@@ -57,10 +57,8 @@ public class WorldEndlessDungeonRewardMasterData
 			m.world_dungeon_id = json.GetInt("world_dungeon_id");
 			m.floor_num = json.GetInt("floor_num");
 			m.asset_category_id = json.GetInt("asset_category_id");
-			// Local JSON takes AssetValue from the "name" key and AssetNum from the "message" key,
-			// both read as integers.
-			m.asset_value = json.GetInt("name");
-			m.asset_num = json.GetInt("message");
+			m.asset_value = json.GetInt("asset_value");
+			m.asset_num = json.GetInt("asset_num");
 		}
 		return m;
 	}
