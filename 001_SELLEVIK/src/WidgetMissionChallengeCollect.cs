@@ -221,7 +221,8 @@ public class WidgetMissionChallengeCollect : UICommonWidget , IAlviVoTweenListen
 		}
 
 		// Grade missions hide the normal mission body and show the grade panel instead.
-		// SetupGradeWidget applies the same switch again.
+		// SetupGradeWidget applies the same switch again. Neither shows again what
+		// SetupMissionNotice hid for a web view or web image.
 		if(m_missionData.destinationType == masterDataManager.Instance.missionData.getGRADE_MISSION_DESTINATION_TYPE())
 		{
 			MissionMainObj.SetActive (false);
@@ -231,8 +232,8 @@ public class WidgetMissionChallengeCollect : UICommonWidget , IAlviVoTweenListen
 		}
 		else
 		{
-			MissionMainObj.SetActive(true);
-			m_panel.gameObject.SetActive(true);
+			MissionMainObj.SetActive(!m_missionData.webViewFlg && !m_missionData.webImageFlg);
+			m_panel.gameObject.SetActive(m_missionData.webViewFlg || !m_missionData.webImageFlg);
 			m_hintObject.SetActive(true);
 			m_mapButtonObject.SetActive(true);
 		}
@@ -375,8 +376,8 @@ public class WidgetMissionChallengeCollect : UICommonWidget , IAlviVoTweenListen
 	{
 		bool isGradeType = m_missionData.destinationType == masterDataManager.Instance.missionData.getGRADE_MISSION_DESTINATION_TYPE();
 
-		MissionMainObj.SetActive(!isGradeType);
-		m_panel.gameObject.SetActive(!isGradeType);
+		MissionMainObj.SetActive(!isGradeType && !m_missionData.webViewFlg && !m_missionData.webImageFlg);
+		m_panel.gameObject.SetActive(!isGradeType && (m_missionData.webViewFlg || !m_missionData.webImageFlg));
 		m_hintObject.SetActive(!isGradeType);
 		m_mapButtonObject.SetActive(!isGradeType);
 
