@@ -43,8 +43,9 @@ public class QuestTests : IDisposable
             Assert.True(Launcher.Run(Path.Combine(Path.GetTempPath(), "quest-" + Guid.NewGuid().ToString("N")), 150.0f,
                 "OnTapStart", "OnAgree", "--touch MapObjectLevel_3", "TutorialOverlayManager.OnClick", "PopupQuestConfirm.StartSinglePlay", "--wait 8",
                 // The start's board (its seed) has red pieces at column 4, rows 0 and 1: the red at
-                // column 0, row 1 is drawn onto column 4, row 2 (the cells lie 100 pixels apart).
-                "--drag 70,318/470,218", "ModalStageClear.DialogTapped", "ModalStageClear.DialogTapped", "ModalStageClear.DialogTapped", "--wait 3",
+                // column 0, row 1 is drawn onto column 4, row 2 (the cells lie 100 pixels apart),
+                // let go left of and above that cell's centre, still within the cell.
+                "--drag 70,318/440,250", "ModalStageClear.DialogTapped", "ModalStageClear.DialogTapped", "ModalStageClear.DialogTapped", "--wait 3",
                 // The player ends the turn at once (the attack button); the enemy's attack fells the party.
                 "--touch MapObjectLevel_3", "PopupQuestConfirm.StartSinglePlay", "--wait 8", "battleMain.attackButtonEvent",
                 "ModalGameOver.RetireButtonPressed", "WindowQuestTips.CloseButtonPressed",

@@ -81,11 +81,12 @@ public partial class battleMain : MonoBehaviour {
 			
 				if(pzlMas[y][x].pzl != -1) {
 					
-					pzlMas[y][x].touchWidth = TIME_EFFECT_PARTICLE_REACH;
-					pzlMas[y][x].touchHeight = TIME_EFFECT_PARTICLE_REACH;
+					pzlMas[y][x].touchWidth = pzlMas[1][0].bgObj.transform.position.x - pzlMas[0][0].bgObj.transform.position.x;
+					pzlMas[y][x].touchHeight = pzlMas[0][0].bgObj.transform.position.y - pzlMas[0][1].bgObj.transform.position.y;
 					
-					// The touch rectangle is centred on the piece: its origin is the position
-					// minus half the size on each axis.
+					// The touch rectangle is one cell (the distance between neighbouring cells),
+					// centred on the piece: its origin is the position minus half the size on
+					// each axis.
 					pzlMas[y][x].touchX = pzl[pzlMas[y][x].pzl].obj.transform.position.x 
 						- ( pzlMas[y][x].touchWidth / 2 );
 					
