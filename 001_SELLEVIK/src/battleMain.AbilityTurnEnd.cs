@@ -366,7 +366,7 @@ public partial class battleMain : MonoBehaviour
 						_refreshNum = 9;
 					//----毒Bのコマ
 					}else if ( _battlePlayer.unitData[ i ].skillData.abilityList[ j ].autoSkillData.ConditionType == 8 ) {
-						_refreshNum = m_weatherPoisonDamageRatio;
+						_refreshNum = 10;
 					}else if ( _battlePlayer.unitData[ i ].skillData.abilityList[ j ].autoSkillData.ConditionType == 17 ) {
 						_refreshNum = 21;
 					}else{
