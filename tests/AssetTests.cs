@@ -49,6 +49,25 @@ public class AssetTests
     }
 
     [Fact]
+    public void ChampionshipRewardShowsItsOwnTextTheCommonDescriptionOnlyWithoutOne()
+    {
+        EngineHost.DataPath = Path.Combine(Path.GetTempPath(), "asset-champ-" + Guid.NewGuid().ToString("N"));
+        EngineHost.Reset();
+        Directory.CreateDirectory(Path.Combine(EngineHost.DataPath, "Resources"));
+        File.WriteAllText(Path.Combine(EngineHost.DataPath, "Resources", "MessageTable.json"),
+            "{\"data_list\":[{\"message_id_\":1,\"search_key_\":\"CHAMPIONSHIP_REWARD_LIST_DISC\",\"message_title_\":\"\",\"message_text_\":\"Round reward\",\"version_\":1}]}");
+        var load = DataAssetManager.Instance.LoadTable_Async("MessageTable");
+        while (load.MoveNext())
+        {
+        }
+
+        ChampionshipMatchConfirm confirm = new ChampionshipMatchConfirm(new JSONObject("{\"rewardList\":["
+            + "{\"assetCategoryId\":1,\"assetValue\":0,\"assetNum\":100,\"rewardText\":\"First win\"},{\"assetCategoryId\":1,\"assetValue\":0,\"assetNum\":50}]}"));
+
+        Assert.Equal(new[] { "First win", "Round reward" }, confirm.GetRewardAssetData().ConvertAll(asset => asset.Description).ToArray());
+    }
+
+    [Fact]
     public void SoulAbilityIsTheHighestGrowthStepTheSoulsReach()
     {
         EngineHost.DataPath = Path.Combine(Path.GetTempPath(), "asset-soul-" + Guid.NewGuid().ToString("N"));
@@ -73,5 +92,21 @@ public class AssetTests
         Assert.Equal("Guard+", MasterDataAssets.GetSoulAbilityRecord(7, 99).Name);
         Assert.Equal(102, MasterDataAssets.GetNextAbilityGrowthRecord(7, 10).AbilityId);
         Assert.Null(MasterDataAssets.GetNextAbilityGrowthRecord(7, 30));
+    }
+
+    [Fact]
+    public void MovieKeptInASubfolderOfTheMovieFolderPlays()
+    {
+        EngineHost.DataPath = Path.Combine(Path.GetTempPath(), "asset-movie-" + Guid.NewGuid().ToString("N"));
+        EngineHost.Reset();
+        Directory.CreateDirectory(Path.Combine(MoviePlayer.GetMovieFolder(), "event"));
+        File.WriteAllBytes(Path.Combine(MoviePlayer.GetMovieFolder(), "event", "op.mp4"), new byte[] { 0 });
+        bool started = false, failed = false;
+
+        MoviePlayer.PlayMovie("event/op.mp4", "movie/event/op.mp4", () => started = true, () => failed = true);
+        EngineHost.Step(1f / 30);
+
+        Assert.False(failed);
+        Assert.True(started);
     }
 }
