@@ -79,7 +79,7 @@ public class MoviePlayer : MonoBehaviour {
 		}
 
 		System.Action OnDownloaded = delegate() {
-			string moviePath = GetMovieFolder () + Path.Combine (Path.GetDirectoryName (FilePath), Path.GetFileName (FilePath));
+			string moviePath = GetMovieFolder () + FilePath;
 			if (File.Exists (moviePath)) {
 				moviePath = "file://" + moviePath;
 				Instance.StartCoroutine (Instance.PlayMovie (moviePath, OnStartCallback, OnFinish, controlMode));
