@@ -221,7 +221,7 @@ public class WidgetMissionChallengeCollect : UICommonWidget , IAlviVoTweenListen
 		}
 
 		// Grade missions hide the normal mission body and show the grade panel instead.
-		// SetupGradeWidget applies the same switch again. Neither shows again what
+		// SetupGradeWidget applies the same switch again and, running last, leaves hidden what
 		// SetupMissionNotice hid for a web view or web image.
 		if(m_missionData.destinationType == masterDataManager.Instance.missionData.getGRADE_MISSION_DESTINATION_TYPE())
 		{
@@ -232,8 +232,8 @@ public class WidgetMissionChallengeCollect : UICommonWidget , IAlviVoTweenListen
 		}
 		else
 		{
-			MissionMainObj.SetActive(!m_missionData.webViewFlg && !m_missionData.webImageFlg);
-			m_panel.gameObject.SetActive(m_missionData.webViewFlg || !m_missionData.webImageFlg);
+			MissionMainObj.SetActive(true);
+			m_panel.gameObject.SetActive(true);
 			m_hintObject.SetActive(true);
 			m_mapButtonObject.SetActive(true);
 		}
